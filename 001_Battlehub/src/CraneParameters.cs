@@ -1,0 +1,9 @@
+/// <summary>
+/// Crane parameters.
+/// </summary>
+public class CraneParameters : AbstractParameter {
+    /// <summary>
+    /// Gets and sets the id
+    /// </summary>
+	public string ID;
+}

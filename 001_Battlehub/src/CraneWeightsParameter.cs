@@ -1,0 +1,7 @@
+/// <summary>
+/// Parameter with no fields; only its type is carried.
+/// </summary>
+public class CraneWeightsParameter : AbstractParameter
+{
+
+}

@@ -1,0 +1,11 @@
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using TalraRix.Reloadify_UnityGameClient.Base;
+
+/// <summary>
+/// Uses only the base MeasurementDisplay behaviour.
+/// </summary>
+public class DimensionMeasurementDisplay : MeasurementDisplay
+{
+}

@@ -1,0 +1,10 @@
+using Battlehub.RTCommon;
+using Nova;
+using UnityEngine;
+
+/// <summary>
+/// Adds no members to Nova.ItemVisuals.
+/// </summary>
+public class DraggableValueField : Nova.ItemVisuals
+{
+}

@@ -1,0 +1,39 @@
+using UnityEngine;
+using TMPro;
+
+public class IXTELIXInputFieldMinMax : MonoBehaviour
+{
+    public float min;
+    public float max;
+    TMP_InputField inputField;
+
+    private void Awake()
+    {
+        inputField = GetComponent<TMP_InputField>();
+        inputField.onValueChanged.AddListener(delegate { SetMinMax(); });
+    }
+
+    /// <summary>
+    /// Runs on every edit. Text that does not parse yet, such as "" or "-", is left as typed.
+    /// </summary>
+    public void SetMinMax()
+    {
+        if (inputField.contentType == TMP_InputField.ContentType.IntegerNumber)
+        {
+            int val;
+            if (!int.TryParse(inputField.text, out val)) return;
+            // The bounds are truncated to integers: with max 9.8 the cap is 9, so "25" becomes
+            // "9".
+            val = Mathf.Clamp(val, (int)min, (int)max);
+            // Writing text back can trigger this again, but the clamped value parses to itself.
+            inputField.text = val.ToString();
+        }
+        else if (inputField.contentType == TMP_InputField.ContentType.DecimalNumber)
+        {
+            float val;
+            if (!float.TryParse(inputField.text, out val)) return;
+            val = (float)Mathf.Clamp(val, min, max);
+            inputField.text = val.ToString();
+        }
+    }
+}

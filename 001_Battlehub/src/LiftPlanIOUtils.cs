@@ -1,0 +1,20 @@
+using System;
+
+public static class LiftPlanIOUtils
+{
+    public static string VarName(string currLine)
+    {
+        if (!currLine.Contains("="))
+            return "";
+        // With more than one '=', everything after the second is dropped; a line without '='
+        // yields an empty name.
+        return currLine.Split('=')[0].Replace("=", "");
+    }
+
+    public static string VarValue(string currLine)
+    {
+        if (!currLine.Contains("="))
+            return "";
+        return currLine.Split('=')[1].Replace("=", "");
+    }
+}

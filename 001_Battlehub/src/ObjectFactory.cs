@@ -1,0 +1,5 @@
+/// <summary>
+/// Declares no members.
+/// </summary>
+public class ObjectFactory {
+}

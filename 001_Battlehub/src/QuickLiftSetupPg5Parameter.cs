@@ -1,0 +1,10 @@
+using Sirenix.OdinInspector;
+using BackendUIModel;
+/// <summary>
+/// Last wizard page. It holds the crane setup distance and the load distance.
+/// </summary>
+public class QuickLiftSetupPg5Parameter : AbstractParameter
+{
+    public float setupDistance;
+    public float loadDistance;
+}

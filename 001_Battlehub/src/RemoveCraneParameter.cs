@@ -1,0 +1,6 @@
+/// <summary>
+/// Identifies by ID the crane to remove.
+/// </summary>
+public class RemoveCraneParameter: AbstractParameter {
+	public string ID;
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Names the player whose scene is reset.
+/// </summary>
+public class ResetSceneParameter : AbstractParameter {
+	public string UnityPlayerID;
+}

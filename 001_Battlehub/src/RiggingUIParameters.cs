@@ -1,0 +1,12 @@
+using System;
+
+[Serializable]
+public class RiggingUIParameters : AbstractParameter {
+	public bool RiggingUI;
+
+	public int AddedSlingObjID;
+
+	public RiggingUIParameters() {
+
+	}
+}

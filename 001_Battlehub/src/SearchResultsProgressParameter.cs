@@ -1,0 +1,9 @@
+using BackendUIModel;
+using Sirenix.OdinInspector;
+/// <summary>
+/// Progress of a crane search that is still running.
+/// </summary>
+public class SearchResultsProgressParameter : AbstractParameter
+{
+    public SearchStatus status;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[System.Serializable]
+public class SelectImageParameter : AbstractParameter
+{
+    public string ID;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class SelectObjectParameter : AbstractParameter
+{
+    public string ID;
+	public bool CalledFromBrowser;
+}

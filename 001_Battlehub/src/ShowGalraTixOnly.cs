@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Has no behaviour; OnEnable is empty.
+/// </summary>
+public class ShowGalraTixOnly : MonoBehaviour
+{
+    private void OnEnable()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+class SkyboxParameter : AbstractParameter
+{
+    public int Sky;
+    public string URL;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+class SunPositionParameter : AbstractParameter
+{
+    public int Angle;
+    public int PositionX;
+    public int PositionZ;
+
+}

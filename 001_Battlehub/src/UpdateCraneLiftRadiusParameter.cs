@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UpdateCraneLiftRadiusParameter : AbstractParameter
+{
+    public int CraneID;
+    public float LiftChartRadius;
+}
