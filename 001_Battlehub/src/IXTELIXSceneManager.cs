@@ -149,13 +149,13 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
         switch (DoNotDestroyData.Instance.ActiveSubApp)
         {
             case SubApps._RiggingDesigner:
-                FunctionDelayer.Instance.DelayFunctionUntil(() => InitRD(), () => SceneCameraLoaded());
+                FunctionDelayer.Instance.DelayFunctionUntil(() => InitRD(), () => !SceneCameraLoaded());
                 break;
             case SubApps._GalraTix:
                 // Nothing to set up because in LV
                 break;
             default:
-                FunctionDelayer.Instance.DelayFunctionUntil(() => Init3DLP(), () => SceneCameraLoaded());
+                FunctionDelayer.Instance.DelayFunctionUntil(() => Init3DLP(), () => !SceneCameraLoaded());
                 break;
         }
 

@@ -668,13 +668,13 @@ public class LoadFileCommand : AbstractCommand
 	{
 		// Object data goes through ParametersHelper.ParseObjectParams instead of JsonMapper, so
 		// object lines are parsed by a different mapper than the other lines.
-		ObjectParameters lParser = ParametersHelper.ParseObjectParams( aCommandData );
+		BaseObjectSettingsParameter lParser = ParametersHelper.ParseObjectParams( aCommandData );
 		return new AddObjectCommand( lParser );
 	}
 
 	EditObjectCommand CreateEditObjectCommand( string aCommandData )
 	{
-		ObjectParameters lParser = ParametersHelper.ParseObjectParams( aCommandData );
+		BaseObjectSettingsParameter lParser = ParametersHelper.ParseObjectParams( aCommandData );
 		return new EditObjectCommand( lParser, aCommandData );
 	}
 

@@ -27,7 +27,7 @@ public class SelectObjectCommand : AbstractCommand
         if (mSettings.ID == "0")
         {
             var craneManager = GameObject.FindObjectOfType<EditCraneManager>();
-            if (craneManager.activeCraneComponent == ActiveCraneComponent.None)
+            if (craneManager.activeCraneComponent == EditCraneManager.CraneComponent.NONE)
             {
                 IXTELIXSingleton<A1ABHEventController>.Instance.SelectObjectFromWeb(null);
                 IXTELIXSingleton<A1ABHEventController>.Instance.UpdateObjectDataDisplayPanel(null);
