@@ -1,0 +1,28 @@
+// Stand-in for UnityEngine.Behaviour (Unity engine core): a component that can be enabled and disabled.
+namespace UnityEngine
+{
+    public class Behaviour : Component
+    {
+        internal bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                OnEnabledChanged();
+            }
+        }
+
+        internal virtual void OnEnabledChanged()
+        {
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return m_Enabled && !m_Destroyed && m_GameObject != null && m_GameObject.activeInHierarchy; }
+        }
+    }
+}
