@@ -84,6 +84,12 @@ public class BasicObjectLogic : AbstractObjectLogic
         AddExposeToEditorAndLockAxes();
         RefreshEditorList();
         RecomputeBounds();
+
+        // The dimensions that the settings show are drawn.
+        t_Display.DimensionsContainer.isLengthVisible = ShowX();
+        t_Display.DimensionsContainer.isHeightDepthVisible = ShowY();
+        t_Display.DimensionsContainer.isWidthVisible = ShowZ();
+        t_Display.DrawDimensions(ObjectDataDisplay.HandleType.SCALE);
     }
 
     /// <summary>
