@@ -133,12 +133,6 @@ namespace UnityEngine
             EngineHost.DestroyNow(obj);
         }
 
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (!IsAlive(target)) return;
