@@ -98,22 +98,35 @@ namespace UnityEngine
             return done();
         }
 
-        // For tests: destroys every object (DontDestroyOnLoad ones too), clears scenes, coroutines, time and input;
-        // registered scene builders stay.
+        // A prefab the start gives the program (an inspector field, or a Resources path with RegisterResource): an asset
+        // outside every scene; its scripts don't run (no Awake, Update ...) until Instantiate makes an active copy.
+        // Build it by adding components and children to it.
+        public static GameObject CreatePrefab(string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.Detach();
+            go.m_Scene = null;
+            go.m_IsAsset = true;
+            return go;
+        }
+
+        // Makes Resources.Load(path) find this asset (a prefab from CreatePrefab, a ScriptableObject ...).
+        public static void RegisterResource(string path, Object asset) { Resources.s_Registered[path] = asset; }
+
+        // For tests: destroys every scene object (DontDestroyOnLoad ones too) and ScriptableObject, clears scenes,
+        // coroutines, time and input; registered scene builders, prefabs and resources stay.
         public static void Reset()
         {
             foreach (GameObject go in SceneManager.AllGameObjects())
             {
                 if (go.transform.m_Parent == null) DestroyNow(go);
             }
+            HashSet<Object> kept = new HashSet<Object>(Resources.s_Registered.Values);
             foreach (Object o in Object.LiveObjectsInOrder())
             {
-                if (o is GameObject) DestroyNow(o);
-            }
-            foreach (Object o in Object.LiveObjectsInOrder())
-            {
-                if (o is Component) o.MarkDestroyed();
-                else DestroyNow(o);
+                GameObject go = o as GameObject;
+                if (go != null && !go.IsAsset && go.transform.m_Parent == null) DestroyNow(go);
+                else if (o is ScriptableObject && !kept.Contains(o)) DestroyNow(o);
             }
             s_Behaviours.Clear();
             s_Coroutines.Clear();

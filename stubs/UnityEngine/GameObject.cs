@@ -10,6 +10,7 @@ namespace UnityEngine
         internal readonly List<Component> m_Components = new List<Component>();
         internal Transform m_Transform;
         internal SceneManager.SceneData m_Scene;
+        internal bool m_IsAsset;
         bool m_ActiveSelf = true;
         string m_Tag = "Untagged";
 
@@ -54,7 +55,7 @@ namespace UnityEngine
             {
                 if (m_Destroyed || !m_ActiveSelf) return false;
                 Transform p = m_Transform.m_Parent;
-                return p == null || p.gameObject.activeInHierarchy;
+                return p == null ? !m_IsAsset : p.gameObject.activeInHierarchy;
             }
         }
 
@@ -71,6 +72,17 @@ namespace UnityEngine
         }
 
         public bool CompareTag(string tag) { return m_Tag == tag; }
+
+        // A prefab (EngineHost.CreatePrefab) or part of one: an asset outside every scene, never active itself.
+        internal bool IsAsset
+        {
+            get
+            {
+                Transform t = m_Transform;
+                while (t.m_Parent != null) t = t.m_Parent;
+                return t.gameObject.m_IsAsset;
+            }
+        }
 
         public Scene scene { get { return m_Scene != null ? new Scene(m_Scene.handle) : default(Scene); } }
 

@@ -159,7 +159,9 @@ namespace UnityEngine
             return result;
         }
 
-        internal static List<Object> FindAll(Type type, bool includeInactive)
+        internal static List<Object> FindAll(Type type, bool includeInactive) { return FindAll(type, includeInactive, false); }
+
+        internal static List<Object> FindAll(Type type, bool includeInactive, bool includeAssets)
         {
             List<Object> result = new List<Object>();
             foreach (Object o in LiveObjectsInOrder())
@@ -170,7 +172,7 @@ namespace UnityEngine
                 if (c != null) go = c.gameObject;
                 if (go != null)
                 {
-                    if (go.m_Destroyed) continue;
+                    if (go.m_Destroyed || (!includeAssets && go.IsAsset)) continue;
                     if (!includeInactive && !go.activeInHierarchy) continue;
                 }
                 else if (c != null)

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Resources (Unity engine core): the headless player ships no assets, so loads find nothing
-// (a rendering stand-in may give placeholders through LoadPlaceholder); FindObjectsOfTypeAll lists live objects.
+// except what the start registers (EngineHost.RegisterResource); a rendering stand-in may give placeholders through LoadPlaceholder; FindObjectsOfTypeAll lists live objects.
 using System;
 using System.Collections.Generic;
 
@@ -11,24 +11,51 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
+        // Assets the start registers (EngineHost.RegisterResource), by path without extension.
+        internal static readonly Dictionary<string, Object> s_Registered = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
+
+        static Object Match(Object asset, Type type)
+        {
+            if (!asset) return null;
+            if (type.IsInstanceOfType(asset)) return asset;
+            GameObject go = asset as GameObject;
+            if (go != null && typeof(Component).IsAssignableFrom(type)) return go.GetComponent(type);
+            return null;
+        }
+
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object result = null;
-            LoadPlaceholder(path, systemTypeInstance, ref result);
+            Object asset;
+            if (path != null && s_Registered.TryGetValue(path, out asset)) result = Match(asset, systemTypeInstance);
+            if (result == null) LoadPlaceholder(path, systemTypeInstance, ref result);
             return result;
         }
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        public static Object[] LoadAll(string path) { return new Object[0]; }
-        public static Object[] LoadAll(string path, Type systemTypeInstance) { return new Object[0]; }
-        public static T[] LoadAll<T>(string path) where T : Object { return new T[0]; }
+        public static Object[] LoadAll(string path) { return LoadAll(path, typeof(Object)); }
 
-        public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindAll(type, true).ToArray(); }
+        public static Object[] LoadAll(string path, Type systemTypeInstance)
+        {
+            List<Object> list = new List<Object>();
+            string prefix = string.IsNullOrEmpty(path) ? "" : path.TrimEnd('/') + "/";
+            foreach (KeyValuePair<string, Object> kv in s_Registered)
+            {
+                if (!kv.Key.StartsWith(prefix, StringComparison.OrdinalIgnoreCase) && !string.Equals(kv.Key, path, StringComparison.OrdinalIgnoreCase)) continue;
+                Object found = Match(kv.Value, systemTypeInstance);
+                if (found != null) list.Add(found);
+            }
+            return list.ToArray();
+        }
+
+        public static T[] LoadAll<T>(string path) where T : Object { return Array.ConvertAll(LoadAll(path, typeof(T)), o => (T)o); }
+
+        public static Object[] FindObjectsOfTypeAll(Type type) { return Object.FindAll(type, true, true).ToArray(); }
 
         public static T[] FindObjectsOfTypeAll<T>() where T : Object
         {
-            List<Object> all = Object.FindAll(typeof(T), true);
+            List<Object> all = Object.FindAll(typeof(T), true, true);
             T[] result = new T[all.Count];
             for (int i = 0; i < result.Length; i++) result[i] = (T)all[i];
             return result;

@@ -269,7 +269,8 @@ namespace UnityEngine
             }
             else
             {
-                if (go.m_Scene != null) go.m_Scene.roots.Add(go);
+                if (go.m_Scene == null) SceneManagement.SceneManager.SetSceneOfTree(go, SceneManagement.SceneManager.SceneForNewObjects(), true);
+                go.m_Scene.roots.Add(go);
             }
             if (worldPositionStays)
             {
