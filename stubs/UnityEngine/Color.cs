@@ -147,7 +147,7 @@ namespace UnityEngine
         {
             if (string.IsNullOrEmpty(format)) format = "F3";
             if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            return "RGBA(" + r.ToString(format, formatProvider) + ", " + g.ToString(format, formatProvider) + ", " + b.ToString(format, formatProvider) + ", " + a.ToString(format, formatProvider) + ")";
+            return "RGBA(" + NumberText.Format(r, format, formatProvider) + ", " + NumberText.Format(g, format, formatProvider) + ", " + NumberText.Format(b, format, formatProvider) + ", " + NumberText.Format(a, format, formatProvider) + ")";
         }
     }
 }

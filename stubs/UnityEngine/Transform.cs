@@ -83,7 +83,17 @@ namespace UnityEngine
 
         public Vector3 lossyScale
         {
-            get { return m_Parent == null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale); }
+            get
+            {
+                if (m_Parent == null) return m_LocalScale;
+                // The scale left in the world matrix once the world rotation is taken out (its diagonal).
+                Matrix4x4 m = localToWorldMatrix;
+                Quaternion inverse = Quaternion.Inverse(rotation);
+                Vector3 c0 = inverse * (Vector3)m.GetColumn(0);
+                Vector3 c1 = inverse * (Vector3)m.GetColumn(1);
+                Vector3 c2 = inverse * (Vector3)m.GetColumn(2);
+                return new Vector3(c0.x, c1.y, c2.z);
+            }
         }
 
         public Vector3 right

@@ -97,7 +97,7 @@ namespace UnityEngine
         {
             if (string.IsNullOrEmpty(format)) format = "F2";
             if (formatProvider == null) formatProvider = CultureInfo.InvariantCulture.NumberFormat;
-            return "(" + x.ToString(format, formatProvider) + ", " + y.ToString(format, formatProvider) + ", " + z.ToString(format, formatProvider) + ", " + w.ToString(format, formatProvider) + ")";
+            return "(" + NumberText.Format(x, format, formatProvider) + ", " + NumberText.Format(y, format, formatProvider) + ", " + NumberText.Format(z, format, formatProvider) + ", " + NumberText.Format(w, format, formatProvider) + ")";
         }
     }
 }
