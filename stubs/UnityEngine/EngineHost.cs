@@ -55,10 +55,13 @@ namespace UnityEngine
                 Time.BeginFrame();
                 SceneManager.ProcessPending();
                 CallStarts();
-                Time.s_InFixedUpdate = true;
-                CallAll("FixedUpdate");
-                Time.s_InFixedUpdate = false;
-                ResumeCoroutines(Phase.Fixed);
+                if (Time.timeScale > 0f)
+                {
+                    Time.s_InFixedUpdate = true;
+                    CallAll("FixedUpdate");
+                    Time.s_InFixedUpdate = false;
+                    ResumeCoroutines(Phase.Fixed);
+                }
                 CallAll("Update");
                 PollOperations();
                 RunInvokes();

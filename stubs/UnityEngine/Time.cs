@@ -21,7 +21,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
-        public static float deltaTime { get { return s_InFixedUpdate ? fixedDeltaTime * timeScale : EngineHost.FrameDelta * timeScale; } }
+        public static float deltaTime { get { return s_InFixedUpdate ? fixedDeltaTime : EngineHost.FrameDelta * timeScale; } }
         public static float unscaledDeltaTime { get { return EngineHost.FrameDelta; } }
         public static float smoothDeltaTime { get { return deltaTime; } }
         public static bool inFixedTimeStep { get { return s_InFixedUpdate; } }
