@@ -1,0 +1,18 @@
+// Stand-in for Sirenix.Utilities.LinqExtensions (Odin Inspector asset): ForEach over any sequence.
+using System;
+using System.Collections.Generic;
+
+namespace Sirenix.Utilities
+{
+    public static class LinqExtensions
+    {
+        public static IEnumerable<T> ForEach<T>(this IEnumerable<T> source, Action<T> action)
+        {
+            foreach (T item in source)
+            {
+                action(item);
+            }
+            return source;
+        }
+    }
+}
