@@ -133,12 +133,6 @@ namespace UnityEngine
             EngineHost.DestroyNow(obj);
         }
 
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
-
-        [Obsolete("use Object.Destroy instead.")]
-        public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
-
         public static void DontDestroyOnLoad(Object target)
         {
             if (!IsAlive(target)) return;
@@ -165,7 +159,9 @@ namespace UnityEngine
             return result;
         }
 
-        internal static List<Object> FindAll(Type type, bool includeInactive)
+        internal static List<Object> FindAll(Type type, bool includeInactive) { return FindAll(type, includeInactive, false); }
+
+        internal static List<Object> FindAll(Type type, bool includeInactive, bool includeAssets)
         {
             List<Object> result = new List<Object>();
             foreach (Object o in LiveObjectsInOrder())
@@ -176,7 +172,7 @@ namespace UnityEngine
                 if (c != null) go = c.gameObject;
                 if (go != null)
                 {
-                    if (go.m_Destroyed) continue;
+                    if (go.m_Destroyed || (!includeAssets && go.IsAsset)) continue;
                     if (!includeInactive && !go.activeInHierarchy) continue;
                 }
                 else if (c != null)
