@@ -1,4 +1,4 @@
-using InputUtils;
+using TalraRix.Utilities;
 using UnityEngine;
 using UnityEngine.UI;
 using TalraRix.Json;

@@ -4,7 +4,7 @@ using System.Linq;
 using UnityEngine.SceneManagement;
 using TalraRix.PLE.Web;
 using TalraRix.Flags;
-using static TalraRix.LiftPlanInfo;
+using static LiftPlanInfo;
 
 public class LiftPlanInfoIO : LiftPlanIO
 {

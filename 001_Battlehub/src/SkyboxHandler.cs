@@ -55,7 +55,7 @@ public class SkyboxHandler : IXTELIXSingleton<SkyboxHandler>
     /// <summary>
     /// Sets the sky from a command: the image at URL when one is given, else sky number Sky.
     /// </summary>
-    public void LoadSkybox(SkyboxParameter aParam)
+    internal void LoadSkybox(SkyboxParameter aParam)
     {
         if (aParam == null)
         {

@@ -1,8 +1,8 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using InputUtils;
-using GlobalSettings;
+using TalraRix.Utilities;
+using static GlobalSettings;
 
 namespace GalraTix
 {

@@ -5,7 +5,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Nova;
-using InputUtils;
+using TalraRix.Utilities;
 using UnityEngine.InputSystem.UI;
 using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.LowLevel;

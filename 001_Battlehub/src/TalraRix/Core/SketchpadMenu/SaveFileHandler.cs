@@ -1,0 +1,9 @@
+namespace TalraRix.Core.SketchpadMenu
+{
+    /// <summary>
+    /// Named by the files' using static directives; they call none of its members.
+    /// </summary>
+    public static class SaveFileHandler
+    {
+    }
+}
