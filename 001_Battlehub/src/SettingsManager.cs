@@ -107,9 +107,9 @@ public class SettingsManager : IXTELIXSingleton<SettingsManager>
 
     /// <summary>
     /// The crane display settings (such as ShowLoadChartRadius) are part of the settings: the
-    /// fields the parameter carries are written into the current settings.
+    /// fields the crane display parameter carries are written into the current settings.
     /// </summary>
-    public void SetCraneDisplaySettings(CraneDisplaySettingsParameter aDisplaySettings)
+    public void SetCraneDisplaySettings(AbstractParameter aDisplaySettings)
     {
         if (aDisplaySettings == null)
         {
