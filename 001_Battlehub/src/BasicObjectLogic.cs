@@ -385,26 +385,6 @@ public class BasicObjectLogic : AbstractObjectLogic
         IXTELIXSingleton<DuplicateManager>.Instance.DuplicateObject(GetComponent<ObjectDataDisplay>(), (DuplicateManager.DuplicateDir)aDirection, aCopies, aSpacing);
     }
 
-    protected override void OnEnable()
-    {
-        base.OnEnable();
-    }
-
-    protected override void OnDisable()
-    {
-        base.OnDisable();
-    }
-
-    protected override void Start()
-    {
-        base.Start();
-    }
-
-    protected virtual void OnDestroy()
-    {
-        ObjectDestroyed();
-    }
-
     #endregion
 
     #region Values for the panels (feet)

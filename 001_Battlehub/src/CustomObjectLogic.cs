@@ -14,7 +14,7 @@ public class CustomObjectLogic : BasicObjectLogic
 
     protected CustomSettingsParameter customSettings;
 
-    private void Awake()
+    protected void Awake()
     {
         customObjectDefaultScale = transform.localScale;
     }

@@ -50,6 +50,15 @@ public static class ExtensionMethods
     }
 
     /// <summary>
+    /// Feet to metres as MathUtil.ConvertToMeters: the feet are trimmed to 2 decimals first
+    /// unless aTrim is false.
+    /// </summary>
+    public static float ConvertToMeters(this float aFeet, bool aTrim = true)
+    {
+        return MathUtil.ConvertToMeters(aFeet, aTrim);
+    }
+
+    /// <summary>
     /// Metres to feet, trimmed to 2 decimals unless aTrim is false.
     /// </summary>
     public static float ToFeet(this float aMeters, bool aTrim = true)
@@ -249,6 +258,11 @@ public static class ExtensionMethods
     public static float Round(this float aValue, int aDecimals)
     {
         return aValue.Trim(aDecimals);
+    }
+
+    public static bool NearlyEqual(this float aA, float aB, float aEpsilon = 0.0001f)
+    {
+        return MathUtil.NearlyEqual(aA, aB, aEpsilon);
     }
 
     /// <summary>
