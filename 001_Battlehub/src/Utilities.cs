@@ -21,7 +21,7 @@ public static class Utilities
     /// </summary>
     public enum LevelObjTypes
     {
-        baseComp = CraneLevel.BASE
+        baseComp = (int)CraneLevel.BASE
     }
 
     public static bool appIsQuitting;

@@ -6,9 +6,9 @@ namespace TalraRix.Flags
     /// </summary>
     public enum JobsiteComplexTypes
     {
-        Building = ComplexShapeSubTypes.ConstrBuilding,
-        Beam = ComplexShapeSubTypes.Beam,
-        LatticeSection = ComplexShapeSubTypes.LatticeSection,
-        TiltUpPanel = ComplexShapeSubTypes.TiltUpPanel
+        Building = (int)ComplexShapeSubTypes.ConstrBuilding,
+        Beam = (int)ComplexShapeSubTypes.Beam,
+        LatticeSection = (int)ComplexShapeSubTypes.LatticeSection,
+        TiltUpPanel = (int)ComplexShapeSubTypes.TiltUpPanel
     }
 }
