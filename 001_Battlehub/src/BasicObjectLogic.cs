@@ -170,8 +170,8 @@ public class BasicObjectLogic : AbstractObjectLogic
     }
 
     /// <summary>
-    /// Lets the editor's handles move the object; obstruction objects keep their height (y) and
-    /// turn only about y.
+    /// Lets the editor's handles select and move the object; the kinds of objects lock the axes
+    /// they keep.
     /// </summary>
     public virtual void AddExposeToEditorAndLockAxes()
     {
@@ -191,9 +191,6 @@ public class BasicObjectLogic : AbstractObjectLogic
                 lockAxes = gameObject.AddComponent<LockAxes>();
             }
         }
-        lockAxes.PositionY = true;
-        lockAxes.RotationX = true;
-        lockAxes.RotationZ = true;
     }
 
     #endregion

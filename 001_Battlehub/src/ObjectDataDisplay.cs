@@ -56,7 +56,10 @@ public class ObjectDataDisplay : MonoBehaviour
 
     private void OnDestroy()
     {
-        DimensionsContainer.DestroyContainer();
+        if (DimensionsContainer.w1MeasurementDisplay != null)
+        {
+            DimensionsContainer.DestroyContainer();
+        }
     }
 
     /// <summary>
@@ -108,7 +111,11 @@ public class ObjectDataDisplay : MonoBehaviour
         PlaceLine(DimensionsContainer.h4MeasurementDisplay, new Vector3(t_Max.x, t_Min.y, t_Min.z), new Vector3(t_Max.x, t_Max.y, t_Min.z));
 
         SetVisibleDimensionsAndDirection();
-        DimensionsContainer.UpdateContainerState(gameObject);
+        // Without lines there is no container to show or hide.
+        if (DimensionsContainer.w1MeasurementDisplay != null)
+        {
+            DimensionsContainer.UpdateContainerState(gameObject);
+        }
     }
 
     /// <summary>
@@ -116,7 +123,8 @@ public class ObjectDataDisplay : MonoBehaviour
     /// </summary>
     public void SetVisibleDimensionsAndDirection()
     {
-        Camera t_Camera = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera;
+        IXTELIXSceneManager t_SceneManager = FindObjectOfType<IXTELIXSceneManager>();
+        Camera t_Camera = t_SceneManager != null ? t_SceneManager.SceneCamera : null;
         if (t_Camera != null)
         {
             Vector3 t_ToCamera = t_Camera.transform.position - transform.position;
