@@ -106,7 +106,8 @@ public static class GlobalSettings
     /// </summary>
     public static void HideSceneWindow(bool aHide)
     {
-        RuntimeWindow t_SceneWindow = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneWindow;
+        IXTELIXSceneManager t_SceneManager = UnityEngine.Object.FindObjectOfType<IXTELIXSceneManager>();
+        RuntimeWindow t_SceneWindow = t_SceneManager != null ? t_SceneManager.SceneWindow : null;
         if (t_SceneWindow != null)
         {
             t_SceneWindow.gameObject.SetActive(!aHide);

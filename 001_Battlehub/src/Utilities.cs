@@ -661,7 +661,7 @@ public static class Utilities
     /// </summary>
     public static void ApplyColors(GameObject aRoot = null)
     {
-        IXTELIXSceneManager t_SceneManager = IXTELIXSingleton<IXTELIXSceneManager>.Instance;
+        IXTELIXSceneManager t_SceneManager = UnityEngine.Object.FindObjectOfType<IXTELIXSceneManager>();
         if (t_SceneManager != null && t_SceneManager.RTEAppearance != null)
         {
             t_SceneManager.RTEAppearance.ApplyColors();
