@@ -113,7 +113,7 @@ public static class BHPropertyUtil
     /// The lookup waits one frame, so the dropdown must exist by then; if the transform was
     /// destroyed meanwhile, nothing is attached.
     /// </summary>
-    public static void OnEndEditListenerToEnumField(Transform trans, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToEnumField(this Transform trans, System.Action _action, bool recordAction = false)
     {
         IXTELIXSingleton<FunctionDelayer>.Instance.DelayFunctionOneFrame(() =>
         {
@@ -148,7 +148,7 @@ public static class BHPropertyUtil
     /// recordAction with no server attaches the record listener twice, once before and once after
     /// the edit handler, so BeginRecordTransform is queued twice per edit.
     /// </summary>
-    public static void OnEndEditListenerToIF(Transform trans, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToIF(this Transform trans, System.Action _action, bool recordAction = false)
     {
         UnityAction<string> _updateAction = (a) =>
         {
@@ -225,7 +225,7 @@ public static class BHPropertyUtil
     /// recordAction is accepted but not used here; every value change, not only end of edit, queues
     /// the action.
     /// </summary>
-    public static void OnEndEditListenerToToggle(Transform trans, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToToggle(this Transform trans, System.Action _action, bool recordAction = false)
     {
         UnityAction<bool> _updateAction = (a) =>
         {
@@ -277,7 +277,7 @@ public static class BHPropertyUtil
     /// Only the first control type found is toggled, checked as input field, then toggle, then
     /// dropdown; a transform holding several leaves the others as they were.
     /// </summary>
-    public static void EnableField(Transform trans,bool _value)
+    public static void EnableField(this Transform trans,bool _value)
     {
         TMP_InputField inputField = trans.GetComponentInChildren<TMP_InputField>();
         if (inputField != null)
@@ -421,7 +421,7 @@ public static class BHPropertyUtil
     /// Each editor's GameObject name must match a public property name on the panel's concrete
     /// type; inactive editors are included.
     /// </summary>
-    public static void CreateAllProperties(PanelManager panel)
+    public static void CreateAllProperties(this PanelManager panel)
     {
         PropertyEditor[] _props = panel.GetComponentsInChildren<PropertyEditor>(true);
 
