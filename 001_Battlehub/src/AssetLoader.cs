@@ -8,7 +8,6 @@ using UnityEngine;
 using UnityEngine.Networking;
 
 #region Delegate y Eventos
-public delegate void AssetLoaderEvent(string url, AssetBundle bundle);
 
 #endregion
 

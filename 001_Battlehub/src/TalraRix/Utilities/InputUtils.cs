@@ -49,7 +49,7 @@ namespace TalraRix.Utilities
         }
 
         /// <summary>
-        /// 0 is the left button, 1 the right and 2 the middle one, as in the old Input calls.
+        /// 0 is the left button and 1 the right one, as in the old Input calls.
         /// </summary>
         private static ButtonControl MouseButton(int aButton)
         {
@@ -63,8 +63,6 @@ namespace TalraRix.Utilities
                     return Mouse.current.leftButton;
                 case 1:
                     return Mouse.current.rightButton;
-                case 2:
-                    return Mouse.current.middleButton;
                 default:
                     return null;
             }
