@@ -93,6 +93,10 @@ public partial class CRPP_Rigging
             float legHeight, legLength, legAngle, lowerHeight, lowerLength, lowerAngle;
             // pointX2 and pointZ2 are only used by the two-block variants (X2 and Z2) below.
             float pointX, spacingX, pointZ, spacingZ, pointX2, pointZ2;
+            // The sizing below counts the legs from 1 (Leg[1] is the hook), while the leg chain
+            // counts them from 0, so it works on a copy shifted by one.
+            CRPP_RiggingLeg[] Leg = new CRPP_RiggingLeg[this.Leg.Length + 1];
+            Array.Copy(this.Leg, 0, Leg, 1, this.Leg.Length);
 
             // Calculate slings, depending on rigging type.
             string error = "";
@@ -196,7 +200,7 @@ public partial class CRPP_Rigging
                         // size, Leg[3]'s total length and the lower leg height. This must come
                         // after the leg heights above have been written back.
                         var pp2 = PickPointZ/2;
-                        var height = Leg1Height + SpreaderUpperHoleY + SpreaderDepth + SpreaderLowerHoleY + Leg[3].TotalLength + Leg2Height;
+                        var height = Leg1Height + SpreaderUpperHoleY + SpreaderDepth + SpreaderLowerHoleY + Leg[3].get_TotalLength(true) + Leg2Height;
                         Slant = GetSlant(pp2, height);
                     }
                     break;
@@ -217,7 +221,7 @@ public partial class CRPP_Rigging
                     Leg[4].SetPrimaryObjectSize(Leg2Length);
                     {
                         var pp2 = PickPointZ/2;
-                        var height = Leg1Height + SpreaderUpperHoleY + SpreaderDepth + SpreaderLowerHoleY + Leg[3].TotalLength + Leg2Height;
+                        var height = Leg1Height + SpreaderUpperHoleY + SpreaderDepth + SpreaderLowerHoleY + Leg[3].get_TotalLength(true) + Leg2Height;
                         Slant = GetSlant(pp2, height);
                     }
                     break;
@@ -252,7 +256,7 @@ public partial class CRPP_Rigging
                         // to the Z pick points. For example, (4 - 2) / 2 = 1. Its height stack
                         // starts at leg 2, below the first spreader.
                         var pp2 = (PickPointZ - SpreaderLowerHoleSpacing)/2f;
-                        var height = Leg2Height + Spreader2UpperHoleY + Spreader2Depth + Spreader2LowerHoleY + Leg[5].TotalLength + Leg3Height;
+                        var height = Leg2Height + Spreader2UpperHoleY + Spreader2Depth + Spreader2LowerHoleY + Leg[5].get_TotalLength(true) + Leg3Height;
                         Slant = GetSlant(pp2, height);
                     }
                     break;
@@ -622,7 +626,7 @@ public partial class CRPP_Rigging
                         // The height passed to X1b is the drop to the spreader's lower holes,
                         // without leg 2's height. Leg[4] is sized from Leg2Length before that leg
                         // is solved.
-                        var height = Leg1Height + SpreaderUpperHoleY + SpreaderDepth + SpreaderLowerHoleY + Leg[3].TotalLength;
+                        var height = Leg1Height + SpreaderUpperHoleY + SpreaderDepth + SpreaderLowerHoleY + Leg[3].get_TotalLength(true);
                         legHeight = Leg2Height; legLength = Leg2Length; legAngle = Leg2Angle;
                         lowerHeight = Leg3Height; lowerLength = Leg3Length; lowerAngle = Leg3Angle;
                         var slant = Slant;

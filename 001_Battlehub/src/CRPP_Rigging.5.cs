@@ -734,7 +734,7 @@ public partial class CRPP_Rigging
       SB.AppendLine(strLead + "^^^ Load");
       Load.Save(ref SB, strLead + " ");
 
-      tf(ref SB, ref strLead);
+      SaveRiggingLegs(ref SB, ref strLead);
     }
     catch (Exception Ex)
     {

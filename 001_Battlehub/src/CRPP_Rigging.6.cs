@@ -1,12 +1,11 @@
 using TalraRix.Scripts._02_Game;
-using TalraRix.Scripts._03_Scripts.CodeConverters;
+using _03_Scripts.CodeConverters;
 using Rigging;
 using System;
 using System.Linq;
 using System.Text;
 using UnityEngine;
 using static CRPP_Rigging;
-using static CRPP_Rigging_HistoryItem;
 
 public partial class CRPP_Rigging
 {
@@ -206,7 +205,7 @@ public partial class CRPP_Rigging
                 {
                     // A version or file-number line marks the end of this rigging's section. Its
                     // text goes into strRetVal, which is what this method returns to the caller.
-                    if (GetVerNum(S, ref strRetVal) || GetFileNum(S, ref strRetVal))
+                    if (IsEndMarker(S, ref strRetVal) || IsSectionMarker(S, ref strRetVal))
                     {
                         done = true;
                         break;
@@ -216,20 +215,20 @@ public partial class CRPP_Rigging
                     // nNumLines, which the leg loaders use as the size of their block.
                     if (S.Left(3) == "^^^")
                     {
-                        recordType = GetObjType(S, ref nNumLines);
+                        recordType = GetSectionKeyword(S, ref nNumLines);
                         if (recordType == "LOAD")
                         {
-                            if (!BuildRiggingLoad(out S, ref sVar, ref sVal, ref sLines, ref LineNumber))
+                            if (!LoadLoadSection(out S, ref sVar, ref sVal, ref sLines, ref LineNumber))
                                 break;
                         }
                         else if (recordType == "RIGGINGLEG")
                         {
-                            if (!LoadLeg(nNumLines, out S, ref sLines, ref LineNumber))
+                            if (!LoadLegSection(nNumLines, out S, ref sLines, ref LineNumber))
                                 break;
                         }
                         else if (recordType == "CUSTOMRIGGINGLEG")
                         {
-                            if (!LoadCustomLeg(nNumLines, out S, ref sLines, ref LineNumber))
+                            if (!LoadCustomLegSection(nNumLines, out S, ref sLines, ref LineNumber))
                                 break;
                         }
                         else

@@ -292,8 +292,8 @@ public partial class CRPP_Rigging
 
         foreach (CRPP_RiggingLeg RigLeg in Leg)
         {
-            ReDimCustomLeg(CustomLeg.Length + 1);
-            CustomLeg[CustomLeg.Length - 1].Angle = RigLeg.Angle;
+            Array.Resize(ref CustomLeg, CustomLeg.Length + 1);
+            CustomLeg[CustomLeg.Length - 1] = new CRPP_RiggingLeg { Angle = RigLeg.Angle };
         }
 
         // From here on, Leg[0..2] are rebuilt as hook, sling and load, so exactly three RiggingLeg
@@ -322,16 +322,15 @@ public partial class CRPP_Rigging
             J += LayerHeader.LayerObjects.Count;
         }
 
-        // The new array holds only nulls. Any entry saved below must be filled before Save is
-        // called on it.
-        CustomLeg = new CRPP_RiggingLeg[J];
+        // The legs made above are kept; slots past them are saved as empty legs.
+        Array.Resize(ref CustomLeg, (int)J);
         long sh = CustomLeg.Length;
         // The loop starts at index 1, so CustomLeg[0] is never written. When J is 0 or 1 the loop
         // body does not run.
         for (I = 1; I <= sh - 1; I++)
         {
             SB.AppendLine(strLead + "^^^ CustomRiggingLeg_" + (I + 1).ToString());
-            CustomLeg[I].Save(ref SB, strLead + " ", true);
+            (CustomLeg[I] ?? new CRPP_RiggingLeg()).Save(ref SB, strLead + " ", true);
         }
     }
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using Battlehub.RTEditor;
-using Shapes;
 using UnityEngine;
 
 public partial class CRPP_Rigging
@@ -542,13 +541,12 @@ public partial class CRPP_Rigging
         {
             float num = 0.0f;
             int index = LegNum;
-            // Leg 0 is never summed here; leg numbers start at 1 and the loop runs to NumLegs
-            // inclusive, so Leg must hold at least NumLegs + 1 entries.
+            // Leg numbers start at 1 (the hook) and are held in Leg from index 0.
             if (index < 1)
                 index = 1;
             int length1 = this.NumLegs;
-            for (int index1 = index; index1 <= length1; ++index1)
-                num += this.Leg[index1].get_TotalWeight(index1 == 1);
+            for (int index1 = index - 1; index1 < length1; ++index1)
+                num += this.Leg[index1].get_TotalWeight(index1 == 0);
             int length2 = this.CustomLeg.Length;
             // Custom legs start at index 1, matching GetCurLeg where index 0 means none, and are
             // always added whatever LegNum is.

@@ -284,9 +284,8 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
     if (LoadLogic.ObjectMode != PossibleShapes.TiltUpPanel)
     {
-      // Both variables take the y component of the rotation quaternion, not an angle in degrees.
-      CurrentRigging.Load.SetVariable("loadrotation", Load.transform.rotation.y.ToString(), Color.clear);
-      CurrentRigging.Load.SetVariable("loadangle", Load.transform.rotation.y.ToString(), Color.clear);
+      CurrentRigging.Load.SetVariable("loadrotation", Load.transform.eulerAngles.y.ToString(), Color.clear);
+      CurrentRigging.Load.SetVariable("loadangle", Load.transform.eulerAngles.y.ToString(), Color.clear);
       CurrentRigging.Load.SetVariable("x", initialLoadPosRaw.x.ToString(), Color.clear);
       CurrentRigging.Load.SetVariable("y", initialLoadPosRaw.y.ToString(), Color.clear);
       CurrentRigging.Load.SetVariable("z", initialLoadPosRaw.z.ToString(), Color.clear); 

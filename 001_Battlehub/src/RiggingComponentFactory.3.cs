@@ -55,10 +55,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 float halfX = .5f * pickPointX;
                 GameObject[] threeSlingSnapPointsTemp = Enumerable.Range(0, 3).Select(x => new GameObject()).ToArray();
                 threeSlingSnapPointsTemp[0].transform.position = new Vector3(GetLoadTopCenter.x - pickPointX, GetLoadTopCenter.y, GetLoadTopCenter.z);
-                // With pickPointX = 3 m, the three points sit at x offset -3 with z 0, and at x
-                // offset +1.5 with z +3 and z -3, all measured from the load top center.
-                threeSlingSnapPointsTemp[1].transform.position = new Vector3(GetLoadTopCenter.x + halfX, GetLoadTopCenter.y, GetLoadTopCenter.z + pickPointX);
-                threeSlingSnapPointsTemp[2].transform.position = new Vector3(GetLoadTopCenter.x + halfX, GetLoadTopCenter.y, GetLoadTopCenter.z - pickPointX);
+                // The three points lie 120 degrees apart on a circle of radius pickPointX round
+                // the load top center: x offset -3 with z 0, and x offset +1.5 with z ±2.6 for 3 m.
+                threeSlingSnapPointsTemp[1].transform.position = new Vector3(GetLoadTopCenter.x + halfX, GetLoadTopCenter.y, GetLoadTopCenter.z + pickPointX * Mathf.Sin(60f * Mathf.Deg2Rad));
+                threeSlingSnapPointsTemp[2].transform.position = new Vector3(GetLoadTopCenter.x + halfX, GetLoadTopCenter.y, GetLoadTopCenter.z - pickPointX * Mathf.Sin(60f * Mathf.Deg2Rad));
                 SlingLogic[] threeSlings = LayerConnector(3, new[] { Hook.GetComponentInChildren<RollBlockLogic>().SnapSphere.transform }, threeSlingSnapPointsTemp.Select(e => e.transform).ToArray(), Load);
                 foreach (var sling in threeSlings)
                 {

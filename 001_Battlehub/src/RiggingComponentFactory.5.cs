@@ -10,19 +10,9 @@ using UnityEngine;
 /// One thing to keep in mind is that this needs to set the spreaderbar's values when creating it or when loading it in. 
 /// The serialized version of this rigging is passed to this class from the RiggingController, 
 /// </summary>
-public class RiggingComponentFactory : IXTELIXSingleton<RiggingComponentFactory>
+public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponentFactory>
 {
     #region Properties
-    public GameObject Load { get; set; }
-    public GameObject Hook { get; set; }
-    /// <summary>
-    /// Top of the load is the picking object's centre raised by half its Y scale. For example, a
-    /// centre at y = 1 with scale y = 4 gives a top at y = 3. This only holds while that object's
-    /// mesh is one unit tall before scaling.
-    /// </summary>
-    private Vector3 GetLoadTopCenter => Load.GetComponentInChildren<DragPickingLogic>().transform.position + Vector3.up * (Load.GetComponentInChildren<DragPickingLogic>().transform.localScale.y / 2);
-    public LoadingPanel loadingPanel;
-    public int PartsOfLine;
 
     #endregion
     public void CreateCustomRigging(RiggingInfoIO currentRigging)

@@ -276,8 +276,8 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
         SpreaderbarLogic upperSpreader;
         upperSpreaderZ = CreateSpreaderAttachedToHook(currentRigging, out hookPos, out upperSpreader);
 
-        lowerSpreaders = new SpreaderbarLogic[]{Spreader(canRotateUpper: true,
-                              canRotateLower: false,
+        lowerSpreaders = new SpreaderbarLogic[]{Spreader(doNotCreateHook: true,
+                              useSmallFactor: false,
                               true,
                               currentRigging.Spreader2Length,
                               currentRigging.Spreader2Width,
@@ -288,8 +288,8 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
                               currentRigging.Spreader2LowerHoleSpacing,
                               currentRigging.Spreader2UpperHoleY,
                               currentRigging.Spreader2LowerHoleY),
-            Spreader(canRotateUpper: true,
-                              canRotateLower: false,
+            Spreader(doNotCreateHook: true,
+                              useSmallFactor: false,
                               true,
                               currentRigging.Spreader2Length,
                               currentRigging.Spreader2Width,

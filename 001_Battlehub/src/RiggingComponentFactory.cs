@@ -466,10 +466,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         t_tempGameObject.transform.position = t_loadSnapPoint.transform.position;
         t_tempGameObject.transform.localEulerAngles = t_loadSnapPoint.transform.localEulerAngles;
         t_tempGameObject.transform.Rotate(Vector3.up, 0);
-        // The first point moves a full pick distance along negative local X. The other two move
-        // the same distance forward at plus and minus 60 degrees, so all three lie on a circle of
-        // that radius.
-        t_tempGameObject.transform.Translate((t_pickPointDistance * -1), 0, 0);
+        // The first point moves a full pick distance along negative local Z. The other two move
+        // the same distance forward at plus and minus 60 degrees, so all three lie 120 degrees
+        // apart on a circle of that radius.
+        t_tempGameObject.transform.Translate(0, 0, (t_pickPointDistance * -1));
         t_loadSnapPoint.transform.position = t_tempGameObject.transform.position;
 
         t_tempGameObject.transform.SetParent(t_loadSnapPoint2.transform.parent);

@@ -2,12 +2,6 @@ using System;
 
 using UnityEngine;
 
-using static PluginMaster.CRPPSettings;
-
-using Scrpt;
-using PluginMaster;
-
-namespace PluginMaster {
 public partial class CRPP_Rigging  {
 
         public void SetType(RigType Type) {
@@ -1106,5 +1100,4 @@ public partial class CRPP_Rigging  {
 
         }
     }
-}
 }

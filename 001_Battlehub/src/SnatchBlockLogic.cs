@@ -1,0 +1,238 @@
+using System.Collections.Generic;
+using Battlehub.RTCommon;
+using Rigging;
+using UnityEngine;
+
+/// <summary>
+/// A snatch block: a sheave of Diameter in a block Size high (metres). snapPoints[2] is the eye on
+/// top, Size/2 above the sheave centre; snapPoints[0] and [1] are where the sling leaves the sheave
+/// on either side, Diameter/2 from the centre along the block's x. An original block drives its
+/// mirrored copies.
+/// </summary>
+[System.Serializable]
+public class SnatchBlockLogic : BaseLogic
+{
+    #region Variables
+
+    private GameObject m_body;
+    private Color m_currentColor = new Color(0.1f, 0.3f, 0.8f);
+    private readonly Color m_selectedColor = new Color(1f, 0.6f, 0f);
+    private InputAxis m_mirrorAxis = InputAxis.None;
+
+    public List<GameObject> snapPoints = new List<GameObject>();
+
+    #endregion Variables
+
+    #region Properties
+
+    public float Size { get; set; } = 0.457f;
+    public float Diameter { get; set; } = 0.305f;
+
+    public bool IsOriginal { get; set; }
+    public GameObject OriginalSnatchblock { get; set; }
+    public GameObject MMirrorXObject { get; set; }
+    public GameObject MMirrorZObject { get; set; }
+    public GameObject MMirrorXZObject { get; set; }
+
+    public Color CurrentColor
+    {
+        get { return m_currentColor; }
+        set
+        {
+            m_currentColor = value;
+            SetColor(value);
+        }
+    }
+
+    #endregion Properties
+
+    public new void Init()
+    {
+        base.Init();
+        LayerDescription = LayerType.SNATCH_BLOCK;
+        ObjectDescription = "Snatch Block";
+        MyDisplayName = "Snatch Block";
+        IsOriginal = true;
+    }
+
+    /// <summary>
+    /// Builds the block at its current Size and Diameter; a mirror copy is no original.
+    /// </summary>
+    public void CreateSnatchblock(bool isMirror)
+    {
+        Init();
+        IsOriginal = !isMirror;
+        if (m_body == null)
+        {
+            m_body = GameObject.CreatePrimitive(PrimitiveType.Cylinder);
+            m_body.name = "SnatchBlockBody";
+            m_body.transform.SetParent(transform);
+            m_body.transform.localPosition = Vector3.zero;
+            m_body.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
+        }
+        SetColor(m_currentColor);
+        UpdateSnapPoints();
+    }
+
+    /// <summary>
+    /// Builds the block from a plan's size and diameter, given in feet or metres as the plan's
+    /// units are.
+    /// </summary>
+    public void CreateSnatchblockFromFile(float size, float diameter, bool isMirror)
+    {
+        Size = MathUtil.ConvertToMeters(size);
+        Diameter = MathUtil.ConvertToMeters(diameter);
+        CreateSnatchblock(isMirror);
+    }
+
+    /// <summary>
+    /// Places the sheave body and the three snap points for the current Size and Diameter.
+    /// </summary>
+    public void UpdateSnapPoints()
+    {
+        while (snapPoints.Count < 3)
+        {
+            GameObject sp = new GameObject("SnatchSnapPoint" + snapPoints.Count);
+            sp.transform.SetParent(transform);
+            snapPoints.Add(sp);
+        }
+        snapPoints[0].transform.localPosition = new Vector3(Diameter / 2f, 0, 0);
+        snapPoints[1].transform.localPosition = new Vector3(-Diameter / 2f, 0, 0);
+        snapPoints[2].transform.localPosition = new Vector3(0, Size / 2f, 0);
+        if (m_body != null)
+        {
+            m_body.transform.localScale = new Vector3(Diameter, Size / 8f, Diameter);
+        }
+    }
+
+    #region Colors
+
+    public void SetNormalColors()
+    {
+        SetColor(m_currentColor);
+    }
+
+    public void SetSelectedColors()
+    {
+        SetColor(m_selectedColor);
+    }
+
+    private void SetColor(Color c)
+    {
+        MeshRenderer mr = m_body != null ? m_body.GetComponent<MeshRenderer>() : GetComponent<MeshRenderer>();
+        if (mr != null && mr.material != null)
+            mr.material.color = c;
+    }
+
+    public void UnselectAllMyMirrors()
+    {
+        foreach (SnatchBlockLogic mirror in Mirrors())
+            mirror.SetNormalColors();
+    }
+
+    #endregion Colors
+
+    #region Mirrors
+
+    private IEnumerable<SnatchBlockLogic> Mirrors()
+    {
+        foreach (GameObject go in new[] { MMirrorXObject, MMirrorZObject, MMirrorXZObject })
+        {
+            if (go != null && go.GetComponent<SnatchBlockLogic>() != null)
+                yield return go.GetComponent<SnatchBlockLogic>();
+        }
+    }
+
+    /// <summary>
+    /// Makes this copy the mirror of original on axis (Y stands for the XZ mirror).
+    /// </summary>
+    public void PostCopyInit(InputAxis axis, GameObject original)
+    {
+        SnatchBlockLogic orig = original.GetComponent<SnatchBlockLogic>();
+        base.Init();
+        LayerDescription = LayerType.SNATCH_BLOCK;
+        ObjectDescription = "Snatch Block";
+        IsOriginal = false;
+        OriginalSnatchblock = original;
+        m_mirrorAxis = axis;
+        MyDisplayName = orig.MyDisplayName;
+        RelativeToObj = orig.RelativeToObj;
+        m_currentColor = orig.m_currentColor;
+        MMirrorXObject = MMirrorZObject = MMirrorXZObject = null;
+        CopySize(orig);
+        CopyPlace(orig);
+    }
+
+    private void CopySize(SnatchBlockLogic orig)
+    {
+        Size = orig.Size;
+        Diameter = orig.Diameter;
+        Weight = orig.Weight;
+        Capacity = orig.Capacity;
+        UpdateSnapPoints();
+    }
+
+    private void CopyPlace(SnatchBlockLogic orig)
+    {
+        Transform center = orig.RelativeToObj != null ? orig.RelativeToObj.transform : (orig.Load != null ? orig.Load.transform : null);
+        bool flipX = m_mirrorAxis != InputAxis.Z;
+        bool flipZ = m_mirrorAxis != InputAxis.X;
+        Vector3 local = center != null ? center.InverseTransformPoint(orig.transform.position) : orig.transform.position;
+        local = new Vector3(flipX ? -local.x : local.x, local.y, flipZ ? -local.z : local.z);
+        transform.position = center != null ? center.TransformPoint(local) : local;
+
+        Vector3 e = orig.transform.eulerAngles;
+        transform.eulerAngles = m_mirrorAxis == InputAxis.Y ? new Vector3(e.x, e.y + 180f, e.z)
+            : (m_mirrorAxis == InputAxis.X ? new Vector3(e.x, -e.y, -e.z) : new Vector3(-e.x, -e.y, e.z));
+    }
+
+    public void SetMirroredPosition()
+    {
+        foreach (SnatchBlockLogic mirror in Mirrors())
+            mirror.CopyPlace(this);
+    }
+
+    public void SetMirroredRotation()
+    {
+        foreach (SnatchBlockLogic mirror in Mirrors())
+            mirror.CopyPlace(this);
+    }
+
+    public void SetMirroredSize()
+    {
+        foreach (SnatchBlockLogic mirror in Mirrors())
+            mirror.CopySize(this);
+    }
+
+    public void UpdateMirrors()
+    {
+        foreach (SnatchBlockLogic mirror in Mirrors())
+        {
+            mirror.OriginalSnatchblock = gameObject;
+            mirror.MyDisplayName = MyDisplayName;
+            mirror.m_currentColor = m_currentColor;
+            mirror.CopySize(this);
+            mirror.CopyPlace(this);
+        }
+    }
+
+    #endregion Mirrors
+
+    /// <summary>
+    /// Puts each object of this block's layer into a layer of its own.
+    /// </summary>
+    public void BreakIntoLayers()
+    {
+        RiggingController rc = IXTELIXSingleton<RiggingController>.Instance;
+        RiggingLayer layer = rc.GetRiggingLayer(this);
+        if (layer == null || layer.LayerObjects.Count <= 1)
+            return;
+
+        List<BaseLogic> objects = new List<BaseLogic>(layer.LayerObjects);
+        for (int i = 1; i < objects.Count; i++)
+        {
+            layer.RemoveObjectFromLayer(objects[i]);
+            rc.AddToTrack(objects[i].gameObject, true);
+        }
+    }
+}

@@ -1,0 +1,324 @@
+using System.Collections.Generic;
+using Rigging;
+using UnityEngine;
+
+/// <summary>
+/// A spreader bar: a box Length long (local z), Height high and Width wide, with lifting lugs on
+/// top and underneath. The holes of the upper lugs stand YUpperDistance above the bar and those of
+/// the lower lugs YLowerDistance below it; the outer holes of a row are DistanceBetween*Holes
+/// apart and the others evenly between them. An original bar drives its mirrored copies.
+/// </summary>
+[System.Serializable]
+public class SpreaderbarLogic : BaseLogic
+{
+    public enum SpreaderbarMirrorAxis
+    {
+        X,
+        Z,
+        XZ
+    }
+
+    #region Variables
+
+    private GameObject m_body;
+    private Color m_currentColor = new Color(0.8f, 0.6f, 0.1f);
+    private readonly Color m_selectedColor = new Color(1f, 0.6f, 0f);
+    private SpreaderbarMirrorAxis m_mirrorAxis;
+
+    public LugLogic[] UpperLugArray = new LugLogic[0];
+    public LugLogic[] LowerLugArray = new LugLogic[0];
+
+    #endregion Variables
+
+    #region Properties
+
+    public float Length { get; set; }
+    public float Height { get; set; }
+    public float Width { get; set; }
+    public int UpperLiftingLugCount { get; set; }
+    public int LowerLiftingLugCount { get; set; }
+    public float DistanceBetweenUpperHoles { get; set; }
+    public float DistanceBetweenLowerHoles { get; set; }
+    public float YUpperDistance { get; set; }
+    public float YLowerDistance { get; set; }
+
+    public bool IsOriginal { get; set; }
+    public bool BoxMirrors { get; set; }
+    public GameObject OriginalSpreader { get; set; }
+    public GameObject MMirrorXObject { get; set; }
+    public GameObject MMirrorZObject { get; set; }
+    public GameObject MMirrorXZObject { get; set; }
+
+    public Color CurrentColor
+    {
+        get { return m_currentColor; }
+        set
+        {
+            m_currentColor = value;
+            SetColor(value);
+        }
+    }
+
+    #endregion Properties
+
+    /// <summary>
+    /// Puts the defaults in place for a new original bar.
+    /// </summary>
+    public new void Init()
+    {
+        base.Init();
+        LayerDescription = LayerType.SPREADER_BAR;
+        ObjectDescription = "Spreader Bar";
+        MyDisplayName = "Spreader Bar";
+        IsOriginal = true;
+    }
+
+    /// <summary>
+    /// Builds the body and the lugs (metres).
+    /// </summary>
+    public void CreateSpreaderBar(float length, float height, float width, int upperLugCount, float upperHoleDistance, float yUpper,
+        int lowerLugCount, float lowerHoleDistance, float yLower)
+    {
+        Length = length;
+        Height = height;
+        Width = width;
+        UpperLiftingLugCount = upperLugCount;
+        DistanceBetweenUpperHoles = upperHoleDistance;
+        YUpperDistance = yUpper;
+        LowerLiftingLugCount = lowerLugCount;
+        DistanceBetweenLowerHoles = lowerHoleDistance;
+        YLowerDistance = yLower;
+
+        if (m_body == null)
+        {
+            m_body = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            m_body.name = "SpreaderBarBody";
+            m_body.transform.SetParent(transform);
+            m_body.transform.localPosition = Vector3.zero;
+            m_body.transform.localRotation = Quaternion.identity;
+        }
+        m_body.transform.localScale = new Vector3(Width, Height, Length);
+        SetColor(m_currentColor);
+        RefreshLugCount();
+    }
+
+    #region Lugs
+
+    /// <summary>
+    /// Makes the lugs anew for the current counts, then spaces them.
+    /// </summary>
+    public void RefreshLugCount()
+    {
+        UpperLugArray = CreateLugs(UpperLugArray, UpperLiftingLugCount, "UpperLug");
+        LowerLugArray = CreateLugs(LowerLugArray, LowerLiftingLugCount, "LowerLug");
+        SetLugSpacing(true);
+        SetLugSpacing(false);
+    }
+
+    private LugLogic[] CreateLugs(LugLogic[] old, int count, string lugName)
+    {
+        foreach (LugLogic lug in old)
+        {
+            if (lug != null)
+                Utilities.DestroyObject(lug.LugDaddy != null ? lug.LugDaddy.gameObject : lug.gameObject);
+        }
+
+        LugLogic[] lugs = new LugLogic[Mathf.Max(count, 0)];
+        for (int i = 0; i < lugs.Length; i++)
+        {
+            GameObject lugObj = new GameObject(lugName + (i + 1));
+            lugObj.transform.SetParent(transform);
+            LugLogic lug = lugObj.AddComponent<LugLogic>();
+            GameObject snap = new GameObject(lugName + (i + 1) + "SnapSphere");
+            snap.transform.SetParent(lugObj.transform);
+            lug.MySnapSphere = snap.transform;
+            lug.MyLiftingLugHole = snap.transform;
+            lug.LugDaddy = lugObj.transform;
+            lug.ParentSpreader = gameObject;
+            lugs[i] = lug;
+        }
+        return lugs;
+    }
+
+    /// <summary>
+    /// Places the upper (or lower) lugs along the bar from the hole spacing and height.
+    /// </summary>
+    public void SetLugSpacing(bool upper)
+    {
+        LugLogic[] lugs = upper ? UpperLugArray : LowerLugArray;
+        float spacing = upper ? DistanceBetweenUpperHoles : DistanceBetweenLowerHoles;
+        float y = upper ? Height / 2f + YUpperDistance : -Height / 2f - YLowerDistance;
+        for (int i = 0; i < lugs.Length; i++)
+        {
+            float z = lugs.Length > 1 ? -spacing / 2f + i * spacing / (lugs.Length - 1) : 0f;
+            lugs[i].LugDaddy.SetParent(transform);
+            lugs[i].LugDaddy.localPosition = new Vector3(0, y, z);
+            lugs[i].LugDaddy.localRotation = Quaternion.identity;
+            lugs[i].MySnapSphere.localPosition = Vector3.zero;
+        }
+    }
+
+    public void UnparentLiftingLugs()
+    {
+        foreach (LugLogic lug in AllLugs())
+            lug.Unparent();
+    }
+
+    public void ReparentLiftingLugs()
+    {
+        foreach (LugLogic lug in AllLugs())
+            lug.RestoreParent();
+    }
+
+    private IEnumerable<LugLogic> AllLugs()
+    {
+        foreach (LugLogic lug in UpperLugArray)
+            if (lug != null) yield return lug;
+        foreach (LugLogic lug in LowerLugArray)
+            if (lug != null) yield return lug;
+    }
+
+    #endregion Lugs
+
+    #region Colors
+
+    public void SetNormalColors()
+    {
+        SetColor(m_currentColor);
+    }
+
+    public void SetSelectedColors()
+    {
+        SetColor(m_selectedColor);
+    }
+
+    /// <summary>
+    /// Shows the body half see-through, or solid again.
+    /// </summary>
+    public void SetTransparent(bool transparent)
+    {
+        Color c = m_currentColor;
+        c.a = transparent ? 0.5f : 1f;
+        SetColor(c);
+    }
+
+    private void SetColor(Color c)
+    {
+        MeshRenderer mr = m_body != null ? m_body.GetComponent<MeshRenderer>() : GetComponent<MeshRenderer>();
+        if (mr != null && mr.material != null)
+            mr.material.color = c;
+    }
+
+    public void UnselectAllMyMirrors()
+    {
+        foreach (SpreaderbarLogic mirror in Mirrors())
+            mirror.SetNormalColors();
+    }
+
+    #endregion Colors
+
+    #region Mirrors
+
+    private IEnumerable<SpreaderbarLogic> Mirrors()
+    {
+        foreach (GameObject go in new[] { MMirrorXObject, MMirrorZObject, MMirrorXZObject })
+        {
+            if (go != null && go.GetComponent<SpreaderbarLogic>() != null)
+                yield return go.GetComponent<SpreaderbarLogic>();
+        }
+    }
+
+    /// <summary>
+    /// Makes this copy the mirror of original on axis: same size and look, mirrored place.
+    /// </summary>
+    public void PostCopyInit(SpreaderbarMirrorAxis axis, GameObject original)
+    {
+        SpreaderbarLogic orig = original.GetComponent<SpreaderbarLogic>();
+        base.Init();
+        LayerDescription = LayerType.SPREADER_BAR;
+        ObjectDescription = "Spreader Bar";
+        IsOriginal = false;
+        OriginalSpreader = original;
+        m_mirrorAxis = axis;
+        MyDisplayName = orig.MyDisplayName;
+        RelativeToObj = orig.RelativeToObj;
+        m_currentColor = orig.m_currentColor;
+        CopySize(orig);
+        CopyPlace(orig);
+    }
+
+    private void CopySize(SpreaderbarLogic orig)
+    {
+        Weight = orig.Weight;
+        Capacity = orig.Capacity;
+        CreateSpreaderBar(orig.Length, orig.Height, orig.Width, orig.UpperLiftingLugCount, orig.DistanceBetweenUpperHoles, orig.YUpperDistance,
+            orig.LowerLiftingLugCount, orig.DistanceBetweenLowerHoles, orig.YLowerDistance);
+    }
+
+    private void CopyPlace(SpreaderbarLogic orig)
+    {
+        Transform center = orig.RelativeToObj != null ? orig.RelativeToObj.transform : (orig.Load != null ? orig.Load.transform : null);
+        bool flipX = m_mirrorAxis != SpreaderbarMirrorAxis.Z;
+        bool flipZ = m_mirrorAxis != SpreaderbarMirrorAxis.X;
+        Vector3 local = center != null ? center.InverseTransformPoint(orig.transform.position) : orig.transform.position;
+        local = new Vector3(flipX ? -local.x : local.x, local.y, flipZ ? -local.z : local.z);
+        transform.position = center != null ? center.TransformPoint(local) : local;
+
+        Vector3 e = orig.transform.eulerAngles;
+        transform.eulerAngles = m_mirrorAxis == SpreaderbarMirrorAxis.XZ ? new Vector3(e.x, e.y + 180f, e.z)
+            : (m_mirrorAxis == SpreaderbarMirrorAxis.X ? new Vector3(e.x, -e.y, -e.z) : new Vector3(-e.x, -e.y, e.z));
+    }
+
+    public void SetMirroredPosition()
+    {
+        foreach (SpreaderbarLogic mirror in Mirrors())
+            mirror.CopyPlace(this);
+    }
+
+    public void SetMirroredRotation()
+    {
+        foreach (SpreaderbarLogic mirror in Mirrors())
+            mirror.CopyPlace(this);
+    }
+
+    public void SetMirroredSize()
+    {
+        foreach (SpreaderbarLogic mirror in Mirrors())
+            mirror.CopySize(this);
+    }
+
+    /// <summary>
+    /// Brings every mirror in line with this bar: name, look, size and place.
+    /// </summary>
+    public void UpdateMirrors()
+    {
+        foreach (SpreaderbarLogic mirror in Mirrors())
+        {
+            mirror.OriginalSpreader = gameObject;
+            mirror.MyDisplayName = MyDisplayName;
+            mirror.m_currentColor = m_currentColor;
+            mirror.CopySize(this);
+            mirror.CopyPlace(this);
+        }
+    }
+
+    #endregion Mirrors
+
+    /// <summary>
+    /// Puts each object of this bar's layer into a layer of its own.
+    /// </summary>
+    public void BreakIntoLayers()
+    {
+        RiggingController rc = IXTELIXSingleton<RiggingController>.Instance;
+        RiggingLayer layer = rc.GetRiggingLayer(this);
+        if (layer == null || layer.LayerObjects.Count <= 1)
+            return;
+
+        List<BaseLogic> objects = new List<BaseLogic>(layer.LayerObjects);
+        for (int i = 1; i < objects.Count; i++)
+        {
+            layer.RemoveObjectFromLayer(objects[i]);
+            rc.AddToTrack(objects[i].gameObject, true);
+        }
+    }
+}
