@@ -1,4 +1,3 @@
-using TalraRix.Scripts._02_Game;
 using _03_Scripts.CodeConverters;
 using Rigging;
 using System;

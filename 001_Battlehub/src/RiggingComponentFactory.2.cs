@@ -1,17 +1,13 @@
-using IXTELIXProperties;
 using AlmostEngine.Preview;
 using Rigging;
 using System;
 using System.Collections.Generic;
 using Battlehub.RTEditor;
 using System.Linq;
-using RTEEventArgs = Battlehub.RTEditor.EventArgs;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.UIElements;
-using CustomMouseTrap;
-using Preview;
 
 public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponentFactory>
 {

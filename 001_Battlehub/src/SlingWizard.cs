@@ -9,7 +9,7 @@ using UnityEngine;
 using UnityEngine.Assertions;
 using UnityEngine.UI;
 using static System.String;
-using static TalraRix.Utilities.MathUtil;
+using static MathUtil;
 
 // ReSharper disable once CheckNamespace
 public class SlingWizard : MonoBehaviour
