@@ -1,19 +1,16 @@
 namespace _03_Scripts.CodeConverters
 {
     /// <summary>
-    /// String helpers for code converted from Visual Basic.
+    /// String helpers of the code converted from the plan files' original language.
     /// </summary>
     public static class StringExtensions
     {
         /// <summary>
-        /// VB Left$: the first length characters, or the whole string when it is shorter.
+        /// The first aLength characters of aText (all of it when shorter), as Utils.Left.
         /// </summary>
-        public static string Left(this string str, int length)
+        public static string Left(string aText, int aLength)
         {
-            if (string.IsNullOrEmpty(str) || length <= 0)
-                return "";
-
-            return str.Length <= length ? str : str.Substring(0, length);
+            return Utils.Left(aText, aLength);
         }
     }
 }
