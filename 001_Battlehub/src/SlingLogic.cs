@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using AlmostEngine.Finder;
 using Battlehub.RTCommon;
 using Rigging;
 using UnityEngine;
