@@ -1,17 +1,13 @@
-using IXTELIXProperties;
 using AlmostEngine.Preview;
 using Rigging;
 using System;
 using System.Collections.Generic;
 using Battlehub.RTEditor;
 using System.Linq;
-using RTEEventArgs = Battlehub.RTEditor.EventArgs;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using UnityEngine.UIElements;
-using CustomMouseTrap;
-using Preview;
 
 public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponentFactory>
 {
@@ -284,9 +280,8 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
     if (LoadLogic.ObjectMode != PossibleShapes.TiltUpPanel)
     {
-      // Both variables take the y component of the rotation quaternion, not an angle in degrees.
-      CurrentRigging.Load.SetVariable("loadrotation", Load.transform.rotation.y.ToString(), Color.clear);
-      CurrentRigging.Load.SetVariable("loadangle", Load.transform.rotation.y.ToString(), Color.clear);
+      CurrentRigging.Load.SetVariable("loadrotation", Load.transform.eulerAngles.y.ToString(), Color.clear);
+      CurrentRigging.Load.SetVariable("loadangle", Load.transform.eulerAngles.y.ToString(), Color.clear);
       CurrentRigging.Load.SetVariable("x", initialLoadPosRaw.x.ToString(), Color.clear);
       CurrentRigging.Load.SetVariable("y", initialLoadPosRaw.y.ToString(), Color.clear);
       CurrentRigging.Load.SetVariable("z", initialLoadPosRaw.z.ToString(), Color.clear); 
