@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.ConfigurableJoint (Unity engine): per-axis motions, limits and drives (held only).
+namespace UnityEngine
+{
+    public class ConfigurableJoint : Joint
+    {
+        public Vector3 secondaryAxis { get; set; } = Vector3.up;
+        public ConfigurableJointMotion xMotion { get; set; } = ConfigurableJointMotion.Free;
+        public ConfigurableJointMotion yMotion { get; set; } = ConfigurableJointMotion.Free;
+        public ConfigurableJointMotion zMotion { get; set; } = ConfigurableJointMotion.Free;
+        public ConfigurableJointMotion angularXMotion { get; set; } = ConfigurableJointMotion.Free;
+        public ConfigurableJointMotion angularYMotion { get; set; } = ConfigurableJointMotion.Free;
+        public ConfigurableJointMotion angularZMotion { get; set; } = ConfigurableJointMotion.Free;
+        public SoftJointLimit linearLimit { get; set; }
+        public JointDrive xDrive { get; set; }
+        public JointDrive yDrive { get; set; }
+        public JointDrive zDrive { get; set; }
+    }
+}

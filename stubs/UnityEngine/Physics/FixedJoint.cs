@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.FixedJoint (Unity engine): a joint holding two bodies together (held only).
+namespace UnityEngine
+{
+    public class FixedJoint : Joint
+    {
+    }
+}

@@ -1,0 +1,13 @@
+namespace UnityEngine
+{
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh { get; set; }
+
+        internal override bool TryGetLocalBounds(out Bounds local)
+        {
+            local = sharedMesh != null ? sharedMesh.bounds : new Bounds();
+            return sharedMesh != null;
+        }
+    }
+}
