@@ -12,6 +12,7 @@ namespace UnityEngine
         Dictionary<string, Vector2> m_TextureOffsets = new Dictionary<string, Vector2>();
         Dictionary<string, Vector2> m_TextureScales = new Dictionary<string, Vector2>();
         HashSet<string> m_Keywords = new HashSet<string>();
+        int m_RenderQueue = -1;
 
         public Material(Shader shader)
         {
@@ -34,9 +35,17 @@ namespace UnityEngine
             m_TextureOffsets = new Dictionary<string, Vector2>(source.m_TextureOffsets);
             m_TextureScales = new Dictionary<string, Vector2>(source.m_TextureScales);
             m_Keywords = new HashSet<string>(source.m_Keywords);
+            m_RenderQueue = source.m_RenderQueue;
         }
 
         public Shader shader { get; set; }
+
+        // -1 means the shader's own queue (the geometry queue, 2000, for every shader headless).
+        public int renderQueue
+        {
+            get { return m_RenderQueue >= 0 ? m_RenderQueue : 2000; }
+            set { m_RenderQueue = value; }
+        }
 
         public Color color
         {
@@ -89,6 +98,7 @@ namespace UnityEngine
         }
 
         public void EnableKeyword(string keyword) { m_Keywords.Add(keyword); }
+        public void DisableKeyword(string keyword) { m_Keywords.Remove(keyword); }
 
         internal override Object InstantiateCopy()
         {
