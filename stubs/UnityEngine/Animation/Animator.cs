@@ -8,11 +8,5 @@ namespace UnityEngine
         readonly Dictionary<string, bool> m_Bools = new Dictionary<string, bool>();
 
         public void SetBool(string name, bool value) { m_Bools[name] = value; }
-
-        public bool GetBool(string name)
-        {
-            bool b;
-            return m_Bools.TryGetValue(name, out b) && b;
-        }
     }
 }

@@ -112,11 +112,11 @@ namespace UnityEngine
             }
         }
 
-        bool IndicesInRange(int[] indices, int baseVertex)
+        bool IndicesInRange(int[] indices)
         {
             foreach (int i in indices)
             {
-                if (i + baseVertex < 0 || i + baseVertex >= m_Vertices.Length) return false;
+                if (i < 0 || i >= m_Vertices.Length) return false;
             }
             return true;
         }
@@ -140,7 +140,7 @@ namespace UnityEngine
                     Debug.LogError("Failed setting triangles. The number of supplied triangle indices must be a multiple of 3.");
                     return;
                 }
-                if (!IndicesInRange(tris, 0))
+                if (!IndicesInRange(tris))
                 {
                     Debug.LogError("Failed setting triangles. Some indices are referencing out of bounds vertices.");
                     return;
@@ -178,7 +178,6 @@ namespace UnityEngine
             SetIndices(triangles, MeshTopology.Triangles, submesh);
         }
 
-
         public void SetIndices(int[] indices, MeshTopology topology, int submesh)
         {
             indices = indices ?? new int[0];
@@ -187,7 +186,7 @@ namespace UnityEngine
                 Debug.LogError("Failed setting triangles. Submesh index is out of bounds.");
                 return;
             }
-            if (!IndicesInRange(indices, 0))
+            if (!IndicesInRange(indices))
             {
                 Debug.LogError("Failed setting triangles. Some indices are referencing out of bounds vertices.");
                 return;

@@ -8,7 +8,6 @@ namespace UnityEngine.Networking
     {
         protected byte[] m_Data;
 
-
         public virtual byte[] data { get { return m_Data ?? new byte[0]; } }
 
         public virtual string text

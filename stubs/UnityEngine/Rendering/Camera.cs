@@ -171,7 +171,6 @@ namespace UnityEngine
             return new Vector3(p.width > 0f ? (position.x - p.x) / p.width : 0f, p.height > 0f ? (position.y - p.y) / p.height : 0f, position.z);
         }
 
-
         internal Vector3 ScreenToWorldPoint(Vector3 position) { return ViewportToWorldPoint(ScreenToViewportPoint(position)); }
 
         // A ray from the near plane through the point; along the view direction for an orthographic camera.
@@ -187,6 +186,5 @@ namespace UnityEngine
         public void Render()
         {
         }
-
     }
 }

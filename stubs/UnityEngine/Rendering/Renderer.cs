@@ -16,7 +16,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-
         public int sortingOrder { get; set; }
 
         public Material sharedMaterial

@@ -1,3 +1,4 @@
+// Stand-in for UnityEngine.SkinnedMeshRenderer (Unity engine): a renderer with its own mesh; bounds from that mesh.
 namespace UnityEngine
 {
     public class SkinnedMeshRenderer : Renderer

@@ -1,15 +1,7 @@
-// Stand-in for UnityEngine.SpriteRenderer (Unity engine): a sprite, its tint and flips; bounds from the sprite.
+// Stand-in for UnityEngine.SpriteRenderer (Unity engine): a renderer of a sprite; the files only switch it on and off.
 namespace UnityEngine
 {
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
-
-        internal override bool TryGetLocalBounds(out Bounds local)
-        {
-            local = sprite != null ? sprite.bounds : new Bounds();
-            return sprite != null;
-        }
     }
 }

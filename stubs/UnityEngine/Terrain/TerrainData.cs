@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.TerrainData (Unity engine): a terrain's size and vegetation. No heightmap is held: the
+// Stand-in for UnityEngine.TerrainData (Unity engine): a terrain's size. No heightmap is held: the
 // terrain is flat, so bounds spans size.x by size.z at height 0.
 namespace UnityEngine
 {

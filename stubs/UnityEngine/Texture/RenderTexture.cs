@@ -29,7 +29,6 @@ namespace UnityEngine
         public RenderTextureFormat format { get; set; }
         public int antiAliasing { get; set; } = 1;
 
-
         public bool Create() { return true; }
 
         internal override Color[] PixelsForCopy() { return m_Pixels; }

@@ -5,7 +5,6 @@ namespace UnityEngine.XR
     public struct InputDevice
     {
         public bool isValid { get { return false; } }
-        public string name { get { return null; } }
 
         public bool TryGetFeatureValue(InputFeatureUsage<bool> usage, out bool value)
         {

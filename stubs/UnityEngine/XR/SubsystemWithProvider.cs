@@ -4,6 +4,5 @@ namespace UnityEngine.SubsystemsImplementation
 {
     public abstract class SubsystemWithProvider
     {
-        public bool running { get { return false; } }
     }
 }
