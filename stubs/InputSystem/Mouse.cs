@@ -9,6 +9,7 @@ namespace UnityEngine.InputSystem
         {
             leftButton = new ButtonControl("leftButton", this, KeyCode.Mouse0);
             rightButton = new ButtonControl("rightButton", this, KeyCode.Mouse1);
+            middleButton = new ButtonControl("middleButton", this, KeyCode.Mouse2);
         }
 
         public static Mouse current
@@ -18,5 +19,6 @@ namespace UnityEngine.InputSystem
 
         public ButtonControl leftButton { get; }
         public ButtonControl rightButton { get; }
+        public ButtonControl middleButton { get; }
     }
 }
