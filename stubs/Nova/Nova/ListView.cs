@@ -1,0 +1,137 @@
+// Stand-in for Nova.ListView (Nova UI asset): makes an item view for each item of its data source and binds it through the registered binders; draws nothing.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Nova
+{
+    public class ListView : MonoBehaviour
+    {
+        // Item prefabs, as set in the inspector; a visuals type with no prefab gets an item built
+        // from its fields (see ItemBuilder).
+        public List<ItemView> ItemPrefabs = new List<ItemView>();
+
+        readonly List<Binder> binders = new List<Binder>();
+        readonly List<ItemView> items = new List<ItemView>();
+        IList dataSource;
+
+        class Binder
+        {
+            public Type DataType;
+            public Type VisualsType;
+            public Delegate Handler;
+            public Action<IList, int, ItemVisuals> Bind;
+        }
+
+        public int DataSourceItemCount
+        {
+            get { return dataSource != null ? dataSource.Count : 0; }
+        }
+
+        public void AddDataBinder<TData, TVisuals>(UIEventHandler<Data.OnBind<TData>, TVisuals> binder)
+            where TVisuals : ItemVisuals
+        {
+            binders.Add(new Binder
+            {
+                DataType = typeof(TData),
+                VisualsType = typeof(TVisuals),
+                Handler = binder,
+                Bind = (source, index, visuals) =>
+                    binder(new Data.OnBind<TData>((TData)source[index], index), (TVisuals)visuals, index)
+            });
+        }
+
+        public void SetDataSource<T>(IList<T> source)
+        {
+            dataSource = source as IList ?? (source != null ? new List<T>(source) : null);
+            Rebuild();
+        }
+
+        public IList<T> GetDataSource<T>()
+        {
+            return dataSource as IList<T>;
+        }
+
+        // Binds every item again, remaking the item views when the data source changed length.
+        public void Refresh()
+        {
+            if (dataSource == null || items.Count != dataSource.Count)
+            {
+                Rebuild();
+                return;
+            }
+            for (int i = 0; i < items.Count; i++)
+            {
+                BindItem(i, items[i]);
+            }
+        }
+
+        public bool TryGetItemView(int index, out ItemView itemView)
+        {
+            itemView = index >= 0 && index < items.Count ? items[index] : null;
+            return itemView != null;
+        }
+
+        void Rebuild()
+        {
+            foreach (ItemView item in items)
+            {
+                if (item != null)
+                {
+                    item.gameObject.SetActive(false);
+                    Destroy(item.gameObject);
+                }
+            }
+            items.Clear();
+            if (dataSource == null)
+            {
+                return;
+            }
+            for (int i = 0; i < dataSource.Count; i++)
+            {
+                Binder binder = FindBinder(dataSource[i]);
+                ItemView item = binder != null ? CreateItem(binder.VisualsType, i) : null;
+                items.Add(item);
+                if (item != null)
+                {
+                    binder.Bind(dataSource, i, item.Visuals);
+                }
+            }
+        }
+
+        void BindItem(int index, ItemView item)
+        {
+            Binder binder = FindBinder(dataSource[index]);
+            if (item != null && binder != null && binder.VisualsType.IsInstanceOfType(item.Visuals))
+            {
+                binder.Bind(dataSource, index, item.Visuals);
+            }
+        }
+
+        Binder FindBinder(object data)
+        {
+            Type itemType = data != null ? data.GetType() : null;
+            foreach (Binder binder in binders)
+            {
+                if (itemType == null ? !binder.DataType.IsValueType : binder.DataType.IsAssignableFrom(itemType))
+                {
+                    return binder;
+                }
+            }
+            return null;
+        }
+
+        ItemView CreateItem(Type visualsType, int index)
+        {
+            foreach (ItemView prefab in ItemPrefabs)
+            {
+                if (prefab != null && prefab.Visuals != null && visualsType.IsInstanceOfType(prefab.Visuals))
+                {
+                    return ItemBuilder.Copy(prefab, prefab.name + " " + index, transform);
+                }
+            }
+            return ItemBuilder.Build(visualsType, visualsType.Name + " " + index, transform);
+        }
+    }
+}
