@@ -1,5 +1,8 @@
-// Stand-in for Nova's animation Run extension (Nova UI asset): starts an animation and, headless, runs it to its end at once.
-namespace Nova
+// Stand-in for the animation Run extension (Nova UI asset; the program's files reach it through NovaSamples.UIControls alone): starts an
+// animation and, headless, runs it to its end at once.
+using Nova;
+
+namespace NovaSamples.UIControls
 {
     public static class AnimationExtensions
     {
