@@ -1,0 +1,39 @@
+// Stand-in for Battlehub.RTEditor.BoolEditor (runtime-editor asset): a toggle; turning it writes the bound member.
+using UnityEngine.UI;
+
+namespace Battlehub.RTEditor
+{
+    public class BoolEditor : PropertyEditor<bool>
+    {
+        public Toggle m_input;
+
+        public bool interactable
+        {
+            get { return m_input != null && m_input.interactable; }
+            set
+            {
+                if (m_input != null)
+                {
+                    m_input.interactable = value;
+                }
+            }
+        }
+
+        protected override void Subscribe()
+        {
+            if (m_input != null)
+            {
+                m_input.onValueChanged.RemoveListener(EndEdit);
+                m_input.onValueChanged.AddListener(EndEdit);
+            }
+        }
+
+        protected override void SetInputField(bool value)
+        {
+            if (m_input != null)
+            {
+                m_input.isOn = value;
+            }
+        }
+    }
+}

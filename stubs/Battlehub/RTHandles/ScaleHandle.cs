@@ -1,0 +1,7 @@
+// Stand-in for Battlehub.RTHandles.ScaleHandle (runtime-editor asset): the handle that scales the selected objects.
+namespace Battlehub.RTHandles
+{
+    public class ScaleHandle : BaseHandle
+    {
+    }
+}
