@@ -3,7 +3,7 @@ namespace Battlehub.RTCommon
 {
     public interface IRTE
     {
-        bool IsOpened { get; set; }
+        bool IsOpened { get; }
         bool IsDirty { get; set; }
 
         IRuntimeSelection Selection { get; }

@@ -8,8 +8,8 @@ namespace Battlehub.RTCommon
         event RuntimeSelectionChanged SelectionChanged;
         event RuntimeSelectionChanged SelectionMade;
 
-        Object activeObject { get; set; }
-        GameObject activeGameObject { get; set; }
+        Object activeObject { get; }
+        GameObject activeGameObject { get; }
         Object[] objects { get; set; }
         GameObject[] gameObjects { get; }
 

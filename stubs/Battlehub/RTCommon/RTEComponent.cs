@@ -9,7 +9,7 @@ namespace Battlehub.RTCommon
 
         [SerializeField]
         private RuntimeWindow m_window;
-        // Unset, it is the editor's scene window.
+        // Unset, it is the window the object sits in, else the editor's scene window.
         public RuntimeWindow Window
         {
             get { return m_window; }
@@ -19,6 +19,10 @@ namespace Battlehub.RTCommon
         protected virtual void Awake()
         {
             Editor = IOC.Resolve<IRTE>();
+            if (m_window == null)
+            {
+                m_window = GetComponentInParent<RuntimeWindow>();
+            }
             if (m_window == null && Editor != null)
             {
                 m_window = Editor.GetWindow(RuntimeWindowType.Scene);

@@ -15,13 +15,11 @@ namespace Battlehub.RTCommon
         public Object activeObject
         {
             get { return m_activeObject; }
-            set { Select(value, value != null ? new[] { value } : null); }
         }
 
         public GameObject activeGameObject
         {
             get { return m_activeObject as GameObject; }
-            set { activeObject = value; }
         }
 
         // Null while nothing is selected.
