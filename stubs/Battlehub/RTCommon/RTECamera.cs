@@ -1,4 +1,4 @@
-// Stand-in for Battlehub.RTCommon.RTECamera (runtime-editor asset): clears its command buffer and lets every subscriber refill it; headless, nothing draws it.
+// Stand-in for Battlehub.RTCommon.RTECamera (runtime-editor asset): lets every subscriber refill its command buffer on refresh; headless, nothing draws it.
 using System;
 using UnityEngine;
 using UnityEngine.Rendering;
@@ -19,7 +19,6 @@ namespace Battlehub.RTCommon
 
         public void RefreshCommandBuffer()
         {
-            m_commandBuffer.Clear();
             if (CommandBufferRefresh != null)
             {
                 CommandBufferRefresh(this);

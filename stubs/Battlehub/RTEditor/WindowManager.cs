@@ -146,12 +146,33 @@ namespace Battlehub.RTEditor
             }
         }
 
+        // The content is placed in the dialog and is its content container; its first text field
+        // is the dialog's file name field.
+        public Dialog Dialog(string header, Transform content, DialogAction<DialogCancelArgs> ok, DialogAction<DialogCancelArgs> cancel, string okText = "OK", string cancelText = "Cancel")
+        {
+            Dialog dialog = CreateDialog(header, ok, cancel, okText, cancelText);
+            if (content != null)
+            {
+                content.SetParent(dialog.transform, false);
+                dialog.ContentContainer = content;
+                dialog.fileNameIF = content.GetComponentInChildren<TMP_InputField>(true);
+            }
+            return dialog;
+        }
+
         public Dialog Confirmation(string header, string text, DialogAction<DialogCancelArgs> ok, DialogAction<DialogCancelArgs> cancel, string okText = "OK", string cancelText = "Cancel")
+        {
+            Dialog dialog = CreateDialog(header, ok, cancel, okText, cancelText);
+            dialog.m_contentText = CreateText(dialog.transform, "Content", text);
+            return dialog;
+        }
+
+        // A dialog object named after its header, with header text and OK/Cancel buttons a click presses.
+        private static Dialog CreateDialog(string header, DialogAction<DialogCancelArgs> ok, DialogAction<DialogCancelArgs> cancel, string okText, string cancelText)
         {
             GameObject go = new GameObject("Dialog " + header);
             Dialog dialog = go.AddComponent<Dialog>();
             dialog.m_headerText = CreateText(go.transform, "Header", header);
-            dialog.m_contentText = CreateText(go.transform, "Content", text);
             dialog.m_okButton = CreateButton(go.transform, "OkButton", okText);
             dialog.m_cancelButton = CreateButton(go.transform, "CancelButton", cancelText);
             dialog.Ok += ok;
