@@ -212,10 +212,10 @@ public class BasicObjectLogic : AbstractObjectLogic
             {
                 case ComplexObjectLogic t_Complex:
                     return t_Complex.GetMode();
-                case GroundObjectLogic _:
-                    return PossibleShapes.Ground;
                 case MapObjectLogic _:
                     return PossibleShapes.Map;
+                case GroundObjectLogic _:
+                    return PossibleShapes.Ground;
                 case BoxObjectLogic _:
                     return PossibleShapes.Box;
                 case ZCylinderObjectLogic _:
@@ -497,11 +497,6 @@ public class BasicObjectLogic : AbstractObjectLogic
             default:
                 return 0;
         }
-    }
-
-    public Color Color()
-    {
-        return ColorUtil.ColorFromHex(mObjectSettings.strColor);
     }
 
     public bool Transparent()

@@ -78,25 +78,25 @@ public static class ExtensionMethods
     }
 
     /// <summary>
-    /// A length in metres (aIsInMeters) or in feet into the user's units.
+    /// A length in metres (fromMetric) or in feet into the user's units.
     /// </summary>
-    public static float ConvertMetrics(this float aValue, bool aIsInMeters = true)
+    public static float ConvertMetrics(this float aValue, bool fromMetric = true)
     {
-        if (aIsInMeters)
+        if (fromMetric)
         {
             return IsMetric ? aValue : aValue / METERS_PER_FOOT;
         }
         return IsMetric ? aValue * METERS_PER_FOOT : aValue;
     }
 
-    public static float ConvertMetrics(this int aValue, bool aIsInMeters = true)
+    public static float ConvertMetrics(this int aValue, bool fromMetric = true)
     {
-        return ((float)aValue).ConvertMetrics(aIsInMeters);
+        return ((float)aValue).ConvertMetrics(fromMetric);
     }
 
-    public static Vector3 ConvertMetrics(this Vector3 aValue, bool aIsInMeters = true)
+    public static Vector3 ConvertMetrics(this Vector3 aValue, bool fromMetric = true)
     {
-        return new Vector3(aValue.x.ConvertMetrics(aIsInMeters), aValue.y.ConvertMetrics(aIsInMeters), aValue.z.ConvertMetrics(aIsInMeters));
+        return new Vector3(aValue.x.ConvertMetrics(fromMetric), aValue.y.ConvertMetrics(fromMetric), aValue.z.ConvertMetrics(fromMetric));
     }
 
     /// <summary>

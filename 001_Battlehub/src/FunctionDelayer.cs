@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class FunctionDelayer : IXTELIXSingleton<FunctionDelayer>
 {
-    public void DelayFunction(Action aFunction, float aSeconds)
+    public void DelayFunction(Action aFunction, float aSeconds = 0f)
     {
         StartCoroutine(DelayFunctionCo(aFunction, aSeconds));
     }
