@@ -32,11 +32,11 @@ public static class ExtensionMethods
     #region Lengths
 
     /// <summary>
-    /// Feet to metres.
+    /// Feet to metres; the feet are first trimmed to 2 decimals unless aTrim is false.
     /// </summary>
-    public static float ToMeters(this float aFeet)
+    public static float ToMeters(this float aFeet, bool aTrim = true)
     {
-        return aFeet * METERS_PER_FOOT;
+        return (aTrim ? aFeet.Trim() : aFeet) * METERS_PER_FOOT;
     }
 
     public static float ToMeters(this int aFeet)
@@ -44,6 +44,9 @@ public static class ExtensionMethods
         return aFeet * METERS_PER_FOOT;
     }
 
+    /// <summary>
+    /// Feet to metres on each axis, untrimmed (vectors carry offsets already divided by a scale).
+    /// </summary>
     public static Vector3 ToMeters(this Vector3 aFeet)
     {
         return aFeet * METERS_PER_FOOT;
@@ -260,6 +263,14 @@ public static class ExtensionMethods
         return aValue.Trim(aDecimals);
     }
 
+    /// <summary>
+    /// Rounded to the nearest multiple of aStep, as MathUtil.NearestRound.
+    /// </summary>
+    public static float NearestRound(this float aValue, float aStep)
+    {
+        return MathUtil.NearestRound(aValue, aStep);
+    }
+
     public static bool NearlyEqual(this float aA, float aB, float aEpsilon = 0.0001f)
     {
         return MathUtil.NearlyEqual(aA, aB, aEpsilon);
@@ -278,17 +289,18 @@ public static class ExtensionMethods
 
     #region Vectors and bounds
 
-    public static Vector3 X(this Vector3 aVector, float aX)
+    // The vector with one axis set (to 0 when no value is given: Y() puts a point on the ground).
+    public static Vector3 X(this Vector3 aVector, float aX = 0f)
     {
         return new Vector3(aX, aVector.y, aVector.z);
     }
 
-    public static Vector3 Y(this Vector3 aVector, float aY)
+    public static Vector3 Y(this Vector3 aVector, float aY = 0f)
     {
         return new Vector3(aVector.x, aY, aVector.z);
     }
 
-    public static Vector3 Z(this Vector3 aVector, float aZ)
+    public static Vector3 Z(this Vector3 aVector, float aZ = 0f)
     {
         return new Vector3(aVector.x, aVector.y, aZ);
     }

@@ -23,7 +23,7 @@ public static class MathUtil
     /// </summary>
     public static float ConvertToMeters(float aFeet, bool aTrim = true)
     {
-        return (aTrim ? aFeet.Trim() : aFeet).ToMeters();
+        return aFeet.ToMeters(aTrim);
     }
 
     public static float GetTrueAngle(float aAngle)
