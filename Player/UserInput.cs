@@ -1,0 +1,81 @@
+// The start's mouse, keyboard and hosting page: a click, typing, or a message as Unity delivers it to a page.
+using System.Linq;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace Player
+{
+    public static class UserInput
+    {
+        /// <summary>Presses the named object's button or toggle as a pointer click would; null when done, else why not.</summary>
+        public static string Click(string name)
+        {
+            GameObject go = GameObject.Find(name);
+            if (go == null) return "no active object named " + name;
+            var nova = go.GetComponent<NovaSamples.UIControls.Button>();
+            if (nova != null)
+            {
+                nova.SimulateClick();
+                return null;
+            }
+            var novaToggle = go.GetComponent<NovaSamples.UIControls.Toggle>();
+            if (novaToggle != null)
+            {
+                novaToggle.ToggledOn = !novaToggle.ToggledOn;
+                return null;
+            }
+            if (go.GetComponents<Component>().OfType<IPointerClickHandler>().Any())
+            {
+                var data = new PointerEventData(EventSystem.current);
+                ExecuteEvents.Execute(go, data, ExecuteEvents.pointerEnterHandler);
+                ExecuteEvents.Execute(go, data, ExecuteEvents.pointerDownHandler);
+                ExecuteEvents.Execute(go, data, ExecuteEvents.pointerUpHandler);
+                ExecuteEvents.Execute(go, data, ExecuteEvents.pointerClickHandler);
+                ExecuteEvents.Execute(go, data, ExecuteEvents.pointerExitHandler);
+                return null;
+            }
+            return name + " has nothing to click";
+        }
+
+        /// <summary>Fills the named object's text field as typing would: focus, the text, then focus lost (which ends the edit).</summary>
+        public static string Type(string name, string text)
+        {
+            GameObject go = GameObject.Find(name);
+            if (go == null) return "no active object named " + name;
+            var tmp = go.GetComponent<TMP_InputField>();
+            if (tmp != null)
+            {
+                ExecuteEvents.Execute(go, new BaseEventData(EventSystem.current), ExecuteEvents.selectHandler);
+                tmp.text = text;
+                ExecuteEvents.Execute(go, new BaseEventData(EventSystem.current), ExecuteEvents.deselectHandler);
+                return null;
+            }
+            var field = go.GetComponent<UnityEngine.UI.InputField>();
+            if (field != null)
+            {
+                ExecuteEvents.Execute(go, new BaseEventData(EventSystem.current), ExecuteEvents.selectHandler);
+                field.text = text;
+                ExecuteEvents.Execute(go, new BaseEventData(EventSystem.current), ExecuteEvents.deselectHandler);
+                return null;
+            }
+            var nova = go.GetComponent<NovaSamples.UIControls.TextField>();
+            if (nova != null)
+            {
+                nova.Text = text;
+                return null;
+            }
+            return name + " has no text field";
+        }
+
+        /// <summary>Delivers a message as Unity delivers one from a page (SendMessage with one argument).</summary>
+        public static string Send(string name, string method, string argument)
+        {
+            GameObject go = GameObject.Find(name);
+            if (go == null) return "no active object named " + name;
+            if (argument == null) go.SendMessage(method);
+            else go.SendMessage(method, argument);
+            return null;
+        }
+    }
+}
