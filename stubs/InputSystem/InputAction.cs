@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine.InputSystem.InputAction (Unity Input System): a named action with its bindings (kept as path strings)
-// and its started/performed/canceled events. Headless no device moves, so the events run only when the input system is told a
-// binding's control changed; nothing does that, as no hardware is there.
+// and its started/performed/canceled events. Headless there is no device behind the bindings, so the events never run.
 using System;
 using System.Collections.Generic;
 
