@@ -21,7 +21,20 @@ namespace StandIn.Server
         public string RecentHeader;
         public byte[] Body = new byte[0];
 
-        public string BodyText => Encoding.UTF8.GetString(Body);
+        /// <summary>
+        /// The body as text. A url-encoded post without any field (the program's PostWwwForm of a
+        /// whole string) is decoded back to the text it was made from.
+        /// </summary>
+        public string BodyText
+        {
+            get
+            {
+                string text = Encoding.UTF8.GetString(Body);
+                if (ContentType.StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase) && text.IndexOf('=') < 0)
+                    return WebUtility.UrlDecode(text);
+                return text;
+            }
+        }
 
         public static ServerRequest From(HttpListenerRequest request, byte[] body)
         {
