@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 namespace Player
 {
-    public static class Scenes
+    public static partial class Scenes
     {
         public const string Launcher = "_ProductLauncherNova";
 
@@ -21,6 +21,7 @@ namespace Player
             Own.Set(Own.Type("URILibrary"), "useLocal", true);
         }
 
+        /// <summary>Registers every scene the start can build; each scene's builder is in its own file (Scene*.cs).</summary>
         public static void RegisterAll()
         {
             SceneManager.RegisterScene(Launcher, BuildLauncher);
@@ -91,21 +92,21 @@ namespace Player
 
         // A root object is built inactive, so that its scripts wake (Awake, OnEnable) with their fields set, as when a
         // scene file loads.
-        static GameObject Root(string name)
+        internal static GameObject Root(string name)
         {
             GameObject go = new GameObject(name);
             go.SetActive(false);
             return go;
         }
 
-        static GameObject Child(GameObject parent, string name)
+        internal static GameObject Child(GameObject parent, string name)
         {
             GameObject go = new GameObject(name);
             go.transform.SetParent(parent.transform, false);
             return go;
         }
 
-        static void Activate(params GameObject[] roots)
+        internal static void Activate(params GameObject[] roots)
         {
             foreach (GameObject go in roots) go.SetActive(true);
         }
