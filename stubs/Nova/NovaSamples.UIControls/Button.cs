@@ -7,6 +7,7 @@ using UnityEngine.Events;
 
 namespace NovaSamples.UIControls
 {
+    [RequireComponent(typeof(UIBlock2D))]
     public class Button : MonoBehaviour
     {
         const double DoubleClickSeconds = 0.5;
