@@ -40,6 +40,11 @@ namespace Nova
                 Bind = (source, index, visuals) =>
                     binder(new Data.OnBind<TData>((TData)source[index], index), (TVisuals)visuals, index)
             });
+            // Items of a data source set before their binder came get their views now.
+            if (items.Contains(null))
+            {
+                Rebuild();
+            }
         }
 
         public void SetDataSource<T>(IList<T> source)

@@ -1,10 +1,12 @@
-// Stand-in for Nova.TextBlock (Nova UI asset): a block showing text through the TextMeshPro component on its object; nothing is drawn.
+// Stand-in for Nova.TextBlock (Nova UI asset): a block showing a text; its TMP, the TextMeshPro the text is drawn with, is added to
+// the object when first asked for and follows the text; nothing is drawn.
 using TMPro;
 
 namespace Nova
 {
     public class TextBlock : UIBlock
     {
+        string text = "";
         TextMeshPro tmp;
 
         public TMP_Text TMP
@@ -18,6 +20,7 @@ namespace Nova
                     {
                         tmp = gameObject.AddComponent<TextMeshPro>();
                     }
+                    tmp.text = text;
                 }
                 return tmp;
             }
@@ -25,8 +28,15 @@ namespace Nova
 
         public string Text
         {
-            get { return TMP.text; }
-            set { TMP.text = value; }
+            get { return text; }
+            set
+            {
+                text = value ?? "";
+                if (tmp != null)
+                {
+                    tmp.text = text;
+                }
+            }
         }
     }
 }
