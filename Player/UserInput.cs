@@ -59,10 +59,13 @@ namespace Player
                 ExecuteEvents.Execute(go, new BaseEventData(EventSystem.current), ExecuteEvents.deselectHandler);
                 return null;
             }
-            var nova = go.GetComponent<NovaSamples.UIControls.TextField>();
+            var nova = go.GetComponentInChildren<NovaSamples.UIControls.TextField>();
             if (nova != null)
             {
+                var focus = nova.GetComponentInParent<NovaSamples.UIControls.TextFieldSelector>() ?? nova.GetComponentInChildren<NovaSamples.UIControls.TextFieldSelector>();
+                focus?.GetFocus();
                 nova.Text = text;
+                focus?.RemoveFocus();
                 return null;
             }
             return name + " has no text field";
