@@ -11,7 +11,6 @@ namespace Battlehub.RTEditor
         event Action<IWindowManager> AfterLayout;
         event Action<Transform> WindowCreated;
 
-        void RegisterWindow(WindowDescriptor descriptor);
         Transform CreateWindow(string windowTypeName, out WindowDescriptor wd, out GameObject content, out bool isDialog);
         LayoutInfo CreateLayoutInfo(Transform content, string header, Sprite icon, string tooltip = null);
         Transform GetWindow(string windowTypeName);

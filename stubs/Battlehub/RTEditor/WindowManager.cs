@@ -19,7 +19,6 @@ namespace Battlehub.RTEditor
         internal event Action<Transform> WindowDestroyed;
 
         private readonly Transform m_root;
-        private readonly Dictionary<string, WindowDescriptor> m_descriptors = new Dictionary<string, WindowDescriptor>(StringComparer.OrdinalIgnoreCase);
         private readonly List<KeyValuePair<string, Transform>> m_windows = new List<KeyValuePair<string, Transform>>();
         private Func<IWindowManager, LayoutInfo> m_defaultLayout;
         private GameObject m_dockPanel;
@@ -29,39 +28,30 @@ namespace Battlehub.RTEditor
             m_root = root;
         }
 
-        public void RegisterWindow(WindowDescriptor descriptor)
-        {
-            m_descriptors[descriptor.TypeName] = descriptor;
-        }
-
-        // Any type name makes a window: a registered one from its content, any other as an empty
-        // window named after the type in lower case. A scene window gets its camera, scene view and
-        // scene component.
+        // Any type name makes a window, named after the type in lower case; the window's content comes
+        // with the scenes, so the start fills it when WindowCreated reports it. A scene window (the
+        // simulator's layout names it SceneWindow) gets its camera, scene view and scene component.
         public Transform CreateWindow(string windowTypeName, out WindowDescriptor wd, out GameObject content, out bool isDialog)
         {
             isDialog = false;
-            if (!m_descriptors.TryGetValue(windowTypeName, out wd))
-            {
-                wd = new WindowDescriptor { TypeName = windowTypeName, Header = windowTypeName };
-            }
+            wd = new WindowDescriptor { Header = windowTypeName };
 
-            content = wd.ContentPrefab != null ? UnityEngine.Object.Instantiate(wd.ContentPrefab) : new GameObject();
-            content.name = windowTypeName.ToLower();
+            content = new GameObject(windowTypeName.ToLower());
             content.transform.SetParent(m_root, false);
 
-            RuntimeWindow window = content.GetComponent<RuntimeWindow>();
-            if (window == null)
+            RuntimeWindowType windowType;
+            if (!Enum.TryParse(windowTypeName, true, out windowType))
             {
-                RuntimeWindowType windowType;
-                if (!Enum.TryParse(windowTypeName, true, out windowType))
-                {
-                    windowType = RuntimeWindowType.Custom;
-                }
-                window = content.AddComponent<RuntimeWindow>();
-                window.WindowType = windowType;
+                windowType = RuntimeWindowType.Custom;
             }
+            if (windowType == RuntimeWindowType.SceneWindow)
+            {
+                windowType = RuntimeWindowType.Scene;
+            }
+            RuntimeWindow window = content.AddComponent<RuntimeWindow>();
+            window.WindowType = windowType;
 
-            if (window.WindowType == RuntimeWindowType.Scene && content.GetComponent<RuntimeSceneComponent>() == null)
+            if (windowType == RuntimeWindowType.Scene)
             {
                 GameObject cameraObject = new GameObject("SceneCamera");
                 cameraObject.transform.SetParent(content.transform, false);
@@ -89,9 +79,13 @@ namespace Battlehub.RTEditor
             return GetWindows(windowTypeName).FirstOrDefault();
         }
 
+        // The windows made under that type name, or of that window type.
         public Transform[] GetWindows(string windowTypeName)
         {
-            return m_windows.Where(w => w.Value != null && string.Equals(w.Key, windowTypeName, StringComparison.OrdinalIgnoreCase)).Select(w => w.Value).ToArray();
+            return m_windows
+                .Where(w => w.Value != null && (string.Equals(w.Key, windowTypeName, StringComparison.OrdinalIgnoreCase)
+                    || string.Equals(w.Value.GetComponent<RuntimeWindow>().WindowType.ToString(), windowTypeName, StringComparison.OrdinalIgnoreCase)))
+                .Select(w => w.Value).ToArray();
         }
 
         public void OverrideDefaultLayout(Func<IWindowManager, LayoutInfo> buildLayoutCallback, string activateWindowOfType = null)
@@ -163,7 +157,7 @@ namespace Battlehub.RTEditor
         public Dialog Confirmation(string header, string text, DialogAction<DialogCancelArgs> ok, DialogAction<DialogCancelArgs> cancel, string okText = "OK", string cancelText = "Cancel")
         {
             Dialog dialog = CreateDialog(header, ok, cancel, okText, cancelText);
-            dialog.m_contentText = CreateText(dialog.transform, "Content", text);
+            CreateText(dialog.transform, "Content", text);
             return dialog;
         }
 
@@ -172,7 +166,7 @@ namespace Battlehub.RTEditor
         {
             GameObject go = new GameObject("Dialog " + header);
             Dialog dialog = go.AddComponent<Dialog>();
-            dialog.m_headerText = CreateText(go.transform, "Header", header);
+            CreateText(go.transform, "Header", header);
             dialog.m_okButton = CreateButton(go.transform, "OkButton", okText);
             dialog.m_cancelButton = CreateButton(go.transform, "CancelButton", cancelText);
             dialog.Ok += ok;
@@ -225,8 +219,6 @@ namespace Battlehub.RTEditor
             tabObject.transform.SetParent(region, false);
             Tab tab = tabObject.AddComponent<Tab>();
             tab.Content = layout.Content;
-            tab.Text = layout.Header;
-            tab.Icon = layout.Icon;
             tab.CanClose = layout.CanClose;
             layout.Content.SetParent(region, false);
         }

@@ -10,32 +10,12 @@ namespace Battlehub.UIControls.Dialogs
         public event DialogAction<DialogCancelArgs> Ok;
         public event DialogAction<DialogCancelArgs> Cancel;
 
-        public TextMeshProUGUI m_headerText;
-        public TextMeshProUGUI m_contentText;
         public Button m_okButton;
         public Button m_cancelButton;
 
         // Where a dialog's own rows are placed, and the file name field of the save/open dialogs.
         public Transform ContentContainer;
         public TMP_InputField fileNameIF;
-
-        public string HeaderText
-        {
-            get { return m_headerText != null ? m_headerText.text : null; }
-            set { if (m_headerText != null) m_headerText.text = value; }
-        }
-
-        public string ContentText
-        {
-            get { return m_contentText != null ? m_contentText.text : null; }
-            set { if (m_contentText != null) m_contentText.text = value; }
-        }
-
-        public string OkText
-        {
-            get { return ButtonText(m_okButton); }
-            set { SetButtonText(m_okButton, value); }
-        }
 
         public string CancelText
         {

@@ -6,8 +6,6 @@ namespace Battlehub.UIControls.DockPanels
     public class Tab : MonoBehaviour
     {
         public Transform Content;
-        public string Text;
-        public Sprite Icon;
         public bool CanClose = true;
         public bool CanMenuLock;
     }
