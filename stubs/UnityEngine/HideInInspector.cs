@@ -1,9 +1,9 @@
-// Stand-in for UnityEngine.HideInInspector (Unity engine core): hides a field in the inspector (nothing to hide headless).
+// Stand-in for UnityEngine.HideInInspector (Unity engine core): hides a field (or, as the files put it, a property) in the inspector (nothing to hide headless).
 using System;
 
 namespace UnityEngine
 {
-    [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
+    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property, Inherited = true, AllowMultiple = false)]
     public class HideInInspector : Attribute
     {
     }
