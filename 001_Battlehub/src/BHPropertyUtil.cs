@@ -1,3 +1,5 @@
+using System;
+using System.Linq.Expressions;
 using System.Reflection;
 using Battlehub;
 using Battlehub.RTEditor;
@@ -113,7 +115,7 @@ public static class BHPropertyUtil
     /// The lookup waits one frame, so the dropdown must exist by then; if the transform was
     /// destroyed meanwhile, nothing is attached.
     /// </summary>
-    public static void OnEndEditListenerToEnumField(Transform trans, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToEnumField(this Transform trans, System.Action _action, bool recordAction = false)
     {
         IXTELIXSingleton<FunctionDelayer>.Instance.DelayFunctionOneFrame(() =>
         {
@@ -136,7 +138,7 @@ public static class BHPropertyUtil
     /// <summary>
     /// Unlike the Transform overload, this attaches at once and throws on a null dropdown.
     /// </summary>
-    public static void OnEndEditListenerToEnumField(TMP_Dropdown tMP_Dropdown, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToEnumField(this TMP_Dropdown tMP_Dropdown, System.Action _action, bool recordAction = false)
     {
             UnityAction<int> _updateAction = (a) =>
             {
@@ -148,7 +150,7 @@ public static class BHPropertyUtil
     /// recordAction with no server attaches the record listener twice, once before and once after
     /// the edit handler, so BeginRecordTransform is queued twice per edit.
     /// </summary>
-    public static void OnEndEditListenerToIF(Transform trans, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToIF(this Transform trans, System.Action _action, bool recordAction = false)
     {
         UnityAction<string> _updateAction = (a) =>
         {
@@ -225,7 +227,7 @@ public static class BHPropertyUtil
     /// recordAction is accepted but not used here; every value change, not only end of edit, queues
     /// the action.
     /// </summary>
-    public static void OnEndEditListenerToToggle(Transform trans, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToToggle(this Transform trans, System.Action _action, bool recordAction = false)
     {
         UnityAction<bool> _updateAction = (a) =>
         {
@@ -242,7 +244,7 @@ public static class BHPropertyUtil
     /// Only the first Button found under the transform is wired; repeat calls add duplicate
     /// listeners.
     /// </summary>
-    public static void OnEndEditListenerToButton(Transform trans, System.Action _action,bool recordAction =false)
+    public static void OnEndEditListenerToButton(this Transform trans, System.Action _action,bool recordAction =false)
     {
         UnityAction _updateAction = () =>
         {
@@ -257,7 +259,7 @@ public static class BHPropertyUtil
 
         }
     }
-    public static void OnEndEditListenerToButton(Button button, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToButton(this Button button, System.Action _action, bool recordAction = false)
     {
         UnityAction _updateAction = () =>
         {
@@ -421,7 +423,7 @@ public static class BHPropertyUtil
     /// Each editor's GameObject name must match a public property name on the panel's concrete
     /// type; inactive editors are included.
     /// </summary>
-    public static void CreateAllProperties(PanelManager panel)
+    public static void CreateAllProperties(this PanelManager panel)
     {
         PropertyEditor[] _props = panel.GetComponentsInChildren<PropertyEditor>(true);
 
@@ -492,4 +494,81 @@ public static class BHPropertyUtil
             _editor.Init(target, strongPropery, localization.GetString(_editor.name, _editor.Label.text), true);
         }
     }
+    #region Binding by lambda
+    /// <summary>
+    /// The panels also bind an editor by a lambda naming the property (x => x.Length, or
+    /// () => Length inside the panel) instead of a PropertyInfo; these forms find the property
+    /// or field from the lambda and bind as the overloads above do.
+    /// </summary>
+    public static void CreateProperty<T>(this PropertyEditor _editor, T target, Expression<Func<T, object>> property, ILocalization m_localization, string ID, string Name)
+    {
+        if (_editor != null)
+            _editor.Init(target, MemberOf(property), m_localization.GetString(ID, Name), true);
+    }
+
+    public static void CreateProperty<T>(this PropertyEditor _editor, T target, bool enableUndo, Expression<Func<T, object>> property, ILocalization localization, string key, string fallback)
+    {
+        if (_editor != null)
+            _editor.Init(target, MemberOf(property), localization.GetString(key, fallback), enableUndo);
+    }
+
+    public static void CreateProperty<T>(this PropertyEditor _editor, T target, Expression<Func<T, object>> property, string key, string fallback)
+    {
+        if (_editor != null)
+            _editor.Init(target, MemberOf(property), IOC.Resolve<ILocalization>().GetString(key, fallback), true);
+    }
+
+    public static void CreateProperty<T>(this PropertyEditor _editor, T target, Expression<Func<T, object>> property, string label)
+    {
+        if (_editor != null)
+            _editor.Init(target, MemberOf(property), label, true);
+    }
+
+    /// <summary>
+    /// Called on the panel: this.CreateProperty(editor, x => x.Length); the label is left as the
+    /// editor has it.
+    /// </summary>
+    public static void CreateProperty<T>(this T target, PropertyEditor _editor, Expression<Func<T, object>> property) where T : PanelManager
+    {
+        if (_editor != null)
+            _editor.Init(target, MemberOf(property), null, true);
+    }
+
+    public static void CreateProperty(this PropertyEditor _editor, object target, Expression<Func<object>> property, ILocalization localization, string key, string fallback)
+    {
+        if (_editor != null)
+            _editor.Init(target, MemberOf(property), localization.GetString(key, fallback), true);
+    }
+
+    public static void CreateProperty(this PropertyEditor _editor, object target, Expression<Func<object>> property, string key, string fallback)
+    {
+        if (_editor != null)
+            _editor.Init(target, MemberOf(property), IOC.Resolve<ILocalization>().GetString(key, fallback), true);
+    }
+
+    public static void CreateProperty(this PropertyEditor _editor, object target, PropertyInfo strongPropery, ILocalization localization, string key, string fallback)
+    {
+        if (_editor != null)
+            _editor.Init(target, strongPropery, localization.GetString(key, fallback), true);
+    }
+
+    /// <summary>
+    /// The property a lambda on the panel names; name is the member's name in the saved data
+    /// and is only used when the lambda names no property.
+    /// </summary>
+    public static PropertyInfo GetStrongPropertyInfo<T>(this T target, Expression<Func<T, object>> property, string name)
+    {
+        return MemberOf(property) as PropertyInfo ?? typeof(T).GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
+    }
+
+    private static MemberInfo MemberOf(LambdaExpression property)
+    {
+        Expression body = property.Body;
+        while (body.NodeType == ExpressionType.Convert || body.NodeType == ExpressionType.ConvertChecked)
+        {
+            body = ((UnaryExpression)body).Operand;
+        }
+        return ((MemberExpression)body).Member;
+    }
+    #endregion
 }

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using static CraneRiggingPickPlanApi;
 using UnityEngine;
 
 /// <summary>

@@ -48,6 +48,32 @@ public class DialogPopUp : PopUpBase
         return this;
     }
 
+    public DialogPopUp SetHeight(float height)
+    {
+        RectTransform rt = (transform as RectTransform);
+        rt.sizeDelta = new Vector2(rt.sizeDelta.x, height);
+        return this;
+    }
+
+    /// <summary>
+    /// Centres the button row horizontally in the dialog.
+    /// </summary>
+    public DialogPopUp CenterButtons()
+    {
+        RectTransform rt = (buttonContainer as RectTransform);
+        rt.anchorMin = new Vector2(0.5f, rt.anchorMin.y);
+        rt.anchorMax = new Vector2(0.5f, rt.anchorMax.y);
+        rt.pivot = new Vector2(0.5f, rt.pivot.y);
+        rt.anchoredPosition = new Vector2(0f, rt.anchoredPosition.y);
+        return this;
+    }
+
+    public DialogPopUp HideCloseButton()
+    {
+        closeButton.gameObject.SetActive(false);
+        return this;
+    }
+
     public DialogPopUp SetMessage(string message)
     {
         messageText.text = message;
@@ -137,17 +163,26 @@ public class DialogPopUp : PopUpBase
     /// Loads the "DialogPopup" prefab from Resources and centres it on the pop-up canvas at unit
     /// scale.
     /// </summary>
-    public static DialogPopUp CreateNew(string message, string headerText = "")
+    public static DialogPopUp CreateNew(string strMessage, string strHeader = "", string prefabName = "DialogPopup")
     {
-        GameObject newPopUp = Instantiate(Resources.Load<DialogPopUp>("DialogPopup").gameObject);
+        GameObject newPopUp = Instantiate(Resources.Load<DialogPopUp>(prefabName).gameObject);
         newPopUp.transform.SetParent(GetCanvas());
         RectTransform rTransform = (newPopUp.transform as RectTransform);
         rTransform.localScale = Vector3.one;
         rTransform.localPosition = Vector3.zero;
         DialogPopUp dialog = newPopUp.GetComponent<DialogPopUp>();
-        dialog.SetMessage(message);
-        dialog.SetHeader(headerText);
+        dialog.SetMessage(strMessage);
+        dialog.SetHeader(strHeader);
         return dialog;
+    }
+
+    /// <summary>
+    /// The new lift plan dialog: its prefab holds the plan's name, description and customer
+    /// fields, which hand them to CreateLiftPlanManager.
+    /// </summary>
+    public static DialogPopUp CreateNewLiftPlanPopup(string strMessage, string strHeader = "")
+    {
+        return CreateNew(strMessage, strHeader, "CreateNewLiftPlanPopup");
     }
     public DialogPopUp CloseWhen(Func<bool> condition)
     {

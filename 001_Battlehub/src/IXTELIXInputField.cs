@@ -7,11 +7,6 @@ using NovaSamples.UIControls;
 using UnityEngine;
 using UnityEngine.InputSystem;
 
-public interface IHaveLabel
-{
-    void SetLabel(string text);
-}
-
 /// <summary>
 /// Base for input fields that strip units while editing and restore them via UpdateDisplayValue on
 /// focus loss.

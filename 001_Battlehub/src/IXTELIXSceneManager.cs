@@ -201,7 +201,7 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
         {
             // With no plan to hand off, the user must pick Load or New; the dialog has no close
             // button.
-            NovaEditors.DialogPopUp.CreateNew("", "Getting Started").
+            DialogPopUp.CreateNew("", "Getting Started").
             AddButton(() => FindObjectOfType<LiftPlanManager>().OpenLoadLiftPlanDialog(), "Load Plan", true).
             AddButton(() => OpenNewScene(), "New Plan", true).
             SetWidth(250).

@@ -14,7 +14,6 @@ using TMPro;
 using Battlehub.RTEditor;
 using LitJson;
 using NovaEditors;
-using SubApps = DoNotDestroyData.SubApps;
 
 public class LiftPlanManager : MonoBehaviour
 {
@@ -69,7 +68,7 @@ public class LiftPlanManager : MonoBehaviour
         set
         {
             currentLiftPlanName = value;
-            FindObjectOfType<TopAndBottomBar>();
+            FindObjectOfType<NovaEditors.TopAndBottomBar>();
         }
     }
     
@@ -365,7 +364,7 @@ public class LiftPlanManager : MonoBehaviour
     private void PrintUploadComplete(string printPath)
     {
         Application.OpenURL(printPath);
-        FindObjectOfType<PrintManager>().loadingPanel.CloseLoadingPlanel();
+        FindObjectOfType<Battlehub.RTEditor.PrintManager>().loadingPanel.CloseLoadingPlanel();
     }
 
     public void DeletePlan(string myplan)

@@ -21,4 +21,12 @@ public abstract class PopUpBase : MonoBehaviour
         //otherwise take the canvas that's most likely to be top most
         return FindObjectsOfType<Canvas>().OrderByDescending(c => c.transform.GetSiblingIndex()).First();
     }
+
+    /// <summary>
+    /// Where pop-ups are parented: the overlay canvas.
+    /// </summary>
+    protected static Transform GetCanvas()
+    {
+        return GetOverlayCanvas().transform;
+    }
 }

@@ -52,7 +52,7 @@ public class PrintManager : MonoBehaviour
     public void ClosePrintOverlay()
     {
         FindFirstObjectByType<PrintCaptureOverlay>(FindObjectsInactive.Include).gameObject.SetActive(false);
-        FindFirstObjectByType<_3DLPPrintCaptureManager>(FindObjectsInactive.Include).gameObject.SetActive(true);
+        FindFirstObjectByType<NovaEditors._3DLPPrintCaptureManager>(FindObjectsInactive.Include).gameObject.SetActive(true);
     }
 
     public void TakeScreenshot()
@@ -136,7 +136,7 @@ public class PrintManager : MonoBehaviour
     {
         float height = 0;
 
-        TopAndBottomBar bars = FindFirstObjectByType<TopAndBottomBar>();
+        NovaEditors.TopAndBottomBar bars = FindFirstObjectByType<NovaEditors.TopAndBottomBar>();
 
         // Each active crane container adds 51 pixels, plus a fixed 53 for the bars themselves.
         height += bars.GetActiveNumberCraneContainers() * 51;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// Data the print setup panel and the backend pass both ways. The list and the TextModel are

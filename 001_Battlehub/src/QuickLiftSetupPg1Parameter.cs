@@ -1,5 +1,5 @@
 using Sirenix.OdinInspector;
-using BackendUIModel;
+using static BackendUIModel;
 /// <summary>
 /// First page of the quick lift wizard. The plain floats hold the main lift figures, and the
 /// InputModelSingle fields hold the load's dimensions.

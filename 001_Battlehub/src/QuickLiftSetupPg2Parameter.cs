@@ -1,5 +1,5 @@
 using Sirenix.OdinInspector;
-using BackendUIModel;
+using static BackendUIModel;
 public class QuickLiftSetupPg2Parameter : AbstractParameter
 {
     /// <summary>

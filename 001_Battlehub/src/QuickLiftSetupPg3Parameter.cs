@@ -1,5 +1,5 @@
 using Sirenix.OdinInspector;
-using BackendUIModel;
+using static BackendUIModel;
 /// <summary>
 /// Third wizard page. It has a jobsite type and the obstruction sizes. Obstruction 1 has a width,
 /// while obstructions 2 and 3 carry only depth and length.

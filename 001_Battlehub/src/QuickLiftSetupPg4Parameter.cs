@@ -1,5 +1,5 @@
 using Sirenix.OdinInspector;
-using BackendUIModel;
+using static BackendUIModel;
 /// <summary>
 /// Fourth wizard page. For each side, left, right and rear, a flag says whether there is an
 /// obstruction, and four sizes describe it.

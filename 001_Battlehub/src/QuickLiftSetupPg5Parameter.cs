@@ -1,5 +1,5 @@
 using Sirenix.OdinInspector;
-using BackendUIModel;
+using static BackendUIModel;
 /// <summary>
 /// Last wizard page. It holds the crane setup distance and the load distance.
 /// </summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// State of the rigging hardware panel. It covers the hook, the hoist line, slings, spreader and

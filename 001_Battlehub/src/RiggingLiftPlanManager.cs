@@ -124,7 +124,7 @@ public class RiggingLiftPlanManager : MonoBehaviour
     {
         Application.OpenURL(printPath);
         // Expects a PrintManager in the scene; without one this throws after the page opens.
-        FindObjectOfType<PrintManager>().loadingPanel.CloseLoadingPlanel();
+        FindObjectOfType<Battlehub.RTEditor.PrintManager>().loadingPanel.CloseLoadingPlanel();
     }
     #endregion
 

@@ -286,8 +286,8 @@ public class ScreenShot : MonoBehaviour
                     }
 
                     //close loading window and print preview
-                    FindObjectOfType<PrintManager>().loadingPanel.CloseLoadingPlanel(true);
-                    FindObjectOfType<PrintManager>().ClosePrintPreview();
+                    FindObjectOfType<Battlehub.RTEditor.PrintManager>().loadingPanel.CloseLoadingPlanel(true);
+                    FindObjectOfType<Battlehub.RTEditor.PrintManager>().ClosePrintPreview();
                 }
             }
         }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Sirenix.OdinInspector;
-using BackendUIModel;
+using static BackendUIModel;
 /// <summary>
 /// Controls for picking cranes to search. Cranes move between the model list and the to-search list
 /// through the add and remove buttons.

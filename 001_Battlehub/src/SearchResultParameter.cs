@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// Search results found for the current lift.

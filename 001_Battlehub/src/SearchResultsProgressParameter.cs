@@ -1,4 +1,4 @@
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// Progress of a crane search that is still running.

@@ -1,4 +1,4 @@
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// Third search setup page. It sets which cranes to search, the tonnage range, the chart types and

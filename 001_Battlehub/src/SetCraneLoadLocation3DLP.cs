@@ -148,7 +148,7 @@ public class SetCraneLoadLocation3DLP : MonoBehaviour, ICompleteAction
         IXTELIXSingleton<A1ABHEventController>.Instance.CanSelect = true;
         // After targets are removed, the search setup panel (if present) is asked to refresh from
         // the server.
-        FindObjectOfType<_3DLPSearchSetupPg1PanelManager>()?.RequestServerUpdate();
+        FindObjectOfType<NovaEditors._3DLPSearchSetupPg1PanelManager>()?.RequestServerUpdate();
     }
 
     public void StartCranePlacement()

@@ -8,6 +8,7 @@ using NovaSamples.UIControls;
 using Battlehub.RTEditor;
 using Battlehub.RTCommon;
 using NovaButton = NovaSamples.UIControls.Button;
+using TopAndBottomBar = NovaEditors.TopAndBottomBar;
 
 /// <summary>
 /// Checks the state for the requirements of the automatic menu link and enables or disables the button.

@@ -1,4 +1,4 @@
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// Snapshot create, delete and load requests. Each flag chooses its action.

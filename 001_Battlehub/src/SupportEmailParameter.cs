@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BackendUIModel;
+using static BackendUIModel;
 
 /// <summary>
 /// A support request from the user, together with device details and recent commands.

@@ -8,7 +8,7 @@ using UnityEngine;
 /// Support request popup. The unsent description is kept in PlayerPrefs under "SupportEmail", so it
 /// survives the popup closing or being recreated.
 /// </summary>
-public class SupportRequestPopup : NovaEditors.PopUpBase
+public class SupportRequestPopup : PopUpBase
 {
     private SupportEmailParameter parameter;
 
@@ -129,7 +129,7 @@ public class SupportRequestPopup : NovaEditors.PopUpBase
         }
 
 
-        NovaEditors.DialogPopUp.CreateNew(warning, "Warning!")
+        DialogPopUp.CreateNew(warning, "Warning!")
             .AddButton(() =>
                        {
                            Create();

@@ -1,4 +1,4 @@
-using BackendUIModel;
+using static BackendUIModel;
 using System;
 using UnityEngine;
 using UnityEngine.UI;

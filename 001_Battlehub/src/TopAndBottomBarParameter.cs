@@ -1,4 +1,4 @@
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// State of the top and bottom toolbars. It includes crane selection, up to three crane rows,

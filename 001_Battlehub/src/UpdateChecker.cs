@@ -46,7 +46,7 @@ public class UpdateChecker : MonoBehaviour
             
             if (result.standaloneWinVersion != currentVersion)
             {
-                NovaEditors.DialogPopUp.CreateNew("Please click confirm to start update", "Version " + latestVersion + " Available!")
+                DialogPopUp.CreateNew("Please click confirm to start update", "Version " + latestVersion + " Available!")
                     .AddButton(() =>
                     {
                         StartCoroutine(DownloadAndUpdate());

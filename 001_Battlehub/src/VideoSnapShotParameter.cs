@@ -1,4 +1,4 @@
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// Settings for a video between two snapshots. incrementSnapshot is worked out step by step from

@@ -1,4 +1,4 @@
-using BackendUIModel;
+using static BackendUIModel;
 using Sirenix.OdinInspector;
 /// <summary>
 /// Data for the lift worksheets and a list of the cranes that can be chosen. The IsDifferent texts

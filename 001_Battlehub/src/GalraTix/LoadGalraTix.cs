@@ -124,7 +124,7 @@ namespace GalraTix
 
                 if (cab == null && upperworks == null)
                 {
-                    DialogPopUp dialog = NovaEditors.DialogPopUp.CreateNew($"Crane {i + 1} appears to be a hand operated crane which is not currently supported in GalraTix.",
+                    DialogPopUp dialog = DialogPopUp.CreateNew($"Crane {i + 1} appears to be a hand operated crane which is not currently supported in GalraTix.",
                                                      "Hand Operated Cranes Not Supported");
 
                     dialog.AddCloseButton("").HideDoNotShow();

@@ -122,6 +122,34 @@ namespace NovaEditors
 		}
 
 		#endregion
+		#region Parameter Functions
+		/// <summary>
+		/// The crane colours message names only the crane, so there is no value to show; the
+		/// fields' visuals are reset as the other panels do after an update.
+		/// </summary>
+		public override void UpdateMenu(AbstractParameter _abstractParameter)
+		{
+			HideFieldVisuals();
+		}
+
+		/// <summary>
+		/// The crane colours have no server address, so the panel requests and posts nothing.
+		/// </summary>
+		public override string GetURI()
+		{
+			return null;
+		}
+
+		public override string GetCommandName()
+		{
+			return null;
+		}
+
+		public override AbstractParameter GetUpdatedParameter()
+		{
+			return null;
+		}
+		#endregion
     }
 
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using NovaSamples.UIControls;
-using BackendUIModel;
+using static BackendUIModel;
 using Nova;
 
 namespace NovaEditors

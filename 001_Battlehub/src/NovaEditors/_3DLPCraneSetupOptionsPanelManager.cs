@@ -33,5 +33,25 @@ namespace NovaEditors
             ChooseCraneButton.RemoveAllClickListeners();
             BackButton.RemoveAllClickListeners();
         }
+
+        public override void UpdateMenu(AbstractParameter _abstractParameter)
+        {
+        }
+
+        public override string GetURI()
+        {
+            // The panel only chooses the next menu; it has no server endpoint.
+            return null;
+        }
+
+        public override string GetCommandName()
+        {
+            return null;
+        }
+
+        public override AbstractParameter GetUpdatedParameter()
+        {
+            return null;
+        }
     }
 }

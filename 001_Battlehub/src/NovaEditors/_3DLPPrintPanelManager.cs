@@ -5,7 +5,7 @@ using UnityEngine;
 using Nova;
 using UnityEngine.Events;
 using NovaSamples.UIControls;
-using BackendUIModel;
+using static BackendUIModel;
 
 // Manages the settings for the print setup parameter class requests to copy from 3D LoadPlan
 namespace NovaEditors

@@ -369,8 +369,3 @@ namespace Battlehub.RTEditor
 
     }
 }
-
-public class PurchasedObjectsParameter
-{
-    public string[] myPurchasedObjects;
-}

@@ -127,9 +127,7 @@ namespace Battlehub.RTEditor
         private IEnumerator WaitToSendRequest()
         {
             yield return new WaitForEndOfFrame();
-            // Throws if no TopAndBottomBar is in the scene, and the flag is then never cleared, so
-            // no further edits are sent.
-            FindObjectOfType<TopAndBottomBar>().UpdatedSinceLastPost = false;
+            FindObjectOfType<NovaEditors.TopAndBottomBar>().UpdatedSinceLastPost = false;
             SendServerUpdates();
             requestingNewData = false;
         }

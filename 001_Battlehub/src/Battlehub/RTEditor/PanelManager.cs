@@ -298,5 +298,9 @@ namespace Battlehub.RTEditor
         {
             return;
         }
+
+        public virtual void OnDestroy()
+        {
+        }
     }
 }

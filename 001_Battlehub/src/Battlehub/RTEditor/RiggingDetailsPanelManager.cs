@@ -8,6 +8,7 @@ namespace Battlehub.RTEditor
     using UnityEngine.UI;
 
     using Rigging;
+    using static BHPropertyUtil;
 
     /// <summary>
     /// Editor panel for the rigging on the active hook. It holds the load offset and rotation, the
