@@ -23,6 +23,16 @@ public class ViewManager : MonoBehaviour
 
     public List<GameObject> cameraViews;
 
+    public void SetToIso1View()
+    {
+        SetCameraView((int)Views.Iso_1);
+    }
+
+    public void SetTopDown2DView()
+    {
+        SetCameraView((int)Views._2D_Top);
+    }
+
     /// <summary>
     /// An index outside the list throws, and values beyond the enum reach the default case.
     /// </summary>

@@ -407,7 +407,7 @@ namespace GalraTix
 
         private IEnumerator TestCraneRigging(int i)
         {
-            Transform test = Utilities.GetLevelObjOnCrane(i, CraneLevelOld.BASE).transform.parent;
+            Transform test = Utilities.GetLevelObjOnCrane(i, CraneLevel.BASE).transform.parent;
             // A temporary builder is added just to build the graph. The builder and the
             // RiggingObjects it returns are destroyed after the check.
             RiggingBuilder riggingBuilder = test.gameObject.AddComponent<RiggingBuilder>();

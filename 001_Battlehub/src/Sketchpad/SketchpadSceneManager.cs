@@ -58,14 +58,14 @@ namespace Sketchpad
 			{
 				IXTELIXSingleton<A1ABHEventController>.Instance.RuntimeSceneComponent.SceneGizmo.IsOrthographic = true;
 
-				GameObject.FindObjectOfType<NovaEditors.ViewManager>().SetTopDown2DView();
+				GameObject.FindObjectOfType<ViewManager>().SetTopDown2DView();
 				IXTELIXSingleton<A1ABHEventController>.Instance.RuntimeSceneComponent.HideSceneGizmo(true);
 			}
 			else
 			{
 				IXTELIXSingleton<A1ABHEventController>.Instance.RuntimeSceneComponent.SceneGizmo.IsOrthographic = false;
 
-				GameObject.FindObjectOfType<NovaEditors.ViewManager>().SetToIso1View();
+				GameObject.FindObjectOfType<ViewManager>().SetToIso1View();
 				IXTELIXSingleton<A1ABHEventController>.Instance.RuntimeSceneComponent.HideSceneGizmo(false);
 			}
 		}
