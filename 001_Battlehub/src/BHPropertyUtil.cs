@@ -279,7 +279,7 @@ public static class BHPropertyUtil
     /// Only the first control type found is toggled, checked as input field, then toggle, then
     /// dropdown; a transform holding several leaves the others as they were.
     /// </summary>
-    public static void EnableField(Transform trans,bool _value)
+    public static void EnableField(this Transform trans,bool _value)
     {
         TMP_InputField inputField = trans.GetComponentInChildren<TMP_InputField>();
         if (inputField != null)
