@@ -540,7 +540,7 @@ public static class BHPropertyUtil
             _editor.Init(target, MemberOf(property), localization.GetString(key, fallback), true);
     }
 
-    public static void CreateProperty(this PropertyEditor _editor, object target, Expression<Func<object>> property, string key, string fallback)
+    public static void CreateProperty(PropertyEditor _editor, object target, Expression<Func<object>> property, string key, string fallback)
     {
         if (_editor != null)
             _editor.Init(target, MemberOf(property), IOC.Resolve<ILocalization>().GetString(key, fallback), true);
@@ -550,6 +550,30 @@ public static class BHPropertyUtil
     {
         if (_editor != null)
             _editor.Init(target, strongPropery, localization.GetString(key, fallback), true);
+    }
+
+    public static void CreateProperty(this PropertyEditor _editor, object target, PropertyInfo strongPropery, string label)
+    {
+        if (_editor != null)
+            _editor.Init(target, strongPropery, label, true);
+    }
+
+    /// <summary>
+    /// Called on the panel: this.OnEndEditListenerToIF(editor.transform, handler).
+    /// </summary>
+    public static void OnEndEditListenerToIF(this PanelManager panel, Transform trans, System.Action _action)
+    {
+        OnEndEditListenerToIF(trans, _action);
+    }
+
+    public static void OnEndEditListenerToToggle(this PanelManager panel, Transform trans, System.Action _action)
+    {
+        OnEndEditListenerToToggle(trans, _action);
+    }
+
+    public static void OnEndEditListenerToEnumField(this PanelManager panel, Transform trans, System.Action _action)
+    {
+        OnEndEditListenerToEnumField(trans, _action);
     }
 
     /// <summary>

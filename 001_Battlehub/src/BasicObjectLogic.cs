@@ -377,9 +377,9 @@ public class BasicObjectLogic : AbstractObjectLogic
     /// Makes aCopies copies of the object, aSpacing apart, in direction aDirection (a
     /// DuplicateManager.DuplicateDir: 0 and 1 along x, 2 and 3 along z).
     /// </summary>
-    public void DuplicateJobsiteObject(int aDirection, int aCopies, float aSpacing)
+    public void DuplicateJobsiteObject(int aDirection, float aCopies, float aSpacing)
     {
-        IXTELIXSingleton<DuplicateManager>.Instance.DuplicateObject(GetComponent<ObjectDataDisplay>(), (DuplicateManager.DuplicateDir)aDirection, aCopies, aSpacing);
+        IXTELIXSingleton<DuplicateManager>.Instance.DuplicateObject(GetComponent<ObjectDataDisplay>(), (DuplicateManager.DuplicateDir)aDirection, Mathf.RoundToInt(aCopies), aSpacing);
     }
 
     #endregion

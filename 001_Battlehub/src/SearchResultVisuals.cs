@@ -42,7 +42,7 @@ public class SearchResultVisuals : ItemVisuals
         // The availability column is always hidden.
         available.transform.parent.gameObject.SetActive(false);
 
-        CRPPUnits.Unit CRPPUnit= ExtensionMethods.IsMetric? CRPPUnits.Unit.Metric: CRPPUnits.Unit.English;
+        CRPPUnits.Unit CRPPUnit= ExtensionMethods.IsMetric? CRPPUnits.Unit.Metric: CRPPUnits.Unit.US;
         CRPPUnits.NumFormat CRPPFormat = (CRPPUnits.NumFormat)SettingsManager.Instance.CurrentSettings.NumberFormat;;
 
         string boomStr = CRPPUnits.FormatValue(CRPPUnit, CRPPFormat, 

@@ -1029,7 +1029,7 @@ public static class WebCallsUtil
                                                  "," + CreateParamNoBrackets("SizeZ", ScaleZ) + "}");
     }
 
-    public static void AddTexture(string id, string url, int version)
+    public static void AddTexture(string id, string url, int version = 0)
     {
         UnityEngine.Object.FindObjectOfType<CommLineIn>().AddTexture("{" + CreateParamNoBrackets("ID", id) +
             "," + CreateParamNoBrackets("URL", url) +

@@ -146,7 +146,7 @@ namespace NovaEditors
             HourlyRate.SetValue(Parameter.hourlyRate);
             Other.SetValue(Parameter.other);
 
-            CRPPUnits.Unit metricValue = ExtensionMethods.IsMetric ? CRPPUnits.Unit.Metric : CRPPUnits.Unit.USCustomary;
+            CRPPUnits.Unit metricValue = ExtensionMethods.IsMetric ? CRPPUnits.Unit.Metric : CRPPUnits.Unit.US;
 
             loadWeight.Text = "Load Weight: " + Parameter.loadweight.ConvertMetrics().Trim() + " " + CRPPUnits.strUnitWeight(metricValue);
             loadY.Text = "Load Y: " + Parameter.loadY.ConvertMetrics().Trim() + " " + CRPPUnits.strUnitLength(metricValue);

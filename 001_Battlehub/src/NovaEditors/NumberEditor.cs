@@ -229,6 +229,14 @@ namespace NovaEditors
 			}
 		}
 
+		/// <summary>
+		/// A right click on the field opens the popup that sets its increment.
+		/// </summary>
+		private void OpenIncrementPopup()
+		{
+			IncrementPopup.CreateNew().SetNumberField(this).SetPosition(transform, Vector2.zero);
+		}
+
 		private void OnPress(Gesture.OnPress evt, DraggableValueField target)
 		{
 			if(InputUtils.GetMouseButtonDown(1))

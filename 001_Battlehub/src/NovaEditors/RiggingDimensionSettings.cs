@@ -11,7 +11,6 @@ using UnityEngine.InputSystem;
 using UnityEngine.InputSystem.LowLevel;
 using System.Xml.Serialization;
 using UnityEngine.Networking;
-using static EditSettingsCommands;
 
 namespace NovaEditors
 {

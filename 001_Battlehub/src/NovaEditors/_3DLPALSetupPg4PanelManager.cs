@@ -7,6 +7,7 @@ using Nova;
 using TMPro;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Button = NovaSamples.UIControls.Button;
 
 namespace NovaEditors {
     /// <summary>

@@ -1360,8 +1360,8 @@ namespace NovaEditors
                 return;
             }
             // The map width label uses metres or feet according to the unit setting.
-            CRPPUnits.Unit unit = ExtensionMethods.IsMetric ? CRPPUnits.Unit.m : CRPPUnits.Unit.ft;
-            mapSizeText.Text = "Map Width: " + MyLogic.MapSizePhysical().ConvertMetrics(true).TrimAll().ToString() + unit.strUnitLength();
+            CRPPUnits.Unit unit = ExtensionMethods.IsMetric ? CRPPUnits.Unit.Metric : CRPPUnits.Unit.US;
+            mapSizeText.Text = "Map Width: " + MyLogic.MapSizePhysical().ConvertMetrics(true).TrimAll().ToString() + CRPPUnits.strUnitLength(unit);
         }
 
         private void OnLabelsChanged(bool showLabels)
@@ -1558,11 +1558,11 @@ namespace NovaEditors
         #region PersonalObjectBar
         private void ToggleObjectButtonByMode(SubApps mode)
         {
-            // Space and Jobsite Designer share one button set, with the map button shown only to
+            // Jobsite Designer has the full button set, with the map button shown only to
             // accounts that hold the sketchpad license. Sketchpad shows a smaller set with the
             // arrows, field operator, map and truck buttons. Other modes leave the buttons as they
             // were.
-            if(mode == SubApps.Space || mode == SubApps.JobsiteDesigner)
+            if(mode == SubApps.JobsiteDesigner)
             {
                 modelButton.gameObject.SetActive(true);
                 cylinderButton.gameObject.SetActive(true);

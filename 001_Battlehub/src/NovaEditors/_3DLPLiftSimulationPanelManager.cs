@@ -418,6 +418,14 @@ namespace NovaEditors
             SendThenMoveTo(tiltUpLiftPanel);
         }
 
+        /// <summary>
+        /// The tower (mast) length is chosen on the crane configuration page.
+        /// </summary>
+        public void EditTowerButtonListener()
+        {
+            SendServerUpdates(GlobalSettings.MenuData.CraneConfiguration.LoadMenu);
+        }
+
         private void ToggleMoveLoad(Toggle toggle, bool value)
         {
             IXTELIXSingleton<A1ABHEventController>.Instance.OutlineManager.ClearSelections();

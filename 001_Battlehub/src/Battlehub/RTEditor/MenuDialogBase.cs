@@ -78,6 +78,15 @@ namespace Battlehub.RTEditor
             }
         }
         
+        /// <summary>
+        /// The galratix and jobsite designer dialogs take the menu with a force flag; the others
+        /// ignore it.
+        /// </summary>
+        public virtual void OverrideActiveMenu(GameObject customPrefab, bool forceOverride)
+        {
+            OverrideActiveMenu(customPrefab);
+        }
+
         public virtual void OverrideActiveMenu(GameObject customPrefab)
         {
             // Match is by name containment, because Unity names an instance after its prefab with

@@ -8,7 +8,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
 using UnitySampleAssets.SceneUtils;
-using Utils;
+using static Utils;
 
 namespace Battlehub.RTEditor
 {

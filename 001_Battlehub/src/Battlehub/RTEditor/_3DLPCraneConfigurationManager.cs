@@ -1,7 +1,7 @@
 using TalraRix.Line;
 using System;
 using System.Collections.Generic;
-using Battlehub.Utils.Strong;
+using static Battlehub.Utils.Strong;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;

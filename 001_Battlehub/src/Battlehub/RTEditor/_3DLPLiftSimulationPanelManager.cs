@@ -332,7 +332,7 @@ namespace Battlehub.RTEditor
 
         public override string GetURI()
         {
-            return URILibrary.LiftSimulation(URILibrary.currentliftPlanID);
+            return URILibrary.LiftSimulation(URILibrary.CurrentLiftPlanID);
         }
 
         public override string GetCommandName()

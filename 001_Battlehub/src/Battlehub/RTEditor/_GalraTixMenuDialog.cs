@@ -1,4 +1,5 @@
 using UnityEngine;
+using static GlobalSettings;
 #pragma warning disable 1591
 namespace Battlehub.RTEditor
 {

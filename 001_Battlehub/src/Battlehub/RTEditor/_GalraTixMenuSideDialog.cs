@@ -17,12 +17,12 @@ namespace Battlehub.RTEditor
         /// </summary>
         public void OverrideActiveMenu(GameObject customPrefab)
         {
-            IXTELIXSingleton<IXTELIXSceneManager>.Instance.LVisionMenuDialog.OverrideActiveMenu(customPrefab, false);
+            IXTELIXSingleton<IXTELIXSceneManager>.Instance.LPMenuDialog.OverrideActiveMenu(customPrefab, false);
         }
 
         public void OverrideActiveMenuExtendedScreen(GameObject customPrefab)
         {
-            IXTELIXSingleton<IXTELIXSceneManager>.Instance.LVisionMenuDialog.OverrideActiveMenuExtendedScreen(customPrefab, false);
+            IXTELIXSingleton<IXTELIXSceneManager>.Instance.LPMenuDialog.OverrideActiveMenuExtendedScreen(customPrefab, false);
         }
 
         public void FindAndShowMenuSelected(string menu)

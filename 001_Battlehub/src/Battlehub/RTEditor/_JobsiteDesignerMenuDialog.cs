@@ -1,4 +1,5 @@
 using UnityEngine;
+using static GlobalSettings;
 
 namespace Battlehub.RTEditor
 {
