@@ -29,7 +29,7 @@ public class CustomDimensionsManager : IXTELIXSingleton<CustomDimensionsManager>
 			{
                 // The container is looked up once on first access and then cached. This throws if
                 // no MeasuringToolPanelManager exists when it is first read.
-                uiParent = FindFirstObjectByType<Battlehub.RTEditor.MeasuringToolPanelManager>().measuringToolDimensionsContainer;
+                uiParent = FindFirstObjectByType<NovaEditors.MeasuringToolPanelManager>().measuringToolDimensionsContainer;
             }
 			return uiParent;
 		}

@@ -1039,7 +1039,7 @@ public static class WebCallsUtil
     /// <summary>
     /// Double quotes in the text fields are turned into '+' before they are sent.
     /// </summary>
-    public static void AddCustomRiggingHardware(int ID, int hookId, int riggingLayerID, int hardwareLayer, string type, string _name, string filename, string subType, float Size, float rotation, float angle)
+    public static void AddCustomRiggingHardware(int ID, int hookId, int riggingLayerID, int hardwareLayer, string type = "", string _name = "", string filename = "", string subType = "", float Size = 0, float rotation = 0, float angle = 0)
     {
         type = type.Replace("\"", "+");
         _name = _name.Replace("\"", "+");

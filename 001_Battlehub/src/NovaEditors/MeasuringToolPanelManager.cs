@@ -22,7 +22,7 @@ namespace NovaEditors
 
         [Header("Measurement Toggles")]
         [SerializeField]
-        private Transform measuringToolDimensionsContainer;
+        public Transform measuringToolDimensionsContainer;
         [SerializeField]
         private GameObject measurementToolTogglerPrefab;
 

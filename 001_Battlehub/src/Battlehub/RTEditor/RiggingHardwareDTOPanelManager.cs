@@ -78,7 +78,8 @@ namespace Battlehub.RTEditor
             Lifting_Lug,
             Link,
             Shackle,
-            Sling
+            Sling,
+            Turnbuckle
         };
 
         /// <summary>
