@@ -1,5 +1,5 @@
 using System;
-using UnityStuff;
+using static UnityStuff;
 using UnityEngine;
 
 public class CRPP_Crane

@@ -1,6 +1,6 @@
 using System;
 using UnityEngine;
-using UnityStuff;
+using static UnityStuff;
 
 public class CRPP_CraneColors
 {

@@ -1,7 +1,7 @@
 using System;
 using UnityEngine;
 using Nova;
-using UnityStuff;
+using static UnityStuff;
 
 public class CRPP_Jobsite
 {

@@ -1,6 +1,6 @@
 using AlmostEngine.Screenshot;
 using GalraTix;
-using OnlineMaps;
+using static OnlineMaps;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using NovaEditors;
 using Nova;
+using static Nova.Data;
 using NovaSamples.UIControls;
 using UnityEngine;
 

@@ -152,7 +152,7 @@ public static class URILibrary
         return uri;
     }
 
-    public static string GetPlanURI(string planName, string description, string customer, bool isPublic)
+    public static string GetPlanURI(string planName, string description, string customer, bool isPublic = false)
     {
         // The extension calls append "&Key=value" pieces. This works because GetPlanURI always
         // returns a URL that already has a '?' query. Example:

@@ -3,7 +3,7 @@ using NovaSamples.UIControls;
 using Nova;
 using System.Collections.Generic;
 using Battlehub.RTEditor;
-using Nova.Data;
+using static Nova.Data;
 using UnityEngine.Events;
 
 namespace NovaEditors

@@ -5,7 +5,6 @@ using NovaSamples.UIControls;
 using UnityEngine;
 using Battlehub.RTEditor;
 using NovaEditors;
-using Debug = Battlehub.RTCommon.Debug;
 using LitJson;
 
 namespace NovaEditors

@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using Battlehub.RTEditor;
 using Nova;
-using Nova.Data;
+using static Nova.Data;
 using Nova.Internal.Utilities;
 using UnityEngine;
 using UnityEngine.Serialization;

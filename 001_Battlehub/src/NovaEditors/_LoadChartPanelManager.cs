@@ -1,6 +1,6 @@
 using Battlehub.RTEditor;
 using Nova;
-using Nova.Data;
+using static Nova.Data;
 using NovaSamples.UIControls;
 using UnityEngine;
 using ListOfStringModel = BackendUIModel.ListOfStringModel;
