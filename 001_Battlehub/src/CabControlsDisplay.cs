@@ -1,4 +1,5 @@
 using System.Collections;
+using GalraTix;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -53,7 +54,7 @@ public class CabControlsDisplay : JoystickControlsDisplay
         toggling = true;
 
         // With no joystick set, a press only hides the panel and can never show it.
-        if(cg.alpha == 0 && joystickData.joystick != JoystickTypes.NONE)
+        if(cg.alpha == 0 && joystickData.joystick != VRJoystick.NONE)
         {
             layoutElement.ignoreLayout = false;
             yield return FadeIn();

@@ -40,8 +40,8 @@ namespace GalraTix
                 return string.Empty;
             }
 
-            // Relies on the left slots being ordered before R1 in VRJoystickSlot.
-            bool isLeft = slot < VRJoystickSlot.R1;
+            // Relies on the left slots being ordered before Right1 in VRJoystickSlot.
+            bool isLeft = slot < VRJoystickSlot.Right1;
             // Maps slots to 1–3 per side: remainder 0 stands for the third slot, so a slot value
             // of 6 gives 3.
             int number = ((int)slot % 3);

@@ -2,7 +2,7 @@ using UnityEngine;
 
 using System.Collections.Generic;
 using System.Linq;
-using BackendUIModel;
+using static BackendUIModel;
 
 using IXTELIXWebCommunication;
 using LitJson; 

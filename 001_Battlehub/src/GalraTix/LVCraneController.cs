@@ -460,7 +460,7 @@ namespace GalraTix
 
                 if (!joysticks[i].isActive)
                 {
-                    return;
+                    continue;
                 }
 
                 // The dead zone is applied before inversion and before the duplicate-assignment
@@ -869,13 +869,13 @@ namespace GalraTix
         }
 
         /// <summary>
-        /// Slots below JOYSTICK_4 count as the left hand and the rest as the right, so the slot
+        /// Slots below Right1 count as the left hand and the rest as the right, so the slot
         /// enum order must keep that split. The event fires only when the active slot of a hand
         /// actually changes, and always reports both hands.
         /// </summary>
         void SetActiveSlot(Joystick joystick)
         {
-            if (joystick.slot < VRJoystickSlot.JOYSTICK_4)
+            if (joystick.slot < VRJoystickSlot.Right1)
             {
                 if (activeSlotLeft != joystick.slot)
                 {

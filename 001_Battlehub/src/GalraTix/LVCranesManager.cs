@@ -85,9 +85,9 @@ namespace GalraTix
                 myCraneData.VRCraneController = cranes[i].AddComponent<LVCraneController>();
                 myCraneData.VRCraneController.MyCraneData = myCraneData;
 
-                Transform AuxBlockSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.SECOND_BOOM_TIP).transform;
-                Transform HorSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.HEAD_BOOM).transform;
-                Transform MainBlockSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.THIRD_BOOM).transform;
+                Transform AuxBlockSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.BOOMATTACHMENT).transform;
+                Transform HorSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.RIGGINGBASE).transform;
+                Transform MainBlockSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.HOISTLINE).transform;
                 Transform RiggingBase = Utilities.GetLevelObjOnCrane(i, CraneLevel.RIGGING).transform;
                 Transform Sheave = Utilities.FindObjectByDescription("Sheave", i).transform;
 
@@ -120,12 +120,9 @@ namespace GalraTix
             {
                 for (int j = 0; j < myCranesData.cranes.Length; j++)
                 {
-                    // The match compares myCranesData.cranes[i] with cranes[i], not cranes[j]; j
-                    // only repeats the test. If the server sends fewer entries than there are
-                    // tagged crane objects, cranes[i] indexes past the array and throws.
-                    if (Utilities.GetCraneID(myCranesData.cranes[i].id) == Utilities.GetCraneID(cranes[i].name))
+                    if (Utilities.GetCraneID(myCranesData.cranes[j].id) == Utilities.GetCraneID(cranes[i].name))
                     {
-                        cranes[i].GetComponent<LVCraneData>().CreateCraneData(myCranesData.cranes[i]);
+                        cranes[i].GetComponent<LVCraneData>().CreateCraneData(myCranesData.cranes[j]);
                     }
                 }
             }
@@ -138,7 +135,7 @@ namespace GalraTix
             LVActiveCraneDropdown activeCraneDropdown = FindObjectOfType<LVActiveCraneDropdown>();
             activeCraneDropdown.UpdateActiveCranes(myCranesData);
 
-            IXTELIXSingleton<CommLineIn>.Instance.SetViewMode("{\"ViewMode\":" + ((int)ViewModes.VIEWMODE_3D).ToString() + "}");
+            IXTELIXSingleton<CommLineIn>.Instance.SetViewMode("{\"ViewMode\":" + ((int)EUserModes.View).ToString() + "}");
         }
 
         public void UpdateCraneList()
@@ -238,8 +235,7 @@ namespace GalraTix
         }
 
         /// <summary>
-        /// This handler only stores the name in cabToLoad when a brand-specific cab is found. The
-        /// base-type switch writes to a local that is never read.
+        /// Stores in cabToLoad the brand-specific cab, or else the cab of the crane's base type.
         /// </summary>
         private void AddCab(LVCraneData craneData)
         {
@@ -266,10 +262,11 @@ namespace GalraTix
                     cab = "GalraTix_Cab";
                     break;
             }
+            cabToLoad = cab;
         }
 
         /// <summary>
-        /// This always returns false with an empty name, so AddCab never changes cabToLoad.
+        /// This always returns false with an empty name, so AddCab takes the base-type cab.
         /// </summary>
         private bool TryGetBrandSpecificCab(LVCraneData craneData, out string cabToLoad)
         {
@@ -482,9 +479,9 @@ namespace GalraTix
             }
            
             // The server gives cab offsets in feet. Z is negated to match Unity's left-handed
-            // axes. Example: cabZ = 10 gives z of about -3.048 m, taking FEET_TO_METERS as 0.3048.
+            // axes. Example: cabZ = 10 gives z of about -3.048 m, taking METERS_PER_FOOT as 0.3048.
             Vector3 offset = new Vector3(myCranesData.cranes[cabID].description.cabX, myCranesData.cranes[cabID].description.cabY, myCranesData.cranes[cabID].description.cabZ);
-            offset *= Constants.FEET_TO_METERS;
+            offset *= ExtensionMethods.METERS_PER_FOOT;
             offset.z = -offset.z;
             cab.transform.SetParent(cabInCrane.transform.parent);
             // Half the length and height is added to X and Y, so the offset refers to the cab's
@@ -597,7 +594,7 @@ namespace GalraTix
                 }
 
                 Vector3 offset = new Vector3(myCranesData.cranes[i].description.cabX, myCranesData.cranes[i].description.cabY, myCranesData.cranes[i].description.cabZ);
-                offset *= Constants.FEET_TO_METERS;
+                offset *= ExtensionMethods.METERS_PER_FOOT;
                 offset.z = -offset.z;
                 cab.transform.SetParent(cabInCrane.transform.parent);
                 cab.transform.localPosition = new Vector3(offset.x + lhw.x * 0.5f, offset.y + lhw.y * 0.5f, offset.z);

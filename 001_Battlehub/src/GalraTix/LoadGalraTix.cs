@@ -124,7 +124,7 @@ namespace GalraTix
 
                 if (cab == null && upperworks == null)
                 {
-                    DialogPopUp dialog = NovaEditors.DialogPopUp.CreateNew($"Crane {i + 1} appears to be a hand operated crane which is not currently supported in GalraTix.",
+                    DialogPopUp dialog = DialogPopUp.CreateNew($"Crane {i + 1} appears to be a hand operated crane which is not currently supported in GalraTix.",
                                                      "Hand Operated Cranes Not Supported");
 
                     dialog.AddCloseButton("").HideDoNotShow();
@@ -407,7 +407,7 @@ namespace GalraTix
 
         private IEnumerator TestCraneRigging(int i)
         {
-            Transform test = Utilities.GetLevelObjOnCrane(i, CraneLevelOld.BASE).transform.parent;
+            Transform test = Utilities.GetLevelObjOnCrane(i, CraneLevel.BASE).transform.parent;
             // A temporary builder is added just to build the graph. The builder and the
             // RiggingObjects it returns are destroyed after the check.
             RiggingBuilder riggingBuilder = test.gameObject.AddComponent<RiggingBuilder>();
@@ -418,10 +418,6 @@ namespace GalraTix
             yield return null;
 
             #region RiggingCheck
-
-            // The flag is reset for each crane, so only the last crane's result is kept. Failures
-            // on earlier cranes still show their own dialog.
-            allRiggingPassed = true;
 
             if (!CheckRiggingConnections(riggingObjects, i, out string errorMessage))
             {

@@ -31,7 +31,7 @@ namespace GalraTix
                     audioManager = FindFirstObjectByType<LVAudioManager>();
                 }
                 // Throws if the scene has no LVAudioManager.
-                audioManager.PlayAudio(VRButtonActions.RELEASE_LOAD);
+                audioManager.PlayAudio(VRButtonActions.RELEASE_LOAD, 1f);
             }
         }
 
@@ -45,7 +45,7 @@ namespace GalraTix
                 {
                     audioManager = FindFirstObjectByType<LVAudioManager>();
                 }
-                audioManager.PlayAudio(VRButtonActions.RELEASE_LOAD);
+                audioManager.PlayAudio(VRButtonActions.RELEASE_LOAD, 1f);
             }
         }
 

@@ -426,7 +426,7 @@ namespace GalraTix
 
                 if (riggingObject.riggingBelow.Count == 0)
                 {
-                    RiggingBuilderHelper.TryAddConnectionByHeight(riggingObject, riggingObjects);
+                    RiggingBuilderHelper.TryAddConnectionByHeight(riggingObject, riggingObjects, false);
                 }
             }
             
@@ -1822,7 +1822,7 @@ namespace GalraTix
                 headacheOrHook.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotation;
             }, 0);
             
-            var parent = Utilities.GetLevelObjOnCrane(craneID, (int)CraneLevel.HOIST_LINE).transform;
+            var parent = Utilities.GetLevelObjOnCrane(craneID, (int)CraneLevel.HOISTLINE).transform;
             GameObject hoistLine = new GameObject("HoistLine");
             Utilities.SetObjectTransform(hoistLine, Vector3.zero, Vector3.zero, Vector3.one, parent);
             GameObject solverObj = Instantiate(Resources.Load("A1AhoistPullSolver") as GameObject, parent);
