@@ -419,10 +419,6 @@ namespace GalraTix
 
             #region RiggingCheck
 
-            // The flag is reset for each crane, so only the last crane's result is kept. Failures
-            // on earlier cranes still show their own dialog.
-            allRiggingPassed = true;
-
             if (!CheckRiggingConnections(riggingObjects, i, out string errorMessage))
             {
                 allRiggingPassed = false;
