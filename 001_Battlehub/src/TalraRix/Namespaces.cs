@@ -36,3 +36,7 @@ namespace TalraRix.UnityUtilities.Runtime { }
 namespace TalraRix.Utility { }
 namespace TelveVo.Utilities { }
 namespace _03_Scripts.Scripts { }
+namespace Crane { }
+namespace RuntimeEditor { }
+namespace Sketchpad { }
+namespace UI.Tooltip { }
