@@ -26,7 +26,7 @@ public class AddRiggingLoadCommand : AbstractCommand
             {
                 // Instantiated on demand, so each read after the panel is destroyed creates a new
                 // copy.
-                riggingEditLoadPanelPrefab = (GameObject)Instantiate(Resources.Load("RiggingEditLoadPanel"));
+                riggingEditLoadPanelPrefab = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("RiggingEditLoadPanel"));
             }
             return riggingEditLoadPanelPrefab;
         }
@@ -288,9 +288,9 @@ public class AddRiggingLoadCommand : AbstractCommand
         ll.ObjectDescription = mSettings.Description;
         ll.Weight = mSettings.LoadWeight.ToTons();
 
-        if (FindObjectOfType<DTOModelsPanelManager>())
+        if (UnityEngine.Object.FindObjectOfType<DTOModelsPanelManager>())
         {
-            Utilities.DestroyObject(FindObjectOfType<DTOModelsPanelManager>().gameObject);
+            Utilities.DestroyObject(UnityEngine.Object.FindObjectOfType<DTOModelsPanelManager>().gameObject);
             GlobalSettings.SetOverlayContentActive(false);
         }
         IXTELIXSingleton<RiggingController>.Instance.ActiveLoad = activeLoad;
@@ -421,7 +421,7 @@ public class AddRiggingLoadCommand : AbstractCommand
         for (int i = 0; i < meshFilters.Length; ++i)
         {
             // Source parts are destroyed after their meshes were copied into CombineInstances.
-            Destroy(meshFilters[i].gameObject);
+            UnityEngine.Object.Destroy(meshFilters[i].gameObject);
         }
 
         newGameObject.transform.localPosition = Vector3.zero; this.activeLoad.GetComponent<MeshFilter>().mesh = newGameObject.GetComponent<MeshFilter>().mesh;
@@ -577,9 +577,9 @@ public class AddRiggingLoadCommand : AbstractCommand
         }
         else
         {
-            Destroy(activeLoad.GetComponent<MeshFilter>());
-            Destroy(activeLoad.GetComponent<MeshCollider>());
-            Destroy(activeLoad.GetComponent<MeshRenderer>());
+            UnityEngine.Object.Destroy(activeLoad.GetComponent<MeshFilter>());
+            UnityEngine.Object.Destroy(activeLoad.GetComponent<MeshCollider>());
+            UnityEngine.Object.Destroy(activeLoad.GetComponent<MeshRenderer>());
         }
 
 

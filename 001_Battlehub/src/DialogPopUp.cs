@@ -178,11 +178,13 @@ public class DialogPopUp : PopUpBase
 
     /// <summary>
     /// The new lift plan dialog: its prefab holds the plan's name, description and customer
-    /// fields, which hand them to CreateLiftPlanManager.
+    /// fields, which hand them to CreateLiftPlanManager. Opening it tells the load dialog to close.
     /// </summary>
     public static DialogPopUp CreateNewLiftPlanPopup(string strMessage, string strHeader = "")
     {
-        return CreateNew(strMessage, strHeader, "CreateNewLiftPlanPopup");
+        DialogPopUp dialog = CreateNew(strMessage, strHeader, "CreateNewLiftPlanPopup");
+        dialog.gameObject.AddComponent<CreateNewLiftPlanPopUp>();
+        return dialog;
     }
     public DialogPopUp CloseWhen(Func<bool> condition)
     {

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using TMPro;
 using UnityEngine;
+using UnityEngine.Events;
 
 /// <summary>
-/// Unit conversions and small helpers on numbers, vectors, bounds, rect transforms and strings.
+/// Unit conversions and small helpers on numbers, vectors, bounds, rect transforms, controls
+/// and strings.
 /// Lengths live in three units: the scene works in metres; commands, the server and the plan
 /// files carry feet; the panels show the user's units (feet, or metres when IsMetric). Weights
 /// are kept in tons on the rigging objects, come as pounds from the server, and are shown in
@@ -368,6 +371,27 @@ public static class ExtensionMethods
     public static float GetRight(this RectTransform aRect) { return -aRect.offsetMax.x; }
     public static float GetTop(this RectTransform aRect) { return -aRect.offsetMax.y; }
     public static float GetBottom(this RectTransform aRect) { return aRect.offsetMin.y; }
+
+    // Height of a rect transform whose top and bottom anchors meet.
+    public static void Height(this RectTransform aRect, float aHeight)
+    {
+        aRect.sizeDelta = new Vector2(aRect.sizeDelta.x, aHeight);
+    }
+
+    #endregion
+
+    #region Controls
+
+    // Adds or removes a handler on the dropdown's event that aEvent picks (e.g. onValueChanged).
+    public static void AddListener(this TMP_Dropdown aDropdown, Func<TMP_Dropdown, UnityEvent<int>> aEvent, UnityAction<int> aAction)
+    {
+        aEvent(aDropdown).AddListener(aAction);
+    }
+
+    public static void RemoveListener(this TMP_Dropdown aDropdown, Func<TMP_Dropdown, UnityEvent<int>> aEvent, UnityAction<int> aAction)
+    {
+        aEvent(aDropdown).RemoveListener(aAction);
+    }
 
     #endregion
 

@@ -470,7 +470,7 @@ public class IXTELIXGrid : IXTELIXSingleton<IXTELIXGrid>
         numIncrements = (int)MathUtil.ToNearestMultiple(numIncrements, 1, MathUtil.ROUNDING.CEILING) + bufferLines;
 
         //get conversion 
-        float conv = settings.Units != (int)Units.IMPERIAL ? MathUtil.unitySpacing : 1f;
+        float conv = settings.Units == (int)Units.METRIC ? MathUtil.unitySpacing : 1f;
 
         //Calculate Length Based on Line Spacing and spacing from 0,0
         float length = numIncrements * lineSpacing / conv;
@@ -553,7 +553,7 @@ public class IXTELIXGrid : IXTELIXSingleton<IXTELIXGrid>
         largestSize = (int)MathUtil.ToNearestMultiple(largestSize, 1, MathUtil.ROUNDING.CEILING) + bufferLines;
       
         //get conversion 
-        float conv = settings.Units != (int)Units.IMPERIAL ? MathUtil.unitySpacing : 1f;
+        float conv = settings.Units == (int)Units.METRIC ? MathUtil.unitySpacing : 1f;
 
         //Calculate Length Based on Line Spacing and spacing from 0,0
         float length = largestSize * lineSpacing / conv;
@@ -593,7 +593,7 @@ public class IXTELIXGrid : IXTELIXSingleton<IXTELIXGrid>
         var metricsMult = 3.280834f; //save value
         // The value assigned at the declaration is always overwritten here. Imperial uses 1;
         // metric uses unitySpacing, the same divisor as conv.
-        metricsMult = SettingsManager.Instance.CurrentSettings.Units == (int)Units.IMPERIAL ? 1f : MathUtil.unitySpacing;
+        metricsMult = SettingsManager.Instance.CurrentSettings.Units != (int)Units.METRIC ? 1f : MathUtil.unitySpacing;
 
         if (!bNegative)
         { 

@@ -68,7 +68,7 @@ public class IXTELIXSceneLoader : IXTELIXSingleton<IXTELIXSceneLoader>
         Utilities.changingScenes = true;
 
         //Handle loading to the launcher on its own.
-        if (sceneToLoad == Scenes._ProductLauncher.ToString())
+        if (sceneToLoad == Scenes._ProductLauncherNova.ToString())
         {
             // The launcher shows a wait dialog in place of the one-frame delay that other scenes
             // get.

@@ -109,6 +109,14 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
         }
     }
 
+    /// <summary>
+    /// The menu dialog of the sub-app open in the scene (3DLP, Rigging Designer, GalraTix ...).
+    /// </summary>
+    public MenuDialogBase ActiveDialog
+    {
+        get { return GameObject.FindObjectOfType<MenuDialogBase>(); }
+    }
+
     public RTEAppearance RTEAppearance
     {
         get

@@ -592,6 +592,17 @@ public partial class ImageScaling : PopUpBase
         }
     }
 
+    /// <summary>
+    /// True while the image, moved by delta, keeps its centre within dragLimit of the distance at
+    /// which it would leave the container.
+    /// </summary>
+    private bool CanMove(Vector3 delta)
+    {
+        Vector3 position = image.transform.localPosition + delta;
+        Vector3 limit = (image.Size.Value + imageContainer.Size.Value) * 0.5f * dragLimit;
+        return Mathf.Abs(position.x) <= limit.x && Mathf.Abs(position.y) <= limit.y;
+    }
+
     private void Done()
     {
         void TryAgain()

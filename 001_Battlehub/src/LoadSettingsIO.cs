@@ -181,7 +181,7 @@ public class LoadSettingsIO : LiftPlanIO
     {
         // Weight, centre of gravity and offsets come from the reader's rigging info, not from this
         // block, so that data must be loaded before this runs.
-        var lp = FindObjectOfType<LiftPlanReader>();
+        var lp = GameObject.FindObjectOfType<LiftPlanReader>();
 
         var param = new AddRiggingLoadParameter()
         {
@@ -231,7 +231,7 @@ public class LoadSettingsIO : LiftPlanIO
         // Custom rigging is built only in the rigging designer sub-app.
         if(IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp == SubApps._RiggingDesigner)
         {
-            LiftPlanReader lp = FindObjectOfType<LiftPlanReader>();
+            LiftPlanReader lp = GameObject.FindObjectOfType<LiftPlanReader>();
             RiggingComponentFactory.Instance.CreateCustomRigging(lp.riggingInfoIO);
             // Runs after the rigging is created, so the re-centring step below moves the new
             // rigging together with the load.
@@ -245,7 +245,7 @@ public class LoadSettingsIO : LiftPlanIO
     /// </summary>
     private void UpdateCOG()
     {
-        Battlehub.RTEditor.LoadLogic OBJ = FindObjectOfType<Battlehub.RTEditor.LoadLogic>();
+        Battlehub.RTEditor.LoadLogic OBJ = GameObject.FindObjectOfType<Battlehub.RTEditor.LoadLogic>();
         Vector3 CurrOffset = new Vector3(OBJ.XOffset, OBJ.YOffset, OBJ.ZOffset);
         Vector3 CurrCOG = new Vector3(OBJ.COGX, OBJ.COGY, OBJ.COGZ);
 
@@ -305,7 +305,7 @@ public class LoadSettingsIO : LiftPlanIO
 
     public void SetupSaveData()
     {
-        Battlehub.RTEditor.LoadLogic load = FindObjectOfType<Battlehub.RTEditor.LoadLogic>();
+        Battlehub.RTEditor.LoadLogic load = GameObject.FindObjectOfType<Battlehub.RTEditor.LoadLogic>();
 
         // With no load in the scene, every field keeps its earlier value, Exists included.
         if (load == null) return;
@@ -419,7 +419,7 @@ public class LoadSettingsIO : LiftPlanIO
 
     private void SaveCutouts()
     {
-        Battlehub.RTEditor.LoadLogic load = FindObjectOfType<Battlehub.RTEditor.LoadLogic>();
+        Battlehub.RTEditor.LoadLogic load = GameObject.FindObjectOfType<Battlehub.RTEditor.LoadLogic>();
 
         if (load == null) return;
         var comp = load.gameObject.GetComponent<CrppObj_TiltUpPanel>();

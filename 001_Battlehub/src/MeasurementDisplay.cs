@@ -168,10 +168,10 @@ public class MeasurementDisplay : MonoBehaviour
     {
         var settings = SettingsManager.Instance.CurrentSettings;
         // Both imperial units go through the same conversion. The flag passed on is true only for
-        // Imperial_Feet_Inches.
-        if (settings.Units == Units.Imperial_Feet_Inches || settings.Units == Units.Imperial_Inches)
+        // IMPERIAL_FEET_INCHES.
+        if (settings.Units != (int)Units.METRIC)
         {
-            return ((float)(_value).ConvertMetrics(true)).ConvertToFeetAndInches(settings.Units == Units.Imperial_Feet_Inches);
+            return ((float)(_value).ConvertMetrics(true)).ConvertToFeetAndInches(settings.Units == (int)Units.IMPERIAL_FEET_INCHES);
         }
         else
         {
@@ -275,7 +275,7 @@ public class MeasurementDisplay : MonoBehaviour
     {
         // The shader name check makes the swap run only once after the mode changes, not every
         // frame. InitDimensionMode has no such check, so Start always applies the current mode.
-        if (CurrentSettings.DimensionMode == DimensionMode.AlwaysVisible && measurementLine.material.shader.name != "Transparent/Diffuse ZWrite Off")
+        if (CurrentSettings.DimensionMode == (int)CRPP_LiftPlanSettings.DimensionModeType.AlwaysOnTop && measurementLine.material.shader.name != "Transparent/Diffuse ZWrite Off")
         {
             Shader shader = Shader.Find("Transparent/Diffuse ZWrite Off");
             var font = Resources.Load("Fonts & Materials/LiberationSans SDF Transparent") as TMP_FontAsset;
@@ -283,7 +283,7 @@ public class MeasurementDisplay : MonoBehaviour
             bg.GetComponent<Image>().material.shader = shader;
             measurementText.font = font;
         }
-        else if (CurrentSettings.DimensionMode == DimensionMode.BehindGeometry && measurementLine.material.shader.name != "Transparent/UnlitTransparentColor")
+        else if (CurrentSettings.DimensionMode == (int)CRPP_LiftPlanSettings.DimensionModeType.Obscured && measurementLine.material.shader.name != "Transparent/UnlitTransparentColor")
         {
             Shader shader = Shader.Find("Transparent/UnlitTransparentColor");
             var font = Resources.Load("Fonts & Materials/LiberationSans SDF Opaque") as TMP_FontAsset;
@@ -295,7 +295,7 @@ public class MeasurementDisplay : MonoBehaviour
 
     public virtual void InitDimensionMode()
     {
-        if (CurrentSettings.DimensionMode == DimensionMode.AlwaysVisible)
+        if (CurrentSettings.DimensionMode == (int)CRPP_LiftPlanSettings.DimensionModeType.AlwaysOnTop)
         {
             Shader shader = Shader.Find("Transparent/Diffuse ZWrite Off");
             var font = Resources.Load("Fonts & Materials/LiberationSans SDF Transparent") as TMP_FontAsset;
@@ -303,7 +303,7 @@ public class MeasurementDisplay : MonoBehaviour
             bg.GetComponent<Image>().material.shader = shader;
             measurementText.font = font;
         }
-        else if (CurrentSettings.DimensionMode == DimensionMode.BehindGeometry)
+        else if (CurrentSettings.DimensionMode == (int)CRPP_LiftPlanSettings.DimensionModeType.Obscured)
         {
             Shader shader = Shader.Find("Transparent/UnlitTransparentColor");
             var font = Resources.Load("Fonts & Materials/LiberationSans SDF Opaque") as TMP_FontAsset;

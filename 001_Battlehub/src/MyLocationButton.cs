@@ -43,7 +43,7 @@ public class MyLocationButton: MonoBehaviour, IHaveActionButton
         else
         {
             WebCallsUtil.SetMenuState(EUserModes.EditJobsite);
-            IXTELIXSingleton<CommLineIn>.Instance.SetViewMode("{\"ViewMode\":" + (int)PossibleViewModes.MapView + "}");
+            IXTELIXSingleton<CommLineIn>.Instance.SetViewMode("{\"ViewMode\":" + (int)EUserModes.EditJobsite + "}");
 
             // With no map present, this flag makes the new map look up the location once it has
             // loaded.

@@ -25,6 +25,14 @@ public partial class OnlineMapTest : MonoBehaviour
         ZoomChanged();
     }
 
+    /// <summary>
+    /// Logs the width the map now shows, in kilometres.
+    /// </summary>
+    public void ZoomChanged()
+    {
+        Debug.Log("Map width: " + GetSize().ToString("0.###") + " km");
+    }
+
     public void SearchAddress(string Address = "100 Example Street Springfield")
     {
         StartCoroutine(GeocodeAddress(Address));

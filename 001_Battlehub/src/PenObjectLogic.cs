@@ -135,7 +135,7 @@ public class PenObjectLogic : BasicObjectLogic
         Vector3 vecPos = new Vector3(positions.Average(x => x.x), positions.Average(x => x.y), positions.Average(x => x.z)).ToFeet();
 
         WebCallsUtil.ExternalCall("CreateJobsiteObject",
-            "{" + WebCallsUtil.CreateParamNoBrackets("Shape", (int)ObjectShape.PEN) + "," +
+            "{" + WebCallsUtil.CreateParamNoBrackets("Shape", (int)PossibleShapes.Pen) + "," +
             WebCallsUtil.CreateParamNoBrackets("X", vecPos.x) + "," +
             WebCallsUtil.CreateParamNoBrackets("Y", vecPos.y) + "," +
             WebCallsUtil.CreateParamNoBrackets("Z", -vecPos.z) + "," +

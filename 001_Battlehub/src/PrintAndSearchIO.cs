@@ -102,7 +102,7 @@ public class PrintAndSearchIO : LiftPlanIO
     /// </summary>
     public void ApplyLoadedData()
     {
-        var planInfo = FindObjectOfType<LiftPlanInfo>();
+        var planInfo = GameObject.FindObjectOfType<LiftPlanInfo>();
 
         planInfo.Layout = Layout;
         planInfo.Type = Type;
@@ -173,7 +173,7 @@ public class PrintAndSearchIO : LiftPlanIO
 
     public void SetupSaveData()
     {
-        var planInfo = FindObjectOfType<LiftPlanInfo>();
+        var planInfo = GameObject.FindObjectOfType<LiftPlanInfo>();
 
         Layout = planInfo.Layout;
         Type = planInfo.Type;

@@ -201,7 +201,7 @@ public class PrintCaptureOverlay : MonoBehaviour
     {
         string s;
         Settings settings = SettingsManager.Instance.CurrentSettings;
-        if (settings.Units == (int)MeasureUnits.Meters)
+        if (settings.Units == (int)Units.METRIC)
         {
             // Uses the raw spacing with a unit label; no conversion happens here.
             s = "Grid Size: " + settings.GridSpacing.ToString("0.00") + " m x " + settings.GridSpacing.ToString("0.00") + " m";

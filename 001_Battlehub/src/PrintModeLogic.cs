@@ -48,7 +48,7 @@ public class PrintModeLogic : IXTELIXSingleton<PrintModeLogic>, IUserModeAffecte
         mEndPrintPos = aFinish;
         SetupSelectionLines();
     }
-    public PrintManager printManager;
+    public Battlehub.RTEditor.PrintManager printManager;
     #endregion
 
     #region Layer Functions

@@ -204,10 +204,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 UpperSpreader.transform.position = new Vector3(Load.transform.position.x, snapPoint3.y - currentRigging.Leg1Height.ToMeters(), Load.transform.position.z);
 
                 // The lower bars hang from the upper bar's two lower lugs instead of from the
-                // hook. They use the second spreader's hole spacings, and shuffleLugs is set to
+                // hook. They use the second spreader's hole spacings, and isSecondarySpreader is set to
                 // true.
-                SpreaderbarLogic LowerSpreader1 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] rightBridle, UpperSpreader.LowerLugArray[0].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, shuffleLugs: true);
-                SpreaderbarLogic LowerSpreader2 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] leftBridle, UpperSpreader.LowerLugArray[1].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, shuffleLugs: true);
+                SpreaderbarLogic LowerSpreader1 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] rightBridle, UpperSpreader.LowerLugArray[0].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, isSecondarySpreader: true);
+                SpreaderbarLogic LowerSpreader2 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] leftBridle, UpperSpreader.LowerLugArray[1].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, isSecondarySpreader: true);
 
                 UpperSpreader.MyDisplayName = "Upper Spreader Bar";
                 LowerSpreader1.MyDisplayName = "Lower Spreader Bars";
@@ -263,10 +263,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 // whatever the leg dimensions are.
                 UpperSpreader2.transform.position = new Vector3(Load.transform.position.x, 100f, Load.transform.position.z);
 
-                // shuffleLugs is set to true for both lower bars, as in the other three-spreader
+                // isSecondarySpreader is set to true for both lower bars, as in the other three-spreader
                 // rigs.
-                SpreaderbarLogic LowerSpreader3 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] rightBridle3, UpperSpreader2.LowerLugArray[0].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, shuffleLugs: true);
-                SpreaderbarLogic LowerSpreader4 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] leftBridle3, UpperSpreader2.LowerLugArray[1].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, shuffleLugs: true);
+                SpreaderbarLogic LowerSpreader3 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] rightBridle3, UpperSpreader2.LowerLugArray[0].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, isSecondarySpreader: true);
+                SpreaderbarLogic LowerSpreader4 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] leftBridle3, UpperSpreader2.LowerLugArray[1].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, isSecondarySpreader: true);
 
                 UpperSpreader2.MyDisplayName = "Upper Spreader Bar";
                 LowerSpreader3.MyDisplayName = "Lower Spreader Bars";
@@ -320,8 +320,8 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 SpreaderbarLogic UpperSpreader5 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] bridle5, Hook.GetComponentInChildren<RollBlockLogic>().SnapSphere.transform, currentRigging.SpreaderUpperHoleSpacing, currentRigging.SpreaderLowerHoleSpacing);
                 UpperSpreader5.transform.position = new Vector3(Load.transform.position.x, 100f, Load.transform.position.z);
 
-                SpreaderbarLogic LowerSpreader5 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] rightBridle5, UpperSpreader5.LowerLugArray[0].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, shuffleLugs: true);
-                SpreaderbarLogic LowerSpreader6 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] leftBridle6, UpperSpreader5.LowerLugArray[1].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, shuffleLugs: true);
+                SpreaderbarLogic LowerSpreader5 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] rightBridle5, UpperSpreader5.LowerLugArray[0].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, isSecondarySpreader: true);
+                SpreaderbarLogic LowerSpreader6 = CreateSpreaderAndSlingTriangleToHook(currentRigging, out SlingLogic[] leftBridle6, UpperSpreader5.LowerLugArray[1].transform, currentRigging.Spreader2UpperHoleSpacing, currentRigging.Spreader2LowerHoleSpacing, isSecondarySpreader: true);
 
                 UpperSpreader5.MyDisplayName = "Upper Spreader Bar";
                 LowerSpreader5.MyDisplayName = "Lower Spreader Bars";

@@ -1000,7 +1000,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 SetHookToRiggingHeight(currentRigging, out var start2);
                 var responseSnatch = CreateSnatchBlockTriangleDirectAttach(currentRigging, start2, start2.y,
                     ExtensionMethods.ToMeters(currentRigging.PickPointZ), out var rightTop2,
-                    out var leftBottom2);
+                    out var leftBottom2, 2);
                 AttachSnatchTriangle(responseSnatch, rightTop2, leftBottom2, "Upper Slings");
                 AttachToLoad8PP(currentRigging, rightTop2, leftBottom2);
                 break;
@@ -1018,7 +1018,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
                 var responseSnatch = CreateSnatchBlockTriangle(currentRigging, start2,
                     lowerChannelOffsetSnatch, offset, out var rightTop2,
-                    out var leftBottom2);
+                    out var leftBottom2, 2);
                 AttachSnatchTriangle(responseSnatch, rightTop2, leftBottom2, "Upper Slings");
                 AttachToLoad8PP(currentRigging, rightTop2, leftBottom2);
                 break;
@@ -1036,7 +1036,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
                 var responseSnatch = CreateSnatchBlockTriangle(currentRigging, start2,
                     lowerChannelOffsetSnatch, offset, out var rightTop2,
-                    out var leftBottom2);
+                    out var leftBottom2, 2);
                 AttachSnatchTriangle(responseSnatch, rightTop2, leftBottom2, "Upper Slings");
                 AttachToLoad8PP(currentRigging, rightTop2, leftBottom2);
                 break;

@@ -350,7 +350,7 @@ public class RiggingSnapTarget : MonoBehaviour
             InitGhostSling(ref m_ghostLineObjXZ, ref m_ghostLineXZ, "MirrorXZ");
             m_ghostLineXZ.enabled = true;
 
-            new LineRendererUtil().SetColor(m_ghostLineObjXZ, Color.gray);
+            new LineRendererUtil().SetColor(m_ghostLineXZ, Color.gray);
         }
     }
 

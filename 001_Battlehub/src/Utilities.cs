@@ -343,6 +343,14 @@ public static class Utilities
     }
 
     /// <summary>
+    /// As above, with the parent given as its object; a null parent leaves aObject at the root.
+    /// </summary>
+    public static void SetObjectTransform(GameObject aObject, Vector3 aPosition, Vector3 aEulerAngles, Vector3 aScale, GameObject aParent, bool aWorld = false)
+    {
+        SetObjectTransform(aObject, aPosition, aEulerAngles, aScale, aParent != null ? aParent.transform : null, aWorld);
+    }
+
+    /// <summary>
     /// Gives aTarget the place, turn, scale and parent of aSource, each when asked for (all but
     /// the parent by default).
     /// </summary>

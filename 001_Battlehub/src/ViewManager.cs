@@ -33,6 +33,19 @@ public class ViewManager : MonoBehaviour
         SetCameraView((int)Views._2D_Top);
     }
 
+    public void SetDefaultCameraView()
+    {
+        SetCameraView((int)Views.Iso_1);
+    }
+
+    /// <summary>
+    /// Rigging designer defaults to Iso_2; every other sub-app uses Iso_1.
+    /// </summary>
+    public void SetDefaultCameraView1()
+    {
+        SetCameraView(IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp == SubApps._RiggingDesigner ? (int)Views.Iso_2 : (int)Views.Iso_1);
+    }
+
     /// <summary>
     /// An index outside the list throws, and values beyond the enum reach the default case.
     /// </summary>

@@ -271,7 +271,7 @@ namespace Sketchpad
         /// Handles the lift-plan-loaded event. It only refreshes from the server when the plan
         /// belongs to Sketchpad.
         /// </summary>
-        void UpdateMenu(string liftPlan, SubApps apps)
+        void UpdateMenu(SubApps apps)
         {
             if(apps != SubApps.Sketchpad)
             {
@@ -300,7 +300,7 @@ namespace Sketchpad
             Other = Parameter.other;
 
             //Metrics         
-            CRPPUnits.Unit unit = ExtensionMethods.IsMetric ? CRPPUnits.Unit.Metric : CRPPUnits.Unit.USCustomary;
+            CRPPUnits.Unit unit = ExtensionMethods.IsMetric ? CRPPUnits.Unit.Metric : CRPPUnits.Unit.US;
             // The value is formatted with ConvertMetrics. The unit label follows the same metric
             // setting, so the number and its label stay paired.
             loadWeight.text = "Load Weight: " + Parameter.loadweight.ConvertMetrics().Trim() + " " + CRPPUnits.strUnitWeight(unit);

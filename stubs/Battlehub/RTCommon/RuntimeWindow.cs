@@ -1,4 +1,5 @@
-// Stand-in for Battlehub.RTCommon.RuntimeWindow (runtime-editor asset): a window of the editor, with its own service container and the life-cycle hooks subclasses override.
+// Stand-in for Battlehub.RTCommon.RuntimeWindow (runtime-editor asset): a window of the editor, with its own service container, the editor's appearance it colours its content with, and the life-cycle hooks subclasses override.
+using Battlehub.RTEditor;
 using UnityEngine;
 
 namespace Battlehub.RTCommon
@@ -29,9 +30,12 @@ namespace Battlehub.RTCommon
             set { m_camera = value; }
         }
 
+        public RTEAppearance m_RTEAppearance;
+
         private void Awake()
         {
             Editor = IOC.Resolve<IRTE>();
+            m_RTEAppearance = FindObjectOfType<RTEAppearance>();
             AwakeOverride();
         }
 

@@ -34,9 +34,9 @@ namespace Battlehub.RTEditor
         }
 
         // The renderers of the objects and their children, inactive ones included.
-        public IEnumerable<Renderer> GetRenderers(GameObject[] gameObjects)
+        public List<Renderer> GetRenderers(GameObject[] gameObjects)
         {
-            return gameObjects.Where(go => go != null).SelectMany(go => go.GetComponentsInChildren<Renderer>(true));
+            return gameObjects.Where(go => go != null).SelectMany(go => go.GetComponentsInChildren<Renderer>(true)).ToList();
         }
     }
 }

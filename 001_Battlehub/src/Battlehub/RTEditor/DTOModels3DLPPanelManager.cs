@@ -181,7 +181,7 @@ namespace Battlehub.RTEditor
             //Added check for load 3D panel, moved to _3DLPLoadPanelManager for SOLID principles
             if (GlobalSettings.ActivePanelManager.name.Contains("3DLPLoadPanel"))
             {
-                _3DLPLoadPanelManager temp = GlobalSettings.ActivePanelManager as _3DLPLoadPanelManager;
+                NovaEditors._3DLPLoadPanelManager temp = GlobalSettings.ActivePanelManager as NovaEditors._3DLPLoadPanelManager;
                 if (null != temp)
                 {                  
                     temp.UpdateWebCommandWith3DObjLoad(_filename);

@@ -50,6 +50,14 @@ namespace Battlehub.RTEditor
             }
         }
 
+        /// <summary>
+        /// The index of the option the dropdown shows, or aNone when it shows none.
+        /// </summary>
+        public int GetValue(int aNone)
+        {
+            return m_input != null && m_input.value >= 0 && m_input.value < m_input.options.Count ? m_input.value : aNone;
+        }
+
         public string GetCurrentOption()
         {
             return m_input.options[m_input.value].text;

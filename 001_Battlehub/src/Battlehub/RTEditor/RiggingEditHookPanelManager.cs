@@ -301,7 +301,7 @@ namespace Battlehub.RTEditor
 
 		private void Awake()
 		{
-			m_localization = IOC.Resolve<ILocalization>();
+			m_localization = RTCommon.IOC.Resolve<ILocalization>();
 		}
 
 		public void PreAssignedInit(RiggingLayer layer)

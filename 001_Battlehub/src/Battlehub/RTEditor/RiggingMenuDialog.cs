@@ -32,7 +32,8 @@ namespace Battlehub.RTEditor
             RIGGING_HARDWARE,
             EDIT_JOBSITE,
             SETTINGS,
-            PRINT
+            PRINT,
+            NONE = -1
         }
 
         private RiggingMenus m_riggingMenus;

@@ -1101,7 +1101,7 @@ namespace Battlehub.RTEditor
 
             // Reloads crane configuration after an add. The null-conditional skips this when no
             // menus library is set.
-            GlobalSettings.MenusLibrary?.LoadCraneConfiguration();
+            GlobalSettings.MenuData?.CraneConfiguration.LoadMenu();
         }
 
         public void RemoveCrane()

@@ -981,7 +981,7 @@ public class _3DLPEditJobsitePanelManager : PanelManager
         if (MyLogic.GetJobsiteMenuShape() != Shape)
         {
             MyLogic.SendShape((PossibleShapes)Shape);
-            if (Shape == PossibleShapesForJobsiteMenu.Custom)
+            if (Shape == PossibleShapesForJobsiteMenu._3D)
             {
                 IXTELIXSingleton<CommLineOut>.Instance.AddExternallCallback(Change3DObject);
             }
@@ -1281,7 +1281,7 @@ public class _3DLPEditJobsitePanelManager : PanelManager
     {
         if (MyLogic is MapObjectLogic mapLogic)
         {
-            mapLogic.ConvertMapToGroundObject(1024, false);
+            mapLogic.ConvertMapToGroundObject(1024);
         }
     }
 
@@ -1321,13 +1321,13 @@ public class _3DLPEditJobsitePanelManager : PanelManager
         if (MyLogic == null)
             return;
 
-        var outputUnit = CRPPUnits.Unit.IN;
+        var outputUnit = CRPPUnits.Unit.US;
         if (ExtensionMethods.IsMetric)
         {
-            outputUnit = CRPPUnits.Unit.CM;
+            outputUnit = CRPPUnits.Unit.Metric;
         }
 
-        // The map width is shown in inches, or in centimetres when the metric setting is on.
+        // The map width is shown in feet, or in metres when the metric setting is on.
         mapSizeText.text = "Map Width: " + ExtensionMethods.ConvertMetrics(MyLogic.MapSizePhysical(), true).TrimAll().ToString() + CRPPUnits.strUnitLength(outputUnit);
     }
 

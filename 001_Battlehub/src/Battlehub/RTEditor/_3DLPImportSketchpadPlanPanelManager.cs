@@ -282,13 +282,13 @@ public class _3DLPImportSketchpadPlanPanelManager : NetworkedPanelManager
         // this check.
         if(Jobsite == false && CraneAndLoadLocation == false && CraneLocation == false && LoadLocation == false && loadDimensions == false )
         {
-            IXTELIXSceneManager.Instance.ActiveDialog.CustomWarningDialog("Warning", "You must select a items to import.",IXTELIXSceneManager.Instance.ActiveDialog.Cancel, IXTELIXSceneManager.Instance.ActiveDialog.Cancel, "You must select a items to import.");
+            GlobalDialogs.CustomWarningDialog("Warning", "You must select a items to import.",GlobalDialogs.Cancel, GlobalDialogs.Cancel, "You must select a items to import.");
             waitingForImport = false;
             return;
         }
         if(PanelParameter.sketchList.selectedIndex < 0)//Must have a sketch selected
         {
-            IXTELIXSceneManager.Instance.ActiveDialog.CustomWarningDialog("Warning", "You must select a sketch to import.",IXTELIXSceneManager.Instance.ActiveDialog.Cancel, IXTELIXSceneManager.Instance.ActiveDialog.Cancel, "You must select a sketch to import.");
+            GlobalDialogs.CustomWarningDialog("Warning", "You must select a sketch to import.",GlobalDialogs.Cancel, GlobalDialogs.Cancel, "You must select a sketch to import.");
             waitingForImport = false;
             return;
         }

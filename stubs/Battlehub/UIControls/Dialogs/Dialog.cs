@@ -52,6 +52,22 @@ namespace Battlehub.UIControls.Dialogs
             Destroy(gameObject);
         }
 
+        // Closes with a result: with raiseEvents, true raises Ok and false raises Cancel (a handler
+        // can't keep it open here); null raises neither. No action is attached to the buttons
+        // headless, so invokeActions changes nothing.
+        public void Close(bool? result, bool raiseEvents, bool invokeActions)
+        {
+            if (raiseEvents && result.HasValue)
+            {
+                DialogAction<DialogCancelArgs> action = result.Value ? Ok : Cancel;
+                if (action != null)
+                {
+                    action(this, new DialogCancelArgs());
+                }
+            }
+            Close();
+        }
+
         private void OnOkClick()
         {
             Raise(Ok);

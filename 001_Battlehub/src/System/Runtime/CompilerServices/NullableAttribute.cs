@@ -11,6 +11,7 @@ namespace System.Runtime.CompilerServices {
         AllowMultiple = false,
         Inherited = false)]
     internal sealed partial class NullableAttribute : Attribute {
+        public readonly byte[] NullableFlags;
         /// <summary>Initializes a new instance of the <see cref="NullableAttribute"/> class that targets a
         /// generic class, delegate, method, event, property or field to a single <see cref="NullableAttribute"/> annotation.</summary>
         /// <param name="a">An <see cref="byte"/> that specifies how the nullable reference type metadata appears in C#.</param>

@@ -11,6 +11,7 @@ namespace System.Runtime.CompilerServices
         Inherited = false)]
     internal sealed partial class NullableContextAttribute : Attribute
     {
+        public readonly byte Flag;
         /// <summary>Initializes a new instance of the <see cref="NullableContextAttribute"/> class for use on a class which
         /// is not defined in the same module as an annotated reference type being used.</summary>
         /// <param name="a">An <see cref="byte"/> that describes the nullable context.</param>
