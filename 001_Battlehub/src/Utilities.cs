@@ -705,11 +705,12 @@ public static class Utilities
     #region Developer keys
 
     /// <summary>
-    /// Control+Shift+D, pressed this frame, turns the developer tools on or off.
+    /// Never: the developer tools unlock every app whatever the account's licence, so this build
+    /// has no key for them and the licence checks stay in force.
     /// </summary>
     public static bool ToggleDeveloperTools()
     {
-        return DeveloperKey(Key.D);
+        return false;
     }
 
     /// <summary>
