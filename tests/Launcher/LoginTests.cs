@@ -1,0 +1,86 @@
+using System;
+using System.Linq;
+using StandIn.Server;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests.Launcher
+{
+    // The launcher as the start builds it, talking to the stand-in server on this machine.
+    public class LoginTests : IDisposable
+    {
+        readonly StandInServer server = new StandInServer();
+
+        public LoginTests()
+        {
+            EngineHost.Reset();
+            server.Start(StandInServer.DefaultPort);
+            Player.Scenes.PointAtThisMachine();
+            Player.Scenes.RegisterAll();
+            SceneManager.LoadScene(Player.Scenes.Launcher);
+            EngineHost.Frame();
+        }
+
+        public void Dispose()
+        {
+            server.Stop();
+            EngineHost.Reset();
+        }
+
+        static void LogIn(string name, string password)
+        {
+            Assert.Null(Player.UserInput.Type("UsernameInput", name));
+            Assert.Null(Player.UserInput.Type("PasswordInput", password));
+            Assert.Null(Player.UserInput.Click("LoginButton"));
+        }
+
+        [Fact]
+        public void Logging_in_sets_the_account_starts_the_session_and_locks_every_unlicensed_app()
+        {
+            LogIn("jane", "secret");
+
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<DoNotDestroyData>.Instance.Account != null));
+            DoNotDestroyData data = IXTELIXSingleton<DoNotDestroyData>.Instance;
+            Assert.Equal("jane", data.username);
+            Assert.False(data.Account.has3dlpAppLicense);
+            Assert.Contains(server.Store.Requests.ToList(), r => r.Path.EndsWith("AccountInfo") && r.User == "jane");
+
+            // The session id goes to the server, which the single-session check then compares with.
+            Assert.True(EngineHost.RunUntil(() => { lock (server.Store) { return server.Store.Users.ContainsKey("jane") && server.Store.Users["jane"].SessionID == data.sessionID; } }));
+            Assert.Equal(20, data.sessionID.Length);
+
+            Assert.False(GameObject.Find("LoginScreen") != null);
+            foreach (string tab in new[] { "3DLiftPlan", "RiggingDesigner", "Sketchpad_v2", "JobsiteDesigner", "GalraTix" })
+            {
+                var button = GameObject.Find(tab).GetComponent<NovaSamples.UIControls.Button>();
+                Assert.False(button.Interactable);
+                Assert.Equal("No License", button.Label.Text);
+            }
+            Assert.False(GameObject.Find("_3dlpButton").GetComponent<UnityEngine.UI.Button>().enabled);
+            Assert.True(GameObject.Find("_3dlpLicenseWarning").GetComponent<UnityEngine.UI.Image>().enabled);
+
+            // A locked app does not open.
+            Player.UserInput.Click("3DLiftPlan");
+            EngineHost.RunFrames(5);
+            Assert.Equal(Player.Scenes.Launcher, SceneManager.GetActiveScene().name);
+        }
+
+        [Fact]
+        public void An_empty_password_or_a_refused_login_leaves_the_login_screen_up()
+        {
+            LogIn("jane", "");
+            EngineHost.RunFrames(10);
+            Assert.Empty(server.Store.Requests.ToList());
+
+            server.Stop();
+            LogIn("jane", "secret");
+            EngineHost.RunUntil(() => false, 120);
+
+            Assert.Null(IXTELIXSingleton<DoNotDestroyData>.Instance.Account);
+            Assert.NotNull(GameObject.Find("LoginButton"));
+            Assert.Null(GameObject.Find("3DLiftPlan"));
+            server.Start(StandInServer.DefaultPort);
+        }
+    }
+}
