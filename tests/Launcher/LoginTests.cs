@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using StandIn.Server;
 using UnityEngine;
@@ -8,27 +7,14 @@ using Xunit;
 namespace Tests.Launcher
 {
     // The launcher as the start builds it, talking to the stand-in server on this machine.
-    public class LoginTests : IDisposable
+    public class LoginTests : AppTest
     {
-        readonly StandInServer server = new StandInServer();
-
         public LoginTests()
         {
-            EngineHost.Reset();
-            server.Start(StandInServer.DefaultPort);
-            Player.Scenes.PointAtThisMachine();
-            Player.Scenes.RegisterAll();
-            SceneManager.LoadScene(Player.Scenes.Launcher);
-            EngineHost.Frame();
+            LoadScene(Player.Scenes.Launcher);
         }
 
-        public void Dispose()
-        {
-            server.Stop();
-            EngineHost.Reset();
-        }
-
-        static void LogIn(string name, string password)
+        static void Enter(string name, string password)
         {
             Assert.Null(Player.UserInput.Type("UsernameInput", name));
             Assert.Null(Player.UserInput.Type("PasswordInput", password));
@@ -38,16 +24,16 @@ namespace Tests.Launcher
         [Fact]
         public void Logging_in_sets_the_account_starts_the_session_and_locks_every_unlicensed_app()
         {
-            LogIn("jane", "secret");
+            Enter("jane", "secret");
 
             Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<DoNotDestroyData>.Instance.Account != null));
             DoNotDestroyData data = IXTELIXSingleton<DoNotDestroyData>.Instance;
             Assert.Equal("jane", data.username);
             Assert.False(data.Account.has3dlpAppLicense);
-            Assert.Contains(server.Store.Requests.ToList(), r => r.Path.EndsWith("AccountInfo") && r.User == "jane");
+            Assert.Contains(Server.Store.Requests.ToList(), r => r.Path.EndsWith("AccountInfo") && r.User == "jane");
 
             // The session id goes to the server, which the single-session check then compares with.
-            Assert.True(EngineHost.RunUntil(() => { lock (server.Store) { return server.Store.Users.ContainsKey("jane") && server.Store.Users["jane"].SessionID == data.sessionID; } }));
+            Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) { return Server.Store.Users.ContainsKey("jane") && Server.Store.Users["jane"].SessionID == data.sessionID; } }));
             Assert.Equal(20, data.sessionID.Length);
 
             Assert.False(GameObject.Find("LoginScreen") != null);
@@ -69,18 +55,18 @@ namespace Tests.Launcher
         [Fact]
         public void An_empty_password_or_a_refused_login_leaves_the_login_screen_up()
         {
-            LogIn("jane", "");
+            Enter("jane", "");
             EngineHost.RunFrames(10);
-            Assert.Empty(server.Store.Requests.ToList());
+            Assert.Empty(Server.Store.Requests.ToList());
 
-            server.Stop();
-            LogIn("jane", "secret");
+            Server.Stop();
+            Enter("jane", "secret");
             EngineHost.RunUntil(() => false, 120);
 
             Assert.Null(IXTELIXSingleton<DoNotDestroyData>.Instance.Account);
             Assert.NotNull(GameObject.Find("LoginButton"));
             Assert.Null(GameObject.Find("3DLiftPlan"));
-            server.Start(StandInServer.DefaultPort);
+            Server.Start(StandInServer.DefaultPort);
         }
     }
 }

@@ -1,0 +1,55 @@
+using System;
+using StandIn.Server;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>
+    /// Base of the tests that run the program as the start does: a fresh engine, the stand-in server on this machine,
+    /// the start's scenes registered. LogIn goes through the launcher's login (no licence is granted), so a test that
+    /// then loads a later scene itself begins behind the launcher's licence check.
+    /// </summary>
+    public abstract class AppTest : IDisposable
+    {
+        protected readonly StandInServer Server = new StandInServer();
+
+        protected AppTest()
+        {
+            EngineHost.Reset();
+            Server.Start(StandInServer.DefaultPort);
+            Player.Scenes.PointAtThisMachine();
+            Player.Scenes.RegisterAll();
+        }
+
+        public virtual void Dispose()
+        {
+            Server.Stop();
+            EngineHost.Reset();
+        }
+
+        protected static void LoadScene(string name)
+        {
+            SceneManager.LoadScene(name);
+            EngineHost.Frame();
+        }
+
+        /// <summary>Logs in on the launcher as a user would.</summary>
+        protected static void LogIn(string name = "tester", string password = "secret")
+        {
+            if (SceneManager.GetActiveScene().name != Player.Scenes.Launcher) LoadScene(Player.Scenes.Launcher);
+            Assert.Null(Player.UserInput.Type("UsernameInput", name));
+            Assert.Null(Player.UserInput.Type("PasswordInput", password));
+            Assert.Null(Player.UserInput.Click("LoginButton"));
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<DoNotDestroyData>.Instance.Account != null));
+        }
+
+        /// <summary>Opens a sub-app's scene after a login, with the sub-app set as its launcher tab sets it.</summary>
+        protected static void Open(string scene, SubApps subApp)
+        {
+            IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp = subApp;
+            LoadScene(scene);
+        }
+    }
+}
