@@ -96,7 +96,7 @@ namespace Player
             GameObject texts = Root("GlobalTextContainer");
 
             GameObject menus = Root("_3DLPMenusLibrary");
-            Own.Set(menus.AddComponent<_3DLPMenusLibrary>(), "menuData", LiftPlan3DMenuData());
+            Own.Set(menus.AddComponent<_3DLPMenusLibrary>(), "menuData", LiftPlan3DMenus(LiftPlan3DMenuData(), menus));
 
             GameObject events = Root("EventSystem");
             events.AddComponent<EventSystem>();
