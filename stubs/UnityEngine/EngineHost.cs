@@ -379,7 +379,7 @@ namespace UnityEngine
 
         static void DestroyGameObject(GameObject go)
         {
-            if (go.activeInHierarchy) ActivationChanged(go, false);
+            if (go.activeInHierarchy) foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>()) Disable(mb);
             if (go.m_Destroyed) return;
             CallOnDestroy(go);
             if (go.m_Destroyed) return;
