@@ -161,18 +161,88 @@ namespace Player
             return data;
         }
 
-        // The jobsite's text objects: a text mesh on a blank object.
+        // The jobsite's text object: a text mesh with a background plane and an outline plane behind it, in a box
+        // collider the text sizes.
         static GameObject TextObjectPrefab()
         {
             GameObject text = EngineHost.CreatePrefab("TextObject");
-            text.AddComponent<TextMeshPro>();
+            text.AddComponent<BoxCollider>();
+            TextObjectLogic logic = text.AddComponent<TextObjectLogic>();
+            GameObject label = Child(text, "Text");
+            label.AddComponent<MeshRenderer>();
+            logic.mText = label.AddComponent<TextMeshPro>();
+            foreach (string plane in new[] { "Outline", "Background" })
+            {
+                GameObject go = Child(text, plane);
+                go.AddComponent<MeshFilter>();
+                go.AddComponent<MeshRenderer>();
+                if (plane == "Outline") logic.outline = go.transform;
+                else logic.background = go.transform;
+            }
             return text;
         }
 
-        // The prefabs the 3DLP code loads from Resources: blank ones with the parts the code reaches for.
+        // The prefabs and materials the 3DLP code loads from Resources: blank ones with the parts the code reaches for.
         static void RegisterLiftPlan3DPrefabs()
         {
-            if (Resources.Load("DialogPopup") == null) EngineHost.RegisterResource("DialogPopup", DialogPopupPrefab());
+            Register("DialogPopup", DialogPopupPrefab);
+            foreach (string material in new[] { "SketchPad/Sketchpad2PenMat", "SketchPad/Sketchpad2PenMatHighligher", "Materials/Complex" })
+            {
+                Register(material, () => new Material(Shader.Find("Standard")) { name = material.Substring(material.LastIndexOf('/') + 1) });
+            }
+            Register("Sketchpad/OnlineMapPrefab", () =>
+            {
+                // The map: a ground plane the map tiles would cover.
+                GameObject map = EngineHost.CreatePrefab("OnlineMapPrefab");
+                map.AddComponent<MeshFilter>();
+                map.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Map" };
+                map.AddComponent<BoxCollider>();
+                return map;
+            });
+            Register("CylinderLine", () =>
+            {
+                // A support line's rope: a cylinder scaled between its two sheaves.
+                GameObject line = EngineHost.CreatePrefab("CylinderLine");
+                line.AddComponent<MeshFilter>();
+                line.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "Line" };
+                line.AddComponent<CapsuleCollider>();
+                return line;
+            });
+            Register("Dimensions/MeasurementPrefab", () => MeasurementPrefab<DimensionMeasurementDisplay>("MeasurementPrefab"));
+            Register("Dimensions/CustomDimensionMeasurementPrefab", () => MeasurementPrefab<CustomDimensionMeasurementDisplay>("CustomDimensionMeasurementPrefab"));
+            Register("Dimensions/ClearanceMeasurementPrefab", () => MeasurementPrefab<ClearanceMeasurementDisplay>("ClearanceMeasurementPrefab"));
+        }
+
+        internal static void Register(string path, Func<UnityEngine.Object> make)
+        {
+            if (Resources.Load(path) == null) EngineHost.RegisterResource(path, make());
+        }
+
+        // A dimension label: its line (and the side lines of a custom dimension) and a background with the text.
+        static GameObject MeasurementPrefab<T>(string name) where T : MeasurementDisplay
+        {
+            GameObject prefab = EngineHost.CreatePrefab(name);
+            T display = prefab.AddComponent<T>();
+            display.measurementLine = Line(prefab, "Line");
+            CustomDimensionMeasurementDisplay custom = display as CustomDimensionMeasurementDisplay;
+            if (custom != null)
+            {
+                custom.measurementSideLine1 = Line(prefab, "SideLine1");
+                custom.measurementSideLine2 = Line(prefab, "SideLine2");
+                prefab.tag = "CustomDimension";
+            }
+            GameObject bg = Child(prefab, "Background");
+            display.bg = bg.AddComponent<RectTransform>();
+            bg.AddComponent<Image>().material = new Material(Shader.Find("UI/Default"));
+            display.measurementText = Child(bg, "Text").AddComponent<TextMeshProUGUI>();
+            return prefab;
+        }
+
+        static LineRenderer Line(GameObject parent, string name)
+        {
+            LineRenderer line = Child(parent, name).AddComponent<LineRenderer>();
+            line.sharedMaterial = new Material(Shader.Find("Standard"));
+            return line;
         }
 
         // The message dialog: header, message, a button row (buttons made from a button prefab), a close button

@@ -68,6 +68,11 @@ public class BasicObjectLogic : AbstractObjectLogic
         }
 
         gameObject.layer = (int)(IsPartOfCrane(gameObject) ? ObjectLayer.CRANE : ObjectLayer.OBSTRUCTION);
+        // The crane's parts are what the clearance checkers measure from (tag "CraneObj").
+        if (gameObject.layer == (int)ObjectLayer.CRANE)
+        {
+            gameObject.tag = "CraneObj";
+        }
 
         transform.localPosition = new Vector3(mObjectSettings.X, mObjectSettings.Y, -mObjectSettings.Z).ToMeters();
         SetSize();

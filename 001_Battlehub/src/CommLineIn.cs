@@ -481,7 +481,7 @@ public class CommLineIn : IXTELIXSingleton<CommLineIn>
 
     IEnumerator DoFileLoading(LoadFileParameter aParams)
     {
-        WWW fileLoader = null;
+        WWW fileLoader = new WWW(aParams.URL);
 
         yield return fileLoader;
 
@@ -527,8 +527,8 @@ public class CommLineIn : IXTELIXSingleton<CommLineIn>
 
     /// <summary>
     /// Rewrites lines written as page calls, such as mCommandLineIn.AddCrane("{\"id\":1}");, into
-    /// the "Name: {json}" form that LoadFileCommand reads. Worked through, that line becomes
-    /// AddCrane: {"id":1}. The order of the replacements matters, as the following comments
+    /// the "Name: {json} " form that LoadFileCommand reads. Worked through, that line becomes
+    /// AddCrane: {"id":1} (with a trailing space). The order of the replacements matters, as the following comments
     /// explain.
     /// </summary>
     string ConvertWebCommandsToReadableFormat(string fileContent)
@@ -540,10 +540,10 @@ public class CommLineIn : IXTELIXSingleton<CommLineIn>
         // This turns the opening ("{ of a call into ": {". A call whose argument is not a JSON
         // object opening with a brace keeps its parenthesis and quote.
         fileContent = fileContent.Replace("(\"{", ": {");
-        // The closing "); of each call is stripped before escaped quotes are unescaped. With the
-        // steps swapped, a value ending in \"); would become "); and be stripped from inside the
-        // JSON.
-        fileContent = fileContent.Replace("\");", "");
+        // The closing "); of each call becomes the one character the parser drops, before escaped
+        // quotes are unescaped. With the steps swapped, a value ending in \"); would become "); and
+        // be cut from inside the JSON.
+        fileContent = fileContent.Replace("\");", " ");
         // Escaped quotes are turned back into plain quotes last, once the call wrapper is gone.
         fileContent = fileContent.Replace("\\\"", "\"");
 

@@ -23,9 +23,7 @@ public class EditObjectCommand : AbstractCommand
     private bool WasTransformChanged()
     {
         mSelectedGO = Jobsite.Instance.FindGameObjectInJobSite(mObjectParameters.ID.ToString());
-        // Only objects tagged GroundObject can report a transform change; every other tag yields
-        // false.
-        if (mSelectedGO.tag == "GroundObject")
+        if (mSelectedGO != null)
         {
             var width = mOldSettings as WidthHeightLengthSettingsParameter;
             var paramWidth = mObjectParameters as WidthHeightLengthSettingsParameter;
@@ -113,9 +111,7 @@ public class EditObjectCommand : AbstractCommand
 
         if (WasTransformChanged())
         {
-            // Invoked without a null check, so a listener must be subscribed before a transform
-            // change arrives.
-            ObjectEdited.Invoke(mSelectedGO, mObjectParameters);
+            ObjectEdited?.Invoke(mSelectedGO, mObjectParameters);
         }
         ObjectDataDisplay panelData = mSelectedGO.GetComponent<ObjectDataDisplay>();
         if (panelData != null)

@@ -9,6 +9,7 @@ public class GroundObjectLogic : BoxObjectLogic
     {
         base.ApplySettings();
         gameObject.layer = (int)ObjectLayer.TERRAIN;
+        gameObject.tag = TagsUtil.GroundObject;
     }
 
     /// <summary>

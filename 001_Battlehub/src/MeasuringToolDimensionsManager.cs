@@ -60,7 +60,7 @@ public class MeasuringToolDimensionsManager : IXTELIXSingleton<MeasuringToolDime
         {
             // The angle string is appended right after the unit label with no separator, so any
             // spacing has to be inside it.
-            measurementDisplay.measurementText.text = distance.ConvertMetrics().ToString("0.#") + Utilities.GetMetricLabel() + angle;
+            measurementDisplay.measurementText.text = distance.ConvertMetrics(false).ToString("0.#") + Utilities.GetMetricLabel() + angle;
         }
     }
 

@@ -3,7 +3,7 @@ using System.Reflection;
 
 /// <summary>
 /// Applies per-part hex colours to the crane named by Parent, matching each CraneParts name to a
-/// property of the same name.
+/// field of the same name.
 /// </summary>
 public class SetCraneColors : AbstractCommand
 {
@@ -26,13 +26,13 @@ public class SetCraneColors : AbstractCommand
         CraneParts[] craneParts = Enum.GetValues(typeof(CraneParts)) as CraneParts[];
         foreach (var part in craneParts)
         {
-            // Only public properties match; a part with no such property is skipped, so fields
-            // would not be found.
-            PropertyInfo propInfo = type.GetProperty(part.ToString());
+            // The colours are public fields named after the parts; a part with no such field is
+            // skipped.
+            FieldInfo propInfo = type.GetField(part.ToString());
             if (propInfo != null)
             {
-                string value = propInfo.GetValue(mColorsParam, null) as string;
-                // A property returning null still passes null to ColorFromHex.
+                string value = propInfo.GetValue(mColorsParam) as string;
+                // A field left out of the JSON still passes null to ColorFromHex.
                 crane.SetPartColor(part, ColorUtil.ColorFromHex(value));
             }
         }

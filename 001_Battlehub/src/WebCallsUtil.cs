@@ -57,7 +57,9 @@ public static class WebCallsUtil
     /// </summary>
     private static string JsonString(string value)
     {
-        return JsonMapper.ToJson(value ?? string.Empty);
+        JsonWriter writer = new JsonWriter { Validate = false };
+        writer.Write(value ?? string.Empty);
+        return writer.ToString();
     }
 
     public static string CreateParam(string paramName, string paramValue)
@@ -355,7 +357,7 @@ public static class WebCallsUtil
                     "," + CreateParamNoBrackets("Z", ComplexSettings.Z) +
                     "," + CreateParamNoBrackets("Rotation", ComplexSettings.Rotation) +
                     "," + CreateParamNoBrackets("Angle", ComplexSettings.Angle) +
-                    "," + CreateParamNoBrackets("strColor", ComplexSettings.strColor) + "}");
+                    "," + CreateParamNoBrackets("Color", ComplexSettings.strColor) + "}");
     }
 
     public static void ComplexObjectScalingFinished(WidthHeightLengthSettingsParameter ComplexSettings, int CopyObjectID)
@@ -557,7 +559,7 @@ public static class WebCallsUtil
 
     public static void ChangeObjectShape(int ID, int shape)
     {
-        ExternalCall("ObjectShapeEdited ", "{" + CreateParamNoBrackets("ID", ID) + "," + CreateParamNoBrackets("Shape", shape) + "}");
+        ExternalCall("ObjectShapeEdited", "{" + CreateParamNoBrackets("ID", ID) + "," + CreateParamNoBrackets("Shape", shape) + "}");
     }
 
     /// <summary>
@@ -1122,7 +1124,7 @@ public static class WebCallsUtil
 
     public static void ImageScalingFinished(int ID, float Length, float Width, float CenterX, float CenterZ)
     {
-        ExternalCall("ImageScalingFinished ", "{" + CreateParamNoBrackets("ID", ID) +
+        ExternalCall("ImageScalingFinished", "{" + CreateParamNoBrackets("ID", ID) +
                     "," + CreateParamNoBrackets("Length", Length) +
                     "," + CreateParamNoBrackets("Width", Width) +
                     "," + CreateParamNoBrackets("CenterX", CenterX) +

@@ -1,9 +1,23 @@
-// Stand-in for UnityEngine.MeshCollider (Unity engine): a mesh's shape. Rays hit its triangles; overlaps use its box.
+// Stand-in for UnityEngine.MeshCollider (Unity engine): a mesh's shape (by default its object's mesh filter's mesh). Rays hit its triangles; overlaps use its box.
 namespace UnityEngine
 {
     public class MeshCollider : Collider
     {
-        public Mesh sharedMesh { get; set; }
+        // As in the engine, a mesh collider added beside a mesh filter takes the filter's mesh.
+        Mesh m_Mesh;
+        public Mesh sharedMesh
+        {
+            get
+            {
+                if (m_Mesh == null && gameObject != null)
+                {
+                    MeshFilter filter = gameObject.GetComponent<MeshFilter>();
+                    if (filter != null) m_Mesh = filter.sharedMesh;
+                }
+                return m_Mesh;
+            }
+            set { m_Mesh = value; }
+        }
         public bool convex { get; set; }
 
         internal override Bounds LocalBox { get { return sharedMesh != null ? sharedMesh.bounds : new Bounds(); } }
