@@ -64,6 +64,7 @@ namespace Player
             selection.AddComponent<SelectionManager>();
             selection.AddComponent<A1ABHEventController>();
             selection.AddComponent<HotKeyManager>();
+            selection.AddComponent<EditCraneManager>();
 
             // The camera views the view manager focuses on (Iso 1-4, then the 2D views), placed round the origin.
             GameObject views = Root("ViewManager");

@@ -3,7 +3,8 @@ using UnityEngine.InputSystem;
 /// <summary>
 /// The hot keys of the 3D lift plan, in the shape the Input System generates from an actions
 /// asset: the asset is built from its JSON, and the "3DLP" map's actions are typed properties.
-/// Escape cancels the action in progress; the select-all actions have no key bound.
+/// Escape cancels the action in progress; A selects every jobsite object (HotKeyManager ignores it
+/// while Ctrl is held); selecting all buildings has no key bound.
 /// </summary>
 public class HotKeyInputActions
 {
@@ -60,6 +61,17 @@ public class HotKeyInputActions
                     ""processors"": """",
                     ""groups"": """",
                     ""action"": ""CancelAction"",
+                    ""isComposite"": false,
+                    ""isPartOfComposite"": false
+                },
+                {
+                    ""name"": """",
+                    ""id"": """",
+                    ""path"": ""<Keyboard>/a"",
+                    ""interactions"": """",
+                    ""processors"": """",
+                    ""groups"": """",
+                    ""action"": ""SelectAllJobsiteObjects"",
                     ""isComposite"": false,
                     ""isPartOfComposite"": false
                 }

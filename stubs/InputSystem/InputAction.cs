@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.InputSystem.InputAction (Unity Input System): a named action with its bindings (kept as path strings)
-// and its started/performed/canceled events. Headless there is no device behind the bindings, so the events never run.
+// and its started/performed/canceled events. An enabled action bound to a keyboard key ("<Keyboard>/a") is started and performed
+// on the frame the host presses that key, and canceled when it is released; other devices have nothing behind them headless.
 using System;
 using System.Collections.Generic;
 
@@ -10,9 +11,12 @@ namespace UnityEngine.InputSystem
         readonly List<InputBinding> m_Bindings = new List<InputBinding>();
         bool m_Enabled;
 
+        static readonly List<WeakReference<InputAction>> s_Actions = new List<WeakReference<InputAction>>();
+
         public InputAction(string name = null)
         {
             this.name = name;
+            s_Actions.Add(new WeakReference<InputAction>(this));
         }
 
         public string name { get; }
@@ -47,6 +51,37 @@ namespace UnityEngine.InputSystem
         public void Disable()
         {
             m_Enabled = false;
+        }
+
+        // Called by the frame loop before the scripts update: the keys the host pressed or released since the last frame.
+        internal static void PollAll()
+        {
+            s_Actions.RemoveAll(r => !r.TryGetTarget(out _));
+            foreach (WeakReference<InputAction> r in s_Actions.ToArray())
+            {
+                if (r.TryGetTarget(out InputAction action) && action.enabled) action.Poll();
+            }
+        }
+
+        void Poll()
+        {
+            foreach (InputBinding binding in m_Bindings)
+            {
+                const string keyboard = "<Keyboard>/";
+                if (binding.path == null || !binding.path.StartsWith(keyboard, StringComparison.OrdinalIgnoreCase)) continue;
+                if (!Enum.TryParse(binding.path.Substring(keyboard.Length), true, out Key key)) continue;
+                Controls.KeyControl control = Keyboard.current[key];
+                CallbackContext context = new CallbackContext(this, control);
+                if (control.wasPressedThisFrame)
+                {
+                    started?.Invoke(context);
+                    performed?.Invoke(context);
+                }
+                else if (control.wasReleasedThisFrame)
+                {
+                    canceled?.Invoke(context);
+                }
+            }
         }
     }
 }

@@ -8,6 +8,7 @@ namespace UnityEngine.InputSystem
         Tab = 3,
         Minus = 13,
         Equals = 14,
+        A = 15,
         D = 18,
         H = 22,
         I = 23,

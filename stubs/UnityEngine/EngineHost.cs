@@ -54,6 +54,7 @@ namespace UnityEngine
             {
                 Time.BeginFrame();
                 SceneManager.ProcessPending();
+                UnityEngine.InputSystem.InputAction.PollAll();
                 CallStarts();
                 if (Time.timeScale > 0f)
                 {

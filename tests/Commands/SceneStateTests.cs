@@ -1,0 +1,157 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Commands
+{
+    // View mode, selection, settings, app settings, sky and hot keys of the 3DLP scene.
+    public class SceneStateTests : CommandTest
+    {
+        [Fact]
+        public void SetViewMode_to_edit_opens_the_jobsite_menu_and_tells_the_action_bars()
+        {
+            // The jobsite menu's page (its art is the menu's own; a blank panel stands for it).
+            GameObject page = EngineHost.CreatePrefab("JobsiteMenuPanel");
+            page.AddComponent<Nova.UIBlock2D>();
+            page.AddComponent<Battlehub.RTEditor.PanelManager>();
+            MenuPanel jobsiteMenu = GlobalSettings.MenuData.JobsiteMenu;
+            typeof(MenuPanel).GetField("primaryNovaMenu", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(jobsiteMenu, page);
+            typeof(MenuPanel).GetField("eUserModes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(jobsiteMenu, EUserModes.Edit);
+            int changes = 0;
+            System.Action onChanged = () => changes++;
+            ChangeUserModeCommand.userModeChanged += onChanged;
+            try
+            {
+                Run("SetViewMode: {\"ViewMode\":1}");
+            }
+            finally
+            {
+                ChangeUserModeCommand.userModeChanged -= onChanged;
+            }
+
+            Assert.Empty(Errors);
+            Assert.Equal(EUserModes.Edit, GlobalSettings.currentUserMode);
+            Assert.Equal(1, changes);
+            Assert.Same(jobsiteMenu, _3DLPMenusLibrary.ActiveMenu);
+            Assert.Equal("JobsiteMenuPanel(Clone)", GameObject.Find("SideMenu").transform.GetChild(0).name);
+            Assert.True(IXTELIXSingleton<A1ABHEventController>.Instance.CanSelect);
+        }
+
+        [Fact]
+        public void SelectObject_selects_it_in_the_editor_and_ID_0_clears_the_selection()
+        {
+            Run("SetViewMode: {\"ViewMode\":0}", "AddObject: {\"Type\":\"Box\",\"ID\":1,\"Parent\":\"Jobsite\",\"X\":30}");
+            Run("SelectObject: {\"ID\":\"1\"}");
+
+            A1ABHEventController events = IXTELIXSingleton<A1ABHEventController>.Instance;
+            Assert.Empty(Errors);
+            Assert.Equal(new[] { Obj("1") }, events.selectedObjects.ToArray());
+            Assert.True(events.IsSelected(Obj("1")));
+
+            Run("SelectObject: {\"ID\":\"0\"}");
+            Assert.Empty(events.selectedObjects);
+        }
+
+        // A settings line changes only what it names: the sky and ground show the new numbers, a change of units is
+        // told, and the settings before the change are kept apart.
+        [Fact]
+        public void EditSettings_changes_what_it_names_and_keeps_the_settings_before()
+        {
+            Units told = Units.IMPERIAL_DECIMAL;
+            int grid = 0;
+            System.Action<Units> onUnits = u => told = u;
+            System.Action onGrid = () => grid++;
+            SettingsManager.OnUnitsChanged += onUnits;
+            SettingsManager.OnGridSettingsChanged += onGrid;
+            try
+            {
+                Run("EditSettings: {\"Sky\":2,\"Units\":1}");
+            }
+            finally
+            {
+                SettingsManager.OnUnitsChanged -= onUnits;
+                SettingsManager.OnGridSettingsChanged -= onGrid;
+            }
+
+            SettingsManager settings = SettingsManager.Instance;
+            Assert.Empty(Errors);
+            Assert.Equal(2, settings.CurrentSettings.Sky);
+            Assert.Equal(3, settings.CurrentSettings.Ground);
+            Assert.Equal(5f, settings.CurrentSettings.GridSpacing);
+            Assert.Equal(4, settings.mOldSettings.Sky);
+            Assert.Equal(0, settings.mOldSettings.Units);
+            Assert.Equal(Units.METRIC, told);
+            Assert.Equal(0, grid);
+            Assert.Equal("Sky2", GameObject.Find("SkyDome").GetComponent<Renderer>().sharedMaterial.name);
+            Assert.Equal("Ground3", GameObject.Find("BaseTerrain").GetComponent<Renderer>().sharedMaterial.name);
+            Assert.Equal(2, IXTELIXSingleton<DoNotDestroyData>.Instance.skyboxID);
+        }
+
+        // App settings come whole: the server's line replaces them and the dimension panels are told.
+        [Fact]
+        public void AppSettings_replace_the_app_settings_and_keep_the_ones_before()
+        {
+            Run("AppSettings: {\"appDimensionTextColor\":\"#FF0000\",\"appDimensionTextSize\":9}");
+            AppSettingsParameter told = null;
+            System.Action<AppSettingsParameter> onChanged = p => told = p;
+            EditAppSettingsCommand.SettingsChanged += onChanged;
+            try
+            {
+                Run("AppSettings: {\"appClearanceTextSize\":4}");
+            }
+            finally
+            {
+                EditAppSettingsCommand.SettingsChanged -= onChanged;
+            }
+
+            SettingsManager settings = SettingsManager.Instance;
+            Assert.Empty(Errors);
+            Assert.Same(told, settings.CurrentAppSettings);
+            Assert.Equal(4, settings.CurrentAppSettings.appClearanceTextSize);
+            Assert.Equal("#FF0000", settings.mOldAppSettings.appDimensionTextColor);
+            Assert.Equal(9, settings.mOldAppSettings.appDimensionTextSize);
+        }
+
+        [Fact]
+        public void AddSkybox_shows_the_sky_it_names()
+        {
+            Run("AddSkybox: {\"Sky\":6}");
+
+            Assert.Empty(Errors);
+            Assert.Equal("Sky6", GameObject.Find("SkyDome").GetComponent<Renderer>().sharedMaterial.name);
+            Assert.Equal(6, IXTELIXSingleton<DoNotDestroyData>.Instance.skyboxID);
+        }
+
+        // A selects every object standing on the jobsite itself: not a crane's parts, not an object's parts, and not
+        // with Ctrl held.
+        [Fact]
+        public void The_select_all_hot_key_selects_the_jobsite_objects()
+        {
+            Run("SetViewMode: {\"ViewMode\":0}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":1,\"Parent\":\"Jobsite\"}",
+                "AddObject: {\"Type\":\"Sphere\",\"ID\":2,\"Parent\":\"Jobsite\",\"X\":20}",
+                "AddObject: {\"Type\":\"Complex\",\"ID\":3,\"Parent\":\"Jobsite\",\"X\":40}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":4,\"Parent\":\"3\"}",
+                "AddCrane: {\"ID\":\"C0\"}",
+                "AddCraneLevel: {\"ID\":\"C0_L1\",\"Parent\":\"C0\",\"Level\":1}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":5,\"Parent\":\"C0_L1\",\"CraneID\":0}");
+            A1ABHEventController events = IXTELIXSingleton<A1ABHEventController>.Instance;
+
+            Press(KeyCode.LeftControl, KeyCode.A);
+            Assert.Empty(events.selectedObjects);
+
+            Press(KeyCode.A);
+            Assert.Empty(Errors);
+            Assert.Equal(new[] { "1", "2", "3" }, events.selectedObjects.Select(g => g.name).OrderBy(n => n).ToArray());
+        }
+
+        static void Press(params KeyCode[] keys)
+        {
+            foreach (KeyCode key in keys) Input.SetKey(key, true);
+            EngineHost.RunFrames(2);
+            foreach (KeyCode key in keys) Input.SetKey(key, false);
+            EngineHost.RunFrames(2);
+        }
+    }
+}
