@@ -81,6 +81,13 @@ namespace Player
             Child(factories, "AssetLoader").AddComponent<AssetLoader>();
             Child(factories, "UserModeHandler").AddComponent<UserModeHandler>();
 
+            // The measuring tool the action bar's measure button starts: two clicks on the scene, a sphere at each end.
+            GameObject measure = Root("DrawMeasurement");
+            GameObject sphere = EngineHost.CreatePrefab("DimensionSphere");
+            sphere.AddComponent<MeshFilter>();
+            sphere.AddComponent<MeshRenderer>();
+            Own.Set(measure.AddComponent<DrawMeasurement>(), "dimensionSphere", sphere);
+
             GameObject liftPlans = Root("LiftPlanManager");
             LiftPlanManager plans = liftPlans.AddComponent<LiftPlanManager>();
             liftPlans.AddComponent<CreateLiftPlanManager>();
@@ -130,7 +137,7 @@ namespace Player
             homeButton.AddComponent<NovaSamples.UIControls.Button>();
             Own.Set(menuDialog, "homeButton", homeButton);
 
-            Activate(editor, jobsite, manager, commands, settings, sky, ground, selection, views, factories, liftPlans,
+            Activate(editor, jobsite, manager, commands, settings, sky, ground, selection, views, factories, measure, liftPlans,
                 clearances, clearancesToCrane, clearanceLines, texts, menus, events, canvas, dialog);
 
             // The scene window the editor opens on its Start: its camera and view cube report to the scene manager.

@@ -1,0 +1,53 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Commands
+{
+    // The measuring tool: two clicks on the scene send the dimension to the page, whose echo draws it.
+    public class MeasureTests : CommandTest
+    {
+        [Fact]
+        public void Two_clicks_on_the_ground_send_a_dimension_to_the_page_and_its_echo_is_drawn()
+        {
+            Run("SetViewMode: {\"ViewMode\":0}", "AddObject: {\"Type\":\"Ground\",\"ID\":6,\"Parent\":\"Jobsite\",\"Length\":200,\"Width\":200,\"Depth\":2}");
+            Camera camera = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera;
+            camera.transform.position = new Vector3(0, 30, 0);
+            camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+            DrawMeasurement tool = Object.FindObjectOfType<DrawMeasurement>();
+
+            tool.StartAction();
+            Click(camera.WorldToScreenPoint(new Vector3(0, M(1), 0)));
+            Click(camera.WorldToScreenPoint(new Vector3(M(30), M(1), -M(40))));
+
+            Assert.True(EngineHost.RunUntil(() => PageCalls().Any(c => c.StartsWith("CustomDimensionFinished("))));
+            Assert.Empty(Errors);
+            string call = PageCalls().Single(c => c.StartsWith("CustomDimensionFinished("));
+            LitJson.JsonData data = LitJson.JsonMapper.ToObject(call.Substring("CustomDimensionFinished(".Length).TrimEnd(';', ')'));
+            Assert.Equal(30.0, Num(data["EndX"]), 1);
+            Assert.Equal(40.0, Num(data["EndZ"]), 1);
+            Assert.Equal(1.0, Num(data["StartY"]), 1);
+            Assert.Null(GameObject.Find("DimensionSphere(Clone)"));
+
+            // The server answers with the dimension as an object line.
+            Run("AddObject: {\"Type\":\"Dimension\",\"ID\":" + (int)data["ID"] + ",\"Parent\":\"Jobsite\",\"X1\":0,\"Y1\":1,\"Z1\":0,\"X2\":30,\"Y2\":1,\"Z2\":40,\"Text\":\"@A 1#\"}");
+            MeasuringToolDimensionsManager.CustomDimension dimension = IXTELIXSingleton<MeasuringToolDimensionsManager>.Instance.customDimensions.Single();
+            Assert.Equal("50 ft@A1", dimension.measurementDisplay.measurementText.text);
+        }
+
+        static double Num(LitJson.JsonData value)
+        {
+            return double.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        static void Click(Vector3 screen)
+        {
+            Input.mousePosition = new Vector3(screen.x, screen.y, 0);
+            EngineHost.RunFrames(2);
+            Input.SetMouseButton(0, true);
+            EngineHost.RunFrames(1);
+            Input.SetMouseButton(0, false);
+            EngineHost.RunFrames(2);
+        }
+    }
+}
