@@ -25,6 +25,7 @@ namespace Player
         public static void RegisterAll()
         {
             SceneManager.RegisterScene(Launcher, BuildLauncher);
+            SceneManager.RegisterScene(RiggingDesigner, BuildRiggingDesigner);
         }
 
         /// <summary>

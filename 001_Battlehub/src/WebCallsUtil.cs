@@ -57,7 +57,10 @@ public static class WebCallsUtil
     /// </summary>
     private static string JsonString(string value)
     {
-        return JsonMapper.ToJson(value ?? string.Empty);
+        // A lone string is no JSON document to JsonMapper.ToJson, so it is written without that check.
+        JsonWriter writer = new JsonWriter { Validate = false };
+        writer.Write(value ?? string.Empty);
+        return writer.ToString();
     }
 
     public static string CreateParam(string paramName, string paramValue)

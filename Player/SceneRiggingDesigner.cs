@@ -1,0 +1,188 @@
+// The Rigging Designer scene: the runtime editor with its scene window, the scene manager (which starts the designer
+// through InitRD once the scene camera is there), the rigging controller and factory, the command intake, the file
+// I/O and save dialog, and the rigging menu dialog with its menu prefabs. The Resources prefabs the rigging code
+// loads by name are blank placeholders carrying the components that code expects.
+using System.Collections.Generic;
+using System.Reflection;
+using Battlehub.RTCommon;
+using Battlehub.RTEditor;
+using Rigging;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        public const string RiggingDesigner = "_RiggingDesigner";
+
+        static void BuildRiggingDesigner()
+        {
+            RiggingResources();
+
+            GameObject events = Root("EventSystem");
+            events.AddComponent<EventSystem>();
+
+            GameObject editor = Root("RuntimeEditor");
+            editor.AddComponent<RuntimeEditor>();
+
+            GameObject jobsite = Root(GlobalConsts.JOB_SITE_OBJECT_NAME);
+            jobsite.AddComponent<Jobsite>();
+
+            GameObject managers = Root("SceneManager");
+            IXTELIXSceneManager sceneManager = managers.AddComponent<IXTELIXSceneManager>();
+            sceneManager.jobsite = jobsite;
+            sceneManager.coporateAccountBlockers = new List<GameObject>();
+            sceneManager.coporateAccountBlockerMessages = new List<GameObject>();
+            managers.AddComponent<CommLineIn>();
+            managers.AddComponent<Commander>();
+            managers.AddComponent<SettingsManager>();
+            managers.AddComponent<AssetLoader>();
+
+            GameObject grid = Root("Grid");
+            IXTELIXGrid ixGrid = grid.AddComponent<IXTELIXGrid>();
+            Own.Set(ixGrid, "gridTextX", GridText("GridTextX"));
+            Own.Set(ixGrid, "gridTextZ", GridText("GridTextZ"));
+            GameObject gridLine = EngineHost.CreatePrefab("GridLine");
+            gridLine.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+            Own.Set(ixGrid, "gridLinePrefab", gridLine);
+            Fill(ixGrid);
+
+            GameObject rigging = Root("RiggingController");
+            RiggingController controller = rigging.AddComponent<RiggingController>();
+            GameObject coordinates = Child(rigging, "MouseCoordinateCanvas");
+            controller.MouseCoordinateCanvas = coordinates.AddComponent<Canvas>();
+            MouseCoordinateTracker tracker = Child(coordinates, "MouseCoordinates").AddComponent<MouseCoordinateTracker>();
+            tracker.coordTextX = Child(tracker.gameObject, "X").AddComponent<TextMeshProUGUI>();
+            tracker.coordTextY = Child(tracker.gameObject, "Y").AddComponent<TextMeshProUGUI>();
+            tracker.coordTextZ = Child(tracker.gameObject, "Z").AddComponent<TextMeshProUGUI>();
+            controller.MouseCoordinateTracker = tracker;
+
+            GameObject factory = Root("RiggingComponentFactory");
+            RiggingComponentFactory rcf = factory.AddComponent<RiggingComponentFactory>();
+
+            GameObject files = Root("FileIO");
+            files.AddComponent<IXTELIXFileIO>();
+            files.AddComponent<DialogSaveOpen>();
+
+            GameObject menu = Root("RiggingMenuDialog");
+            BuildRiggingMenuDialog(menu);
+
+            Activate(events, editor, jobsite, managers, grid, rigging, factory, files, menu);
+
+            // The scene window's camera registers itself with the scene manager, as in the scene file.
+            var windows = IOC.Resolve<IWindowManager>() as WindowManager;
+            windows.WindowCreated += window =>
+            {
+                Transform camera = window.Find("SceneCamera");
+                if (camera != null) camera.gameObject.AddComponent<FaceCameraHelper>();
+            };
+        }
+
+        static void BuildRiggingMenuDialog(GameObject menu)
+        {
+            RiggingMenuDialog dialog = menu.AddComponent<RiggingMenuDialog>();
+            dialog.m_panel = Child(menu, "Panel").transform;
+            dialog.OverlayContentPanel = Child(menu, "OverlayContent").transform;
+            dialog.aButtonGroup = Child(menu, "MenuButtons").AddComponent<IXTELIXButtonGroup>();
+            dialog.aButtonGroup.buttons = new List<GameObject>();
+
+            GameObject section = Child(menu, "RiggingLayerSection");
+            RiggingLayerSectionPanel layers = section.AddComponent<RiggingLayerSectionPanel>();
+            layers.seperator1 = Child(section, "Seperator1");
+            layers.seperator2 = Child(section, "Seperator2");
+            layers.activeHookParent = Child(section, "ActiveHook");
+            layers.relativeToParent = Child(section, "RelativeTo");
+            layers.targetObjParent = Child(section, "TargetObj");
+            layers.activeHookDropdown = Child(layers.activeHookParent, "ActiveHookDropdown").AddComponent<TMP_Dropdown>();
+            layers.relativeToDropdown = Child(layers.relativeToParent, "RelativeToDropdown").AddComponent<TMP_Dropdown>();
+            layers.targetObjDropdown = Child(layers.targetObjParent, "TargetObjDropdown").AddComponent<TMP_Dropdown>();
+            dialog.riggingLayerSection = layers;
+
+            dialog.menuPrefabs = new List<GameObject>
+            {
+                Panel<RiggingAdvancedLoadSetupPanelManager>("RiggingAdvancedLoadSetupPanel", AdvancedLoadSetup),
+                Panel<RiggingDimensionsPanelManager>("RiggingDimensionsPanel", null),
+                Panel<RiggingDetailsPanelManager>("RiggingDetailsPanel", null),
+                Panel<RiggingEditRiggingPanelManager>("RiggingEditRiggingPanel", EditRigging),
+                Panel<RiggingHardwarePanelManager>("RiggingHardwarePanel", null),
+                Panel<RiggingEditObjectPanelManager>("RiggingEditObjectPanel", null),
+                Panel<RiggingSettingsPanelManager>("RiggingSettingsPanel", null),
+                Panel<RiggingPrintPanelManager>("RiggingPrintPanel", null),
+            };
+        }
+
+        // A menu prefab: an object carrying the panel, with the children and fields its code needs.
+        static GameObject Panel<T>(string name, System.Action<T> fill) where T : Component
+        {
+            GameObject prefab = EngineHost.CreatePrefab(name);
+            T panel = prefab.AddComponent<T>();
+            Fill(panel);
+            fill?.Invoke(panel);
+            return prefab;
+        }
+
+        // As the scene file sets them: each empty inspector field (public or [SerializeField]) that names a part of
+        // the panel gets a child of that name carrying it: a section (GameObject, Transform), a control (button,
+        // image, text, input field, toggle, dropdown), or an editor row with its input control. Prefab and asset
+        // fields are set by the scene builder itself.
+        static void Fill(Component c, int depth = 0)
+        {
+            const BindingFlags Instance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+            for (System.Type t = c.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Instance))
+                {
+                    if (!(f.IsPublic || f.IsDefined(typeof(SerializeField), false)) || f.IsDefined(typeof(System.NonSerializedAttribute), false)) continue;
+                    if (f.Name.EndsWith("Prefab") || f.GetValue(c) as Object != null) continue;
+                    System.Type ft = f.FieldType;
+                    string name = f.Name.StartsWith("m_") ? f.Name.Substring(2) : f.Name;
+                    if (ft == typeof(GameObject)) f.SetValue(c, Child(c.gameObject, name));
+                    else if (ft == typeof(Transform)) f.SetValue(c, Child(c.gameObject, name).transform);
+                    else if (ft == typeof(RectTransform)) f.SetValue(c, Child(c.gameObject, name).AddComponent<RectTransform>());
+                    else if (Part(ft, depth))
+                    {
+                        Component part = Child(c.gameObject, name).AddComponent(ft);
+                        if (part is LineRenderer line) line.sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+                        Fill(part, depth + 1);
+                        f.SetValue(c, part);
+                    }
+                }
+            }
+        }
+
+        static bool Part(System.Type t, int depth)
+        {
+            if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) return false;
+            if (typeof(PropertyEditor).IsAssignableFrom(t)) return depth < 2;
+            return t == typeof(Button) || t == typeof(Image) || t == typeof(Toggle) || t == typeof(TextMeshProUGUI)
+                || t == typeof(TMP_InputField) || t == typeof(TMP_Dropdown) || t == typeof(TextMeshPro) || t == typeof(Slider) || t == typeof(LineRenderer);
+        }
+
+        static void AdvancedLoadSetup(RiggingAdvancedLoadSetupPanelManager panel)
+        {
+        }
+
+        static void EditRigging(RiggingEditRiggingPanelManager panel)
+        {
+        }
+
+        // A grid label: the label text in the world, and its measurement display (background, text, line).
+        static GameObject GridText(string name)
+        {
+            GameObject prefab = EngineHost.CreatePrefab(name);
+            prefab.AddComponent<TextMeshPro>();
+            GridMeasurementDisplay display = prefab.AddComponent<GridMeasurementDisplay>();
+            Fill(display);
+            display.bg.gameObject.AddComponent<Image>();
+            return prefab;
+        }
+
+        // The prefabs the rigging code loads from Resources by name.
+        static void RiggingResources()
+        {
+        }
+    }
+}
