@@ -26,6 +26,7 @@ namespace Player
         {
             SceneManager.RegisterScene(Launcher, BuildLauncher);
             SceneManager.RegisterScene(LiftPlan3D, BuildLiftPlan3D);
+            SceneManager.RegisterScene(RiggingDesigner, BuildRiggingDesigner);
         }
 
         /// <summary>

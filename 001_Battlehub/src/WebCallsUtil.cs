@@ -57,6 +57,7 @@ public static class WebCallsUtil
     /// </summary>
     private static string JsonString(string value)
     {
+        // A lone string is no JSON document to JsonMapper.ToJson, so it is written without that check.
         JsonWriter writer = new JsonWriter { Validate = false };
         writer.Write(value ?? string.Empty);
         return writer.ToString();
@@ -357,7 +358,7 @@ public static class WebCallsUtil
                     "," + CreateParamNoBrackets("Z", ComplexSettings.Z) +
                     "," + CreateParamNoBrackets("Rotation", ComplexSettings.Rotation) +
                     "," + CreateParamNoBrackets("Angle", ComplexSettings.Angle) +
-                    "," + CreateParamNoBrackets("Color", ComplexSettings.strColor) + "}");
+                    "," + CreateParamNoBrackets("strColor", ComplexSettings.strColor) + "}");
     }
 
     public static void ComplexObjectScalingFinished(WidthHeightLengthSettingsParameter ComplexSettings, int CopyObjectID)
@@ -559,7 +560,7 @@ public static class WebCallsUtil
 
     public static void ChangeObjectShape(int ID, int shape)
     {
-        ExternalCall("ObjectShapeEdited", "{" + CreateParamNoBrackets("ID", ID) + "," + CreateParamNoBrackets("Shape", shape) + "}");
+        ExternalCall("ObjectShapeEdited ", "{" + CreateParamNoBrackets("ID", ID) + "," + CreateParamNoBrackets("Shape", shape) + "}");
     }
 
     /// <summary>
@@ -1124,7 +1125,7 @@ public static class WebCallsUtil
 
     public static void ImageScalingFinished(int ID, float Length, float Width, float CenterX, float CenterZ)
     {
-        ExternalCall("ImageScalingFinished", "{" + CreateParamNoBrackets("ID", ID) +
+        ExternalCall("ImageScalingFinished ", "{" + CreateParamNoBrackets("ID", ID) +
                     "," + CreateParamNoBrackets("Length", Length) +
                     "," + CreateParamNoBrackets("Width", Width) +
                     "," + CreateParamNoBrackets("CenterX", CenterX) +
