@@ -29,6 +29,10 @@ namespace Tests.Commands
                     "AddObject: {\"Type\":\"Complex\",\"ID\":10,\"Parent\":\"Jobsite\",\"X\":50}",
                     "AddObject: {\"Type\":\"Box\",\"ID\":11,\"Parent\":\"10\",\"X\":2,\"Length\":4,\"Width\":4,\"Depth\":4}",
                     "CompleteComplexObject: {\"ID\":10}",
+                    "AddCrane: {\"ID\":\"C0\"}",
+                    "AddCraneLevel: {\"ID\":\"C0_L4\",\"Parent\":\"C0\",\"Level\":4,\"Y\":10}",
+                    "AddCraneLevel: {\"ID\":\"C0_L9\",\"Parent\":\"C0_L4\",\"Level\":9,\"X\":30,\"Y\":40}",
+                    "AddObject: {\"Type\":\"SupportLine\",\"ID\":13,\"Parent\":\"C0\",\"CraneID\":0,\"Level1\":\"4\",\"Level2\":\"9\",\"PartsOfLine\":2,\"Sheave1Radius\":1,\"Sheave2Radius\":1}",
                     "AddObject: {\"Type\":\"Dimension\",\"ID\":12,\"Parent\":\"Jobsite\",\"X1\":0,\"Y1\":0,\"Z1\":0,\"X2\":30,\"Y2\":0,\"Z2\":40,\"Text\":\"@A 1#\"}");
             }
             finally
@@ -60,12 +64,17 @@ namespace Tests.Commands
             Assert.Equal(Obj("10").transform, Obj("11").transform.parent);
             Assert.True(Obj("10").GetComponent<ComplexObjectLogic>().Merged);
 
+            // A support line of two parts is two ropes from the sheave on level 4 to the one on level 9 (50 ft apart).
+            Transform[] ropes = Obj("13").GetComponentsInChildren<Transform>().Where(t => t.name == "13_1_line").ToArray();
+            Assert.Equal(2, ropes.Length);
+            Assert.All(ropes, r => Assert.Equal(M(50), r.localScale.y * 2, 2));
+
             // A dimension is a label of the distance between its two points, outside the jobsite.
             GameObject dimension = GameObject.Find("12");
             Assert.Equal("50 ft@A1", dimension.GetComponent<CustomDimensionMeasurementDisplay>().measurementText.text);
             Assert.Single(IXTELIXSingleton<MeasuringToolDimensionsManager>.Instance.customDimensions);
 
-            Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "11" }, created.Select(g => g.name).ToArray());
+            Assert.Equal(new[] { "1", "2", "3", "4", "5", "6", "7", "8", "9", "10", "11", "13" }, created.Select(g => g.name).ToArray());
         }
         const string Box = "AddObject: {\"Type\":\"Box\",\"ID\":1,\"Parent\":\"Jobsite\",\"X\":10,\"Y\":5,\"Z\":20,\"Length\":10,\"Width\":20,\"Depth\":30}";
 
