@@ -4,7 +4,9 @@ using UnityEngine.InputSystem;
 /// The crane cab's joysticks, in the shape the Input System generates from an actions asset: the
 /// asset is built from its JSON, and the "CraneJoystick" map's actions are typed properties:
 /// six stick axes (a Vector2 each), three buttons per stick, the menu toggle and the view
-/// re-centring. The sticks are assigned to cranes in the joystick set-up, so no device is bound.
+/// re-centring. Stick and button N are bound to every joystick and keep only the PQC joystick N
+/// ("PQCJoystick", "PQCJoystick1" ...): JoystickFilter and PQButton filter by device, PQStick
+/// rescales the raw stick.
 /// </summary>
 public class JoystickInputActions
 {
@@ -282,7 +284,32 @@ public class JoystickInputActions
                     ""initialStateCheck"": false
                 }
             ],
-            ""bindings"": []
+            ""bindings"": [
+                { ""path"": ""<Joystick>/stick"", ""interactions"": ""JoystickFilter(joystickID=1)"", ""processors"": ""PQStick"", ""action"": ""Joystick1"" },
+                { ""path"": ""<Joystick>/stick"", ""interactions"": ""JoystickFilter(joystickID=2)"", ""processors"": ""PQStick"", ""action"": ""Joystick2"" },
+                { ""path"": ""<Joystick>/stick"", ""interactions"": ""JoystickFilter(joystickID=3)"", ""processors"": ""PQStick"", ""action"": ""Joystick3"" },
+                { ""path"": ""<Joystick>/stick"", ""interactions"": ""JoystickFilter(joystickID=4)"", ""processors"": ""PQStick"", ""action"": ""Joystick4"" },
+                { ""path"": ""<Joystick>/stick"", ""interactions"": ""JoystickFilter(joystickID=5)"", ""processors"": ""PQStick"", ""action"": ""Joystick5"" },
+                { ""path"": ""<Joystick>/stick"", ""interactions"": ""JoystickFilter(joystickID=6)"", ""processors"": ""PQStick"", ""action"": ""Joystick6"" },
+                { ""path"": ""<Joystick>/trigger"", ""interactions"": """", ""processors"": ""PQButton(joystickID=1)"", ""action"": ""Joy1Button1"" },
+                { ""path"": ""<Joystick>/button2"", ""interactions"": """", ""processors"": ""PQButton(joystickID=1)"", ""action"": ""Joy1Button2"" },
+                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=1)"", ""action"": ""Joy1Button3"" },
+                { ""path"": ""<Joystick>/trigger"", ""interactions"": """", ""processors"": ""PQButton(joystickID=2)"", ""action"": ""Joy2Button1"" },
+                { ""path"": ""<Joystick>/button2"", ""interactions"": """", ""processors"": ""PQButton(joystickID=2)"", ""action"": ""Joy2Button2"" },
+                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=2)"", ""action"": ""Joy2Button3"" },
+                { ""path"": ""<Joystick>/trigger"", ""interactions"": """", ""processors"": ""PQButton(joystickID=3)"", ""action"": ""Joy3Button1"" },
+                { ""path"": ""<Joystick>/button2"", ""interactions"": """", ""processors"": ""PQButton(joystickID=3)"", ""action"": ""Joy3Button2"" },
+                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=3)"", ""action"": ""Joy3Button3"" },
+                { ""path"": ""<Joystick>/trigger"", ""interactions"": """", ""processors"": ""PQButton(joystickID=4)"", ""action"": ""Joy4Button1"" },
+                { ""path"": ""<Joystick>/button2"", ""interactions"": """", ""processors"": ""PQButton(joystickID=4)"", ""action"": ""Joy4Button2"" },
+                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=4)"", ""action"": ""Joy4Button3"" },
+                { ""path"": ""<Joystick>/trigger"", ""interactions"": """", ""processors"": ""PQButton(joystickID=5)"", ""action"": ""Joy5Button1"" },
+                { ""path"": ""<Joystick>/button2"", ""interactions"": """", ""processors"": ""PQButton(joystickID=5)"", ""action"": ""Joy5Button2"" },
+                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=5)"", ""action"": ""Joy5Button3"" },
+                { ""path"": ""<Joystick>/trigger"", ""interactions"": """", ""processors"": ""PQButton(joystickID=6)"", ""action"": ""Joy6Button1"" },
+                { ""path"": ""<Joystick>/button2"", ""interactions"": """", ""processors"": ""PQButton(joystickID=6)"", ""action"": ""Joy6Button2"" },
+                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=6)"", ""action"": ""Joy6Button3"" }
+            ]
         }
     ],
     ""controlSchemes"": []

@@ -1,7 +1,9 @@
-// Stand-in for UnityEngine.InputSystem.InputSystem (Unity Input System): the devices (the host's keyboard and mouse) and the
-// registered processor and interaction types, by name.
+// Stand-in for UnityEngine.InputSystem.InputSystem (Unity Input System): the devices (the host's keyboard and mouse, and the
+// devices the host adds) and the registered processor and interaction types, by name.
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine.InputSystem
 {
@@ -9,12 +11,26 @@ namespace UnityEngine.InputSystem
     {
         internal static readonly Keyboard s_Keyboard = new Keyboard();
         internal static readonly Mouse s_Mouse = new Mouse();
-        static readonly Dictionary<string, Type> s_Processors = new Dictionary<string, Type>();
-        static readonly Dictionary<string, Type> s_Interactions = new Dictionary<string, Type>();
+        internal static readonly Dictionary<string, Type> s_Processors = new Dictionary<string, Type>();
+        internal static readonly Dictionary<string, Type> s_Interactions = new Dictionary<string, Type>();
+        static readonly List<InputDevice> s_Added = new List<InputDevice>();
 
         public static IReadOnlyList<InputDevice> devices
         {
-            get { return new InputDevice[] { s_Keyboard, s_Mouse }; }
+            get { return new List<InputDevice> { s_Keyboard, s_Mouse }.Concat(s_Added).ToList(); }
+        }
+
+        // A device the host plugs in (a joystick ...), under the name the system gives it.
+        public static TDevice AddDevice<TDevice>(string name) where TDevice : InputDevice
+        {
+            TDevice device = (TDevice)Activator.CreateInstance(typeof(TDevice), BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public, null, new object[] { name }, null);
+            s_Added.Add(device);
+            return device;
+        }
+
+        public static void RemoveDevice(InputDevice device)
+        {
+            s_Added.Remove(device);
         }
 
         // Registered under the type's name less "Processor", as bindings name it.
