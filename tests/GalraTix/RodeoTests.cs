@@ -1,0 +1,74 @@
+using System;
+using System.Reflection;
+using GalraTix;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.GalraTix
+{
+    // The rodeo game: a course's start gate, barrel and target pad get their behaviour from LVRodeoObjectManager; the hook
+    // passing the gate starts the clock, a barrel it knocks counts, the target pad stops the run; the rodeo panel shows it.
+    public class RodeoTests : SimulatorTest
+    {
+        [Fact]
+        public void A_run_is_timed_from_the_start_gate_to_the_target_with_its_barrel_hits()
+        {
+            TextMeshProUGUI stats = null;
+            OpenSimulator(() =>
+            {
+                new GameObject("LVRodeoObjectManager").AddComponent<LVRodeoObjectManager>();
+                GameObject panel = new GameObject("RodeoPanel");
+                panel.SetActive(false);
+                RodeoPanel rodeo = panel.AddComponent<RodeoPanel>();
+                stats = new GameObject("Stats").AddComponent<TextMeshProUGUI>();
+                Player.Own.Set(rodeo, "statsText", stats);
+                Player.Own.Set(rodeo, "rodeoDropdown", new GameObject("Levels").AddComponent<TMP_Dropdown>());
+                foreach (string button in new[] { "loadRodeo", "restartRodeo", "clearRodeo" })
+                    Player.Own.Set(rodeo, button, new GameObject(button).AddComponent<Button>());
+                panel.SetActive(true);
+            });
+
+            // The course as it arrives from the server, under the rodeo container.
+            GameObject course = new GameObject("BarrelSlalom");
+            course.transform.SetParent(GameObject.Find("RodeoLevels").transform);
+            GameObject gate = Child(course, "Start_Target");
+            GameObject barrel = Child(course, "Metal_Barrel");
+            GameObject pad = Child(course, "Load_Target");
+            UnityEngine.Object.FindObjectOfType<LVRodeoObjectManager>().ProcessRodeoObjects(course);
+            EngineHost.RunFrames(2);
+            Assert.NotNull(gate.GetComponent<StartGate>());
+            Assert.NotNull(barrel.GetComponent<Barrel>());
+            Assert.NotNull(pad.GetComponent<TargetPad>());
+
+            GameObject hook = new GameObject("hook");
+            hook.AddComponent<RiggingObject>().riggingType = RiggingType.hook;
+            Collider hookCollider = hook.AddComponent<SphereCollider>();
+
+            gate.SendMessage("OnTriggerEnter", hookCollider);
+            EngineHost.RunFrames(60);
+            barrel.SendMessage("OnCollisionEnter", Collision(hookCollider));
+            EngineHost.RunFrames(90);
+            pad.SendMessage("OnTriggerEnter", hookCollider);
+            EngineHost.RunFrames(60);
+
+            Assert.Equal("Rodeo Time: 0:02\n\nBarrels Hit: 1\n", stats.text);
+            Assert.False(gate.activeSelf);
+        }
+
+        static GameObject Child(GameObject parent, string name)
+        {
+            GameObject go = new GameObject(name);
+            go.transform.SetParent(parent.transform);
+            go.AddComponent<MeshCollider>();
+            return go;
+        }
+
+        // What the physics engine tells a body the hook ran into.
+        static Collision Collision(Collider other)
+        {
+            return (Collision)Activator.CreateInstance(typeof(Collision), BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { other, null }, null);
+        }
+    }
+}
