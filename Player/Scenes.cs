@@ -25,6 +25,8 @@ namespace Player
         public static void RegisterAll()
         {
             SceneManager.RegisterScene(Launcher, BuildLauncher);
+            SceneManager.RegisterScene(LiftPlan3D, BuildLiftPlan3D);
+            SceneManager.RegisterScene(RiggingDesigner, BuildRiggingDesigner);
         }
 
         /// <summary>
