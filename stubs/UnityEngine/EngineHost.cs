@@ -379,7 +379,8 @@ namespace UnityEngine
 
         static void DestroyGameObject(GameObject go)
         {
-            if (go.activeInHierarchy) ActivationChanged(go, false);
+            // Deactivated first, so OnDisable runs down the tree as it does when Unity destroys an active object.
+            if (go.activeInHierarchy) go.SetActive(false);
             if (go.m_Destroyed) return;
             CallOnDestroy(go);
             if (go.m_Destroyed) return;
