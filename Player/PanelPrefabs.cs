@@ -88,19 +88,33 @@ namespace Player
             { "ImportRigging", ("planType", "RiggingPlan") },
         };
 
+        // Parts a panel reaches through their section (foreach over the section's children): section -> its parts.
+        static readonly Dictionary<string, string[]> LiftPlan3DSections = new Dictionary<string, string[]>
+        {
+            { "BasketsAndChokersSection", new[] { "Basket1Button1", "Choker1Button2", "Spreader1Basket2Button3", "Spreader1Choker2Button4", "Basket2Button5", "Choker2Button6" } },
+            { "SnatchBlocksSection", new[] { "OneSnatchBlock", "TwoSnatchBlock", "OneSpreaderTwoSnatchBlock", "OneSnatchBlockX", "TwoSnatchBlockX", "OneSpreaderTwoSnatchBlockX",
+                "OneSpreaderFourSnatchBlockX", "ThreeSpreaderTwoSnatchBlockX", "ThreeSpreaderFourSnatchBlockX", "OneSpreaderSixSnatchBlockX", "ThreeSpreaderSixSnatchBlockX",
+                "ThreeSnatchBlockX", "SixSnatchBlockX", "OneSpreaderSixSnatchBlockX2", "ThreeSpreaderSixSnatchBlockX2", "ThreeSpeader12SnatchBlock", "TwoSpreaderFourSnatchBlock" } },
+        };
+
         const BindingFlags DeclaredFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
-        // The number fields' units asset, made once a scene build.
+        // The number fields' units asset and the menus' prefabs: assets, made once and kept over scene loads.
         static FloatFieldData floatFieldData;
+        static readonly Dictionary<string, GameObject> menuPrefabs = new Dictionary<string, GameObject>();
 
         /// <summary>The menu library of the 3DLP scene: every live menu entry gets its panel's prefab.</summary>
         internal static NovaEditors.MenuData LiftPlan3DMenus(NovaEditors.MenuData data, GameObject menus)
         {
-            floatFieldData = null;
             foreach (var entry in LiftPlan3DPanels)
             {
                 MenuPanel menu = (MenuPanel)typeof(NovaEditors.MenuData).GetField(entry.Menu).GetValue(data);
-                GameObject prefab = PanelPrefab(entry.Panel, entry.Sections);
+                if (menuPrefabs.TryGetValue(entry.Menu, out GameObject built) && built != null)
+                {
+                    Own.Set(menu, "primaryNovaMenu", built);
+                    continue;
+                }
+                GameObject prefab = menuPrefabs[entry.Menu] = PanelPrefab(entry.Panel, entry.Sections);
                 Component panel = prefab.GetComponent(entry.Panel);
                 SetMenuLink(panel, "NextPanel", entry.Next);
                 SetMenuLink(panel, "PreviousPanel", entry.Previous);
@@ -135,7 +149,33 @@ namespace Player
                 GameObject go = Child(menus, bar.Name);
                 go.AddComponent<UIBlock2D>();
                 Fill(go, go.AddComponent(bar), 0);
+                // A top menu's list is closed until its button opens it.
+                go.transform.Find("menuContainer")?.gameObject.SetActive(false);
             }
+
+            // The support request form the help menu opens (a Resources prefab).
+            if (Resources.Load("Dialog/SupportRequestPopup") == null)
+            {
+                GameObject support = EngineHost.CreatePrefab("SupportRequestPopup");
+                support.AddComponent<RectTransform>();
+                Fill(support, support.AddComponent<SupportRequestPopup>(), 0);
+                EngineHost.RegisterResource("Dialog/SupportRequestPopup", support);
+            }
+
+            // The colour picker the colour fields open: a closed box of swatches.
+            GameObject picker = Child(menus, "NovaColorPicker");
+            picker.AddComponent<UIBlock2D>();
+            var swatches = new List<Button>();
+            foreach (var (name, color) in new[] { ("Red", Color.red), ("Green", Color.green), ("Blue", Color.blue), ("Black", Color.black), ("White", Color.white) })
+            {
+                Button swatch = (Button)Part(Child(picker, name), typeof(Button), 1);
+                swatch.GetComponent<UIBlock2D>().Color = color;
+                swatches.Add(swatch);
+            }
+            NovaEditors.NovaColorPicker colorPicker = picker.AddComponent<NovaEditors.NovaColorPicker>();
+            Own.Set(colorPicker, "swatches", swatches);
+            Own.Set(colorPicker, "closeButton", Part(Child(picker, "Close"), typeof(Button), 1));
+            picker.SetActive(false);
         }
 
         /// <summary>A panel's prefab: the panel on a Nova block, its sections as children, each filled as its prefab is.</summary>
@@ -150,6 +190,12 @@ namespace Player
                 child.AddComponent<UIBlock2D>();
                 Fill(child, child.AddComponent(section), 0);
             }
+            foreach (KeyValuePair<string, string[]> section in LiftPlan3DSections)
+            {
+                Transform parent = prefab.transform.Find(section.Key);
+                if (parent == null) continue;
+                foreach (string part in section.Value) prefab.transform.Find(part)?.SetParent(parent, false);
+            }
             return prefab;
         }
 
@@ -161,6 +207,7 @@ namespace Player
             { "RotateSmooth", new[] { typeof(Slider) } },
             { "ZoomSpeed", new[] { typeof(Slider) } },
             { "LiftPlanSection", new[] { typeof(NovaEditors.ToggleGroup) } },
+            { "menuContainer", new[] { typeof(ClipMask) } },
             { "clearanceLevelTogglerPrefab", new[] { typeof(NovaEditors.ClearanceLevelToggler) } },
             { "measurementToolTogglerPrefab", new[] { typeof(NovaEditors.MeasuringToolToggler) } },
             { "craneWeightContainer", new[] { typeof(NovaEditors.ToggleNumberVisual) } },
@@ -198,6 +245,7 @@ namespace Player
                     if (type == typeof(GameObject))
                     {
                         GameObject part = prefab ? EngineHost.CreatePrefab(f.Name) : Child(go, f.Name);
+                        part.AddComponent<UIBlock2D>();
                         foreach (Type e in extra ?? Type.EmptyTypes) Part(part, e, depth + 1);
                         f.SetValue(c, part);
                     }
@@ -253,6 +301,8 @@ namespace Player
         /// <summary>The component a field of this type needs, on its child, with the parts the component reaches for.</summary>
         static Component Part(GameObject go, Type type, int depth)
         {
+            // Every part of a Nova menu is a block.
+            if (type == typeof(Transform) && go.GetComponent<UIBlock>() == null) go.AddComponent<UIBlock2D>();
             if (type == typeof(Transform)) return go.transform;
             if (type == typeof(NovaEditors.NumberEditor) || type == typeof(NovaEditors.StringEditor))
             {
@@ -333,6 +383,7 @@ namespace Player
             if (floatFieldData != null) return floatFieldData;
             floatFieldData = ScriptableObject.CreateInstance<FloatFieldData>();
             floatFieldData.name = "FloatFieldData";
+            EngineHost.RegisterResource("FloatFieldData", floatFieldData);
             void Unit(FloatType type, string imperial, string metric, float toMetric)
             {
                 floatFieldData.floatUnitLabels[type] = new UnitSystem { Imperial = imperial, Metric = metric };

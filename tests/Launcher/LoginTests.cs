@@ -30,7 +30,7 @@ namespace Tests.Launcher
             DoNotDestroyData data = IXTELIXSingleton<DoNotDestroyData>.Instance;
             Assert.Equal("jane", data.username);
             Assert.False(data.Account.has3dlpAppLicense);
-            Assert.Contains(Server.Store.Requests.ToList(), r => r.Path.EndsWith("AccountInfo") && r.User == "jane");
+            lock (Server.Store) Assert.Contains(Server.Store.Requests, r => r.Path.EndsWith("AccountInfo") && r.User == "jane");
 
             // The session id goes to the server, which the single-session check then compares with.
             Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) { return Server.Store.Users.ContainsKey("jane") && Server.Store.Users["jane"].SessionID == data.sessionID; } }));

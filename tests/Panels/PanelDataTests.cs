@@ -50,6 +50,45 @@ namespace Tests.Panels
             { "LoadPage", "LoadProps", "{'loadType':1,'loadWeight':8000,'color':'#FF0000','length':10,'width':4,'height':3,'cogx':1,'divLength':true,'divWidth':true,'divHeight':true,"
                 + "'imageList':{'listText':['none'],'selectedIndex':0}}",
                 "Weight=8000;Length=10;Width=4;Height=3;CenterX=1", "CenterZ", "2", "cogz=2" },
+            { "SearchSetupPg3", "SearchSetupPg3", "{'allMyCranesInOneCraneGroup':true,'craneGroups':{'listText':['All','Yard A','Yard B'],'selectedIndex':2},"
+                + "'craneMakes':{'listText':['Grove'],'selectedIndex':0},'craneBranches':{'listText':['North'],'selectedIndex':0},'minTonnage':20,'maxTonnage':300,"
+                + "'searchLatticeCranes':true,'percentOfChartCap':20,'findFirstResultForEachCrane':true}",
+                "SearchAllCranesOneGroup=True;CraneGroup=1;MinTonnage=20;MaxTonnage=300;SearchLatticeCranes=True;PercentageChartCapList=1;FindFirstResult=True",
+                "SearchOnCrawlers", "true", "searchChartsOnCrawlers=true;craneGroups.selectedIndex=2;percentOfChartCap=20" },
+            { "CraneMats", "CraneMats", "{'chkUseMatChecked':true,'lstConfig':['Outriggers','Crawlers'],'lstConfigSelectedValue':'Outriggers','ucMatLengthValue':16,'ucMatWidthValue':4,"
+                + "'ucMatLengthEnabled':true,'ucMatWidthEnabled':true,'ucTimberDepthEnabled':true,'phTimberWidthVisible':true,'phBendingAndShearVisible':true,'ucShearEnabled':true,"
+                + "'ucOutriggerLoadValue':50000,'txtNotesText':'level ground','lstNumLayersSelectedValue':'1','lstQtyMatsSelectedValue':'1'}",
+                "UseCraneMats=True;MatLength=16;MatWidth=4;OutriggerLoad=50000;NotesForPrintout=level ground", "HeelLoad", "3000", "ucHeelLoadValue=3000;ucMatLengthValue=16" },
+            { "Print", "PrintSetup", "{'layout':1,'orientation':1,'resolution':2,'title':'Roof lift','project':'P-7','customer':'ACME','drawnBy':'JB','cranePrintInfo':[],'showCraneLoadsLink':{'text':''}}",
+                "Layout=1;Orientation=1;Resolution=2;Title=Roof lift;Project=P-7;DrawnBy=JB", "Notes", "wind under 20 mph", "notes=wind under 20 mph;title=Roof lift" },
+            { "PrintCapture", "PrintCapture", "{'currentImageNumber':1,'maxImageNumber':2,'backgroundColor':1,'imageType':0}",
+                "Background=1;ImageType=0", "ImageType", "1", "imageType=1;backgroundColor=1" },
+            { "Preferences", "Acct_Preferences", "{'units':1,'ground':2,'sky':1,'showGrid':true,'increment':2.5,'boomClearance':3,'showSearchDetails':true,'printResolution':1,'dimensionZoom':true}",
+                "Units=1;Ground=2;Sky=1;ShowGrid=True;Increment=2.5;BoomClearance=3;ShowSearchDetails=True;DimensionZoom=0", "HookClearance", "4", "hookClearance=4;boomClearance=3" },
+            { "CraneConfiguration", "CraneConfiguration", "{'primaryLoadChartToggle':{'value':true},'secondaryLoadChartToggle':{'value':false},'craneMakeList':{'listText':['All','Grove'],'listValues':['All','Grove'],'selectedIndex':1},"
+                + "'craneModelList':{'listText':['GMK5250'],'selectedIndex':0},'boomAngle':{'listText':['Any'],'selectedIndex':0},'boomLength':{'listText':['40','60'],'selectedIndex':1},"
+                + "'jibLength':{'listText':['0'],'selectedIndex':0},'jibOffset':{'listText':['0'],'selectedIndex':0},'upperJibLength':{'listText':['0'],'selectedIndex':0},"
+                + "'mastLength':{'listText':['0'],'selectedIndex':0},'loadChartList':[]}",
+                "SelectPrimaryLoadChart=True;Filter=1;BoomLength=1", "BoomLength", "0", "boomLength.selectedIndex=0;craneMakeList.selectedIndex=1" },
+            { "CraneLoads", "CraneLoads", "{'manufacturerChartsToggle':{'value':true,'interactable':true},'craneWeightsToggle':{'interactable':true},'chartsVisible':true,'liftRadius':40,'loadWeight':12000,"
+                + "'swingAngle':90,'resultsALabel':{'text':'A'},'resultsBLabel':{'text':'B'},'resultsCLabel':{'text':'C'},'resultsDLabel':{'text':'D'},'resultsFLabel':{'text':'F'},"
+                + "'results1Label':{'text':''},'results2Label':{'text':''},'maxLabel':{'text':''},'crawlerTrackDimensions':{'listText':['a']},'groundSurfaceType':{'listText':['b']},"
+                + "'craneBearingLength':{'text':''},'trackWidth':{'value':3},'trackLength':{'value':20},'craneWeights':{'valueList':[{'name':'Boom','numericValue':9000,'isOn':true}]},"
+                + "'userDefinedWeights':[{'description':'Cab','weight':500,'level':0}],'levelList':{'listText':['Carrier','Upper']}}",
+                "ManufacturerCharts=True;CraneWeights=False;LiftRadius=40;LoadWeight=12000;SwingAngle=90", "TrackWidth", "4", "trackWidth.value=4;craneWeights.valueList.0.isOn=true;userDefinedWeights.0.weight=500" },
+            { "CustomRigging", "CustomRigging", "{'customLegs':{'listText':['Leg 1','Leg 2'],'selectedValue':'2','listValues':['1','2'],'selectedIndex':1},'name':'Sling A','riggingType':2,"
+                + "'upperX':{'value':1},'upperY':{'value':8},'lowerY':{'value':2},'rotation':{'value':0},'angle':{'value':30},'dim1':{'value':12},'showDim1':true}",
+                "legDropdown=1;nameInput=Sling A;upperY=8;angle=30", "upperX", "1.5", "upperX.value=1.5;currentCustomLeg=2;name=Sling A" },
+            { "Dimensions", "AppSettings", "{'appDimensionLineWidth':3,'appDimensionTextSize':14,'appDimensionLineColor':'#FF0000','appRiggingLineWidth':2,'appClearanceTextSize':11}",
+                "DimensionLineWidth=3;DimensionTextSize=14;RiggingLineWidth=2;ClearanceTextSize=11", "DimensionTextSize", "18", "appDimensionTextSize=18;appDimensionLineWidth=3" },
+            { "Settings", "AppSettings", "{'appDimensionLineWidth':3,'appClearanceLineWidth':5,'appRiggingTextSize':12,'appDimensionLineColor':'#000000'}",
+                "DimensionLineWidth=3;ClearanceLineWidth=5;RiggingTextSize=12", "RiggingTextSize", "16", "appRiggingTextSize=16;appClearanceLineWidth=5" },
+            { "SearchResults", "SearchResults", "{'chartsFoundText':'2 charts found','showSearchDetails':{'value':false,'visible':true},"
+                + "'searchResults':[{'make':'Grove','model':'GMK5250','loadChartDescription':{'boom':'60'},'craneConfig':{}},{'make':'Liebherr','model':'LTM 1100','loadChartDescription':{'boom':'50'},'craneConfig':{}}]}",
+                "ShowDetails=False", "ShowDetails", "true", "showSearchDetails.value=true;searchResults.1.make=Liebherr" },
+            { "LiftSummary", "LiftSummary", "{'boomConfig':{'text':'Main boom 60 ft','visible':true},'vpcRadius':{'value':25,'visible':true},'vpcIsLocked':true,"
+                + "'data':[{'stringList':['Radius','Capacity']},{'stringList':['40 ft','25000 lbs']}],'riggingData':'','slingData':''}",
+                "VPCRadius=25", "", "", "" },
         };
 
         [Theory]
@@ -68,10 +107,16 @@ namespace Tests.Panels
                 Assert.True(kv[1] == Text(Shown(panel, kv[0])), menu + ": " + kv[0] + " shows " + Text(Shown(panel, kv[0])) + ", not " + kv[1]);
             }
 
+            // A read-only menu (a summary) has nothing to edit.
+            if (editor.Length == 0) return;
             Edit(panel, editor, typed);
-            string path = posted.Split('=')[0], value = posted.Substring(path.Length + 1);
-            object expected = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number : (object)value;
-            AwaitPost(address, b => Same(At(b, path), expected));
+            AwaitPost(address, b => posted.Split(';').All(check =>
+            {
+                string path = check.Split('=')[0], value = check.Substring(path.Length + 1);
+                object expected = double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out double number) ? number
+                    : bool.TryParse(value, out bool flag) ? flag : (object)value;
+                return Same(At(b, path), expected);
+            }));
         }
 
         static string Text(object shown)

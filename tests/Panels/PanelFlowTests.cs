@@ -1,0 +1,189 @@
+using System.Linq;
+using Nova;
+using NovaSamples.UIControls;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Panels
+{
+    // Menus whose job takes more than one page of data: a worksheet chosen before its data shows, rows made per item,
+    // a capture counted image by image, the bar that is always on screen, the top menus, the colour picker.
+    public class PanelFlowTests : PanelTest
+    {
+        [Fact]
+        public void The_worksheet_menu_lists_the_worksheets_shows_the_chosen_one_and_posts_its_edits_and_resets()
+        {
+            Seed("CurrentWorksheet", "{\"worksheetNames\":[\"North\",\"South\"],\"currentWorksheetIndex\":-1}");
+            Seed("WorksheetData", ("{'craneList':{'listText':['AC 100'],'selectedIndex':0},'workSheetName':'South','title':'Roof','customer':'ACME','jibInfoIsDifferent':{},"
+                + "'jobInfoIsDifferent':{'text':''},'craneInfoIsDifferent':{'text':''},'liftInfoIsDifferent':{'text':''},'craneConfigIsDifferent':{'text':''},"
+                + "'matInfoIsDifferent':{'text':''},'riggingListIsDifferent':{'text':''},'riggingList':''}").Replace('\'', '"'));
+            GameObject panel = OpenMenu("CriticalLiftWorksheet", "CurrentWorksheet");
+
+            var choice = Part<NovaEditors.DropDownEditor>(panel, "WorksheetSelection");
+            Assert.Equal(new[] { "Select Worksheet", "North", "South" }, choice.GetOptions());
+
+            // Choosing the second sheet tells the server its index (the placeholder is not a sheet), then its data shows.
+            int gets = Requests("GET", "WorksheetData");
+            Edit(panel, "WorksheetSelection", "2");
+            AwaitPost("CurrentWorksheet", b => Same(At(b, "currentWorksheetIndex"), 1));
+            Assert.True(EngineHost.RunUntil(() => Requests("GET", "WorksheetData") > gets));
+            EngineHost.RunFrames(5);
+            Assert.Equal("Roof", Shown(panel, "Title"));
+            Assert.Equal("South", Shown(panel, "WorksheetLabel"));
+
+            Edit(panel, "Customer", "ACME West");
+            AwaitPost("WorksheetData", b => Same(At(b, "customer"), "ACME West") && Same(At(b, "title"), "Roof"));
+
+            Click(panel, "ResetMatInfo");
+            AwaitPost("ResetWorksheet", b => Same(At(b, "reset"), 5));
+        }
+
+        // The corporate rigging configurations stay shut to an account that is not corporate (the plan's settings say so).
+        [Fact]
+        public void Advanced_lift_setup_keeps_corporate_rigging_shut_for_other_accounts_and_shows_the_servers_warning()
+        {
+            Assert.False(SettingsManager.Instance.CurrentSettings.IsCorporateAccount);
+            Seed("AdvancedLiftSetupPg3", "{\"errorMessage\":\"Load is not set\"}");
+            GameObject panel = OpenMenu("ALSetupPg3", "AdvancedLiftSetupPg3");
+
+            Assert.Equal("Load is not set", Part<TextBlock>(panel, "RiggingWarningText").Text);
+            Assert.True(Part<TextBlock>(panel, "CorporateAccountText").gameObject.activeSelf);
+            foreach (string corporate in new[] { "Basket1Button1", "Choker2Button6", "OneSnatchBlock", "TwoSpreaderFourSnatchBlock" })
+            {
+                Assert.False(Part<Button>(panel, corporate).Interactable, corporate);
+            }
+            Assert.True(Part<Button>(panel, "OneSlingButton").Interactable);
+
+            int posts = Requests("POST", "AdvancedLiftSetupPg3");
+            Click(panel, "Basket1Button1");
+            EngineHost.RunFrames(10);
+            Assert.Equal(posts, Requests("POST", "AdvancedLiftSetupPg3"));
+            Assert.Same(Menus.ALSetupPg3, _3DLPMenusLibrary.ActiveMenu);
+        }
+
+        // Export is the server's to allow: with the buttons disabled (an expired licence) the message shows.
+        [Fact]
+        public void Export_follows_the_servers_licence_answer()
+        {
+            Seed("ExportPlan", "{\"buttonsEnabled\":false}");
+            GameObject panel = OpenMenu("Export", "ExportPlan");
+            Assert.False(Part<Button>(panel, "DownloadLiftPlanWRLButton").Interactable);
+            Assert.False(Part<Button>(panel, "DownloadLiftPlanDXFButton").Interactable);
+            Assert.True(Part<UIBlock2D>(panel, "ExpiredLicenseMessage").gameObject.activeSelf);
+
+            int posts = Requests("POST", "ExportPlan");
+            Click(panel, "DownloadLiftPlanWRLButton");
+            EngineHost.RunFrames(10);
+            Assert.Equal(posts, Requests("POST", "ExportPlan"));
+        }
+
+        // The capture is counted image by image: while images are left the shot can be taken; after the last one the
+        // printout can be opened, which opens the plan's print page.
+        [Fact]
+        public void Print_capture_counts_the_images_then_opens_the_printout()
+        {
+            Seed("PrintCapture", "{\"currentImageNumber\":2,\"maxImageNumber\":3,\"backgroundColor\":0,\"imageType\":1}");
+            GameObject panel = OpenMenu("PrintCapture", "PrintCapture");
+            Assert.Equal("Image #2 of 3", Part<TextBlock>(panel, "imageCountText").Text);
+            Assert.True(Part<Button>(panel, "TakeScreenShot").Interactable);
+            Assert.False(Part<Button>(panel, "OpenPrintButton").Interactable);
+
+            Seed("PrintCapture", "{\"currentImageNumber\":4,\"maxImageNumber\":3,\"backgroundColor\":0,\"imageType\":1}");
+            panel.GetComponent<Battlehub.RTEditor.PanelManager>().RequestServerUpdate();
+            Assert.True(EngineHost.RunUntil(() => Part<TextBlock>(panel, "imageCountText").Text == "All Images Captured."));
+            Assert.False(Part<Button>(panel, "TakeScreenShot").Interactable);
+            Click(panel, "OpenPrintButton");
+            Assert.Equal(URILibrary.Open3DLPLiftPlanPrintPage(), EngineHost.OpenedUrls.Last());
+        }
+
+        // The rigging hardware of the chosen leg: a row for each piece above the load, and a row's edit posts the whole leg.
+        [Fact]
+        public void Rigging_hardware_shows_a_row_per_piece_and_posts_a_rows_edit()
+        {
+            string piece = "{'dropDownA':{'listText':['None','Shackle'],'selectedIndex':1},'dropDownB':{'listText':['x']},'dropDownC':{'listText':['x']},"
+                + "'dropDownD':{'listText':['x']},'name':{'text':'Shackle 1'},'size':{'value':1.5},'weight':{'value':12},'capacity':{'value':17000}}";
+            Seed("RiggingHardware", ("{'riggingLegList':{'listText':['Leg 1','Leg 2'],'selectedIndex':1},'topHardware':[" + piece + "," + piece.Replace("Shackle 1", "Shackle 2")
+                + "],'bottomHardware':[]}").Replace('\'', '"'));
+            GameObject panel = OpenMenu("RiggingHardware", "RiggingHardware");
+
+            Assert.Equal(1, Shown(panel, "RiggingLeg"));
+            var rows = panel.GetComponentsInChildren<NovaEditors._3DLPRiggingHardware>();
+            Assert.Equal(2, rows.Length);
+            Assert.Equal("Shackle 2", Shown(rows[1].gameObject, "RiggingName"));
+            Assert.Equal(17000f, Shown(rows[0].gameObject, "Capacity"));
+
+            Edit(rows[1].gameObject, "Weight", "14");
+            AwaitPost("RiggingHardware", b => Same(At(b, "topHardware.1.weight.value"), 14) && Same(At(b, "topHardware.0.weight.value"), 12)
+                && Same(At(b, "riggingLegList.selectedIndex"), 1));
+        }
+
+        // A colour is picked from the scene's colour picker, which the colour field opens; the settings post it.
+        [Fact]
+        public void Settings_post_a_colour_picked_from_the_colour_picker()
+        {
+            Seed("AppSettings", "{\"appDimensionLineColor\":\"#000000\",\"appDimensionLineWidth\":3}");
+            GameObject panel = OpenMenu("Settings", "AppSettings");
+            GameObject field = Part<NovaEditors.ColorEditor>(panel, "DimensionLineColor").gameObject;
+
+            Click(field, "OpenPicker");
+            var picker = Object.FindFirstObjectByType<NovaEditors.NovaColorPicker>();
+            Assert.NotNull(picker);
+            Click(picker.gameObject, "Red");
+
+            AwaitPost("AppSettings", b => Same(At(b, "appDimensionLineColor"), "#FF0000") && Same(At(b, "appDimensionLineWidth"), 3));
+            Assert.False(picker.gameObject.activeSelf);
+            Assert.Equal(Color.red, Shown(panel, "DimensionLineColor"));
+        }
+
+        // The bar is always on screen: it shows the current crane from the server and posts the user's edit of it.
+        [Fact]
+        public void The_top_and_bottom_bar_shows_the_current_crane_and_posts_an_edit()
+        {
+            var bar = Object.FindFirstObjectByType<NovaEditors.TopAndBottomBar>();
+            int gets = Requests("GET", "TopAndBottomBar");
+            bar.RequestServerUpdate();
+            Assert.True(EngineHost.RunUntil(() => Requests("GET", "TopAndBottomBar") > gets));
+            EngineHost.RunFrames(5);
+            Assert.Equal("AC 100", Shown(bar.gameObject, "CraneName1"));
+            Assert.Equal(40f, Shown(bar.gameObject, "CraneRadius1"));
+            Assert.Equal("25000", Shown(bar.gameObject, "CraneCapacity1"));
+            Assert.Equal(80f, Shown(bar.gameObject, "CurCraneHookHeight"));
+
+            Edit(bar.gameObject, "CurCraneHookHeight", "95");
+            AwaitPost("TopAndBottomBar", b => Same(At(b, "txtHH.text"), "95") && Same(At(b, "hookHeightChanged"), true));
+        }
+
+        // The publish menu opens the print, share and export menus; the help menu opens the support form, whose
+        // request reaches the server.
+        [Fact]
+        public void The_publish_menu_opens_its_menus_and_the_help_menu_sends_a_support_request()
+        {
+            var publish = Object.FindFirstObjectByType<NovaEditors.PublishMenu>();
+            publish.SubAppSet(SubApps.None);
+            foreach (var (button, menu) in new[] { ("printButton", Menus.Print), ("shareButton", Menus.Share), ("exportButton", Menus.Export) })
+            {
+                Click(publish.gameObject, "menuButton");
+                Assert.True(Part<UIBlock2D>(publish.gameObject, "menuContainer").gameObject.activeSelf);
+                Click(publish.gameObject, button);
+                Assert.Same(menu, _3DLPMenusLibrary.ActiveMenu);
+                EngineHost.RunFrames(20);
+                Assert.False(Part<UIBlock2D>(publish.gameObject, "menuContainer").gameObject.activeSelf);
+            }
+            publish.SubAppSet(SubApps.Sketchpad);
+            Assert.False(Part<Button>(publish.gameObject, "printButton").gameObject.activeSelf);
+            Assert.True(Part<Button>(publish.gameObject, "shareSketchplanButton").gameObject.activeSelf);
+
+            // The form comes filled with the account's name and address from the server.
+            Seed("SupportEmail", "{\"userName\":\"Jane\",\"email\":\"jane@site\"}");
+            var help = Object.FindFirstObjectByType<NovaEditors.HelpMenu>();
+            Click(help.gameObject, "menuButton");
+            Click(help.gameObject, "supportRequestButton");
+            var form = Object.FindFirstObjectByType<SupportRequestPopup>();
+            Assert.NotNull(form);
+            Assert.True(EngineHost.RunUntil(() => "Jane".Equals(Shown(form.gameObject, "userName"))));
+            Edit(form.gameObject, "description", "The boom will not extend");
+            Click(form.gameObject, "sendButton");
+            AwaitPost("SupportEmail", b => Same(At(b, "email"), "jane@site") && Same(At(b, "description"), "The boom will not extend"));
+        }
+    }
+}
