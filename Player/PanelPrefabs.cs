@@ -370,6 +370,7 @@ namespace Player
             {
                 if (go.GetComponent<UIBlock>() == null) go.AddComponent<UIBlock2D>();
                 if (type == typeof(Toggle)) go.AddComponent<Interactable>();
+                if (type == typeof(Toggle)) Child(go, "Label").AddComponent<TextBlock>();
             }
             if (go.GetComponent(type) != null) return go.GetComponent(type);
             Component c = go.AddComponent(type);

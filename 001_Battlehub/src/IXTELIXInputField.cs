@@ -28,7 +28,7 @@ public abstract class IXTELIXInputField : MonoBehaviour, IHaveLabel
         {
             if (textField == null)
             {
-                textField = GetComponentInChildren<TextField>();
+                textField = GetComponentInChildren<TextField>(true);
             }
             return textField;
         }
@@ -40,7 +40,7 @@ public abstract class IXTELIXInputField : MonoBehaviour, IHaveLabel
         {
             if (fieldSelector == null)
             {
-                fieldSelector = GetComponentInChildren<TextFieldSelector>();
+                fieldSelector = GetComponentInChildren<TextFieldSelector>(true);
             }
             return fieldSelector;
         }

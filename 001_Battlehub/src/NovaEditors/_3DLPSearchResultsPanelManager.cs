@@ -216,8 +216,8 @@ namespace NovaEditors
         //passes result model data to visuals for display, and assigns click action for the load chart buttons on those visuals too
         private void PopulateSearchResults(Nova.Data.OnBind<BackendUIModel.SearchResultModel> evt, SearchResultVisuals target, int index)
         {
-            target.PopulateSearchData(evt.UserData, PanelParameter, index);
-            target.AssignButton(UpdateResultIndex, index);
+            target.PopulateSearchData(evt.UserData, PanelParameter, currentResultIndex + index);
+            target.AssignButton(UpdateResultIndex, currentResultIndex + index);
             target.SetRowColor(index);
         }
 

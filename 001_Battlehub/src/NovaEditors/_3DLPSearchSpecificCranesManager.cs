@@ -146,6 +146,7 @@ namespace NovaEditors
             {
                 // The manufacturer toggles are rebuilt only while the filter is visible.
                 manufacturerToggleGroup.ClearAllToggles();
+                foreach (Transform oldToggle in Manufacturer) Destroy(oldToggle.gameObject);
                 PopulateManufacturer(PanelParameter.craneMakeList.listText);
             }
 

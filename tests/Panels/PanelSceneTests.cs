@@ -1,0 +1,181 @@
+using System.Collections.Generic;
+using System.Linq;
+using Nova;
+using NovaSamples.UIControls;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Panels
+{
+    // Menus that work with the scene and with lists: the 3D-object catalogue behind its licence, the jobsite object
+    // being edited, the measuring tool's dimensions, clearances, picking a crane from results or charts, the import
+    // list behind the corporate account.
+    public class PanelSceneTests : PanelTest
+    {
+        protected override void BeforeScene()
+        {
+            // The server's object catalogue, which the 3DLP scene loads as it starts: one object for credits, one free.
+            lock (Server.Store) Server.Store.ObjectCatalogues[""] = "[{\"filename\":\"Dump Truck\",\"category\":\"Vehicles\",\"subCategory\":\"Trucks\",\"price\":10},"
+                + "{\"filename\":\"Traffic Cone\",\"category\":\"Vehicles\",\"subCategory\":\"Trucks\",\"price\":0}]";
+        }
+
+        static void RunScript(params string[] lines)
+        {
+            IXTELIXSingleton<CommLineIn>.Instance.ExecuteCommands(string.Join("\n", lines.Select(l => l + " ")));
+            EngineHost.RunFrames(5);
+        }
+
+        // The account's object licence has no date (the stand-in grants none and sells nothing): the catalogue says so,
+        // an object for credits can only be bought (which opens the purchase page), a free one can be placed.
+        [Fact]
+        public void The_object_catalogue_holds_back_paid_objects_without_an_object_licence()
+        {
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<ServerObjectsManager>.Instance.DTOObjects.Count == 2));
+            int purchases = Requests("GET", "PurchasedObjectInfo");
+            Menus.DTOObjects3DLP.LoadMenu();
+            GameObject catalogue = Menus.DTOObjects3DLP.MenuPanelObj;
+            Assert.True(EngineHost.RunUntil(() => Requests("GET", "PurchasedObjectInfo") > purchases));
+            EngineHost.RunFrames(5);
+
+            Assert.True(Part<UIBlock2D>(catalogue, "licenseMessageParent").gameObject.activeSelf);
+            Assert.False(Part<TextBlock>(catalogue, "expirationDateText").gameObject.activeSelf);
+
+            Edit(catalogue, "ObjectCategory", ((int)NovaEditors.DTOModels3DLP.DTOCategory.Vehicles).ToString());
+            EngineHost.RunFrames(2);
+            var objects = catalogue.GetComponentsInChildren<ItemView>().Select(v => v.Visuals).OfType<DTOButtonVisuals>().ToList();
+            Assert.Equal(2, objects.Count);
+            DTOButtonVisuals paid = objects.Single(o => o.cost.gameObject.activeSelf);
+            DTOButtonVisuals free = objects.Single(o => !o.cost.gameObject.activeSelf);
+            Assert.False(paid.addObjectButton.Interactable);
+            Assert.Equal("Credits: 10", paid.cost.Text);
+            Assert.True(paid.purchaseButton.gameObject.activeSelf);
+            Assert.True(free.addObjectButton.Interactable);
+            Assert.Equal("Traffic Cone", free.buttonLabel.Text);
+
+            paid.purchaseButton.SimulateClick();
+            Assert.EndsWith("/Account/PurchaseCredits.aspx", EngineHost.OpenedUrls.Last());
+            Assert.False(paid.addObjectButton.Interactable);
+        }
+
+        // The jobsite menu edits the selected object: an edit line for the selected object shows it in the menu, and a
+        // typed size goes to the page (the editors of sizes the object has no use for stay hidden).
+        [Fact]
+        public void The_jobsite_menu_shows_the_selected_object_and_sends_its_edit_to_the_page()
+        {
+            GameObject panel = OpenMenu("JobsiteMenu");
+            RunScript("SetViewMode: {\"ViewMode\":0}", "AddObject: {\"Type\":\"Box\",\"ID\":7,\"Parent\":\"Jobsite\",\"Description\":\"Shed\",\"Length\":40,\"Width\":20,\"Height\":12}");
+            RunScript("SelectObject: {\"ID\":\"7\"}");
+            RunScript("EditObject: {\"ID\":7,\"Width\":20}");
+            Assert.Equal("Shed", Shown(panel, "ObjectName"));
+            Assert.Equal(40f, Shown(panel, "ObjectLength"));
+            Assert.Equal(20f, Shown(panel, "ObjectWidth"));
+            Assert.False(Part<NovaEditors.NumberEditor>(panel, "ObjectDiameter").gameObject.activeInHierarchy);
+
+            int calls;
+            lock (Server.Store) calls = Plan.UpdateCalls.Count;
+            Edit(panel, "ObjectLength", "55");
+            Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) return Plan.UpdateCalls.Skip(calls).Any(c => c.StartsWith("ObjectSettingEdited(") && c.Contains("\"Length\":55")); }));
+        }
+
+        // Each dimension drawn with the measuring tool gets a row in its menu; the menu's button starts a new one.
+        [Fact]
+        public void The_measuring_tool_lists_each_dimension_and_starts_a_new_one()
+        {
+            GameObject panel = OpenMenu("MeasurementTool");
+            Assert.Empty(panel.GetComponentsInChildren<NovaEditors.MeasuringToolToggler>());
+            RunScript("SetViewMode: {\"ViewMode\":0}",
+                "AddObject: {\"Type\":\"Dimension\",\"ID\":41,\"Parent\":\"Jobsite\",\"X1\":0,\"Y1\":1,\"Z1\":0,\"X2\":30,\"Y2\":1,\"Z2\":40,\"Text\":\"@A 1#\"}");
+            var rows = panel.GetComponentsInChildren<NovaEditors.MeasuringToolToggler>();
+            Assert.Single(rows);
+            Assert.StartsWith("41_", rows[0].name);
+
+            DrawMeasurement tool = Object.FindObjectOfType<DrawMeasurement>();
+            Click(panel, "customDimensionButton");
+            Assert.Equal("DRAWING_LINE", Private(tool, "customDimensionSelection").ToString());
+        }
+
+        // Clearances are off while the plan's settings say so; turning them on is told to the server.
+        [Fact]
+        public void The_clearance_menu_turns_clearances_on_and_tells_the_server()
+        {
+            GameObject panel = OpenMenu("Clearances");
+            var world = panel.GetComponent<NovaEditors.ClearancesToWorldPanelManager>();
+            GameObject show = ((Component)Private(world, "m_ShowClearances")).gameObject;
+            Assert.False((bool)Shown(panel, show.name));
+            Assert.False(((GameObject)Private(world, "clearancesDataContainer")).activeSelf);
+
+            int calls;
+            lock (Server.Store) calls = Plan.UpdateCalls.Count;
+            Edit(show.transform.parent.gameObject, show.name, "true");
+            Assert.True(((GameObject)Private(world, "clearancesDataContainer")).activeSelf);
+            Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) return Plan.UpdateCalls.Skip(calls).Any(c => c.Contains("SettingEdited") && c.Contains("CheckClearances")); }));
+        }
+
+        // Results come twenty to a page; picking a crane on a later page picks that crane, and the simulation opens.
+        [Fact]
+        public void A_crane_picked_from_a_later_page_of_results_is_the_one_posted()
+        {
+            string results = string.Join(",", Enumerable.Range(0, 25).Select(i => "{'make':'Make" + i + "','model':'M','loadChartDescription':{'boom':'XX'},'craneConfig':{}}"));
+            string sponsored = string.Join(",", Enumerable.Range(0, 25).Select(i => "false"));
+            Seed("SearchResults", ("{'chartsFoundText':'25 charts','showSearchDetails':{'value':false},'searchResults':[" + results + "],'craneIsSponsored':[" + sponsored + "]}").Replace('\'', '"'));
+            GameObject panel = OpenMenu("SearchResults", "SearchResults");
+
+            Click(panel, "NextPage");
+            var rows = panel.GetComponentsInChildren<ItemView>().Select(v => v.Visuals).OfType<SearchResultVisuals>().ToList();
+            Assert.Equal(5, rows.Count);
+            Assert.Equal("Make20 M", rows[0].crane.Text);
+            rows[0].selectButton.SimulateClick();
+
+            AwaitPost("SearchResults", b => Same(At(b, "resultIndex"), 20));
+            Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == Menus.LiftSimulation));
+        }
+
+        // A load chart picked from the crane configuration's list is opened on the server, then the simulation shows.
+        [Fact]
+        public void A_load_chart_picked_in_the_crane_configuration_is_opened_on_the_server()
+        {
+            RunScript("AddCrane: {\"ID\":\"C0\"}", "SetCurrentCrane: {\"ID\":\"C0\"}");
+            Seed("CraneConfiguration", ("{'primaryLoadChartToggle':{'value':true},'secondaryLoadChartToggle':{'value':false},'craneMakeList':{'listText':['All']},"
+                + "'craneModelList':{'listText':['GMK5250']},'boomAngle':{'listText':['Any']},'boomLength':{'listText':['60']},'jibLength':{'listText':['0']},"
+                + "'jibOffset':{'listText':['0']},'upperJibLength':{'listText':['0']},'mastLength':{'listText':['0']},"
+                + "'loadChartList':[{'boomDescription':'60 ft','chartIDDescription':'7','path':'Grove/GMK5250','fileName':'chart7.xml'},{'boomDescription':'80 ft','chartIDDescription':'9','path':'Grove/GMK5250','fileName':'chart9.xml'}]}").Replace('\'', '"'));
+            GameObject panel = OpenMenu("CraneConfiguration", "CraneConfiguration");
+
+            var charts = panel.GetComponentsInChildren<ItemView>().Select(v => v.Visuals).OfType<CraneConfigVisuals>().ToList();
+            Assert.Equal(2, charts.Count);
+            charts[1].selectButton.SimulateClick();
+
+            AwaitPost("OpenLoadChart", b => Same(At(b, "fileName"), "chart9.xml") && Same(At(b, "path"), "Grove/GMK5250"));
+            Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == Menus.LiftSimulation));
+        }
+
+        // Each manufacturer gets one toggle however often the server's list comes back; choosing one narrows the
+        // models the server offers.
+        [Fact]
+        public void Choosing_a_manufacturer_asks_the_server_for_its_models()
+        {
+            Seed("SearchChooseCrane", "{\"filter\":{\"visible\":true},\"craneMakeList\":{\"listText\":[\"Grove\",\"Liebherr\"]},\"craneModelList\":[],\"cranesToSearch\":[]}");
+            GameObject panel = OpenMenu("SearchSpecificCranes", "SearchChooseCrane");
+            panel.GetComponent<Battlehub.RTEditor.PanelManager>().RequestServerUpdate();
+            EngineHost.RunFrames(10);
+            Assert.Equal(2, Part<Transform>(panel, "Manufacturer").GetComponentsInChildren<Toggle>(true).Length);
+            Toggle liebherr = panel.GetComponentsInChildren<Toggle>(true).Single(t => t.GetComponentInChildren<TextBlock>() != null && t.GetComponentInChildren<TextBlock>().Text == "Liebherr");
+            liebherr.ToggledOn = true;
+            AwaitPost("SearchChooseMake", b => Same(At(b, "craneMakeList.selectedIndex"), 1));
+        }
+
+        // Importing a plan is a corporate feature: for another account the list stays empty and nothing is imported.
+        [Fact]
+        public void Import_lists_no_plans_for_an_account_that_is_not_corporate()
+        {
+            Seed("ImportLiftPlanSettings", "{\"userText\":{},\"userList\":{\"listText\":[\"tester\"]},\"recentLP\":true,\"lpList\":{\"listText\":[\"Tower\",\"Bridge\"],\"selectedIndex\":1}}");
+            GameObject panel = OpenMenu("ImportLiftPlan", "ImportLiftPlanSettings");
+            Assert.Equal(0, Part<ListView>(panel, "LiftPlanSection").DataSourceItemCount);
+
+            int posts = Requests("POST", "ImportLiftPlan");
+            Click(panel, "ImportLiftPlanButton");
+            EngineHost.RunFrames(30);
+            Assert.Equal(posts, Requests("POST", "ImportLiftPlan"));
+        }
+    }
+}
