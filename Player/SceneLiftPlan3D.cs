@@ -131,6 +131,7 @@ namespace Player
 
             Activate(editor, jobsite, manager, commands, settings, sky, ground, selection, views, factories, liftPlans,
                 clearances, clearancesToCrane, clearanceLines, texts, menus, events, canvas, dialog);
+            AddPlanObjects();
 
             // The scene window the editor opens on its Start: its camera and view cube report to the scene manager.
             IOC.Resolve<IWindowManager>().WindowCreated += window =>

@@ -184,7 +184,14 @@ public class DialogPopUp : PopUpBase
     {
         DialogPopUp dialog = CreateNew(strMessage, strHeader, "CreateNewLiftPlanPopup");
         dialog.gameObject.AddComponent<CreateNewLiftPlanPopUp>();
-        return dialog;
+        // "Create" hands the fields to the manager, which checks the name against the plans on the server.
+        NewLiftPlanMenu menu = dialog.GetComponent<NewLiftPlanMenu>();
+        CreateLiftPlanManager manager = FindObjectOfType<CreateLiftPlanManager>();
+        return dialog.AddButton(() =>
+        {
+            manager.StoreNewLiftPlanInfo(menu.GetLiftPlanName(), menu.GetLiftPlanDescription(), menu.GetLiftPlanCustomer());
+            manager.CheckForDuplicateLifePlanName();
+        }, "Create");
     }
     public DialogPopUp CloseWhen(Func<bool> condition)
     {

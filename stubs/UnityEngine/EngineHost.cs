@@ -379,7 +379,7 @@ namespace UnityEngine
 
         static void DestroyGameObject(GameObject go)
         {
-            if (go.activeInHierarchy) ActivationChanged(go, false);
+            if (go.activeInHierarchy) go.SetActive(false);
             if (go.m_Destroyed) return;
             CallOnDestroy(go);
             if (go.m_Destroyed) return;

@@ -1,0 +1,152 @@
+using System.Linq;
+using StandIn.Server;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests.Plans
+{
+    // Lift plans on the stand-in server, from the 3DLP scene opened after a login.
+    public class LiftPlanTests : AppTest
+    {
+        readonly System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
+
+        // A fresh program has no plan open: the plan id and name that an earlier test left in the statics are cleared.
+        public LiftPlanTests()
+        {
+            typeof(LiftPlanManager).GetField("currentLiftPlanID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "");
+            LiftPlanManager.currentLiftPlanName = null;
+            URILibrary.CurrentLiftPlanID = "";
+        }
+
+        void OpenLiftPlanScene()
+        {
+            LogIn();
+            Application.logMessageReceived += (m, s, t) => { if (t == LogType.Exception || t == LogType.Error) errors.Add(m + "\n" + s + "\n" + System.Environment.StackTrace); };
+            Open(Player.Scenes.LiftPlan3D, SubApps.None);
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("New Plan") != null));
+        }
+
+        static void CreatePlan(string name, string description, string customer)
+        {
+            Assert.Null(Player.UserInput.Click("New Plan"));
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Type("LiftPlanNameInput", name));
+            Assert.Null(Player.UserInput.Type("LiftPlanDescriptionInput", description));
+            Assert.Null(Player.UserInput.Type("LiftPlanCustomerInput", customer));
+            Assert.Null(Player.UserInput.Click("Create"));
+        }
+
+        PlanData Plan(string name)
+        {
+            lock (Server.Store) { return Server.Store.FindPlan("tester", name); }
+        }
+
+        [Fact]
+        public void New_plan_from_getting_started_is_created_on_the_server_and_a_second_one_of_that_name_warns()
+        {
+            OpenLiftPlanScene();
+            CreatePlan("Tower lift", "Roof units", "Acme");
+
+            Assert.True(EngineHost.RunUntil(() => LiftPlanManager.LiftPlanCurrentlyLoaded));
+            PlanData plan = Plan("Tower lift");
+            Assert.NotNull(plan);
+            Assert.Equal("Roof units", plan.Description);
+            Assert.Equal("Acme", plan.Customer);
+            Assert.True(plan.Open);
+            Assert.Equal(plan.ID, URILibrary.CurrentLiftPlanID);
+            Assert.Equal("Tower lift", LiftPlanManager.CurrentLiftPlanName);
+            Assert.False(GameObject.Find("NoPlanLoadedWelcomeScreen") != null);
+
+            // The same name again: the plan list shows it, so the user is warned and nothing is created.
+            Object.FindObjectOfType<CreateLiftPlanManager>().OpenCreateNewLiftPlanDialog();
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Type("LiftPlanNameInput", "Tower lift"));
+            Assert.Null(Player.UserInput.Click("Create"));
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("Header")?.GetComponent<TextMeshProUGUI>().text == "Warning!"));
+            Assert.StartsWith("'Tower lift' already exists", GameObject.Find("Message").GetComponent<TextMeshProUGUI>().text);
+            lock (Server.Store) { Assert.Single(Server.Store.PlansOf("tester")); }
+            Assert.Equal(plan.ID, URILibrary.CurrentLiftPlanID);
+            Assert.True(errors.Count == 0, string.Join("\n", errors));
+        }
+        // A plan as the server holds it: its script rebuilds the scene's objects when it is opened.
+        PlanData Seed(string name, params string[] script)
+        {
+            lock (Server.Store)
+            {
+                PlanData plan = Server.Store.CreatePlan("tester", name, "seeded", "Acme");
+                plan.Text = "";
+                plan.Script.AddRange(script);
+                return plan;
+            }
+        }
+
+        static string Box(int id, float x) => "AddObject: {\"Type\":\"Box\",\"ID\":" + id + ",\"Parent\":\"Jobsite\",\"X\":" + x + ",\"Y\":0,\"Z\":5,\"Length\":20,\"Width\":10,\"Depth\":8}";
+
+        // Load Plan in Getting Started, then the plan picked in the list and Load.
+        LoadLiftPlanPopup LoadFromList(string name)
+        {
+            Assert.Null(Player.UserInput.Click("Load Plan"));
+            LoadLiftPlanPopup popup = null;
+            Assert.True(EngineHost.RunUntil(() => (popup = Object.FindObjectOfType<LoadLiftPlanPopup>()) != null
+                && popup.GetComponentInChildren<Nova.ListView>().DataSourceItemCount > 0), string.Join("\n", errors));
+            Pick(popup, name);
+            return popup;
+        }
+
+        static void Pick(LoadLiftPlanPopup popup, string name)
+        {
+            Nova.ListView list = popup.GetComponentInChildren<Nova.ListView>();
+            for (int i = 0; i < list.DataSourceItemCount; i++)
+            {
+                list.TryGetItemView(i, out Nova.ItemView row);
+                LoadLiftPlanVisual visual = (LoadLiftPlanVisual)row.Visuals;
+                if (visual.filename.Text == name) visual.button.SimulateClick();
+            }
+            Assert.Equal(name, popup.GetFileName());
+        }
+
+        [Fact]
+        public void A_plan_opened_from_the_list_rebuilds_its_objects_and_the_one_open_before_is_closed()
+        {
+            PlanData first = Seed("Bridge", Box(101, 10), Box(102, 40));
+            PlanData second = Seed("Harbour", Box(201, 0));
+            OpenLiftPlanScene();
+            bool loaded = false;
+            System.Action<SubApps> onLoaded = s => loaded = true;
+            LiftPlanManager.LiftPlanLoaded += onLoaded;
+            try
+            {
+                LoadLiftPlanPopup popup = LoadFromList("Bridge");
+                Assert.Null(Player.UserInput.Click("LoadButton"));
+
+                Assert.True(EngineHost.RunUntil(() => loaded));
+                Assert.Equal(first.ID, URILibrary.CurrentLiftPlanID);
+                Assert.Equal(2, Jobsite.Instance.transform.childCount);
+                Assert.NotNull(GameObject.Find("101"));
+                Assert.True(first.Open);
+                Assert.True(EngineHost.RunUntil(() => popup == null));
+
+                // Opening another plan closes this one on the server and clears its objects first.
+                loaded = false;
+                Object.FindObjectOfType<LiftPlanManager>().OpenLoadLiftPlanDialog();
+                Assert.True(EngineHost.RunUntil(() => (popup = Object.FindObjectOfType<LoadLiftPlanPopup>()) != null
+                    && popup.GetComponentInChildren<Nova.ListView>().DataSourceItemCount == 2));
+                Pick(popup, "Harbour");
+                Assert.Null(Player.UserInput.Click("LoadButton"));
+                Assert.True(EngineHost.RunUntil(() => loaded));
+                Assert.False(first.Open);
+                Assert.True(second.Open);
+                Assert.Equal(second.ID, URILibrary.CurrentLiftPlanID);
+                Assert.Null(GameObject.Find("101"));
+                Assert.NotNull(GameObject.Find("201"));
+                Assert.True(errors.Count == 0, string.Join("\n", errors));
+            }
+            finally
+            {
+                LiftPlanManager.LiftPlanLoaded -= onLoaded;
+            }
+        }
+    }
+}
