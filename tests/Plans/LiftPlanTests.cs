@@ -143,5 +143,59 @@ namespace Tests.Plans
                 LiftPlanManager.LiftPlanLoaded -= onLoaded;
             }
         }
+        [Fact]
+        public void Quitting_to_the_launcher_closes_the_plan_and_the_next_visit_starts_with_getting_started()
+        {
+            PlanData plan = Seed("Bridge", Box(101, 10));
+            OpenLiftPlanScene();
+            LoadFromList("Bridge");
+            Assert.Null(Player.UserInput.Click("LoadButton"));
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("101") != null));
+
+            Assert.Null(Player.UserInput.Send("IXTELIXSceneManager", "QuitToLauncher", null));
+            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == Player.Scenes.Launcher));
+            Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) { return !plan.Open; } }));
+            Assert.True(EngineHost.RunUntil(() => !LiftPlanManager.LiftPlanCurrentlyLoaded));
+
+            Open(Player.Scenes.LiftPlan3D, SubApps.None);
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("Load Plan") != null));
+            Assert.Equal(0, Jobsite.Instance.transform.childCount);
+        }
+        [Fact]
+        public void Delete_in_the_load_dialog_removes_the_picked_plan_from_the_server()
+        {
+            Seed("Bridge", Box(101, 10));
+            Seed("Harbour", Box(201, 0));
+            OpenLiftPlanScene();
+            LoadFromList("Bridge");
+
+            Assert.Null(Player.UserInput.Click("DeleteButton"));
+            Assert.True(EngineHost.RunUntil(() => Plan("Bridge") == null));
+            Assert.NotNull(Plan("Harbour"));
+            Assert.False(LiftPlanManager.LiftPlanCurrentlyLoaded);
+        }
+
+        [Fact]
+        public void Resetting_the_scene_reloads_it_when_the_jobsite_holds_objects_and_warns_of_another_player_version()
+        {
+            PlanData plan = Seed("Bridge", Box(101, 10));
+            OpenLiftPlanScene();
+            IXTELIXSceneManager before = IXTELIXSingleton<IXTELIXSceneManager>.Instance;
+
+            // An empty jobsite: only the version warning, no reload.
+            IXTELIXSingleton<CommLineIn>.Instance.ResetScene("{\"UnityPlayerID\":\"other\"}");
+            EngineHost.RunFrames(2);
+            Assert.True(before.versionWarning.activeSelf);
+            Assert.True(before == IXTELIXSingleton<IXTELIXSceneManager>.Instance);
+
+            LoadFromList("Bridge");
+            Assert.Null(Player.UserInput.Click("LoadButton"));
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("101") != null));
+            IXTELIXSingleton<CommLineIn>.Instance.ResetScene("{\"UnityPlayerID\":\"other\"}");
+            Assert.True(EngineHost.RunUntil(() => before == null && IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera != null));
+            Assert.Equal(Player.Scenes.LiftPlan3D, SceneManager.GetActiveScene().name);
+            Assert.Null(GameObject.Find("101"));
+            Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) { return !plan.Open; } }));
+        }
     }
 }
