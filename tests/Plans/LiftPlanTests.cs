@@ -8,23 +8,8 @@ using Xunit;
 namespace Tests.Plans
 {
     // Lift plans on the stand-in server, from the 3DLP scene opened after a login.
-    public class LiftPlanTests : AppTest
+    public class LiftPlanTests : PlanTest
     {
-        // A fresh program has no plan open: the plan id and name that an earlier test left in the statics are cleared.
-        public LiftPlanTests()
-        {
-            typeof(LiftPlanManager).GetField("currentLiftPlanID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "");
-            LiftPlanManager.currentLiftPlanName = null;
-            URILibrary.CurrentLiftPlanID = "";
-        }
-
-        static void OpenLiftPlanScene()
-        {
-            LogIn();
-            Open(Player.Scenes.LiftPlan3D, SubApps.None);
-            Assert.True(EngineHost.RunUntil(() => GameObject.Find("New Plan") != null));
-        }
-
         static void CreatePlan(string name, string description, string customer)
         {
             Assert.Null(Player.UserInput.Click("New Plan"));
@@ -33,11 +18,6 @@ namespace Tests.Plans
             Assert.Null(Player.UserInput.Type("LiftPlanDescriptionInput", description));
             Assert.Null(Player.UserInput.Type("LiftPlanCustomerInput", customer));
             Assert.Null(Player.UserInput.Click("Create"));
-        }
-
-        PlanData Plan(string name)
-        {
-            lock (Server.Store) { return Server.Store.FindPlan("tester", name); }
         }
 
         [Fact]
@@ -78,7 +58,6 @@ namespace Tests.Plans
             }
         }
 
-        static string Box(int id, float x) => "AddObject: {\"Type\":\"Box\",\"ID\":" + id + ",\"Parent\":\"Jobsite\",\"X\":" + x + ",\"Y\":0,\"Z\":5,\"Length\":20,\"Width\":10,\"Depth\":8}";
 
         // Load Plan in Getting Started, then the plan picked in the list and Load.
         static LoadLiftPlanPopup LoadFromList(string name)
