@@ -7,12 +7,24 @@ using Xunit;
 namespace Tests.Plans
 {
     /// <summary>
-    /// Base of the plan and output tests: a fresh program (no plan left open in the statics by an earlier test), the
+    /// Base of the plan and output tests: a fresh program (no plan left open in the statics, before and after), the
     /// 3DLP scene opened after a login, plans seeded as the server holds them.
     /// </summary>
     public abstract class PlanTest : AppTest
     {
         protected PlanTest()
+        {
+            NoPlanOpen();
+        }
+
+        // The plan id and name stay in statics, as in the program; a later test starts without them.
+        public override void Dispose()
+        {
+            base.Dispose();
+            NoPlanOpen();
+        }
+
+        static void NoPlanOpen()
         {
             typeof(LiftPlanManager).GetField("currentLiftPlanID", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, "");
             LiftPlanManager.currentLiftPlanName = null;
