@@ -379,6 +379,7 @@ namespace UnityEngine
 
         static void DestroyGameObject(GameObject go)
         {
+            // Deactivated first, so OnDisable runs down the tree as it does when Unity destroys an active object.
             if (go.activeInHierarchy) go.SetActive(false);
             if (go.m_Destroyed) return;
             CallOnDestroy(go);
