@@ -18,6 +18,81 @@ namespace Player
             // The settings the scene file holds before a plan's own arrive (a serialized field is never empty in a scene).
             SettingsManager settings = Object.FindObjectOfType<SettingsManager>();
             settings.CurrentSettings = settings.CurrentSettings ?? new Settings();
+
+            Activate(PrintObjects());
+        }
+
+        /// <summary>
+        /// Printing and capture: the print capture overlay and its manager, the screenshot taker (its preview object shows
+        /// the last shot), the print mode, the print preview with its loading panel, the UI camera it turns off, and the
+        /// app-update check.
+        /// </summary>
+        static GameObject PrintObjects()
+        {
+            GameObject output = Root("PrintAndCapture");
+            Child(output, "PrintManager").AddComponent<PrintManager>();
+
+            GameObject screen = Child(output, "PrintCaptureScreen");
+            screen.AddComponent<ScreenSpace>();
+            GameObject overlay = Child(screen, "PrintCaptureOverlay");
+            overlay.AddComponent<UIBlock2D>();
+            PrintCaptureOverlay capture = overlay.AddComponent<PrintCaptureOverlay>();
+            Own.Set(capture, "overlayBorder", Block(overlay, "OverlayBorder"));
+            Own.Set(capture, "takeShotButton", NovaButton(overlay, "TakeShotButton"));
+            Own.Set(capture, "cancelButton", NovaButton(overlay, "CancelShotButton"));
+            Own.Set(capture, "craneInfo", Block(overlay, "CraneInfo"));
+            Own.Set(capture, "preplanningDisclaimer", Block(overlay, "PreplanningDisclaimer"));
+            UIBlock2D gridSize = Block(overlay, "GridSize");
+            Own.Set(capture, "gridSize", gridSize);
+            Own.Set(capture, "gridSizeText", Child(gridSize.gameObject, "GridSizeText").AddComponent<TextBlock>());
+
+            GameObject shots = Child(output, "ScreenShot");
+            ScreenShot screenShot = shots.AddComponent<ScreenShot>();
+            GameObject preview = Child(shots, "SnapshotPreview");
+            preview.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard")) { name = "SnapshotPreview" };
+            screenShot.mTester = preview;
+            shots.AddComponent<CaptureScreenShot>();
+
+            GameObject printPreview = Child(output, "PrintPreview");
+            Battlehub.RTEditor.PrintManager previewManager = printPreview.AddComponent<Battlehub.RTEditor.PrintManager>();
+            previewManager.takeScreenshotButton = Child(printPreview, "TakeScreenshotButton");
+            previewManager.takeScreenshotButton.AddComponent<Button>();
+            previewManager.closePrintPreviewButton = Child(printPreview, "ClosePrintPreviewButton");
+            previewManager.closePrintPreviewButton.AddComponent<Button>();
+            previewManager.guiStyle = new GUIStyle();
+            previewManager.portrait = new Texture2D(1, 1);
+            previewManager.landscape = new Texture2D(1, 1);
+            GameObject loading = Child(printPreview, "LoadingPanel");
+            loading.AddComponent<CanvasGroup>();
+            Child(loading, "LoadingText").AddComponent<TextMeshProUGUI>();
+            Child(loading, "LoadingEffect").AddComponent<Image>().gameObject.AddComponent<IXTELIXLoadingEffect>();
+            previewManager.loadingPanel = loading.AddComponent<LoadingPanel>();
+            Child(output, "UICamera").AddComponent<Camera>();
+
+            // Off until a capture request puts the app in print mode (the user mode turns it on and off).
+            PrintModeLogic printMode = Child(output, "PrintModeLogic").AddComponent<PrintModeLogic>();
+            printMode.enabled = false;
+            printMode.baseTerrain = GameObject.Find("BaseTerrain");
+            printMode.guiStyle = new GUIStyle();
+            printMode.portrait = new Texture2D(1, 1);
+            printMode.landscape = new Texture2D(1, 1);
+            printMode.printManager = previewManager;
+
+            GameObject update = Child(output, "UpdateChecker");
+            Own.Set(update.AddComponent<UpdateChecker>(), "version", Child(update, "VersionText").AddComponent<TextBlock>());
+            return output;
+        }
+
+        static UIBlock2D Block(GameObject parent, string name)
+        {
+            return Child(parent, name).AddComponent<UIBlock2D>();
+        }
+
+        static NovaSamples.UIControls.Button NovaButton(GameObject parent, string name)
+        {
+            GameObject go = Child(parent, name);
+            go.AddComponent<UIBlock2D>();
+            return go.AddComponent<NovaSamples.UIControls.Button>();
         }
 
         static void RegisterPlanPrefabs()

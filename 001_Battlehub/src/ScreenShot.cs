@@ -72,6 +72,7 @@ public class ScreenShot : MonoBehaviour
     public void TakeSnapshot()
     {
         //Use this if you want to have a highres snapshot
+        mHighRes = true;
         mGrabShot = true;
         mSnapshotPosition = new Vector2(0, 0);
         mSnapshotSize = new Vector2(width, height);
@@ -236,7 +237,7 @@ public class ScreenShot : MonoBehaviour
     IEnumerator ShowPngWindow()
     {
         string injaURL;
-        injaURL = mSSPostURL;
+        injaURL = mSSPostURL ?? "";
         // An empty user name parameter gets filled with a demo user locally, or the account's user
         // name otherwise.
         if (URILibrary.useLocal == true)
