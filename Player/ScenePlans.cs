@@ -100,6 +100,9 @@ namespace Player
             if (Resources.Load("CreateNewLiftPlanPopup") == null) EngineHost.RegisterResource("CreateNewLiftPlanPopup", CreateNewLiftPlanPopupPrefab());
             if (Resources.Load("Dialog/LoadLiftPlanDialog") == null) EngineHost.RegisterResource("Dialog/LoadLiftPlanDialog", LoadLiftPlanDialogPrefab());
             if (Resources.Load("Dialog/DialogPopupProgress") == null) EngineHost.RegisterResource("Dialog/DialogPopupProgress", ProgressDialogPrefab());
+            // The pop-ups of the publish and help menus, their fields filled as the panels' prefabs are.
+            if (Resources.Load("Dialog/ShareSketchplanPopUp") == null) EngineHost.RegisterResource("Dialog/ShareSketchplanPopUp", PanelPrefab(typeof(ShareSketchplanPopUp)));
+            if (Resources.Load("Dialog/SupportRequestPopup") == null) EngineHost.RegisterResource("Dialog/SupportRequestPopup", PanelPrefab(typeof(SupportRequestPopup)));
         }
 
         // The new lift plan dialog: the message dialog with the plan's name, description and customer fields.
