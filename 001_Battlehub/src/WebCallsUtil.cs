@@ -358,7 +358,7 @@ public static class WebCallsUtil
                     "," + CreateParamNoBrackets("Z", ComplexSettings.Z) +
                     "," + CreateParamNoBrackets("Rotation", ComplexSettings.Rotation) +
                     "," + CreateParamNoBrackets("Angle", ComplexSettings.Angle) +
-                    "," + CreateParamNoBrackets("strColor", ComplexSettings.strColor) + "}");
+                    "," + CreateParamNoBrackets("Color", ComplexSettings.strColor) + "}");
     }
 
     public static void ComplexObjectScalingFinished(WidthHeightLengthSettingsParameter ComplexSettings, int CopyObjectID)
@@ -560,7 +560,7 @@ public static class WebCallsUtil
 
     public static void ChangeObjectShape(int ID, int shape)
     {
-        ExternalCall("ObjectShapeEdited ", "{" + CreateParamNoBrackets("ID", ID) + "," + CreateParamNoBrackets("Shape", shape) + "}");
+        ExternalCall("ObjectShapeEdited", "{" + CreateParamNoBrackets("ID", ID) + "," + CreateParamNoBrackets("Shape", shape) + "}");
     }
 
     /// <summary>
@@ -1125,7 +1125,7 @@ public static class WebCallsUtil
 
     public static void ImageScalingFinished(int ID, float Length, float Width, float CenterX, float CenterZ)
     {
-        ExternalCall("ImageScalingFinished ", "{" + CreateParamNoBrackets("ID", ID) +
+        ExternalCall("ImageScalingFinished", "{" + CreateParamNoBrackets("ID", ID) +
                     "," + CreateParamNoBrackets("Length", Length) +
                     "," + CreateParamNoBrackets("Width", Width) +
                     "," + CreateParamNoBrackets("CenterX", CenterX) +
