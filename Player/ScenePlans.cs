@@ -19,7 +19,25 @@ namespace Player
             SettingsManager settings = Object.FindObjectOfType<SettingsManager>();
             settings.CurrentSettings = settings.CurrentSettings ?? new Settings();
 
-            Activate(PrintObjects());
+            Activate(PrintObjects(), SubAppObjects());
+            LoadSubAppScene();
+        }
+
+        /// <summary>
+        /// The sub-app switches: the manager that sets menus and views when the sub-app changes, a button for each
+        /// sub-app (open only with its licence), and the side panel a sub-app adds its section to.
+        /// </summary>
+        static GameObject SubAppObjects()
+        {
+            GameObject subApps = Root("SubApps");
+            subApps.AddComponent<SubAppsManager>();
+            foreach (SubApps subApp in new[] { SubApps.None, SubApps.Sketchpad, SubApps.JobsiteDesigner, SubApps._RiggingDesigner, SubApps._GalraTix })
+            {
+                NovaSamples.UIControls.Button button = NovaButton(subApps, "SubApp" + (subApp == SubApps.None ? "3DLP" : subApp.ToString().TrimStart('_')));
+                Own.Set(button.gameObject.AddComponent<ChangeSubApp>(), "subApp", subApp);
+            }
+            Block(subApps, "_3DLPSidePanel");
+            return subApps;
         }
 
         /// <summary>

@@ -26,6 +26,8 @@ namespace Player
         {
             SceneManager.RegisterScene(Launcher, BuildLauncher);
             SceneManager.RegisterScene(LiftPlan3D, BuildLiftPlan3D);
+            SceneManager.RegisterScene(Sketchpad, BuildSketchpad);
+            SceneManager.RegisterScene(JobsiteDesigner, BuildJobsiteDesigner);
             SceneManager.RegisterScene(RiggingDesigner, BuildRiggingDesigner);
         }
 

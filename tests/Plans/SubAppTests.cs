@@ -1,0 +1,71 @@
+using System.Linq;
+using StandIn.Server;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests.Plans
+{
+    // The Sketchpad and the Jobsite Designer in the 3DLP scene, and switching sub-apps as the licence allows.
+    public class SubAppTests : PlanTest
+    {
+        static T Find<T>(string name) where T : Component
+        {
+            T found = Object.FindObjectsOfType<T>(true).FirstOrDefault(c => c.name == name);
+            Assert.True(found != null, "no " + typeof(T).Name + " named " + name);
+            return found;
+        }
+
+        [Fact]
+        public void Without_licences_every_sub_app_switch_is_locked_and_a_click_switches_nothing()
+        {
+            OpenLiftPlanScene();
+            foreach (string app in new[] { "3DLP", "Sketchpad", "JobsiteDesigner", "RiggingDesigner", "GalraTix" })
+            {
+                Assert.False(Find<NovaSamples.UIControls.Button>("SubApp" + app).Interactable, app);
+            }
+            Assert.Null(Player.UserInput.Click("SubAppSketchpad"));
+            Assert.Null(Player.UserInput.Click("SubAppRiggingDesigner"));
+            EngineHost.RunFrames(10);
+            Assert.Equal(SubApps.None, Data.ActiveSubApp);
+            Assert.Equal(Player.Scenes.LiftPlan3D, SceneManager.GetActiveScene().name);
+            Assert.False(SceneManager.GetSceneByName(Player.Scenes.Sketchpad).isLoaded);
+        }
+
+        [Fact]
+        public void The_Sketchpad_sets_up_its_top_down_view_and_its_info_panel_sends_the_remembered_contact()
+        {
+            PlayerPrefs.SetString("SalesPerson", "Ann Lee");
+            PlayerPrefs.SetString("Phone", "555 0100");
+            OpenLiftPlanScene(SubApps.Sketchpad);
+
+            Assert.True(SceneManager.GetSceneByName(Player.Scenes.Sketchpad).isLoaded);
+            Assert.Equal(" Welcome to Sketchpad", Object.FindObjectOfType<LiftPlanManager>().NoPlanLoadedWelcomeScreen.GetComponentInChildren<Nova.TextBlock>().Text);
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera.orthographicSize == 37f));
+            Assert.Equal(SubApps.Sketchpad, Data.ActiveSubApp);
+            Assert.Same(GlobalSettings.MenuData.JobsiteInfo, _3DLPMenusLibrary.ActiveMenu);
+            Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Path == "/api/plan/UpdateLiftPlan" && r.Body.StartsWith("SettingEdited("))));
+
+            PlanData plan = OpenSeeded("Yard sketch", Box(101, 10));
+            Player.UserInput.Click("LoadDetails");
+            Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Method == "POST" && r.Path.EndsWith("/JobsiteInfo") && r.Query == "LiftPlanID=" + plan.ID
+                && r.Body.Contains("\"salesPerson\":\"Ann Lee\"") && r.Body.Contains("\"phone\":\"555 0100\""))));
+        }
+
+        [Fact]
+        public void The_Jobsite_Designer_adds_its_side_menu_and_returning_to_3DLP_takes_it_away()
+        {
+            OpenLiftPlanScene(SubApps.JobsiteDesigner);
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("JobsiteDesignerSideMenu(Clone)") != null));
+            Assert.Same(GameObject.Find("_3DLPSidePanel").transform, GameObject.Find("JobsiteDesignerSideMenu(Clone)").transform.parent);
+            Assert.Equal(SubApps.JobsiteDesigner, Data.ActiveSubApp);
+            Assert.Same(GlobalSettings.MenuData.JobsiteMenu, _3DLPMenusLibrary.ActiveMenu);
+
+            Object.FindObjectOfType<JobsiteDesigner.JDSceneManager>().ReturnTo3DLPView();
+            Assert.True(EngineHost.RunUntil(() => !SceneManager.GetSceneByName(Player.Scenes.JobsiteDesigner).isLoaded));
+            Assert.Equal(SubApps.None, Data.ActiveSubApp);
+            Assert.Null(GameObject.Find("JobsiteDesignerSideMenu(Clone)"));
+            Assert.Equal(Player.Scenes.LiftPlan3D, SceneManager.GetActiveScene().name);
+        }
+    }
+}
