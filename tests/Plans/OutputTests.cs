@@ -24,6 +24,13 @@ namespace Tests.Plans
             lock (Server.Store) { return Server.Store.Users.TryGetValue(user, out UserData u) && u.Images.TryGetValue(file, out byte[] b) ? b : null; }
         }
 
+        static T Find<T>(string name) where T : Component
+        {
+            T found = Object.FindObjectsOfType<T>(true).FirstOrDefault(c => c.name == name);
+            Assert.True(found != null, "no " + typeof(T).Name + " named " + name);
+            return found;
+        }
+
         static string Headers() => string.Join("|", Object.FindObjectsOfType<TextMeshProUGUI>().Where(t => t.name == "Header").Select(t => t.text));
 
         [Fact]
@@ -44,14 +51,26 @@ namespace Tests.Plans
         }
 
         [Fact]
-        public void Print_capture_posts_the_framed_shot_to_the_address_the_server_asked_for()
+        public void Print_setup_then_capture_posts_the_framed_shot_to_the_address_the_server_asked_for()
         {
             OpenLiftPlanScene();
             PlanData plan = OpenSeeded("Bridge", Box(101, 10));
-            Script("RequestImageCapture: {\"PostUrl\":\"" + PostUrl("print1.png") + "\",\"AspectRatio\":1.52,\"IsHighRes\":false,\"ColorBackground\":true,\"AntiAlias\":0,\"Type\":0}");
-            lock (Server.Store) { Server.Store.Plan(plan.ID).Panels["PrintCapture"] = "{\"currentImageNumber\":1,\"maxImageNumber\":1,\"backgroundColor\":1,\"imageType\":0}"; }
+            lock (Server.Store)
+            {
+                Server.Store.Plan(plan.ID).Panels["PrintSetup"] = "{\"layout\":0,\"orientation\":0,\"title\":\"Bridge lift\",\"cranePrintInfo\":[]}";
+                Server.Store.Plan(plan.ID).Panels["PrintCapture"] = "{\"currentImageNumber\":1,\"maxImageNumber\":1,\"backgroundColor\":1,\"imageType\":0}";
+            }
 
-            GlobalSettings.MenuData.PrintCapture.LoadMenu();
+            // Print setup: the page's fields from the server, a printout page opened for the plan, then on to the capture.
+            Find<NovaSamples.UIControls.Button>("printButton").SimulateClick();
+            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<NovaEditors._3DLPPrintPanelManager>() != null
+                && Find<NovaEditors.StringEditor>("Title").GetValue() == "Bridge lift"));
+            Find<NovaSamples.UIControls.Button>("loadChartButton").SimulateClick();
+            Assert.Contains(Server.BaseUrl + "/Print/PrintLoadChart.aspx?LiftPlanID=" + plan.ID, EngineHost.OpenedUrls);
+            Script("RequestImageCapture: {\"PostUrl\":\"" + PostUrl("print1.png") + "\",\"AspectRatio\":1.52,\"IsHighRes\":false,\"ColorBackground\":true,\"AntiAlias\":0,\"Type\":0}");
+            Find<NovaSamples.UIControls.Button>("nextButton").SimulateClick();
+            Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Method == "POST" && r.Path.EndsWith("/PrintSetup"))));
+
             Assert.True(EngineHost.RunUntil(() => GameObject.Find("TakeScreenShot")?.GetComponent<NovaSamples.UIControls.Button>().Interactable == true));
             Assert.Null(Player.UserInput.Click("TakeScreenShot"));
             Assert.NotNull(GameObject.Find("PrintCaptureOverlay"));
