@@ -83,6 +83,21 @@ namespace Tests.Plans
         }
 
         [Fact]
+        public void A_create_the_server_refuses_for_its_name_warns_and_leaves_no_plan_open()
+        {
+            // The name was taken after the list was read (another session): the server answers without a plan id.
+            Seed("Tower lift");
+            OpenLiftPlanScene();
+            Object.FindObjectOfType<CreateLiftPlanManager>().StoreNewLiftPlanInfo("Tower lift", "", "");
+            Object.FindObjectOfType<LiftPlanManager>().CreateNewLiftPlan("Tower lift", "", "");
+
+            Assert.True(EngineHost.RunUntil(() => Object.FindObjectsOfType<TextMeshProUGUI>().Any(t => t.name == "Message" && t.text.StartsWith("'Tower lift' already exists"))));
+            Assert.False(LiftPlanManager.LiftPlanCurrentlyLoaded);
+            Assert.Equal("", URILibrary.CurrentLiftPlanID);
+            lock (Server.Store) { Assert.Single(Server.Store.PlansOf("tester")); }
+        }
+
+        [Fact]
         public void A_plan_opened_from_the_list_rebuilds_its_objects_and_the_one_open_before_is_closed()
         {
             PlanData first = Seed("Bridge", Box(101, 10), Box(102, 40));
