@@ -18,6 +18,7 @@ namespace Tests
         protected AppTest()
         {
             EngineHost.Reset();
+            Utilities.appIsQuitting = Utilities.changingScenes = false; // statics a scene switch sets and a later frame clears
             Server.Start(StandInServer.DefaultPort);
             Player.Scenes.PointAtThisMachine();
             Player.Scenes.RegisterAll();

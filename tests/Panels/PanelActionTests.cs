@@ -23,8 +23,8 @@ namespace Tests.Panels
             { "ALSetupPg3", "AdvancedLiftSetupPg3", "{'errorMessage':''}", "click:FourSlingButton", "POST AdvancedLiftSetupPg3", "riggingType=2", "ALSetupPg4" },
             { "QuickCraneSetup", "QuickLoadWeight", "{'loadWeight':5000,'loadHeight':20,'liftRadius':35}", "click:SearchNow", "POST QuickLoadWeight", "loadWeight=5000", "SearchSetupPg1" },
             { "QuickCraneSetup", "QuickLoadWeight", "{'loadWeight':5000,'loadHeight':20,'liftRadius':35}", "click:ChooseCrane", "POST QuickLoadWeight", "liftRadius=35", "CraneConfiguration" },
-            { "CriticalLiftWorksheet", "WorksheetData", Worksheet, "click:ResetCraneInfo", "POST ResetWorksheet", "reset=2", "" },
-            { "CriticalLiftWorksheet", "WorksheetData", Worksheet, "click:CreateANewWorksheetButton", "GET CreateWorksheet", "", "" },
+            { "CriticalLiftWorksheet", "CurrentWorksheet", Worksheets, "click:ResetCraneInfo", "POST ResetWorksheet", "reset=2", "" },
+            { "CriticalLiftWorksheet", "CurrentWorksheet", Worksheets, "click:CreateANewWorksheetButton", "GET CreateWorksheet", "", "" },
             { "Print", "PrintSetup", "{'layout':0,'title':'Roof lift','cranePrintInfo':[],'showCraneLoadsLink':{'text':''}}", "click:nextButton", "POST PrintSetup", "title=Roof lift", "PrintCapture" },
             { "Print", "PrintSetup", "{'layout':0,'cranePrintInfo':[],'showCraneLoadsLink':{'text':''}}", "click:criticalLiftWorksheetButton", "GET CurrentWorksheet", "", "CriticalLiftWorksheet" },
             { "Export", "ExportPlan", "{'buttonsEnabled':true}", "click:DownloadLiftPlanDXFButton", "POST ExportPlan", "convertToDXF=true;buttonsEnabled=true", "" },
@@ -34,8 +34,7 @@ namespace Tests.Panels
             { "LiftSimulation", "LiftSimulation", "{'canEditLoadContols':true}", "click:SetUpTiltUpliftButton", "POST LiftSimulation", "canEditLoadContols=true", "TiltUpLift" },
         };
 
-        const string Worksheet = "{'craneList':{'listText':['AC 100'],'selectedIndex':0},'workSheetName':'WS 1','jobInfoIsDifferent':{'text':''},'craneInfoIsDifferent':{'text':''},"
-            + "'liftInfoIsDifferent':{'text':''},'craneConfigIsDifferent':{'text':''},'matInfoIsDifferent':{'text':''},'riggingListIsDifferent':{'text':''},'riggingList':''}";
+        const string Worksheets = "{'worksheetNames':['North','South'],'currentWorksheetIndex':0}";
 
         [Theory]
         [MemberData(nameof(Actions))]
