@@ -40,6 +40,13 @@ namespace Player
             managers.AddComponent<Commander>();
             managers.AddComponent<SettingsManager>();
             managers.AddComponent<AssetLoader>();
+            managers.AddComponent<A1ABHEventController>();
+
+            // The view-mode dropdown of the tool bar (iso views ... top down).
+            GameObject views = Root("ViewModeDropDown");
+            TMP_Dropdown viewModes = views.AddComponent<TMP_Dropdown>();
+            for (int i = 0; i < 9; i++) viewModes.options.Add(new TMP_Dropdown.OptionData("View " + i));
+            views.AddComponent<IXTELIXViewModeDropDownController>();
 
             GameObject grid = Root("Grid");
             IXTELIXGrid ixGrid = grid.AddComponent<IXTELIXGrid>();
@@ -63,14 +70,35 @@ namespace Player
             GameObject factory = Root("RiggingComponentFactory");
             RiggingComponentFactory rcf = factory.AddComponent<RiggingComponentFactory>();
 
+            // The loading panel: its text, the turning loader and a cancel button.
+            GameObject loading = Root("LoadingPanel");
+            loading.AddComponent<CanvasGroup>();
+            LoadingPanel loadingPanel = loading.AddComponent<LoadingPanel>();
+            Child(loading, "LoadingText").AddComponent<TextMeshProUGUI>();
+            Child(loading, "LoadingEffect").AddComponent<IXTELIXLoadingEffect>();
+            GameObject cancel = Child(loading, "CancelButton");
+            cancel.AddComponent<Button>();
+            Child(cancel, "Text").AddComponent<TextMeshProUGUI>();
+            rcf.loadingPanel = loadingPanel;
+
             GameObject files = Root("FileIO");
-            files.AddComponent<IXTELIXFileIO>();
-            files.AddComponent<DialogSaveOpen>();
+            IXTELIXFileIO fileIO = files.AddComponent<IXTELIXFileIO>();
+            LiftPlanReader reader = files.AddComponent<LiftPlanReader>();
+            LiftPlanWriter writer = files.AddComponent<LiftPlanWriter>();
+            RiggingLiftPlanManager plans = files.AddComponent<RiggingLiftPlanManager>();
+            reader.liftPlanManager = plans;
+            reader.loadingPanel = loadingPanel;
+            writer.loadingPanel = loadingPanel;
+            DialogSaveOpen dialogs = files.AddComponent<DialogSaveOpen>();
+            dialogs.ixteLixFileIO = fileIO;
+            dialogs.liftPlanReader = reader;
+            dialogs.liftPlanWriter = writer;
+            dialogs.liftPlanManager = plans;
 
             GameObject menu = Root("RiggingMenuDialog");
             BuildRiggingMenuDialog(menu);
 
-            Activate(events, editor, jobsite, managers, grid, rigging, factory, files, menu);
+            Activate(events, editor, jobsite, managers, views, grid, rigging, factory, loading, files, menu);
 
             // The scene window's camera registers itself with the scene manager, as in the scene file.
             var windows = IOC.Resolve<IWindowManager>() as WindowManager;
@@ -183,6 +211,36 @@ namespace Player
         // The prefabs the rigging code loads from Resources by name.
         static void RiggingResources()
         {
+            GameObject load = Resource("LoadPrefab");
+            load.AddComponent<MeshFilter>();
+            load.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+            load.AddComponent<ExposeToEditor>();
+            load.AddComponent<ObjectDataDisplay>();
+            Shape(Resource("Center Of Gravity"), PrimitiveType.Sphere);
+            Shape(Resource("SnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
+            Resource("RiggingEditLoadPanel").AddComponent<RiggingEditLoadPanelManager>();
+            Fill(Resource("RiggingEditLoadPanel").GetComponent<RiggingEditLoadPanelManager>());
+        }
+
+        // A blank model: the mesh, its renderer with a plain material and its collider.
+        static GameObject Shape(GameObject go, PrimitiveType type)
+        {
+            GameObject primitive = GameObject.CreatePrimitive(type);
+            go.AddComponent<MeshFilter>().sharedMesh = primitive.GetComponent<MeshFilter>().sharedMesh;
+            go.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+            if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
+            else go.AddComponent<BoxCollider>();
+            Object.DestroyImmediate(primitive);
+            return go;
+        }
+
+        static GameObject Resource(string path)
+        {
+            Object known = Resources.Load(path);
+            if (known != null) return (GameObject)known;
+            GameObject prefab = EngineHost.CreatePrefab(path.Substring(path.LastIndexOf('/') + 1));
+            EngineHost.RegisterResource(path, prefab);
+            return prefab;
         }
     }
 }

@@ -84,9 +84,10 @@ public static class ExtensionMethods
     }
 
     /// <summary>
-    /// A length in metres (fromMetric) or in feet into the user's units.
+    /// A length in metres (fromMetric) or in feet into the user's units. Feet is the default: twin
+    /// callers pass the same plan values (cut-outs, measured distances) with false and without it.
     /// </summary>
-    public static float ConvertMetrics(this float aValue, bool fromMetric = true)
+    public static float ConvertMetrics(this float aValue, bool fromMetric = false)
     {
         if (fromMetric)
         {
@@ -95,12 +96,12 @@ public static class ExtensionMethods
         return IsMetric ? aValue * METERS_PER_FOOT : aValue;
     }
 
-    public static float ConvertMetrics(this int aValue, bool fromMetric = true)
+    public static float ConvertMetrics(this int aValue, bool fromMetric = false)
     {
         return ((float)aValue).ConvertMetrics(fromMetric);
     }
 
-    public static Vector3 ConvertMetrics(this Vector3 aValue, bool fromMetric = true)
+    public static Vector3 ConvertMetrics(this Vector3 aValue, bool fromMetric = false)
     {
         return new Vector3(aValue.x.ConvertMetrics(fromMetric), aValue.y.ConvertMetrics(fromMetric), aValue.z.ConvertMetrics(fromMetric));
     }

@@ -17,7 +17,23 @@ public class ObjectDataDisplay : MonoBehaviour
     }
 
     public BasicObjectLogic CurrentObjectLogic;
-    public BaseLogic CurrentBaseLogic;
+
+    /// <summary>
+    /// The object's rigging logic; a load gets its logic after it is made, so it is looked up when first asked for.
+    /// </summary>
+    public BaseLogic CurrentBaseLogic
+    {
+        get
+        {
+            if (m_currentBaseLogic == null)
+            {
+                m_currentBaseLogic = GetComponent<BaseLogic>();
+            }
+            return m_currentBaseLogic;
+        }
+        set { m_currentBaseLogic = value; }
+    }
+    private BaseLogic m_currentBaseLogic;
 
     public ObjectDataDimensionsContainer DimensionsContainer = new ObjectDataDimensionsContainer();
 
@@ -46,10 +62,6 @@ public class ObjectDataDisplay : MonoBehaviour
         if (CurrentObjectLogic == null)
         {
             CurrentObjectLogic = GetComponent<BasicObjectLogic>();
-        }
-        if (CurrentBaseLogic == null)
-        {
-            CurrentBaseLogic = GetComponent<BaseLogic>();
         }
         DimensionsContainer.objectDataDisplay = this;
     }

@@ -1,30 +1,36 @@
-using System.Collections.Generic;
+using Battlehub.RTEditor;
+using Rigging;
 using UnityEngine;
 using Xunit;
 
 namespace Tests.Rigging
 {
-    public class RiggingSceneTests : AppTest
+    public class RiggingSceneTests : RiggingTest
     {
+        // The designer starts on its load setup menu, with the settings InitRD sends through the command line.
         [Fact]
-        public void The_rigging_designer_opens_without_errors()
+        public void The_rigging_designer_opens_on_its_load_setup_menu()
         {
-            var errors = new List<string>();
-            Application.LogCallback log = (m, st, t) => { if (t == LogType.Exception || t == LogType.Assert) errors.Add(t + ": " + m + "\n" + st); };
-            Application.logMessageReceived += log;
-            try
-            {
-                LogIn();
-                Open(Player.Scenes.RiggingDesigner, SubApps._RiggingDesigner);
-                EngineHost.RunFrames(30);
-            }
-            finally
-            {
-                Application.logMessageReceived -= log;
-            }
-            Assert.True(errors.Count == 0, string.Join("\n----\n", errors));
+            NoExceptions();
             Assert.NotNull(SettingsManager.Instance.CurrentSettings);
-            Assert.NotNull(Object.FindObjectOfType<Battlehub.RTEditor.RiggingAdvancedLoadSetupPanelManager>());
+            Assert.NotNull(Find<RiggingAdvancedLoadSetupPanelManager>());
+        }
+
+        // The Box button of the load setup menu builds a 5 ft box load on the ground, tracked in its own layer.
+        [Fact]
+        public void The_box_button_creates_a_load_tracked_in_a_layer()
+        {
+            Assert.Null(Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null));
+            EngineHost.RunFrames(10);
+
+            NoExceptions();
+            LoadLogic load = Find<LoadLogic>();
+            Assert.NotNull(load);
+            Assert.Equal(1.524f, load.transform.localScale.x, 3);
+            Assert.Equal(0.762f, load.transform.position.y, 3);
+            RiggingLayer layer = Assert.Single(RiggingController.Instance.ActiveHookRiggingList);
+            Assert.Equal(BaseLogic.LayerType.LOAD, layer.LayerDescription);
+            Assert.Same(load, layer.LayerObjects[0]);
         }
     }
 }
