@@ -133,7 +133,7 @@ namespace Player
             {
                 Panel<RiggingAdvancedLoadSetupPanelManager>("RiggingAdvancedLoadSetupPanel", AdvancedLoadSetup),
                 Panel<RiggingDimensionsPanelManager>("RiggingDimensionsPanel", null),
-                Panel<RiggingDetailsPanelManager>("RiggingDetailsPanel", null),
+                Panel<RiggingDetailsPanelManager>("RiggingDetailsPanel", RiggingDetails),
                 Panel<RiggingEditRiggingPanelManager>("RiggingEditRiggingPanel", EditRigging),
                 Panel<RiggingHardwarePanelManager>("RiggingHardwarePanel", null),
                 Panel<RiggingEditObjectPanelManager>("RiggingEditObjectPanel", null),
@@ -186,15 +186,70 @@ namespace Player
             if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) return false;
             if (typeof(PropertyEditor).IsAssignableFrom(t)) return depth < 2;
             return t == typeof(Button) || t == typeof(Image) || t == typeof(Toggle) || t == typeof(TextMeshProUGUI)
-                || t == typeof(TMP_InputField) || t == typeof(TMP_Dropdown) || t == typeof(TextMeshPro) || t == typeof(Slider) || t == typeof(LineRenderer);
+                || t == typeof(TMP_InputField) || t == typeof(TMP_Dropdown) || t == typeof(TextMeshPro) || t == typeof(Slider) || t == typeof(LineRenderer) || t == typeof(RiggingObjectsDropdownMenu);
         }
 
         static void AdvancedLoadSetup(RiggingAdvancedLoadSetupPanelManager panel)
         {
         }
 
+        // The edit menu: one sub-panel prefab for each kind of rigging object, in the order of its EditPanels.
         static void EditRigging(RiggingEditRiggingPanelManager panel)
         {
+            panel.menuPrefabs = new List<GameObject>
+            {
+                Panel<RiggingEditLoadPanelManager>("RiggingEditLoadPanel", null),
+                Panel<RiggingEditSpreaderPanelManager>("RiggingEditSpreaderPanel", null),
+                Panel<RiggingEditHookPanelManager>("RiggingEditHookPanel", null),
+                Panel<RiggingEditSlingPanelManager>("RiggingEditSlingPanel", null),
+                Panel<RiggingEditSnatchBlockPanelManager>("RiggingEditSnatchBlockPanel", null),
+                Panel<RiggingMultiEditMenuManager>("RiggingMultiEditPanel", null),
+            };
+        }
+
+        // The rigging details menu: the hook and sling wizards are its Add Hook and Add Sling buttons.
+        static void RiggingDetails(RiggingDetailsPanelManager panel)
+        {
+            GameObject hook = Child(panel.gameObject, "AddHook");
+            hook.AddComponent<Button>();
+            panel.hookWizard = hook.AddComponent<HookWizard>();
+            Own.Set(panel.hookWizard, "m_createHookButton", hook.GetComponent<Button>());
+            Own.Set(panel.hookWizard, "m_superHookPrefab", SuperHook());
+            GameObject sling = Child(panel.gameObject, "AddSling");
+            sling.AddComponent<Button>();
+            panel.slingWizard = sling.AddComponent<SlingWizard>();
+            Fill(panel.slingWizard);
+        }
+
+        // The hook: its logic, the pivot the roll block turns on, the roll block with its plates, pulley and
+        // headache-ball containers, and the snap sphere slings hang from.
+        static GameObject superHook;
+        static GameObject SuperHook()
+        {
+            if (superHook != null) return superHook;
+            superHook = EngineHost.CreatePrefab("SuperHook");
+            superHook.AddComponent<ExposeToEditor>();
+            superHook.AddComponent<ObjectDataDisplay>();
+            HookLogic hook = superHook.AddComponent<HookLogic>();
+            GameObject pivot = Child(superHook, "HookPivot");
+            RollBlockLogic roll = Child(pivot, "RollBlock").AddComponent<RollBlockLogic>();
+            roll.rollblockContainer = Child(pivot, "RollBlockContainer");
+            roll.headacheBallContainer = Shape(Child(pivot, "HeadacheBall"), PrimitiveType.Sphere);
+            roll.PositivePlate = Child(pivot, "PositivePlate");
+            roll.NegativePlate = Child(pivot, "NegativePlate");
+            roll.PinTransforms = new[] { Child(pivot, "Pin").transform };
+            roll.SnapSphere = Shape(Child(superHook, "HookSnapSphere"), PrimitiveType.Sphere);
+            roll.SnapSphere.AddComponent<RiggingSnapTarget>();
+            hook.hookSnapObj = roll.SnapSphere;
+            Own.Set(hook, "_rollBlockLogic", roll);
+
+            // A pulley: its sling guide (a line through the guide points round the sheave).
+            GameObject pulley = EngineHost.CreatePrefab("RollBlockPulley");
+            GameObject guide = Child(pulley, "SlingGuide");
+            guide.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+            for (int i = 0; i < 9; i++) Shape(Child(guide, "GuidePoint" + i), PrimitiveType.Sphere).transform.localPosition = new Vector3(0f, -0.05f * i, 0f);
+            roll.RollBlockPrefab = pulley;
+            return superHook;
         }
 
         // A grid label: the label text in the world, and its measurement display (background, text, line).
@@ -202,10 +257,17 @@ namespace Player
         {
             GameObject prefab = EngineHost.CreatePrefab(name);
             prefab.AddComponent<TextMeshPro>();
-            GridMeasurementDisplay display = prefab.AddComponent<GridMeasurementDisplay>();
+            Measurement<GridMeasurementDisplay>(prefab);
+            return prefab;
+        }
+
+        // A measurement label: its background, text and line.
+        static T Measurement<T>(GameObject go) where T : MeasurementDisplay
+        {
+            T display = go.AddComponent<T>();
             Fill(display);
             display.bg.gameObject.AddComponent<Image>();
-            return prefab;
+            return display;
         }
 
         // The prefabs the rigging code loads from Resources by name.
@@ -218,6 +280,11 @@ namespace Player
             load.AddComponent<ObjectDataDisplay>();
             Shape(Resource("Center Of Gravity"), PrimitiveType.Sphere);
             Shape(Resource("SnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
+            Shape(Resource("PlaceHolderSnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
+            Shape(Resource("Rigging/Slings/SlingWizardGhostSphere"), PrimitiveType.Sphere);
+            Shape(Resource("SnapTargetWall"), PrimitiveType.Cube);
+            Resource("Rigging/Slings/GhostSling").AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+            Measurement<MeasurementDisplay>(Resource("Dimensions/MeasurementPrefab"));
             Resource("RiggingEditLoadPanel").AddComponent<RiggingEditLoadPanelManager>();
             Fill(Resource("RiggingEditLoadPanel").GetComponent<RiggingEditLoadPanelManager>());
         }

@@ -32,5 +32,29 @@ namespace Tests.Rigging
             Assert.Equal(BaseLogic.LayerType.LOAD, layer.LayerDescription);
             Assert.Same(load, layer.LayerObjects[0]);
         }
+    
+
+        // The Add Hook button of the rigging details menu stands a hook above the load, in a hoist-line layer, and
+        // opens the edit menu on it.
+        [Fact]
+        public void The_add_hook_button_builds_a_hook_above_the_load()
+        {
+            Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null);
+            EngineHost.RunFrames(5);
+            RiggingMenuDialog menu = Find<RiggingMenuDialog>();
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+
+            Assert.Null(Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null));
+            EngineHost.RunFrames(5);
+
+            NoExceptions();
+            HookLogic hook = Find<HookLogic>();
+            LoadLogic load = Find<LoadLogic>();
+            Assert.Equal(load.transform.position.y + 5.334f, hook.transform.position.y, 3);
+            Assert.Same(hook.gameObject, RiggingController.Instance.ActiveHook);
+            Assert.Contains(RiggingController.Instance.ActiveHookRiggingList, l => l.LayerDescription == BaseLogic.LayerType.HOIST_LINE);
+            Assert.Equal(RiggingMenuDialog.RiggingMenus.EDIT_RIGGING, menu.RiggingMenu);
+        }
     }
 }
