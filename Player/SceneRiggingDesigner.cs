@@ -24,6 +24,8 @@ namespace Player
 
             GameObject events = Root("EventSystem");
             events.AddComponent<EventSystem>();
+            // Where measurement labels are kept.
+            GameObject texts = Root("GlobalTextContainer");
 
             GameObject editor = Root("RuntimeEditor");
             editor.AddComponent<RuntimeEditor>();
@@ -80,12 +82,18 @@ namespace Player
             cancel.AddComponent<Button>();
             Child(cancel, "Text").AddComponent<TextMeshProUGUI>();
             rcf.loadingPanel = loadingPanel;
+            rcf.m_superHookPrefab = SuperHook();
+            rcf.m_slingPrefab = Resource("Sling");
+            rcf.m_snapSpherePrefab = Resource("SnapSphere");
+            rcf.SpreaderBarPrefab = Resource("SpreaderBar");
+            Own.Set(rcf, "SnatchBlockPrefab", Resource("KingSnatchBlock"));
 
             GameObject files = Root("FileIO");
             IXTELIXFileIO fileIO = files.AddComponent<IXTELIXFileIO>();
             LiftPlanReader reader = files.AddComponent<LiftPlanReader>();
             LiftPlanWriter writer = files.AddComponent<LiftPlanWriter>();
             RiggingLiftPlanManager plans = files.AddComponent<RiggingLiftPlanManager>();
+            files.AddComponent<LiftPlanInfo>();
             reader.liftPlanManager = plans;
             reader.loadingPanel = loadingPanel;
             writer.loadingPanel = loadingPanel;
@@ -94,11 +102,12 @@ namespace Player
             dialogs.liftPlanReader = reader;
             dialogs.liftPlanWriter = writer;
             dialogs.liftPlanManager = plans;
+            dialogs.fileButtonPrefab = FileButton();
 
             GameObject menu = Root("RiggingMenuDialog");
             BuildRiggingMenuDialog(menu);
 
-            Activate(events, editor, jobsite, managers, views, grid, rigging, factory, loading, files, menu);
+            Activate(events, texts, editor, jobsite, managers, views, grid, rigging, factory, loading, files, menu);
 
             // The scene window's camera registers itself with the scene manager, as in the scene file.
             var windows = IOC.Resolve<IWindowManager>() as WindowManager;
@@ -196,7 +205,14 @@ namespace Player
         // The edit menu: one sub-panel prefab for each kind of rigging object, in the order of its EditPanels.
         static void EditRigging(RiggingEditRiggingPanelManager panel)
         {
-            panel.menuPrefabs = new List<GameObject>
+            panel.menuPrefabs = EditPanels();
+        }
+
+        // The edit panel of each kind of rigging object; the details menu shows them small, one for each layer.
+        static List<GameObject> editPanels;
+        static List<GameObject> EditPanels()
+        {
+            return editPanels ??= new List<GameObject>
             {
                 Panel<RiggingEditLoadPanelManager>("RiggingEditLoadPanel", null),
                 Panel<RiggingEditSpreaderPanelManager>("RiggingEditSpreaderPanel", null),
@@ -219,6 +235,11 @@ namespace Player
             sling.AddComponent<Button>();
             panel.slingWizard = sling.AddComponent<SlingWizard>();
             Fill(panel.slingWizard);
+            panel.slingWizard.SlingPrefab = Resource("Sling");
+            panel.editSpreaderMiniPanelPrefab = EditPanels()[1];
+            panel.editHookMiniPanelPrefab = EditPanels()[2];
+            panel.editSlingMiniPanelPrefab = EditPanels()[3];
+            panel.editSnatchBlockMiniPanelPrefab = EditPanels()[4];
         }
 
         // The hook: its logic, the pivot the roll block turns on, the roll block with its plates, pulley and
@@ -270,9 +291,24 @@ namespace Player
             return display;
         }
 
+        // A row of the save/open dialog's file list: a click hands its file name to the dialog.
+        static GameObject FileButton()
+        {
+            GameObject prefab = EngineHost.CreatePrefab("FileButton");
+            prefab.AddComponent<Button>();
+            FilenameButtonData data = prefab.AddComponent<FilenameButtonData>();
+            Fill(data);
+            data.ixtelixButtonMessenger = prefab.AddComponent<IXTELIXButtonMessenger>();
+            data.ixtelixButtonMessenger.targetName = "FileIO";
+            data.ixtelixButtonMessenger.functionName = "OnFileSelect";
+            data.ixtelixButtonMessenger.bSendString = true;
+            return prefab;
+        }
+
         // The prefabs the rigging code loads from Resources by name.
         static void RiggingResources()
         {
+            if (Resources.Load("LoadPrefab") != null) return;
             GameObject load = Resource("LoadPrefab");
             load.AddComponent<MeshFilter>();
             load.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
@@ -281,10 +317,31 @@ namespace Player
             Shape(Resource("Center Of Gravity"), PrimitiveType.Sphere);
             Shape(Resource("SnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
             Shape(Resource("PlaceHolderSnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
+            Shape(Resource("PlaceHolderSnapSphereWithSnapTarget"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
             Shape(Resource("Rigging/Slings/SlingWizardGhostSphere"), PrimitiveType.Sphere);
             Shape(Resource("SnapTargetWall"), PrimitiveType.Cube);
             Resource("Rigging/Slings/GhostSling").AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
-            Measurement<MeasurementDisplay>(Resource("Dimensions/MeasurementPrefab"));
+            Measurement<DimensionMeasurementDisplay>(Resource("Dimensions/MeasurementPrefab"));
+            Measurement<MeasurementDisplay>(Resource("Dimensions/LoadPickPointMeasurementPrefab"));
+
+            // The save/open dialog's content: the file name, the sort, the save-to-server toggle (in its row), Delete.
+            GameObject saveLoad = Resource("SaveLoadDialog");
+            Child(saveLoad, "FileName").AddComponent<TMP_InputField>();
+            TMP_Dropdown sort = Child(saveLoad, "FileSort").AddComponent<TMP_Dropdown>();
+            foreach (string option in new[] { "Recent Files", "All Files", "Recovery Files" }) sort.options.Add(new TMP_Dropdown.OptionData(option));
+            Child(Child(Child(saveLoad, "SaveToServerRow"), "SaveToServer"), "Toggle").AddComponent<Toggle>();
+            Child(saveLoad, "Delete").AddComponent<Button>();
+            EngineHost.RegisterResource("CableMat", new Material(Shader.Find("Standard")));
+
+            // A sling: its body (a cylinder) and a snap sphere at each end.
+            GameObject sling = Rigging<SlingLogic>(Resource("Sling"), PrimitiveType.Cylinder);
+            SlingLogic slingLogic = sling.GetComponent<SlingLogic>();
+            slingLogic.StartSnapTarget = Shape(Child(sling, "SlingStartSnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
+            slingLogic.EndSnapTarget = Shape(Child(sling, "SlingEndSnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
+            // A spreader bar (a box its scale sizes; it makes its lugs), a mirrored bar in a parent, a snatch block (it makes its sheave).
+            Rigging<SpreaderbarLogic>(Resource("SpreaderBar"), PrimitiveType.Cube);
+            Rigging<SpreaderbarLogic>(Child(Resource("SpreaderParent"), "SpreaderBar"), PrimitiveType.Cube);
+            Rigging<SnatchBlockLogic>(Resource("KingSnatchBlock"), null);
             Resource("RiggingEditLoadPanel").AddComponent<RiggingEditLoadPanelManager>();
             Fill(Resource("RiggingEditLoadPanel").GetComponent<RiggingEditLoadPanelManager>());
         }
@@ -298,6 +355,16 @@ namespace Player
             if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>();
             else go.AddComponent<BoxCollider>();
             Object.DestroyImmediate(primitive);
+            return go;
+        }
+
+        // A rigging piece the editor can select: its logic, its measured data and (for a sling) its body.
+        static GameObject Rigging<T>(GameObject go, PrimitiveType? body) where T : BaseLogic
+        {
+            if (body != null) Shape(go, body.Value);
+            go.AddComponent<ExposeToEditor>();
+            go.AddComponent<ObjectDataDisplay>();
+            go.AddComponent<T>();
             return go;
         }
 

@@ -53,9 +53,9 @@ public class ObjectDataDisplay : MonoBehaviour
     public string fileName = "";
 
     /// <summary>
-    /// Length (x), height (y) and width (z) in metres, as last measured.
+    /// Length (x), height (y) and width (z) in metres, as the object stands.
     /// </summary>
-    public Vector3 lengthHeightWidth;
+    public Vector3 lengthHeightWidth => Utilities.GetObjectLHW(gameObject, false);
 
     private void Awake()
     {
@@ -106,7 +106,6 @@ public class ObjectDataDisplay : MonoBehaviour
     /// </summary>
     public void UpdateDimensionLines()
     {
-        lengthHeightWidth = Utilities.GetObjectLHW(gameObject, false);
         Bounds t_Bounds = Utilities.ComputeBounds(gameObject);
         Vector3 t_Min = t_Bounds.min;
         Vector3 t_Max = t_Bounds.max;

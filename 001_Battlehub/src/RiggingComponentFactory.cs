@@ -125,6 +125,20 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
     private void Start()
     {
         Init();
+        SetRiggingTypeCommand.SettingsChanged += OnRiggingTypeSet;
+    }
+
+    private void OnDestroy()
+    {
+        SetRiggingTypeCommand.SettingsChanged -= OnRiggingTypeSet;
+    }
+
+    /// <summary>
+    /// A pre-engineered rig type chosen for the lift (SetRiggingTypeCommand) is built on the load.
+    /// </summary>
+    private void OnRiggingTypeSet(SetRiggingTypeParameter parameter)
+    {
+        SetRiggingType(parameter.riggingType);
     }
 
     #endregion

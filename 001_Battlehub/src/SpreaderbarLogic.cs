@@ -3,8 +3,8 @@ using Rigging;
 using UnityEngine;
 
 /// <summary>
-/// A spreader bar: a box Length long (local z), Height high and Width wide, with lifting lugs on
-/// top and underneath. The holes of the upper lugs stand YUpperDistance above the bar and those of
+/// A spreader bar: a box Length long (local z), Height high and Width wide (the bar's own scale,
+/// which the edit panel and the plan files read and set), with lifting lugs on top and underneath. The holes of the upper lugs stand YUpperDistance above the bar and those of
 /// the lower lugs YLowerDistance below it; the outer holes of a row are DistanceBetween*Holes
 /// apart and the others evenly between them. An original bar drives its mirrored copies.
 /// </summary>
@@ -20,7 +20,6 @@ public class SpreaderbarLogic : BaseLogic
 
     #region Variables
 
-    private GameObject m_body;
     private Color m_currentColor = new Color(0.8f, 0.6f, 0.1f);
     private readonly Color m_selectedColor = new Color(1f, 0.6f, 0f);
     private SpreaderbarMirrorAxis m_mirrorAxis;
@@ -32,9 +31,23 @@ public class SpreaderbarLogic : BaseLogic
 
     #region Properties
 
-    public float Length { get; set; }
-    public float Height { get; set; }
-    public float Width { get; set; }
+    public float Length
+    {
+        get { return transform.localScale.z; }
+        set { transform.localScale = new Vector3(Width, Height, value); }
+    }
+
+    public float Height
+    {
+        get { return transform.localScale.y; }
+        set { transform.localScale = new Vector3(Width, value, Length); }
+    }
+
+    public float Width
+    {
+        get { return transform.localScale.x; }
+        set { transform.localScale = new Vector3(value, Height, Length); }
+    }
     public int UpperLiftingLugCount { get; set; }
     public int LowerLiftingLugCount { get; set; }
     public float DistanceBetweenUpperHoles { get; set; }
@@ -79,9 +92,8 @@ public class SpreaderbarLogic : BaseLogic
     public void CreateSpreaderBar(float length, float height, float width, int upperLugCount, float upperHoleDistance, float yUpper,
         int lowerLugCount, float lowerHoleDistance, float yLower)
     {
-        Length = length;
-        Height = height;
-        Width = width;
+        UnparentLiftingLugs();
+        transform.localScale = new Vector3(width, height, length);
         UpperLiftingLugCount = upperLugCount;
         DistanceBetweenUpperHoles = upperHoleDistance;
         YUpperDistance = yUpper;
@@ -89,15 +101,6 @@ public class SpreaderbarLogic : BaseLogic
         DistanceBetweenLowerHoles = lowerHoleDistance;
         YLowerDistance = yLower;
 
-        if (m_body == null)
-        {
-            m_body = GameObject.CreatePrimitive(PrimitiveType.Cube);
-            m_body.name = "SpreaderBarBody";
-            m_body.transform.SetParent(transform);
-            m_body.transform.localPosition = Vector3.zero;
-            m_body.transform.localRotation = Quaternion.identity;
-        }
-        m_body.transform.localScale = new Vector3(Width, Height, Length);
         SetColor(m_currentColor);
         RefreshLugCount();
     }
@@ -151,9 +154,10 @@ public class SpreaderbarLogic : BaseLogic
         for (int i = 0; i < lugs.Length; i++)
         {
             float z = lugs.Length > 1 ? -spacing / 2f + i * spacing / (lugs.Length - 1) : 0f;
+            // Placed in metres along the bar's axes, whatever the bar's scale.
             lugs[i].LugDaddy.SetParent(transform);
-            lugs[i].LugDaddy.localPosition = new Vector3(0, y, z);
-            lugs[i].LugDaddy.localRotation = Quaternion.identity;
+            lugs[i].LugDaddy.position = transform.position + transform.rotation * new Vector3(0, y, z);
+            lugs[i].LugDaddy.rotation = transform.rotation;
             lugs[i].MySnapSphere.localPosition = Vector3.zero;
         }
     }
@@ -204,7 +208,7 @@ public class SpreaderbarLogic : BaseLogic
 
     private void SetColor(Color c)
     {
-        MeshRenderer mr = m_body != null ? m_body.GetComponent<MeshRenderer>() : GetComponent<MeshRenderer>();
+        MeshRenderer mr = GetComponent<MeshRenderer>();
         if (mr != null && mr.material != null)
             mr.material.color = c;
     }

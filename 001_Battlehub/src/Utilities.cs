@@ -414,12 +414,13 @@ public static class Utilities
     }
 
     /// <summary>
-    /// The world bounds of everything aObject shows (its renderers and those below it); without
-    /// renderers those of its colliders; without either a point at its position.
+    /// The world bounds of everything aObject shows (its enabled renderers and those below it, so
+    /// hidden snap points don't count); without renderers those of its colliders; without either a
+    /// point at its position.
     /// </summary>
     public static Bounds ComputeBounds(GameObject aObject)
     {
-        Renderer[] t_Renderers = aObject.GetComponentsInChildren<Renderer>();
+        Renderer[] t_Renderers = aObject.GetComponentsInChildren<Renderer>().Where(r => r.enabled).ToArray();
         if (t_Renderers.Length > 0)
         {
             Bounds t_Bounds = t_Renderers[0].bounds;

@@ -40,5 +40,28 @@ namespace Tests.Rigging
         {
             return Object.FindObjectOfType<T>();
         }
+
+        /// <summary>Presses the Box button of the load setup menu the designer opens on: a 5 ft box load.</summary>
+        protected static void CreateBoxLoad()
+        {
+            Assert.Null(Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null));
+            EngineHost.RunFrames(5);
+        }
+
+        /// <summary>Picks a pre-engineered rig type for the lift, as the lift setup's rig buttons send it.</summary>
+        protected static void SetRigType(CRPP_Rigging.RigType type)
+        {
+            Commander.Instance.ExecuteCommand(new SetRiggingTypeCommand(new SetRiggingTypeParameter((int)type)));
+            EngineHost.RunFrames(10);
+        }
+
+        /// <summary>Each sling's upper and lower end, from the top down.</summary>
+        protected static List<(Vector3 upper, Vector3 lower)> SlingEnds()
+        {
+            var ends = new List<(Vector3, Vector3)>();
+            foreach (SlingLogic sling in Object.FindObjectsOfType<SlingLogic>()) ends.Add((sling.UpperPoint(), sling.LowerPoint()));
+            ends.Sort((a, b) => b.Item1.y != a.Item1.y ? b.Item1.y.CompareTo(a.Item1.y) : (a.Item2.x * 10 + a.Item2.z).CompareTo(b.Item2.x * 10 + b.Item2.z));
+            return ends;
+        }
     }
 }

@@ -1,0 +1,79 @@
+using System.IO;
+using System.Linq;
+using Battlehub.RTEditor;
+using Battlehub.UIControls.Dialogs;
+using Rigging;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.Rigging
+{
+    public class PlanFileTests : RiggingTest
+    {
+        // SpreaderPick.lp: a 5 ft box (1000 lb) under one 5 ft spreader bar, two slings above the bar, two below.
+        [Fact]
+        public void Opening_a_plan_file_builds_its_load_and_rig()
+        {
+            File.Copy(Path.Combine("Rigging", "data", "SpreaderPick.lp"), Find<IXTELIXFileIO>().GetFilePath("SpreaderPick"), true);
+
+            Find<LiftPlanReader>().LoadLocalFile("SpreaderPick");
+            EngineHost.RunFrames(40);
+
+            NoExceptions();
+            Assert.Equal("Spreader pick", Find<LiftPlanInfo>().Name);
+            LoadLogic load = Find<LoadLogic>();
+            Assert.Equal(1.524f, load.transform.localScale.y, 3);
+            SpreaderbarLogic spreader = Find<SpreaderbarLogic>();
+            Assert.Equal(1.524f, spreader.Length, 3);
+            Assert.Equal(2, spreader.UpperLiftingLugCount);
+            var ends = SlingEnds();
+            Assert.Equal(4, ends.Count);
+            // The upper pair hangs from the hook to the bar's upper lugs, the lower pair from its lower lugs to the load.
+            Assert.Equal(Find<HookLogic>().hookSnapObj.transform.position.y, ends[0].upper.y, 2);
+            Assert.True(ends[2].upper.y < spreader.transform.position.y && ends[0].lower.y > spreader.transform.position.y);
+            Assert.Equal(1.524f, ends[3].lower.y, 3);
+            Assert.Equal(new[] { BaseLogic.LayerType.HOIST_LINE, BaseLogic.LayerType.SLINGS, BaseLogic.LayerType.SPREADER_BAR, BaseLogic.LayerType.SLINGS, BaseLogic.LayerType.LOAD },
+                RiggingController.Instance.ActiveHookRiggingList.Select(l => l.LayerDescription));
+            Assert.Equal(RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS, Find<RiggingMenuDialog>().RiggingMenu);
+        }
+
+        // The save dialog writes the rig to a plan file; the open dialog reads it back into the same rig.
+        [Fact]
+        public void A_saved_plan_opens_with_the_same_rig()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.OneSpreader);
+            var before = SlingEnds();
+            Vector3 spreaderBefore = Find<SpreaderbarLogic>().transform.position;
+
+            File.Delete(Find<IXTELIXFileIO>().GetFilePath("Spreader rig"));
+            DialogSaveOpen dialogs = Find<DialogSaveOpen>();
+            dialogs.CreateSaveFileDialog();
+            EngineHost.RunFrames(2);
+            GameObject.Find("Toggle").GetComponent<Toggle>().isOn = false;
+            Assert.Null(Player.UserInput.Type("FileName", "Spreader rig"));
+            Assert.Null(Player.UserInput.Click("OkButton"));
+            EngineHost.RunFrames(5);
+            Assert.True(File.Exists(Find<IXTELIXFileIO>().GetFilePath("Spreader rig")));
+
+            dialogs.CreateOpenFileDialog();
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Type("FileName", "Spreader rig"));
+            Assert.Null(Player.UserInput.Click("OkButton"));
+            EngineHost.RunFrames(40);
+
+            NoExceptions();
+            Assert.Single(Object.FindObjectsOfType<LoadLogic>());
+            Assert.Equal(spreaderBefore.y, Find<SpreaderbarLogic>().transform.position.y, 2);
+            var after = SlingEnds();
+            Assert.Equal(before.Count, after.Count);
+            for (int i = 0; i < before.Count; i++)
+            {
+                Assert.True(Vector3.Distance(before[i].upper, after[i].upper) < 0.01f, i + ": " + before[i].upper + " / " + after[i].upper);
+                Assert.True(Vector3.Distance(before[i].lower, after[i].lower) < 0.01f, i + ": " + before[i].lower + " / " + after[i].lower);
+            }
+        }
+    }
+}
