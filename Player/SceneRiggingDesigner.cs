@@ -144,7 +144,7 @@ namespace Player
                 Panel<RiggingDimensionsPanelManager>("RiggingDimensionsPanel", null),
                 Panel<RiggingDetailsPanelManager>("RiggingDetailsPanel", RiggingDetails),
                 Panel<RiggingEditRiggingPanelManager>("RiggingEditRiggingPanel", EditRigging),
-                Panel<RiggingHardwarePanelManager>("RiggingHardwarePanel", null),
+                Panel<RiggingHardwarePanelManager>("RiggingHardwarePanel", RiggingHardware),
                 Panel<RiggingEditObjectPanelManager>("RiggingEditObjectPanel", null),
                 Panel<RiggingSettingsPanelManager>("RiggingSettingsPanel", null),
                 Panel<RiggingPrintPanelManager>("RiggingPrintPanel", null),
@@ -200,6 +200,32 @@ namespace Player
 
         static void AdvancedLoadSetup(RiggingAdvancedLoadSetupPanelManager panel)
         {
+        }
+
+        // The hardware menu: the hardware slots above and below the layer, and the rigging weight list (a row: name, weight).
+        static void RiggingHardware(RiggingHardwarePanelManager panel)
+        {
+            GameObject row = EngineHost.CreatePrefab("RiggingListRow");
+            row.AddComponent<Image>();
+            Child(row, "Name").AddComponent<TextMeshProUGUI>();
+            Child(row, "Weight").AddComponent<TextMeshProUGUI>();
+            panel.RiggingListPrefab = row;
+            panel.RiggingListTitlePrefab = row;
+        }
+
+        // A hardware slot's menu (type, model, item, size, weight ...; an image of each kind of hardware) and the
+        // sling layer's middle menu (the kind of sling).
+        static void HardwareMenus()
+        {
+            GameObject menu = Resource("RiggingHardware/RiggingHardwareMenu");
+            RiggingHardwareDTOPanelManager slot = menu.AddComponent<RiggingHardwareDTOPanelManager>();
+            Fill(slot);
+            slot.hardwareImages = new List<Sprite>();
+            foreach (var kind in System.Enum.GetValues(typeof(RiggingHardwareDTOPanelManager.DTOType)))
+            {
+                slot.hardwareImages.Add(Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), Vector2.zero));
+            }
+            Fill(Resource("RiggingHardware/RiggingHardwareMiddleMenu").AddComponent<RiggingHardwareDTOMiddlePanelManager>());
         }
 
         // The edit menu: one sub-panel prefab for each kind of rigging object, in the order of its EditPanels.
@@ -332,6 +358,8 @@ namespace Player
             Child(Child(Child(saveLoad, "SaveToServerRow"), "SaveToServer"), "Toggle").AddComponent<Toggle>();
             Child(saveLoad, "Delete").AddComponent<Button>();
             EngineHost.RegisterResource("CableMat", new Material(Shader.Find("Standard")));
+
+            HardwareMenus();
 
             // A sling: its body (a cylinder) and a snap sphere at each end.
             GameObject sling = Rigging<SlingLogic>(Resource("Sling"), PrimitiveType.Cylinder);

@@ -66,6 +66,18 @@ public class ObjectDataDisplay : MonoBehaviour
         DimensionsContainer.objectDataDisplay = this;
     }
 
+    /// <summary>
+    /// Reached by SendMessage when the object is selected: a rigging piece's data goes to the
+    /// designer's open panel.
+    /// </summary>
+    private void OnSelected(bool bFromWeb)
+    {
+        if (CurrentBaseLogic != null)
+        {
+            IXTELIXSingleton<A1ABHEventController>.Instance.UpdateObjectDataDisplayPanel(this);
+        }
+    }
+
     private void OnDestroy()
     {
         if (DimensionsContainer.w1MeasurementDisplay != null)

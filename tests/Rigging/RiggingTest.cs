@@ -12,9 +12,13 @@ namespace Tests.Rigging
     {
         protected readonly List<string> Exceptions = new List<string>();
 
+        /// <summary>The server's rigging hardware catalogue (JSON) while the designer opens; none by default.</summary>
+        protected virtual string HardwareCatalogue => null;
+
         protected RiggingTest()
         {
             Application.logMessageReceived += Log;
+            lock (Server.Store) Server.Store.RiggingHardware = HardwareCatalogue;
             LogIn();
             Open(Player.Scenes.RiggingDesigner, SubApps._RiggingDesigner);
             EngineHost.RunFrames(5);
