@@ -392,7 +392,13 @@ namespace Player
             if (body != null) Shape(go, body.Value);
             go.AddComponent<ExposeToEditor>();
             go.AddComponent<ObjectDataDisplay>();
-            go.AddComponent<T>();
+            // The serialized fields as a saved prefab holds them: empty lists, a base layer.
+            T logic = go.AddComponent<T>();
+            logic.LowerSlings = new List<GameObject>();
+            logic.UpperSlings = new List<GameObject>();
+            logic.LowerAttachedObjects = new List<GameObject>();
+            logic.UpperAttachedObjects = new List<GameObject>();
+            logic.MyRiggingLayer = new RiggingLayer(BaseLogic.LayerType.BASE);
             return go;
         }
 

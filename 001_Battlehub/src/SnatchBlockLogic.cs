@@ -25,8 +25,22 @@ public class SnatchBlockLogic : BaseLogic
 
     #region Properties
 
-    public float Size { get; set; } = 0.457f;
-    public float Diameter { get; set; } = 0.305f;
+    /// <summary>
+    /// Setting the size or the diameter moves the snap points (and the sheave) to match.
+    /// </summary>
+    public float Size
+    {
+        get { return m_size; }
+        set { m_size = value; UpdateSnapPoints(); }
+    }
+    private float m_size = 0.457f;
+
+    public float Diameter
+    {
+        get { return m_diameter; }
+        set { m_diameter = value; UpdateSnapPoints(); }
+    }
+    private float m_diameter = 0.305f;
 
     public bool IsOriginal { get; set; }
     public GameObject OriginalSnatchblock { get; set; }
@@ -56,12 +70,18 @@ public class SnatchBlockLogic : BaseLogic
     }
 
     /// <summary>
-    /// Builds the block at its current Size and Diameter; a mirror copy is no original.
+    /// Builds the block at its current Size and Diameter; a mirror copy is no original. An
+    /// original joins the rigging controller's layers (neither the factory nor the add command
+    /// tracks a block, and its panel and the plan files work on its layer).
     /// </summary>
     public void CreateSnatchblock(bool isMirror)
     {
         Init();
         IsOriginal = !isMirror;
+        if (IsOriginal)
+        {
+            IXTELIXSingleton<RiggingController>.Instance.AddToTrack(gameObject);
+        }
         if (m_body == null)
         {
             m_body = GameObject.CreatePrimitive(PrimitiveType.Cylinder);

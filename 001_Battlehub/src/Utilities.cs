@@ -399,9 +399,10 @@ public static class Utilities
     }
 
     /// <summary>
-    /// Copies of the children of aSource under aTarget, with the same local places.
+    /// Copies of the children of aSource under aTarget, with the same local places. The target
+    /// comes first, as in CopyObjectTransform (a resized snatch block takes its template's parts).
     /// </summary>
-    public static void CloneChildren(GameObject aSource, GameObject aTarget)
+    public static void CloneChildren(GameObject aTarget, GameObject aSource)
     {
         foreach (Transform t_Child in aSource.transform)
         {

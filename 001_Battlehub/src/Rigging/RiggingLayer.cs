@@ -8,8 +8,10 @@ namespace Rigging
     /// <summary>
     /// One level of a hook's rigging (the hook, a row of slings, spreader bars, snatch blocks or the
     /// load), with the hardware chosen for the slots above (1 nearest), in the middle of and below
-    /// the level.
+    /// the level. Serializable, as the rigging pieces and hooks keep their layers in serialized
+    /// fields.
     /// </summary>
+    [System.Serializable]
     public class RiggingLayer
     {
         public int LayerID = -1;

@@ -1,0 +1,103 @@
+using Battlehub.RTEditor;
+using Rigging;
+using TMPro;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Rigging
+{
+    // The edit menu: selecting a rigging piece opens its edit panel; a value typed into one of the panel's fields
+    // changes the piece in the scene.
+    public class RiggingPanelTests : RiggingTest
+    {
+        static T Edit<T>(Component piece) where T : PanelManager
+        {
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.EDIT_RIGGING);
+            A1ABHEventController.Instance.SelectObject(piece.gameObject);
+            EngineHost.RunFrames(3);
+            T panel = Find<T>();
+            Assert.NotNull(panel);
+            return panel;
+        }
+
+        // Typing into a field of the panel: the text, then the end of the edit.
+        static void Enter(Component panel, string field, string text)
+        {
+            TMP_InputField input = panel.transform.Find(field).GetComponentInChildren<TMP_InputField>();
+            input.text = text;
+            input.onEndEdit.Invoke(text);
+            EngineHost.RunFrames(3);
+        }
+
+        [Fact]
+        public void The_load_panel_resizes_the_load()
+        {
+            CreateBoxLoad();
+            var panel = Edit<RiggingEditLoadPanelManager>(Find<LoadLogic>());
+
+            Enter(panel, "ObjectLength", "10");
+
+            NoExceptions();
+            Assert.Equal(10 * 0.3048f, Find<LoadLogic>().transform.localScale.x, 3);
+        }
+
+        [Fact]
+        public void The_hook_panel_reeves_more_parts_of_line()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            var panel = Edit<RiggingEditHookPanelManager>(Find<HookLogic>());
+
+            Enter(panel, "partsOfLine", "4");
+
+            NoExceptions();
+            RollBlockLogic block = Find<HookLogic>().GetComponentInChildren<RollBlockLogic>();
+            Assert.Equal(4, block.PartsOfLine);
+            Assert.Equal(2, block.RollBlockCount);
+        }
+
+        [Fact]
+        public void The_sling_panel_lengthens_the_sling_leg()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            SlingLogic sling = Find<SlingLogic>();
+            var panel = Edit<RiggingEditSlingPanelManager>(sling);
+
+            Enter(panel, "legLengthEditor", "6");
+
+            NoExceptions();
+            Assert.Equal(6 * 0.3048f, sling.GetLegLength(), 2);
+        }
+
+        [Fact]
+        public void The_spreader_panel_lengthens_the_bar()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.OneSpreader);
+            SpreaderbarLogic spreader = Find<SpreaderbarLogic>();
+            var panel = Edit<RiggingEditSpreaderPanelManager>(spreader);
+
+            Enter(panel, "ObjectLength", "8");
+
+            NoExceptions();
+            Assert.Equal(8 * 0.3048f, spreader.Length, 3);
+        }
+
+        [Fact]
+        public void The_snatch_block_panel_resizes_the_block()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.OneSnatchBlockZ);
+            SnatchBlockLogic block = Find<SnatchBlockLogic>();
+            var panel = Edit<RiggingEditSnatchBlockPanelManager>(block);
+
+            Enter(panel, "ObjectSize", "3");
+
+            NoExceptions();
+            Assert.Equal(3 * 0.3048f, block.Size, 3);
+            // The eye the upper sling hangs from sits half the size above the sheave.
+            Assert.Equal(1.5f * 0.3048f, block.snapPoints[2].transform.localPosition.y, 3);
+        }
+    }
+}
