@@ -49,6 +49,17 @@ namespace Player
             TMP_Dropdown viewModes = views.AddComponent<TMP_Dropdown>();
             for (int i = 0; i < 9; i++) viewModes.options.Add(new TMP_Dropdown.OptionData("View " + i));
             views.AddComponent<IXTELIXViewModeDropDownController>();
+            // The camera's viewpoints: four iso views round the origin, the four sides and the top.
+            ViewManager viewManager = views.AddComponent<ViewManager>();
+            viewManager.cameraViews = new List<GameObject>();
+            foreach (Vector3 at in new[] { new Vector3(15, 12, -15), new Vector3(-15, 12, -15), new Vector3(-15, 12, 15), new Vector3(15, 12, 15),
+                new Vector3(25, 3, 0), new Vector3(0, 3, 25), new Vector3(-25, 3, 0), new Vector3(0, 3, -25), new Vector3(0, 30, 0) })
+            {
+                GameObject view = Child(views, "View" + viewManager.cameraViews.Count);
+                view.transform.position = at;
+                view.transform.rotation = Quaternion.LookRotation(at.y == 30 ? Vector3.down : -at, at.y == 30 ? Vector3.forward : Vector3.up);
+                viewManager.cameraViews.Add(view);
+            }
 
             GameObject grid = Root("Grid");
             IXTELIXGrid ixGrid = grid.AddComponent<IXTELIXGrid>();
@@ -261,6 +272,8 @@ namespace Player
             sling.AddComponent<Button>();
             panel.slingWizard = sling.AddComponent<SlingWizard>();
             Fill(panel.slingWizard);
+            panel.slingWizard.OptionsContainer.SetActive(false);
+            panel.slingWizard.addSlingButtonHighlight.SetActive(false);
             panel.slingWizard.SlingPrefab = Resource("Sling");
             panel.editSpreaderMiniPanelPrefab = EditPanels()[1];
             panel.editHookMiniPanelPrefab = EditPanels()[2];
@@ -285,7 +298,7 @@ namespace Player
             roll.PositivePlate = Child(pivot, "PositivePlate");
             roll.NegativePlate = Child(pivot, "NegativePlate");
             roll.PinTransforms = new[] { Child(pivot, "Pin").transform };
-            roll.SnapSphere = Shape(Child(superHook, "HookSnapSphere"), PrimitiveType.Sphere);
+            roll.SnapSphere = SlingSnap(Shape(Child(superHook, "HookSnapSphere"), PrimitiveType.Sphere));
             roll.SnapSphere.AddComponent<RiggingSnapTarget>();
             hook.hookSnapObj = roll.SnapSphere;
             Own.Set(hook, "_rollBlockLogic", roll);
@@ -341,7 +354,7 @@ namespace Player
             load.AddComponent<ExposeToEditor>();
             load.AddComponent<ObjectDataDisplay>();
             Shape(Resource("Center Of Gravity"), PrimitiveType.Sphere);
-            Shape(Resource("SnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
+            SlingSnap(Shape(Resource("SnapSphere"), PrimitiveType.Sphere)).AddComponent<RiggingSnapTarget>();
             Shape(Resource("PlaceHolderSnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
             Shape(Resource("PlaceHolderSnapSphereWithSnapTarget"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
             Shape(Resource("Rigging/Slings/SlingWizardGhostSphere"), PrimitiveType.Sphere);
@@ -399,6 +412,14 @@ namespace Player
             logic.LowerAttachedObjects = new List<GameObject>();
             logic.UpperAttachedObjects = new List<GameObject>();
             logic.MyRiggingLayer = new RiggingLayer(BaseLogic.LayerType.BASE);
+            return go;
+        }
+
+        // A point a sling end snaps to: on the layer the sling wizard's clicks hit.
+        static GameObject SlingSnap(GameObject go)
+        {
+            go.layer = LayerMask.NameToLayer("Crane");
+            go.tag = "SlingSnap";
             return go;
         }
 

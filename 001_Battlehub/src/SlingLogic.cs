@@ -113,10 +113,11 @@ public class SlingLogic : BaseLogic
 
     /// <summary>
     /// Puts the defaults in place. A mirror copy is no original; an original (or a sling flagged
-    /// original before Init) joins the rigging controller's layers when addToTrack is set. Snap
-    /// targets missing on the object are made as children.
+    /// original before Init) joins the rigging controller's layers, in a new layer of its own when
+    /// forceCreateNewLayer is set (the flag AddToTrack takes). Snap targets missing on the object
+    /// are made as children.
     /// </summary>
-    public void Init(bool isMirror = false, InputAxis mirrorAxis = InputAxis.None, bool addToTrack = true)
+    public void Init(bool isMirror = false, InputAxis mirrorAxis = InputAxis.None, bool forceCreateNewLayer = false)
     {
         base.Init();
         LayerDescription = LayerType.SLINGS;
@@ -152,9 +153,9 @@ public class SlingLogic : BaseLogic
             m_normalColor = mr.material.color;
         }
 
-        if (addToTrack && IsOriginal)
+        if (IsOriginal)
         {
-            IXTELIXSingleton<RiggingController>.Instance.AddToTrack(gameObject);
+            IXTELIXSingleton<RiggingController>.Instance.AddToTrack(gameObject, forceCreateNewLayer);
         }
     }
 

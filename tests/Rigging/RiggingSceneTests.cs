@@ -56,5 +56,51 @@ namespace Tests.Rigging
             Assert.Contains(RiggingController.Instance.ActiveHookRiggingList, l => l.LayerDescription == BaseLogic.LayerType.HOIST_LINE);
             Assert.Equal(RiggingMenuDialog.RiggingMenus.EDIT_RIGGING, menu.RiggingMenu);
         }
+    
+
+        // A click in the scene as the mouse makes it: the pointer over the point, the left button down, then up.
+        static void ClickAt(Vector3 world)
+        {
+            Input.mousePosition = IXTELIXSceneManager.Instance.SceneCamera.WorldToScreenPoint(world);
+            EngineHost.RunFrames(1);
+            Input.SetMouseButton(0, true);
+            EngineHost.RunFrames(1);
+            Input.SetMouseButton(0, false);
+            EngineHost.RunFrames(1);
+        }
+
+        // Add Sling (the sling options, then their Add button), then a click on the hook's snap sphere and one on a top
+        // corner of the load: a sling joins the hook to that corner, in a sling layer of its own.
+        [Fact]
+        public void Two_clicks_draw_a_sling_from_the_hook_to_the_load()
+        {
+            Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null);
+            EngineHost.RunFrames(5);
+            RiggingMenuDialog menu = Find<RiggingMenuDialog>();
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+            Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null);
+            EngineHost.RunFrames(2);
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+            Vector3 hookSnap = Find<HookLogic>().hookSnapObj.transform.position;
+            Vector3 corner = GameObject.Find("LoadCornerSnapTarget - TOP_FRONT_LEFT").transform.position;
+
+            Assert.Null(Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateSling", null));
+            Assert.Null(Player.UserInput.Send("AddSling", "AddSling", null));
+            EngineHost.RunFrames(40);
+            ClickAt(hookSnap);
+            ClickAt(corner);
+            EngineHost.RunFrames(5);
+
+            NoExceptions();
+            SlingLogic sling = Assert.Single(Object.FindObjectsOfType<SlingLogic>());
+            // The clicks were 15.41 ft apart; with sling resizing on (the default) the leg is rounded to 15 ft and the
+            // hook comes down to it.
+            Assert.Equal(Mathf.Round(Vector3.Distance(hookSnap, corner) / 0.3048f) * 0.3048f, sling.GetLegLength(), 3);
+            Assert.True(Vector3.Distance(corner, sling.LowerPoint()) < 0.01f, sling.LowerPoint().ToString());
+            Assert.True(Vector3.Distance(Find<HookLogic>().hookSnapObj.transform.position, sling.UpperPoint()) < 0.01f, sling.UpperPoint().ToString());
+            Assert.Contains(RiggingController.Instance.ActiveHookRiggingList, l => l.LayerDescription == BaseLogic.LayerType.SLINGS && l.LayerObjects.Contains(sling));
+        }
     }
 }
