@@ -96,6 +96,14 @@ namespace Player
             rcf.m_superHookPrefab = SuperHook();
             rcf.m_slingPrefab = Resource("Sling");
             rcf.m_snapSpherePrefab = Resource("SnapSphere");
+            // A rigging leg's record: its primary object (sling, spreader ...), a custom one, and four hardware slots
+            // above and below.
+            rcf.RiggingLegPrefab = EngineHost.CreatePrefab("RiggingLeg");
+            foreach (string part in new[] { "PrimaryObject", "CustomPrimaryObject", "UpperObject1", "UpperObject2", "UpperObject3", "UpperObject4",
+                "LowerObject1", "LowerObject2", "LowerObject3", "LowerObject4" })
+            {
+                Child(rcf.RiggingLegPrefab, part);
+            }
             rcf.SpreaderBarPrefab = Resource("SpreaderBar");
             Own.Set(rcf, "SnatchBlockPrefab", Resource("KingSnatchBlock"));
 

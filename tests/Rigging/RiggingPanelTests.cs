@@ -87,10 +87,19 @@ namespace Tests.Rigging
         [Fact]
         public void The_snatch_block_panel_resizes_the_block()
         {
+            // The rigging details menu's Add Hook and Add Snatch Block buttons: the new block opens in its edit panel.
             CreateBoxLoad();
-            SetRigType(CRPP_Rigging.RigType.OneSnatchBlockZ);
+            RiggingMenuDialog menu = Find<RiggingMenuDialog>();
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+            Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null);
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+            Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateSnatchBlock", null);
+            EngineHost.RunFrames(5);
             SnatchBlockLogic block = Find<SnatchBlockLogic>();
-            var panel = Edit<RiggingEditSnatchBlockPanelManager>(block);
+            var panel = Find<RiggingEditSnatchBlockPanelManager>();
+            Assert.NotNull(panel);
 
             Enter(panel, "ObjectSize", "3");
 
