@@ -72,7 +72,7 @@ public class ObjectDataDisplay : MonoBehaviour
     /// </summary>
     private void OnSelected(bool bFromWeb)
     {
-        if (CurrentBaseLogic != null)
+        if (CurrentBaseLogic != null && IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp == SubApps._RiggingDesigner)
         {
             IXTELIXSingleton<A1ABHEventController>.Instance.UpdateObjectDataDisplayPanel(this);
         }
