@@ -217,8 +217,10 @@ namespace Player
                 || t == typeof(TMP_InputField) || t == typeof(TMP_Dropdown) || t == typeof(TextMeshPro) || t == typeof(Slider) || t == typeof(LineRenderer) || t == typeof(RiggingObjectsDropdownMenu);
         }
 
+        // The load setup menu resizes its load through an edit-load panel it makes for the purpose.
         static void AdvancedLoadSetup(RiggingAdvancedLoadSetupPanelManager panel)
         {
+            panel.riggingEditLoadPanelPrefab = Resource("RiggingEditLoadPanel");
         }
 
         // The hardware menu: the hardware slots above and below the layer, and the rigging weight list (a row: name, weight).
