@@ -44,8 +44,8 @@ public static class Utilities
     #region Destroying
 
     /// <summary>
-    /// Destroys the object at the end of the frame; it is taken out of its parent and hidden at
-    /// once, so a search by name no longer finds it. Null is ignored.
+    /// Destroys the object at the end of the frame; it is taken out of its parent at once, and
+    /// works on until then (callers read a panel they have just destroyed). Null is ignored.
     /// </summary>
     public static void DestroyObject(this GameObject aObject)
     {
@@ -53,7 +53,6 @@ public static class Utilities
         {
             return;
         }
-        aObject.SetActive(false);
         aObject.transform.SetParent(null);
         UnityEngine.Object.Destroy(aObject);
     }
@@ -400,9 +399,10 @@ public static class Utilities
     }
 
     /// <summary>
-    /// Copies of the children of aSource under aTarget, with the same local places.
+    /// Copies of the children of aSource under aTarget, with the same local places. The target
+    /// comes first, as in CopyObjectTransform (a resized snatch block takes its template's parts).
     /// </summary>
-    public static void CloneChildren(GameObject aSource, GameObject aTarget)
+    public static void CloneChildren(GameObject aTarget, GameObject aSource)
     {
         foreach (Transform t_Child in aSource.transform)
         {
@@ -415,12 +415,13 @@ public static class Utilities
     }
 
     /// <summary>
-    /// The world bounds of everything aObject shows (its renderers and those below it); without
-    /// renderers those of its colliders; without either a point at its position.
+    /// The world bounds of everything aObject shows (its enabled renderers and those below it, so
+    /// hidden snap points don't count); without renderers those of its colliders; without either a
+    /// point at its position.
     /// </summary>
     public static Bounds ComputeBounds(GameObject aObject)
     {
-        Renderer[] t_Renderers = aObject.GetComponentsInChildren<Renderer>();
+        Renderer[] t_Renderers = aObject.GetComponentsInChildren<Renderer>().Where(r => r.enabled).ToArray();
         if (t_Renderers.Length > 0)
         {
             Bounds t_Bounds = t_Renderers[0].bounds;

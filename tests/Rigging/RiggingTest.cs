@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Rigging
+{
+    /// <summary>
+    /// Base of the Rigging Designer tests: logs in on the launcher, opens the designer's scene as its tab does, and
+    /// gathers every exception the program logs meanwhile (NoExceptions checks there were none).
+    /// </summary>
+    public abstract class RiggingTest : AppTest
+    {
+        protected readonly List<string> Exceptions = new List<string>();
+
+        /// <summary>The server's rigging hardware catalogue (JSON) while the designer opens; none by default.</summary>
+        protected virtual string HardwareCatalogue => null;
+
+        protected RiggingTest()
+        {
+            Application.logMessageReceived += Log;
+            lock (Server.Store) Server.Store.RiggingHardware = HardwareCatalogue;
+            LogIn();
+            Open(Player.Scenes.RiggingDesigner, SubApps._RiggingDesigner);
+            EngineHost.RunFrames(5);
+        }
+
+        void Log(string message, string stackTrace, LogType type)
+        {
+            if (type == LogType.Exception || type == LogType.Assert) Exceptions.Add(message + "\n" + stackTrace);
+        }
+
+        protected void NoExceptions()
+        {
+            Assert.True(Exceptions.Count == 0, string.Join("\n----\n", Exceptions));
+        }
+
+        public override void Dispose()
+        {
+            Application.logMessageReceived -= Log;
+            base.Dispose();
+        }
+
+        protected static T Find<T>() where T : Object
+        {
+            return Object.FindObjectOfType<T>();
+        }
+
+        /// <summary>Presses the Box button of the load setup menu the designer opens on: a 5 ft box load.</summary>
+        protected static void CreateBoxLoad()
+        {
+            Assert.Null(Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null));
+            EngineHost.RunFrames(5);
+        }
+
+        /// <summary>Picks a pre-engineered rig type for the lift, as the lift setup's rig buttons send it.</summary>
+        protected static void SetRigType(CRPP_Rigging.RigType type)
+        {
+            Commander.Instance.ExecuteCommand(new SetRiggingTypeCommand(new SetRiggingTypeParameter((int)type)));
+            EngineHost.RunFrames(10);
+        }
+
+        /// <summary>Each sling's upper and lower end, from the top down.</summary>
+        protected static List<(Vector3 upper, Vector3 lower)> SlingEnds()
+        {
+            var ends = new List<(Vector3, Vector3)>();
+            foreach (SlingLogic sling in Object.FindObjectsOfType<SlingLogic>()) ends.Add((sling.UpperPoint(), sling.LowerPoint()));
+            ends.Sort((a, b) => b.Item1.y != a.Item1.y ? b.Item1.y.CompareTo(a.Item1.y) : (a.Item2.x * 10 + a.Item2.z).CompareTo(b.Item2.x * 10 + b.Item2.z));
+            return ends;
+        }
+    }
+}
