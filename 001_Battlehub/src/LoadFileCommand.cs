@@ -353,6 +353,9 @@ public class LoadFileCommand : AbstractCommand
 					case "SetLoadCommand":
 						lCommand = SetLoadCommand( lCommandData );
 						break;
+					case "SetRiggingTypeCommand":
+						lCommand = SetRiggingTypeCommand( lCommandData );
+						break;
 					case "QuickLiftSetupPg1Command":
 						lCommand = QuickLiftSetupPg1Command( lCommandData );
 						break;
@@ -866,6 +869,12 @@ public class LoadFileCommand : AbstractCommand
 	{
 		LoadTypeParameter lCommandParam = JsonMapper.ToObject<LoadTypeParameter>( aCommandData );
 		return new LoadTypeCommand( lCommandParam );
+	}
+
+	SetRiggingTypeCommand SetRiggingTypeCommand( string aCommandData )
+	{
+		SetRiggingTypeParameter lCommandParam = JsonMapper.ToObject<SetRiggingTypeParameter>( aCommandData );
+		return new SetRiggingTypeCommand( lCommandParam );
 	}
 
 	QuickLiftSetupPg1Command QuickLiftSetupPg1Command( string aCommandData )

@@ -52,10 +52,10 @@ namespace Tests.Rigging
             EngineHost.RunFrames(5);
         }
 
-        /// <summary>Picks a pre-engineered rig type for the lift, as the lift setup's rig buttons send it.</summary>
+        /// <summary>Picks a pre-engineered rig type for the lift, as a command line of the lift setup sends it.</summary>
         protected static void SetRigType(CRPP_Rigging.RigType type)
         {
-            Commander.Instance.ExecuteCommand(new SetRiggingTypeCommand(new SetRiggingTypeParameter((int)type)));
+            IXTELIXSingleton<CommLineIn>.Instance.ExecuteCommands("SetRiggingTypeCommand: {\"riggingType\":" + (int)type + "} ");
             EngineHost.RunFrames(10);
         }
 
