@@ -9,6 +9,15 @@ using UnityEngine;
 /// </summary>
 public class FunctionDelayer : IXTELIXSingleton<FunctionDelayer>
 {
+    /// <summary>
+    /// Kept across scene loads, so a call delayed while a scene is left (such as clearing
+    /// Utilities.appIsQuitting after the switch) still runs in the next scene.
+    /// </summary>
+    private void Awake()
+    {
+        doNotDestroy = true;
+    }
+
     public void DelayFunction(Action aFunction, float aSeconds = 0f)
     {
         StartCoroutine(DelayFunctionCo(aFunction, aSeconds));
