@@ -24,6 +24,7 @@ namespace Player
         static void BuildLiftPlan3D()
         {
             RegisterLiftPlan3DPrefabs();
+            GalraTixEntry();
 
             GameObject editor = Root("RuntimeEditor");
             editor.AddComponent<RuntimeEditor>();

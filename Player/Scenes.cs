@@ -27,6 +27,8 @@ namespace Player
             SceneManager.RegisterScene(Launcher, BuildLauncher);
             SceneManager.RegisterScene(LiftPlan3D, BuildLiftPlan3D);
             SceneManager.RegisterScene(RiggingDesigner, BuildRiggingDesigner);
+            SceneManager.RegisterScene(GalraTixLoaderRoom, BuildGalraTixLoaderRoom);
+            SceneManager.RegisterScene(GalraTix, BuildGalraTix);
         }
 
         /// <summary>

@@ -40,7 +40,7 @@ namespace GalraTix
         {
             DoNotDestroyData.Instance.StartNewGalraTixSession();
             // Sky, terrain and cameras need the scene camera, so setup waits until it has loaded.
-            FunctionDelayer.Instance.DelayFunctionUntil(InitSetttings, IXTELIXSceneManager.Instance.SceneCameraLoaded);
+            FunctionDelayer.Instance.DelayFunctionUntil(InitSetttings, () => !IXTELIXSceneManager.Instance.SceneCameraLoaded());
             // Measurements left from a previous scene are removed as the session starts.
             DestroyMeasurements();
         }

@@ -1,0 +1,173 @@
+// The GalraTix simulator's scenes: the loader room (_GalraTixLoaderRoom), where the jobsite waits while the lift plan
+// scene goes, and the simulator (_GalraTix) with the root objects its classes find (FindObjectOfType, Instance,
+// GameObject.Find, inspector fields), built inactive, given their inspector fields, then set going. The cabs, the
+// operator and the crane models are art the server streams; they are not here.
+using System.Collections.Generic;
+using Battlehub.RTCommon;
+using Battlehub.RTEditor;
+using GalraTix;
+using TMPro;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace Player
+{
+    public static partial class Scenes
+    {
+        public const string GalraTix = "_GalraTix";
+        public const string GalraTixLoaderRoom = "_GalraTixLoaderRoom";
+
+        /// <summary>The hand signals the signals panel offers (their pictures and calls are art: blank here).</summary>
+        public static readonly string[] HandSignalNames = { "Hoist_Up", "Lower_the_Boom", "End_Signal" };
+
+        /// <summary>What the 3DLP scene holds for entering the simulator: its loader (LoadVR) and the loading screen prefab.</summary>
+        static void GalraTixEntry()
+        {
+            Root("LoadGalraTix").AddComponent<LoadGalraTix>().gameObject.SetActive(true);
+            if (Resources.Load("LV_LoadingScreen") != null) return;
+            GameObject screen = EngineHost.CreatePrefab("LV_LoadingScreen");
+            LV_LoadingScreen loading = screen.AddComponent<LV_LoadingScreen>();
+            Fill(loading);
+            Child(screen, "Loader").AddComponent<IXTELIXLoadingEffect>();
+            EngineHost.RegisterResource("LV_LoadingScreen", screen);
+        }
+
+        // The loader room: the place the jobsite is parked, and the loader that carries on once the room is in.
+        static void BuildGalraTixLoaderRoom()
+        {
+            GameObject site = Root("TempSite");
+            GameObject loader = Root("LoadGalraTix");
+            loader.AddComponent<LoadGalraTix>().loadOnAwake = true;
+            Activate(site, loader);
+        }
+
+        static void BuildGalraTix()
+        {
+            GalraTixResources();
+
+            GameObject events = Root("EventSystem");
+            events.AddComponent<EventSystem>();
+
+            GameObject editor = Root("RuntimeEditor");
+            editor.AddComponent<RuntimeEditor>();
+            GameObject mainCamera = Root("BHMainCamera");
+            mainCamera.AddComponent<Camera>();
+
+            // Where the jobsite is put as it arrives from the loader room.
+            GameObject target = Root("Target");
+
+            GameObject manager = Root("IXTELIXSceneManager");
+            IXTELIXSceneManager sceneManager = manager.AddComponent<IXTELIXSceneManager>();
+            sceneManager.coporateAccountBlockers = new List<GameObject>();
+            sceneManager.coporateAccountBlockerMessages = new List<GameObject>();
+
+            GameObject commands = Root("Commands");
+            Child(commands, "CommLineIn").AddComponent<CommLineIn>();
+            Child(commands, "CommLineOut").AddComponent<CommLineOut>();
+            Child(commands, "Commander").AddComponent<Commander>();
+            Child(commands, "AssetLoader").AddComponent<AssetLoader>();
+
+            GameObject settings = Root("SettingsManager");
+            settings.AddComponent<SettingsManager>();
+            Child(settings, "Sun_LightObject").AddComponent<Light>();
+            GameObject sky = Root("SkyboxHandler");
+            SkyboxHandler skybox = sky.AddComponent<SkyboxHandler>();
+            Own.Set(skybox, "skyRenderer", Child(sky, "SkyDome").AddComponent<MeshRenderer>());
+            Own.Set(skybox, "skyboxMaterials", Materials("Sky", System.Enum.GetValues(typeof(SkyboxHandler.Skyboxes)).Length));
+            GameObject ground = Root("BaseTerrain");
+            TerrainHandler terrain = ground.AddComponent<TerrainHandler>();
+            Own.Set(terrain, "groundRenderer", ground.AddComponent<MeshRenderer>());
+            Own.Set(terrain, "groundMaterials", Materials("Ground", System.Enum.GetValues(typeof(TerrainHandler.TerrainTypes)).Length));
+
+            GameObject selection = Root("SelectionManager");
+            selection.AddComponent<SelectionManager>();
+            selection.AddComponent<A1ABHEventController>();
+            GameObject views = Root("ViewManager");
+            ViewManager viewManager = views.AddComponent<ViewManager>();
+            viewManager.cameraViews = new List<GameObject>();
+            foreach (ViewManager.Views v in System.Enum.GetValues(typeof(ViewManager.Views))) viewManager.cameraViews.Add(Child(views, v.ToString()));
+
+            // The simulator's managers; the audio manager sits on LVManager's object (LVManager.LVAudioManager).
+            GameObject lv = Root("LVManager");
+            lv.AddComponent<LVManager>();
+            Own.Set(lv.AddComponent<LVAudioManager>(), "winchAudio", new SFXTransitional());
+            GameObject cranes = Root("LVCranesManager");
+            LVCranesManager cranesManager = cranes.AddComponent<LVCranesManager>();
+            cranesManager.cranes = new List<GameObject>();
+            cranesManager.craneDatas = new List<LVCraneData>();
+            GameObject controls = Root("LVCraneControlManager");
+            controls.AddComponent<LVCraneControlManager>();
+            GameObject rodeo = Root("LVRodeoObjectManager");
+            rodeo.AddComponent<LVRodeoObjectManager>();
+
+            // The VR rig: the camera offset and the headset under it.
+            GameObject rig = Root("VRCameraController");
+            VRCameraController vr = rig.AddComponent<VRCameraController>();
+            vr.cameraOffset = Child(rig, "CameraOffset").transform;
+            vr.myHMD = Child(vr.cameraOffset.gameObject, "HMD").transform;
+            vr.realWorld = Child(rig, "RealWorld").transform;
+
+            // The hand signal shown in the world.
+            GameObject signal = Root("HandSignals");
+            HandSignals handSignals = signal.AddComponent<HandSignals>();
+            Fill(handSignals);
+            handSignals.gameObject.GetComponentInChildren<Image>(true).gameObject.SetActive(false);
+
+            GameObject canvas = Root("Canvas");
+            canvas.AddComponent<Canvas>();
+            GameObject dropdown = Child(canvas, "LVActiveCraneDropdown");
+            dropdown.AddComponent<LVActiveCraneDropdown>().activeCranesDropdown = Child(dropdown, "Dropdown").AddComponent<TMP_Dropdown>();
+            GameObject view = Child(canvas, "ViewSceneMenu");
+            Fill(view.AddComponent<ViewSceneMenu>());
+            GameObject rodeoPanel = Child(canvas, "RodeoPanel");
+            Fill(rodeoPanel.AddComponent<RodeoPanel>());
+            GameObject signals = Child(canvas, "LVHandSignalsManager");
+            LVHandSignalsManager signalsPanel = signals.AddComponent<LVHandSignalsManager>();
+            Fill(signalsPanel);
+            signalsPanel.handSignalSprites = new List<Sprite>();
+            foreach (string name in HandSignalNames) signalsPanel.handSignalSprites.Add(Blank<Sprite>(name));
+            GameObject loadControl = Child(canvas, "GalraTixLoadControlPanel");
+            Fill(loadControl.AddComponent<GalraTixLoadControlPanel>());
+
+            Activate(events, editor, mainCamera, target, manager, commands, settings, sky, ground, selection, views, lv, cranes,
+                controls, rodeo, rig, signal, canvas);
+
+            IOC.Resolve<IWindowManager>().WindowCreated += window =>
+            {
+                Transform camera = window.Find("SceneCamera");
+                if (camera != null) camera.gameObject.AddComponent<FaceCameraHelper>();
+            };
+        }
+
+        // The prefabs the simulator loads by name: the hand signal buttons (a press sends the signal to the panel), the
+        // signals' calls (blank clips) and the tip camera.
+        static void GalraTixResources()
+        {
+            if (Resources.Load("HandSignalsButton") != null) return;
+            GameObject button = EngineHost.CreatePrefab("HandSignalsButton");
+            button.AddComponent<Image>();
+            button.AddComponent<Button>();
+            IXTELIXButtonMessenger messenger = button.AddComponent<IXTELIXButtonMessenger>();
+            messenger.targetName = "LVHandSignalsManager";
+            messenger.functionName = "SendHandSignal";
+            Child(button, "Label").AddComponent<TextMeshProUGUI>();
+            EngineHost.RegisterResource("HandSignalsButton", button);
+            foreach (string name in HandSignalNames) EngineHost.RegisterResource("Audio/" + name, Blank<AudioClip>(name));
+
+            GameObject tipCam = EngineHost.CreatePrefab("TipCam");
+            TipCamController tip = tipCam.AddComponent<TipCamController>();
+            Own.Set(tip, "_camera", tipCam.AddComponent<Camera>());
+            Own.Set(tip, "positionOffset", new Vector3(0f, -1f, 1f));
+            EngineHost.RegisterResource("TipCam", tipCam);
+        }
+
+        // A blank asset of art (a picture, a sound) under its name.
+        static T Blank<T>(string name) where T : Object
+        {
+            T asset = (T)System.Activator.CreateInstance(typeof(T), true);
+            asset.name = name;
+            return asset;
+        }
+    }
+}

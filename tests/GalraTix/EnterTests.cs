@@ -1,0 +1,99 @@
+using System.Linq;
+using GalraTix;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Tests.GalraTix
+{
+    // Entering the simulator from a plan: the 3DLP scene's loader checks the plan's cranes and loads, then swaps to the
+    // GalraTix scene with the jobsite, where each crane becomes a controlled machine with its server description.
+    // GalraTix's licence gate is the 3DLP menu's (ChangeSubApp); the test, behind it, calls the loader itself.
+    public class EnterTests : AppTest
+    {
+        const string Descriptions = "{\"cranes\":[{\"index\":0,\"id\":\"C0\",\"description\":{\"make\":\"Grove\",\"model\":\"GMK5250L\",\"baseType\":3,\"boomType\":2,\"boomLength\":100,\"boomConfig\":\"A\"},\"boomModes\":[\"A\"],\"boomConfigs\":[]}]}";
+        const string SingleCraneLift = "{\"crane1List\":{\"selectedIndex\":0},\"crane2List\":{\"selectedIndex\":0}}";
+
+        GameObject PlanWithCrane(float loadY)
+        {
+            LogIn();
+            Open(Player.Scenes.LiftPlan3D, SubApps.None);
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera != null));
+            lock (Server.Store)
+            {
+                Server.Store.Plan(URILibrary.CurrentLiftPlanID).Panels["CraneDescriptions"] = Descriptions;
+                Server.Store.Plan(URILibrary.CurrentLiftPlanID).Panels["MultiCraneLift"] = SingleCraneLift;
+            }
+            string[] levels =
+            {
+                "EditSettings: {\"Units\":0,\"Ground\":3,\"Sky\":4,\"ShowGrid\":true,\"GridSpacing\":5.0,\"DimensionMode\":0}",
+                "AddCrane: {\"ID\":\"C0\"}",
+                "AddCraneLevel: {\"ID\":\"C0_L1\",\"Parent\":\"C0\",\"Level\":1,\"X\":100,\"Z\":50}",
+                "AddCraneLevel: {\"ID\":\"C0_L4\",\"Parent\":\"C0_L1\",\"Level\":4,\"Y\":6}",
+                "AddCraneLevel: {\"ID\":\"C0_L8\",\"Parent\":\"C0_L4\",\"Level\":8}",
+                "AddCraneLevel: {\"ID\":\"C0_L9\",\"Parent\":\"C0_L4\",\"Level\":9,\"Y\":4,\"RotationZ\":45}",
+                "AddCraneLevel: {\"ID\":\"C0_L10\",\"Parent\":\"C0_L9\",\"Level\":10,\"X\":100}",
+                "AddCraneLevel: {\"ID\":\"C0_L16\",\"Parent\":\"C0_L10\",\"Level\":16}",
+                "AddCraneLevel: {\"ID\":\"C0_L17\",\"Parent\":\"C0_L16\",\"Level\":17}",
+                "AddCraneLevel: {\"ID\":\"C0_L18\",\"Parent\":\"C0_L17\",\"Level\":18}",
+                "AddCraneLevel: {\"ID\":\"C0_L19\",\"Parent\":\"C0_L18\",\"Level\":19}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":30,\"Parent\":\"C0_L19\",\"CraneID\":0,\"Y\":" + loadY + ",\"Length\":8,\"Width\":8,\"Depth\":4}",
+            };
+            IXTELIXSingleton<CommLineIn>.Instance.ExecuteCommands(string.Join("\n", levels.Select(l => l + " ")));
+            EngineHost.RunFrames(5);
+
+            // The crane model's parts as its art names them: the upperworks, the boom's sheave, the hook and ball.
+            GameObject crane = Jobsite.Instance.FindGameObjectInJobSite("C0");
+            Part(Utilities.GetLevelObjOnCrane(0, CraneLevel.SLEWING), "Upperworks");
+            Part(Utilities.GetLevelObjOnCrane(0, CraneLevel.BOOMATTACHMENT), "Sheave");
+            Transform rigging = Utilities.GetLevelObjOnCrane(0, CraneLevel.RIGGING).transform;
+            while (rigging.childCount < 2) new GameObject("Rigging" + rigging.childCount).transform.SetParent(rigging, false);
+            GameObject parts = rigging.GetChild(1).gameObject;
+            Part(parts, "Hook").transform.localPosition = Vector3.up * 3f;
+            Part(parts, "Headache Ball").transform.localPosition = Vector3.up * 4f;
+            return crane;
+        }
+
+        static GameObject Part(GameObject parent, string description)
+        {
+            GameObject part = new GameObject(description);
+            part.transform.SetParent(parent.transform, false);
+            part.AddComponent<Description>().description = description;
+            return part;
+        }
+
+        [Fact]
+        public void LoadVR_takes_the_plans_crane_into_the_simulator_as_a_controlled_machine()
+        {
+            GameObject crane = PlanWithCrane(loadY: 0f);
+
+            Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+            Assert.True(EngineHost.RunUntil(() => crane.GetComponent<LVCraneData>()?.MyCraneParameter != null));
+
+            Assert.Equal(Player.Scenes.GalraTix, crane.scene.name);
+            Assert.False(SceneManager.GetSceneByName(Player.Scenes.LiftPlan3D).isLoaded);
+            Assert.Equal(SubApps._GalraTix, IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp);
+            LVCraneData data = crane.GetComponent<LVCraneData>();
+            Assert.Equal("GMK5250L", data.CraneDescription.model);
+            Assert.Same(data, crane.GetComponent<LVCraneController>().MyCraneData);
+            Assert.Same(data, IXTELIXSingleton<LVCranesManager>.Instance.craneDatas.Single());
+            // The sheave wraps hang from the boom's sheave, and the crane is offered in the simulator's crane list.
+            Assert.Equal("Sheave", Utilities.GetLevelObjOnCrane(0, CraneLevel.HOISTLINE).transform.parent.name);
+            Assert.Equal("Grove GMK5250L", Object.FindObjectOfType<LVActiveCraneDropdown>().activeCranesDropdown.options[0].text);
+        }
+
+        [Fact]
+        public void A_load_below_ground_keeps_the_plan_out_of_the_simulator_with_its_message()
+        {
+            GameObject crane = PlanWithCrane(loadY: -300f);
+
+            Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+            EngineHost.RunFrames(30);
+
+            Assert.Equal(Player.Scenes.LiftPlan3D, crane.scene.name);
+            Assert.Null(crane.GetComponent<LVCraneData>());
+            Assert.Contains(Object.FindObjectsOfType<TextMeshProUGUI>(), t => t.text == "The load on crane 1 appears to be below ground level.");
+        }
+    }
+}
