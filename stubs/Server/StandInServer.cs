@@ -7,6 +7,7 @@ using System.Net;
 using System.Reflection;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 
 namespace StandIn.Server
@@ -171,6 +172,7 @@ namespace StandIn.Server
                 case "/api/plan/purchasedobjectinfo": return PurchasedObjectInfo(r);
                 case "/api/plan/appversioning": return AppVersioning(r);
                 case "/api/plan/verttexture": return VertTexture(r);
+                case "/api/plan/lvusersetcontrols": return CraneControls(r);
                 case "/sketchpadimagepost":
                 case "/sketchpadimagepost.aspx": return ImagePost(r);
             }
@@ -431,6 +433,28 @@ namespace StandIn.Server
             plan.Panels[name] = r.BodyText;
             if (string.Equals(name, "UploadImage", StringComparison.OrdinalIgnoreCase))
                 KeepUploadedImage(plan, r.BodyText);
+            return Reply.Empty();
+        }
+
+        /// <summary>
+        /// LVUserSetControls: POST keeps one crane's controls (replacing those of the same craneID), GET gives the
+        /// plan's list of them, "[]" before any.
+        /// </summary>
+        private Reply CraneControls(ServerRequest r)
+        {
+            PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
+            plan.Panels.TryGetValue("LVUserSetControls", out string kept);
+            if (Is(r, "GET"))
+                return Reply.Json(kept == null ? "[]" : JsonText.OneLine(kept));
+            if (!Is(r, "POST"))
+                return Reply.Code(405);
+            var list = kept == null ? new JsonArray() : (JsonArray)JsonNode.Parse(kept);
+            JsonNode posted = JsonNode.Parse(r.BodyText);
+            string crane = posted["craneID"]?.ToString();
+            foreach (JsonNode old in list.Where(c => c?["craneID"]?.ToString() == crane).ToList())
+                list.Remove(old);
+            list.Add(posted);
+            plan.Panels["LVUserSetControls"] = list.ToJsonString();
             return Reply.Empty();
         }
 

@@ -59,6 +59,8 @@ namespace GalraTix
                 {
                     LoadDefaultControls(controlsParameter);
                 }
+                // Controls the server can't keep (a mapping error) were saved on this machine: they are loaded back.
+                if (controlsParameter.mapError && PlayerPrefs.GetInt("ValuesSaved") == 1) LoadLocalControlValues(controlsParameter);
 
                 // This runs for every crane, whether its mappings came from the server or from the
                 // defaults, so the scene parts always receive the speed settings.

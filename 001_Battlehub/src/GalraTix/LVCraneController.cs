@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using LitJSON;
+using LitJson;
 using UnityEngine;
 using UnityEngine.InputSystem;
 using UnityEngine.XR;
@@ -139,6 +141,14 @@ namespace GalraTix
             public bool invertHoriz;
 
             public float deadzone = 0.2f;
+
+            // LitJson, which saves the controls, doesn't read LitJSON's [JsonSkip]: a joystick writes only its other members.
+            static Joystick()
+            {
+                JsonMapper.RegisterExporter<Joystick>((joystick, writer) => JsonMapper.ToJson(typeof(Joystick).GetFields().Cast<MemberInfo>().Concat(typeof(Joystick).GetProperties())
+                    .Where(m => !m.IsDefined(typeof(JsonSkipAttribute), false))
+                    .ToDictionary(m => m.Name, m => m is FieldInfo f ? f.GetValue(joystick) : ((PropertyInfo)m).GetValue(joystick)), writer));
+            }
 
             public Joystick() { }
 
