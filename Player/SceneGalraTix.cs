@@ -2,7 +2,9 @@
 // scene goes, and the simulator (_GalraTix) with the root objects its classes find (FindObjectOfType, Instance,
 // GameObject.Find, inspector fields), built inactive, given their inspector fields, then set going. The cabs, the
 // operator and the crane models are art the server streams; they are not here.
+using System.Collections;
 using System.Collections.Generic;
+using System.Reflection;
 using Battlehub.RTCommon;
 using Battlehub.RTEditor;
 using GalraTix;
@@ -91,7 +93,16 @@ namespace Player
             // The simulator's managers; the audio manager sits on LVManager's object (LVManager.LVAudioManager).
             GameObject lv = Root("LVManager");
             lv.AddComponent<LVManager>();
-            Own.Set(lv.AddComponent<LVAudioManager>(), "winchAudio", new SFXTransitional());
+            LVAudioManager audio = lv.AddComponent<LVAudioManager>();
+            Own.Set(audio, "winchAudio", new SFXTransitional());
+            // The sound list as the editor makes it (an entry for each stick and button action), each with its clip.
+            const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
+            typeof(LVAudioManager).GetMethod("Reset", Private).Invoke(audio, null);
+            foreach (object sfx in (IList)typeof(LVAudioManager).GetField("sfxClips", Private).GetValue(audio))
+            {
+                FieldInfo clip = sfx.GetType().GetField("clip");
+                clip.SetValue(sfx, Blank<AudioClip>(sfx.GetType().GetField("joystickControl").GetValue(sfx) + "_" + sfx.GetType().GetField("buttonControl").GetValue(sfx)));
+            }
             GameObject cranes = Root("LVCranesManager");
             LVCranesManager cranesManager = cranes.AddComponent<LVCranesManager>();
             cranesManager.cranes = new List<GameObject>();

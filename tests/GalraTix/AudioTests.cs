@@ -14,32 +14,15 @@ namespace Tests.GalraTix
         [Fact]
         public void Moving_the_boom_plays_its_sound_and_releasing_the_stick_fades_it()
         {
-            // A clip as the scene would hold it (headless, no samples).
-            AudioClip boomClip = (AudioClip)Activator.CreateInstance(typeof(AudioClip), true);
-            LVAudioManager audio = null;
-            OpenSimulator(() =>
-            {
-                SimulatorCrane.Build();
-                GameObject go = new GameObject("LVAudioManager");
-                go.SetActive(false);
-                audio = go.AddComponent<LVAudioManager>();
-                Player.Own.Set(audio, "winchAudio", new SFXTransitional());
-                // The inspector's sound list: the boom's clip.
-                Type info = typeof(LVAudioManager).GetNestedType("SFXInfo", BindingFlags.NonPublic);
-                object boom = Activator.CreateInstance(info, VRJoystickActions.BOOM);
-                info.GetField("clip").SetValue(boom, boomClip);
-                IList clips = (IList)Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(info));
-                clips.Add(boom);
-                Player.Own.Set(audio, "sfxClips", clips);
-                go.SetActive(true);
-            });
-            new GameObject("LVCraneControlManager").AddComponent<LVCraneControlManager>()
+            OpenSimulator(() => SimulatorCrane.Build());
+            LVAudioManager audio = LVManager.Instance.LVAudioManager;
+            IXTELIXSingleton<LVCraneControlManager>.Instance
                 .LoadCraneControlsFromServer("[{\"craneID\":\"C0\"}]");
 
             Joystick pqc = PlugJoystick(2);
             InputHost.Set(pqc.stick, FullRight);
             EngineHost.RunFrames(30);
-            AudioSource source = Array.Find(audio.GetComponents<AudioSource>(), s => s.clip == boomClip);
+            AudioSource source = Array.Find(audio.GetComponents<AudioSource>(), s => s.clip != null && s.clip.name == "BOOM_NONE");
             Assert.NotNull(source);
             Assert.True(source.isPlaying);
             float playing = source.volume;

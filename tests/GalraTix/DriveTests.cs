@@ -17,7 +17,7 @@ namespace Tests.GalraTix
             Transform boom = SimulatorCrane.LevelObject(CraneLevel.BOOM).transform;
 
             // The server holds no mapping for the crane: the defaults put hoist and boom on joystick 2.
-            new GameObject("LVCraneControlManager").AddComponent<LVCraneControlManager>()
+            IXTELIXSingleton<LVCraneControlManager>.Instance
                 .LoadCraneControlsFromServer("[{\"craneID\":\"C0\"}]");
             Assert.True(crane.GetComponent<LVCraneController>().TryGetJoystick(VRJoystickSlot.Right1, out LVCraneController.Joystick mapped));
             Assert.Equal(VRJoystick.JOYSTICK_2, mapped.joystick);

@@ -18,11 +18,7 @@ namespace Tests.GalraTix
             OpenSimulator(() =>
             {
                 crane = SimulatorCrane.Build();
-                GameObject audio = new GameObject("LVAudioManager");
-                audio.SetActive(false);
-                Player.Own.Set(audio.AddComponent<LVAudioManager>(), "winchAudio", new SFXTransitional());
-                audio.SetActive(true);
-                new GameObject("LVCranesManager").AddComponent<LVCranesManager>().ActiveCraneInOperationData = crane.GetComponent<LVCraneData>();
+                IXTELIXSingleton<LVCranesManager>.Instance.ActiveCraneInOperationData = crane.GetComponent<LVCraneData>();
                 // The pick point's marker model.
                 GameObject marker = EngineHost.CreatePrefab("SimplifiedHook");
                 marker.AddComponent<MeshRenderer>();
@@ -33,7 +29,7 @@ namespace Tests.GalraTix
                 load.AddComponent<LiftableLoad>();
             });
             // Button 1 of joystick 2 releases the load.
-            new GameObject("LVCraneControlManager").AddComponent<LVCraneControlManager>().LoadCraneControlsFromServer(
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer(
                 "[{\"craneID\":\"C0\",\"joysticks\":[{\"slot\":1},{\"slot\":2},{\"slot\":3},{\"slot\":4,\"joystick\":2,\"button1\":1},{\"slot\":5},{\"slot\":6}]}]");
             LiftableLoad liftable = load.GetComponent<LiftableLoad>();
             // The pick point appears once the load has settled.

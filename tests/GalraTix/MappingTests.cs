@@ -18,7 +18,7 @@ namespace Tests.GalraTix
             GameObject crane = null;
             OpenSimulator(() => crane = SimulatorCrane.Build());
             lock (Server.Store) Server.Store.Plan(URILibrary.CurrentLiftPlanID).Panels["LVUserSetControls"] = Saved;
-            LVCraneControlManager manager = new GameObject("LVCraneControlManager").AddComponent<LVCraneControlManager>();
+            LVCraneControlManager manager = IXTELIXSingleton<LVCraneControlManager>.Instance;
             LVCraneController controller = crane.GetComponent<LVCraneController>();
 
             // Once every cab is in, the manager fetches the plan's crane controls.

@@ -15,7 +15,7 @@ namespace Tests.GalraTix
         {
             GameObject crane = null;
             OpenSimulator(() => crane = SimulatorCrane.Build());
-            new GameObject("LVCraneControlManager").AddComponent<LVCraneControlManager>()
+            IXTELIXSingleton<LVCraneControlManager>.Instance
                 .LoadCraneControlsFromServer("[{\"craneID\":\"C0\"}]");
             LVCraneController controller = crane.GetComponent<LVCraneController>();
             var sticks = new Dictionary<int, Vector2>();

@@ -15,20 +15,9 @@ namespace Tests.GalraTix
         [Fact]
         public void A_run_is_timed_from_the_start_gate_to_the_target_with_its_barrel_hits()
         {
-            TextMeshProUGUI stats = null;
-            OpenSimulator(() =>
-            {
-                new GameObject("LVRodeoObjectManager").AddComponent<LVRodeoObjectManager>();
-                GameObject panel = new GameObject("RodeoPanel");
-                panel.SetActive(false);
-                RodeoPanel rodeo = panel.AddComponent<RodeoPanel>();
-                stats = new GameObject("Stats").AddComponent<TextMeshProUGUI>();
-                Player.Own.Set(rodeo, "statsText", stats);
-                Player.Own.Set(rodeo, "rodeoDropdown", new GameObject("Levels").AddComponent<TMP_Dropdown>());
-                foreach (string button in new[] { "loadRodeo", "restartRodeo", "clearRodeo" })
-                    Player.Own.Set(rodeo, button, new GameObject(button).AddComponent<Button>());
-                panel.SetActive(true);
-            });
+            OpenSimulator(() => { });
+            // The rodeo panel's stats line.
+            TextMeshProUGUI stats = GameObject.Find("statsText").GetComponent<TextMeshProUGUI>();
 
             // The course as it arrives from the server, under the rodeo container.
             GameObject course = new GameObject("BarrelSlalom");

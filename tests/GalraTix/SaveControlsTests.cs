@@ -18,7 +18,7 @@ namespace Tests.GalraTix
             GameObject crane = null;
             OpenSimulator(() => crane = SimulatorCrane.Build());
             lock (Server.Store) Server.Store.Plan(URILibrary.CurrentLiftPlanID).Panels["LVUserSetControls"] = serverControls;
-            manager = new GameObject("LVCraneControlManager").AddComponent<LVCraneControlManager>();
+            manager = IXTELIXSingleton<LVCraneControlManager>.Instance;
             controller = crane.GetComponent<LVCraneController>();
             manager.SendMessage("GetCraneDataFromTheServer");
             Assert.True(EngineHost.RunUntil(() => controller.IsSlotAssigned(VRJoystickSlot.Right1)));

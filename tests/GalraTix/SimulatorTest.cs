@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.InputSystem;
-using UnityEngine.SceneManagement;
 
 namespace Tests.GalraTix
 {
@@ -16,11 +15,13 @@ namespace Tests.GalraTix
 
         readonly List<InputDevice> devices = new List<InputDevice>();
 
+        /// <summary>Opens the GalraTix scene as the start builds it, with what the test adds to it (build).</summary>
         protected void OpenSimulator(Action build)
         {
             LogIn();
-            SceneManager.RegisterScene(Scene, build);
             Open(Scene, SubApps._GalraTix);
+            build();
+            EngineHost.Frame();
         }
 
         /// <summary>PQC joystick N is the device the system names "PQCJoystick" (N = 1), "PQCJoystick1" (N = 2) ...</summary>
