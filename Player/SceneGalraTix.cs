@@ -70,9 +70,6 @@ namespace Player
             Child(commands, "Commander").AddComponent<Commander>();
             Child(commands, "AssetLoader").AddComponent<AssetLoader>();
 
-            GameObject settings = Root("SettingsManager");
-            settings.AddComponent<SettingsManager>();
-            Child(settings, "Sun_LightObject").AddComponent<Light>();
             GameObject sky = Root("SkyboxHandler");
             SkyboxHandler skybox = sky.AddComponent<SkyboxHandler>();
             Own.Set(skybox, "skyRenderer", Child(sky, "SkyDome").AddComponent<MeshRenderer>());
@@ -141,7 +138,7 @@ namespace Player
             GameObject loadControl = Child(canvas, "GalraTixLoadControlPanel");
             Fill(loadControl.AddComponent<GalraTixLoadControlPanel>());
 
-            Activate(events, editor, mainCamera, target, manager, commands, settings, sky, ground, selection, views, lv, cranes,
+            Activate(events, editor, mainCamera, target, manager, commands, sky, ground, selection, views, lv, cranes,
                 controls, rodeo, rig, signal, canvas);
 
             IOC.Resolve<IWindowManager>().WindowCreated += window =>
@@ -165,6 +162,17 @@ namespace Player
             Child(button, "Label").AddComponent<TextMeshProUGUI>();
             EngineHost.RegisterResource("HandSignalsButton", button);
             foreach (string name in HandSignalNames) EngineHost.RegisterResource("Audio/" + name, Blank<AudioClip>(name));
+
+            // The cab's LMI display: its camera, and the labels with the crane pictures (blank) and alarm sounds.
+            GameObject lmi = EngineHost.CreatePrefab("LV_LMI");
+            Child(lmi, "LMICamera").AddComponent<Camera>();
+            ixtelixLMILabels labels = Child(lmi, "Labels").AddComponent<ixtelixLMILabels>();
+            Fill(labels);
+            foreach (Image picture in new[] { labels.lattice_Crawlers, labels.lattice_Outriggers, labels.lattice_Wheels, labels.telescoping_Crawlers, labels.telescoping_Outriggers, labels.telescoping_Wheels, labels.tower })
+                picture.sprite = Sprite.Create(new Texture2D(4, 4), new Rect(0f, 0f, 4f, 4f), Vector2.zero);
+            Own.Set(labels, "alarm", Child(lmi, "Alarm").AddComponent<AudioSource>());
+            Own.Set(labels, "encouragingSFX", Child(lmi, "Encouragement").AddComponent<AudioSource>());
+            EngineHost.RegisterResource("IXTELIX_LMI/LV_LMI", lmi);
 
             GameObject tipCam = EngineHost.CreatePrefab("TipCam");
             TipCamController tip = tipCam.AddComponent<TipCamController>();

@@ -48,7 +48,7 @@ namespace Player
 
             // The sun is the settings manager's first child (the weather panel takes it from there).
             GameObject settings = Root("SettingsManager");
-            settings.AddComponent<SettingsManager>();
+            settings.AddComponent<SettingsManager>().doNotDestroy = true;
             Child(settings, "Sun_LightObject").AddComponent<Light>();
 
             GameObject sky = Root("SkyboxHandler");
