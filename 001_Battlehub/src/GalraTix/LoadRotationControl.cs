@@ -93,6 +93,7 @@ namespace GalraTix
 
             // Snaps to the exact target to remove the residual error left by the tolerance.
             rb.MoveRotation(targetRotationQuaterion);
+            currentRotationQuaterion = rb.rotation;
             isMoving = false;
             rb.constraints = lockWhenFinished ? RigidbodyConstraints.FreezeRotation : RigidbodyConstraints.None;
         }
