@@ -137,6 +137,8 @@ namespace Player
             foreach (string name in HandSignalNames) signalsPanel.handSignalSprites.Add(Blank<Sprite>(name));
             GameObject loadControl = Child(canvas, "GalraTixLoadControlPanel");
             Fill(loadControl.AddComponent<GalraTixLoadControlPanel>());
+            GameObject boomConfigs = Child(canvas, "BoomConfigPanel");
+            Fill(boomConfigs.AddComponent<BoomConfigPanel>());
 
             Activate(events, editor, mainCamera, target, manager, commands, sky, ground, selection, views, lv, cranes,
                 controls, rodeo, rig, signal, canvas);
@@ -162,6 +164,14 @@ namespace Player
             Child(button, "Label").AddComponent<TextMeshProUGUI>();
             EngineHost.RegisterResource("HandSignalsButton", button);
             foreach (string name in HandSignalNames) EngineHost.RegisterResource("Audio/" + name, Blank<AudioClip>(name));
+
+            // A boom configuration's button: pressed, it sends its index to the boom configuration panel.
+            GameObject boomConfig = EngineHost.CreatePrefab("BoomConfigButton");
+            boomConfig.AddComponent<Button>();
+            BoomConfigSelection selection = boomConfig.AddComponent<BoomConfigSelection>();
+            Own.Set(selection, "selectBoomConfigBtn", boomConfig.AddComponent<IXTELIXButtonMessenger>());
+            Fill(selection);
+            EngineHost.RegisterResource("BoomConfigButton", boomConfig);
 
             // The cab's LMI display: its camera, and the labels with the crane pictures (blank) and alarm sounds.
             GameObject lmi = EngineHost.CreatePrefab("LV_LMI");

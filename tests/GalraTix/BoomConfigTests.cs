@@ -1,0 +1,83 @@
+using Battlehub.RTEditor;
+using GalraTix;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests.GalraTix
+{
+    // The boom configuration panel: the crane's boom mode offers a button per boom length; the one pressed telescopes the
+    // hydraulic boom's sections out until the boom is that long.
+    public class BoomConfigTests : SimulatorTest
+    {
+        const float Feet = 0.3048f;
+
+        [Fact]
+        public void A_boom_config_button_telescopes_the_boom_out_to_its_length()
+        {
+            GameObject crane = null;
+            OpenSimulator(() => crane = SimulatorCrane.Build());
+            // The boom model's telescoping sections (each its part and its cap), the sheave at the tip: 10 m in all.
+            GameObject boom = SimulatorCrane.LevelObject(CraneLevel.BOOM);
+            Described(boom, "Hydraulic Boom");
+            GameObject outer = Section(Described(boom, "Boom Section 1"));
+            GameObject inner = Section(Described(outer, "Boom Section 2"));
+            Described(inner, "Sheave").transform.localPosition = new Vector3(10f, 0f, 0f);
+
+            LVCraneData data = crane.GetComponent<LVCraneData>();
+            data.CreateCraneData(new MyCraneParameter
+            {
+                id = "C0",
+                description = new MyCraneDetailsParameter { make = "Grove", model = "GMK5250L", boomConfig = "A", boomLength = 10f / Feet },
+                boomModes = new[] { "", "A" },
+                boomConfigs = new[]
+                {
+                    new BoomConfigParameter { description = "A", boomLength = 10f / Feet, sectionPCT = new[] { 100f, 0f } },
+                    new BoomConfigParameter { description = "A", boomLength = 50f, sectionPCT = new[] { 100f, 60f } },
+                }
+            });
+            IXTELIXSingleton<LVCranesManager>.Instance.ActiveCraneInMenusData = data;
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\",\"telescopingType\":1,\"telescopeOutSpeed\":10,\"telescopeInSpeed\":10}]");
+
+            // The menu opens the panel: the mode's configurations as buttons, the crane's own selected.
+            BoomConfigPanel panel = Object.FindObjectOfType<BoomConfigPanel>();
+            panel.Init();
+            EngineHost.RunFrames(2);
+            BoomConfigSelection[] configs = panel.GetComponentsInChildren<BoomConfigSelection>();
+            Assert.Equal(2, configs.Length);
+            Assert.True(Selected(configs[0]));
+
+            configs[1].GetComponent<Button>().onClick.Invoke();
+            Assert.True(EngineHost.RunUntil(() => data.CalculateBoomLength() / Feet >= 50f, 2000));
+            EngineHost.RunFrames(5);
+            Assert.InRange(data.CalculateBoomLength() / Feet, 50f, 50.5f);
+            Assert.True(Selected(configs[1]));
+            Assert.False(Selected(configs[0]));
+        }
+
+        static bool Selected(BoomConfigSelection config)
+        {
+            return config.GetComponentInChildren<Image>().enabled;
+        }
+
+        static GameObject Described(GameObject parent, string description)
+        {
+            GameObject go = new GameObject(description);
+            go.transform.SetParent(parent.transform, false);
+            go.AddComponent<Description>().description = description;
+            return go;
+        }
+
+        // A 10 m section: its part, then its cap at the end.
+        static GameObject Section(GameObject container)
+        {
+            new GameObject("Part").transform.SetParent(container.transform, false);
+            container.transform.GetChild(0).localScale = new Vector3(10f, 1f, 1f);
+            GameObject cap = new GameObject("Cap");
+            cap.transform.SetParent(container.transform, false);
+            cap.transform.localPosition = new Vector3(10f, 0f, 0f);
+            cap.transform.localScale = new Vector3(0.1f, 1f, 1f);
+            return container;
+        }
+    }
+}
