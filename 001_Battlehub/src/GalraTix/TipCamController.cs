@@ -42,9 +42,8 @@ namespace GalraTix
                 return;
             }
 
-            // The Sheave Joint under the boom is preferred over the sheave itself; that only
-            // happens if GetChildByName returns null instead of throwing when nothing is found.
-            var sheaveHook = data.Boom.GetChildByName("Sheave Joint", false).transform;
+            // The Sheave Joint under the boom (made with the rigging) is preferred over the sheave itself.
+            var sheaveHook = data.Boom.GetChildByName("Sheave Joint", false)?.transform;
 
             if(sheaveHook == null)
             {
