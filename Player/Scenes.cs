@@ -29,6 +29,8 @@ namespace Player
             SceneManager.RegisterScene(Sketchpad, BuildSketchpad);
             SceneManager.RegisterScene(JobsiteDesigner, BuildJobsiteDesigner);
             SceneManager.RegisterScene(RiggingDesigner, BuildRiggingDesigner);
+            SceneManager.RegisterScene(GalraTixLoaderRoom, BuildGalraTixLoaderRoom);
+            SceneManager.RegisterScene(GalraTix, BuildGalraTix);
         }
 
         /// <summary>
