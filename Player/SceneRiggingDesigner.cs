@@ -259,7 +259,8 @@ namespace Player
         static List<GameObject> editPanels;
         static List<GameObject> EditPanels()
         {
-            return editPanels ??= new List<GameObject>
+            if (editPanels != null && editPanels[0] != null) return editPanels;
+            return editPanels = new List<GameObject>
             {
                 Panel<RiggingEditLoadPanelManager>("RiggingEditLoadPanel", null),
                 Panel<RiggingEditSpreaderPanelManager>("RiggingEditSpreaderPanel", null),

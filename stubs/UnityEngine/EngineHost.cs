@@ -117,21 +117,23 @@ namespace UnityEngine
         // Makes Resources.Load(path) find this asset (a prefab from CreatePrefab, a ScriptableObject ...).
         public static void RegisterResource(string path, Object asset) { Resources.s_Registered[path] = asset; }
 
-        // For tests: destroys every scene object (DontDestroyOnLoad ones too) and ScriptableObject, clears scenes,
-        // coroutines, time and input; registered scene builders, prefabs and resources stay.
+        // For tests: destroys every object (scene objects, DontDestroyOnLoad ones, prefabs, materials and other assets)
+        // and forgets the registered resources, as a fresh start of the player would have none; clears scenes,
+        // coroutines, time and input. Registered scene builders stay: they make their scene's prefabs again.
         public static void Reset()
         {
             foreach (GameObject go in SceneManager.AllGameObjects())
             {
                 if (go.transform.m_Parent == null) DestroyNow(go);
             }
-            HashSet<Object> kept = new HashSet<Object>(Resources.s_Registered.Values);
             foreach (Object o in Object.LiveObjectsInOrder())
             {
+                if (o is Component) continue;
                 GameObject go = o as GameObject;
-                if (go != null && !go.IsAsset && go.transform.m_Parent == null) DestroyNow(go);
-                else if (o is ScriptableObject && !kept.Contains(o)) DestroyNow(o);
+                if (go == null) DestroyNow(o);
+                else if (go.transform.m_Parent == null) DestroyNow(go);
             }
+            Resources.s_Registered.Clear();
             s_Behaviours.Clear();
             s_Coroutines.Clear();
             s_Invokes.Clear();

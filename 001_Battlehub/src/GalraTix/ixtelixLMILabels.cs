@@ -221,11 +221,11 @@ namespace GalraTix {
 			// Radius is measured on the ground plane only, with y zeroed on both points. For
 			// example, a base at (0, 10, 0) and a hoist line at (3, 2, 4) give a radius of 5
 			// before ConvertMetrics.
-			float distance = Vector3.Distance(new Vector3(basePosition.x, 0, basePosition.z).ConvertMetrics(), new Vector3(hoistPosition.x, 0, hoistPosition.z).ConvertMetrics());
+			float distance = Vector3.Distance(new Vector3(basePosition.x, 0, basePosition.z).ConvertMetrics(true), new Vector3(hoistPosition.x, 0, hoistPosition.z).ConvertMetrics(true));
 
 			craneCapacityValues.CraneID = MyCraneData.CraneID;
 			craneCapacityValues.LiftRadius = distance.Round(2);
-			craneCapacityValues.BoomLength = MyCraneData.CalculateBoomLength().ConvertMetrics().Round(2);
+			craneCapacityValues.BoomLength = MyCraneData.CalculateBoomLength().ConvertMetrics(true).Round(2);
 			craneCapacityValues.BoomAngle = MyCraneData.Boom.transform.localEulerAngles.z.Round(2);
 			craneCapacityValues.Jib1Angle = MyCraneData.Jib.transform.localEulerAngles.z.Round(2);
 			craneCapacityValues.Jib2Angle = MyCraneData.Jib2.transform.localEulerAngles.z.Round(2);
@@ -258,7 +258,7 @@ namespace GalraTix {
 				return true;
 			}
 
-			if (Mathf.Abs(craneCapacityValues.BoomLength - MyCraneData.CalculateBoomLength().ConvertMetrics()) > 1) {
+			if (Mathf.Abs(craneCapacityValues.BoomLength - MyCraneData.CalculateBoomLength().ConvertMetrics(true)) > 1) {
 				return true;
 			}
 
@@ -393,14 +393,14 @@ namespace GalraTix {
 				Vector3 basePosition = MyCraneData.Base.transform.position;
 				Vector3 hoistPosition = MyCraneData.Hoistline.transform.position;
 
-				float distance = Vector3.Distance(new Vector3(basePosition.x, 0, basePosition.z).ConvertMetrics(), new Vector3(hoistPosition.x, 0, hoistPosition.z).ConvertMetrics());
+				float distance = Vector3.Distance(new Vector3(basePosition.x, 0, basePosition.z).ConvertMetrics(true), new Vector3(hoistPosition.x, 0, hoistPosition.z).ConvertMetrics(true));
 				string decDistance = string.Format("{0:n}", distance);
 				loadRadius.text = decDistance + Utilities.GetMetricLabel() + " Load Radius";
 			}
 		}
 
 		private void CalculateBoomLength() {
-			float length = MyCraneData.CalculateBoomLength().ConvertMetrics().NearestRound(.1f);
+			float length = MyCraneData.CalculateBoomLength().ConvertMetrics(true).NearestRound(.1f);
 			string decLength = string.Format("{0:n}", length);
 			boomLength.text = decLength + Utilities.GetMetricLabel() + " Boom Length";
 		}
