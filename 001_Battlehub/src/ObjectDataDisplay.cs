@@ -17,7 +17,23 @@ public class ObjectDataDisplay : MonoBehaviour
     }
 
     public BasicObjectLogic CurrentObjectLogic;
-    public BaseLogic CurrentBaseLogic;
+
+    /// <summary>
+    /// The object's rigging logic; a load gets its logic after it is made, so it is looked up when first asked for.
+    /// </summary>
+    public BaseLogic CurrentBaseLogic
+    {
+        get
+        {
+            if (m_currentBaseLogic == null)
+            {
+                m_currentBaseLogic = GetComponent<BaseLogic>();
+            }
+            return m_currentBaseLogic;
+        }
+        set { m_currentBaseLogic = value; }
+    }
+    private BaseLogic m_currentBaseLogic;
 
     public ObjectDataDimensionsContainer DimensionsContainer = new ObjectDataDimensionsContainer();
 
@@ -37,9 +53,9 @@ public class ObjectDataDisplay : MonoBehaviour
     public string fileName = "";
 
     /// <summary>
-    /// Length (x), height (y) and width (z) in metres, as last measured.
+    /// Length (x), height (y) and width (z) in metres, as the object stands.
     /// </summary>
-    public Vector3 lengthHeightWidth;
+    public Vector3 lengthHeightWidth => Utilities.GetObjectLHW(gameObject, false);
 
     private void Awake()
     {
@@ -47,11 +63,19 @@ public class ObjectDataDisplay : MonoBehaviour
         {
             CurrentObjectLogic = GetComponent<BasicObjectLogic>();
         }
-        if (CurrentBaseLogic == null)
-        {
-            CurrentBaseLogic = GetComponent<BaseLogic>();
-        }
         DimensionsContainer.objectDataDisplay = this;
+    }
+
+    /// <summary>
+    /// Reached by SendMessage when the object is selected: a rigging piece's data goes to the
+    /// designer's open panel.
+    /// </summary>
+    private void OnSelected(bool bFromWeb)
+    {
+        if (CurrentBaseLogic != null && IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp == SubApps._RiggingDesigner)
+        {
+            IXTELIXSingleton<A1ABHEventController>.Instance.UpdateObjectDataDisplayPanel(this);
+        }
     }
 
     private void OnDestroy()
@@ -94,7 +118,6 @@ public class ObjectDataDisplay : MonoBehaviour
     /// </summary>
     public void UpdateDimensionLines()
     {
-        lengthHeightWidth = Utilities.GetObjectLHW(gameObject, false);
         Bounds t_Bounds = Utilities.ComputeBounds(gameObject);
         Vector3 t_Min = t_Bounds.min;
         Vector3 t_Max = t_Bounds.max;

@@ -1,30 +1,106 @@
-using System.Collections.Generic;
+using Battlehub.RTEditor;
+using Rigging;
 using UnityEngine;
 using Xunit;
 
 namespace Tests.Rigging
 {
-    public class RiggingSceneTests : AppTest
+    public class RiggingSceneTests : RiggingTest
     {
+        // The designer starts on its load setup menu, with the settings InitRD sends through the command line.
         [Fact]
-        public void The_rigging_designer_opens_without_errors()
+        public void The_rigging_designer_opens_on_its_load_setup_menu()
         {
-            var errors = new List<string>();
-            Application.LogCallback log = (m, st, t) => { if (t == LogType.Exception || t == LogType.Assert) errors.Add(t + ": " + m + "\n" + st); };
-            Application.logMessageReceived += log;
-            try
-            {
-                LogIn();
-                Open(Player.Scenes.RiggingDesigner, SubApps._RiggingDesigner);
-                EngineHost.RunFrames(30);
-            }
-            finally
-            {
-                Application.logMessageReceived -= log;
-            }
-            Assert.True(errors.Count == 0, string.Join("\n----\n", errors));
+            NoExceptions();
             Assert.NotNull(SettingsManager.Instance.CurrentSettings);
-            Assert.NotNull(Object.FindObjectOfType<Battlehub.RTEditor.RiggingAdvancedLoadSetupPanelManager>());
+            Assert.NotNull(Find<RiggingAdvancedLoadSetupPanelManager>());
+        }
+
+        // The Box button of the load setup menu builds a 5 ft box load on the ground, tracked in its own layer.
+        [Fact]
+        public void The_box_button_creates_a_load_tracked_in_a_layer()
+        {
+            Assert.Null(Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null));
+            EngineHost.RunFrames(10);
+
+            NoExceptions();
+            LoadLogic load = Find<LoadLogic>();
+            Assert.NotNull(load);
+            Assert.Equal(1.524f, load.transform.localScale.x, 3);
+            Assert.Equal(0.762f, load.transform.position.y, 3);
+            RiggingLayer layer = Assert.Single(RiggingController.Instance.ActiveHookRiggingList);
+            Assert.Equal(BaseLogic.LayerType.LOAD, layer.LayerDescription);
+            Assert.Same(load, layer.LayerObjects[0]);
+        }
+    
+
+        // The Add Hook button of the rigging details menu stands a hook above the load, in a hoist-line layer, and
+        // opens the edit menu on it.
+        [Fact]
+        public void The_add_hook_button_builds_a_hook_above_the_load()
+        {
+            Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null);
+            EngineHost.RunFrames(5);
+            RiggingMenuDialog menu = Find<RiggingMenuDialog>();
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+
+            Assert.Null(Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null));
+            EngineHost.RunFrames(5);
+
+            NoExceptions();
+            HookLogic hook = Find<HookLogic>();
+            LoadLogic load = Find<LoadLogic>();
+            Assert.Equal(load.transform.position.y + 5.334f, hook.transform.position.y, 3);
+            Assert.Same(hook.gameObject, RiggingController.Instance.ActiveHook);
+            Assert.Contains(RiggingController.Instance.ActiveHookRiggingList, l => l.LayerDescription == BaseLogic.LayerType.HOIST_LINE);
+            Assert.Equal(RiggingMenuDialog.RiggingMenus.EDIT_RIGGING, menu.RiggingMenu);
+        }
+    
+
+        // A click in the scene as the mouse makes it: the pointer over the point, the left button down, then up.
+        static void ClickAt(Vector3 world)
+        {
+            Input.mousePosition = IXTELIXSceneManager.Instance.SceneCamera.WorldToScreenPoint(world);
+            EngineHost.RunFrames(1);
+            Input.SetMouseButton(0, true);
+            EngineHost.RunFrames(1);
+            Input.SetMouseButton(0, false);
+            EngineHost.RunFrames(1);
+        }
+
+        // Add Sling (the sling options, then their Add button), then a click on the hook's snap sphere and one on a top
+        // corner of the load: a sling joins the hook to that corner, in a sling layer of its own.
+        [Fact]
+        public void Two_clicks_draw_a_sling_from_the_hook_to_the_load()
+        {
+            Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null);
+            EngineHost.RunFrames(5);
+            RiggingMenuDialog menu = Find<RiggingMenuDialog>();
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+            Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null);
+            EngineHost.RunFrames(2);
+            menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(2);
+            Vector3 hookSnap = Find<HookLogic>().hookSnapObj.transform.position;
+            Vector3 corner = GameObject.Find("LoadCornerSnapTarget - TOP_FRONT_LEFT").transform.position;
+
+            Assert.Null(Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateSling", null));
+            Assert.Null(Player.UserInput.Send("AddSling", "AddSling", null));
+            EngineHost.RunFrames(40);
+            ClickAt(hookSnap);
+            ClickAt(corner);
+            EngineHost.RunFrames(5);
+
+            NoExceptions();
+            SlingLogic sling = Assert.Single(Object.FindObjectsOfType<SlingLogic>());
+            // The clicks were 15.41 ft apart; with sling resizing on (the default) the leg is rounded to 15 ft and the
+            // hook comes down to it.
+            Assert.Equal(Mathf.Round(Vector3.Distance(hookSnap, corner) / 0.3048f) * 0.3048f, sling.GetLegLength(), 3);
+            Assert.True(Vector3.Distance(corner, sling.LowerPoint()) < 0.01f, sling.LowerPoint().ToString());
+            Assert.True(Vector3.Distance(Find<HookLogic>().hookSnapObj.transform.position, sling.UpperPoint()) < 0.01f, sling.UpperPoint().ToString());
+            Assert.Contains(RiggingController.Instance.ActiveHookRiggingList, l => l.LayerDescription == BaseLogic.LayerType.SLINGS && l.LayerObjects.Contains(sling));
         }
     }
 }
