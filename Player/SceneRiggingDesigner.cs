@@ -394,6 +394,9 @@ namespace Player
             Rigging<SpreaderbarLogic>(Resource("SpreaderBar"), PrimitiveType.Cube);
             Rigging<SpreaderbarLogic>(Child(Resource("SpreaderParent"), "SpreaderBar"), PrimitiveType.Cube);
             Rigging<SnatchBlockLogic>(Resource("KingSnatchBlock"), null);
+            // A basket's or choker's wrap round the load: its segments (cylinders) and the corners between them.
+            Shape(Resource("SlingWrap"), PrimitiveType.Cylinder).AddComponent<A1ABHSelectParent>();
+            Shape(Resource("SlingWrapCorner"), PrimitiveType.Sphere);
             Resource("RiggingEditLoadPanel").AddComponent<RiggingEditLoadPanelManager>();
             Fill(Resource("RiggingEditLoadPanel").GetComponent<RiggingEditLoadPanelManager>());
         }

@@ -65,7 +65,8 @@ public static class FindObjectFacesHelper
         Transform t_Transform = aObject.transform;
         Quaternion t_Rotation = t_Transform.rotation;
         t_Transform.rotation = Quaternion.identity;
-        Bounds t_Bounds = Utilities.ComputeBounds(aObject);
+        Renderer t_Renderer = aObject.GetComponent<Renderer>(); // its own body, not what hangs on it (snap spheres)
+        Bounds t_Bounds = t_Renderer != null ? t_Renderer.bounds : Utilities.ComputeBounds(aObject);
         t_Transform.rotation = t_Rotation;
         aCenter = t_Transform.position + t_Rotation * (t_Bounds.center - t_Transform.position);
         return t_Bounds.extents;

@@ -367,7 +367,7 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
         var heightInMeters = ExtensionMethods.ToMeters(CurrentRigging.Leg1Height);
         Rigging.RiggingController.Instance.SetSlingLayerLegHeight(slings[0], heightInMeters);
         // A leg height of zero makes a choker, and Leg1Height makes a basket.
-        slings[0].CreateBasketChockerHitch(makeChoker == false ? CurrentRigging.Leg1Height : 0, 1f, 0.1f, GetWrapDirection());
+        slings[0].CreateBasketChockerHitch(makeChoker == false ? heightInMeters : 0, 1f, 0.1f, GetWrapDirection());
         slings[0].MyDisplayName = "Sling";
     }
 
@@ -409,8 +409,8 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
         }
 
         Rigging.RiggingController.Instance.SetSlingLayerAngle(slings[0], CurrentRigging.Leg1Angle);
-        slings[0].CreateBasketChockerHitch(makeChoker == false ? CurrentRigging.Leg1Height : 0, 1f, 0.1f, GetWrapDirection());
-        slings[1].CreateBasketChockerHitch(makeChoker == false ? CurrentRigging.Leg1Height : 0, 1f, 0.1f, GetWrapDirection());
+        slings[0].CreateBasketChockerHitch(makeChoker == false ? ExtensionMethods.ToMeters(CurrentRigging.Leg1Height) : 0, 1f, 0.1f, GetWrapDirection());
+        slings[1].CreateBasketChockerHitch(makeChoker == false ? ExtensionMethods.ToMeters(CurrentRigging.Leg1Height) : 0, 1f, 0.1f, GetWrapDirection());
 
         Utilities.DestroyObject(endTargets);
     }
@@ -425,8 +425,8 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
 
         var targetSpread = ConnectSpreaderVerticallyToLoad(CurrentRigging, topSpreader, upperSlings, ExtensionMethods.ToMeters(CurrentRigging.Leg2Length));
 
-        targetSpread[0].CreateBasketChockerHitch(makeChoker == false ? CurrentRigging.Leg2Height : 0, 1f, 0.1f, GetWrapDirection());
-        targetSpread[1].CreateBasketChockerHitch(makeChoker == false ? CurrentRigging.Leg2Height : 0, 1f, 0.1f, GetWrapDirection());
+        targetSpread[0].CreateBasketChockerHitch(makeChoker == false ? ExtensionMethods.ToMeters(CurrentRigging.Leg2Height) : 0, 1f, 0.1f, GetWrapDirection());
+        targetSpread[1].CreateBasketChockerHitch(makeChoker == false ? ExtensionMethods.ToMeters(CurrentRigging.Leg2Height) : 0, 1f, 0.1f, GetWrapDirection());
 
         foreach (var item in targetSpread)
         {

@@ -176,7 +176,7 @@ public class SlingLogic : BaseLogic
     /// </summary>
     public RiggingSnapTarget UpperPointSnapTarget()
     {
-        return EndSnapTarget.transform.position.y > StartSnapTarget.transform.position.y ? EndSnapTarget : StartSnapTarget;
+        return StartSnapTarget;
     }
 
     public RiggingSnapTarget LowerPointSnapTarget()
