@@ -106,9 +106,6 @@ public partial class CRPP_Rigging
             // calculation because they depend on the lengths it returns.
             switch (Type)
             {
-                // Nothing is sized for a single sling, so the empty error string is returned.
-                case RigType.OneSling:
-                    break;
                 case RigType.TwoSlings:
                     // The leg uses the pick point spacing along Z only, and the X inputs are zero.
                     legHeight = Leg1Height; legLength = Leg1Length; legAngle = Leg1Angle;
@@ -330,8 +327,9 @@ public partial class CRPP_Rigging
                     Leg[5].PrimaryObject.Size = Spreader2UpperHoleY + Spreader2Depth + Spreader2LowerHoleY;
                     Leg[6].SetPrimaryObjectSize(Leg3Length);
                     break;
-                // A basket and a choker share the same geometry here. Both are sized with zero
-                // pick point offsets.
+                // A single sling, a basket and a choker share the same geometry here. All are sized
+                // with zero pick point offsets.
+                case RigType.OneSling:
                 case RigType.SingleBasket:
                 case RigType.SingleChoker:
                     legHeight = Leg1Height; legLength = Leg1Length; legAngle = Leg1Angle;

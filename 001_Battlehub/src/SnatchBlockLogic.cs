@@ -6,7 +6,8 @@ using UnityEngine;
 /// <summary>
 /// A snatch block: a sheave of Diameter in a block Size high (metres). snapPoints[2] is the eye on
 /// top, Size/2 above the sheave centre; snapPoints[0] and [1] are where the sling leaves the sheave
-/// on either side, Diameter/2 from the centre along the block's x. An original block drives its
+/// on either side, Diameter/2 from the centre along the block's z (the factory turns a block 90 degrees about y
+/// to line its sheaves up with X pick points). An original block drives its
 /// mirrored copies.
 /// </summary>
 [System.Serializable]
@@ -88,7 +89,7 @@ public class SnatchBlockLogic : BaseLogic
             m_body.name = "SnatchBlockBody";
             m_body.transform.SetParent(transform);
             m_body.transform.localPosition = Vector3.zero;
-            m_body.transform.localEulerAngles = new Vector3(90f, 0f, 0f);
+            m_body.transform.localEulerAngles = new Vector3(0f, 0f, 90f);
         }
         SetColor(m_currentColor);
         UpdateSnapPoints();
@@ -116,8 +117,8 @@ public class SnatchBlockLogic : BaseLogic
             sp.transform.SetParent(transform);
             snapPoints.Add(sp);
         }
-        snapPoints[0].transform.localPosition = new Vector3(Diameter / 2f, 0, 0);
-        snapPoints[1].transform.localPosition = new Vector3(-Diameter / 2f, 0, 0);
+        snapPoints[0].transform.localPosition = new Vector3(0, 0, Diameter / 2f);
+        snapPoints[1].transform.localPosition = new Vector3(0, 0, -Diameter / 2f);
         snapPoints[2].transform.localPosition = new Vector3(0, Size / 2f, 0);
         if (m_body != null)
         {

@@ -40,5 +40,41 @@ namespace Tests.Rigging
             Assert.Equal(new[] { BaseLogic.LayerType.HOIST_LINE, BaseLogic.LayerType.SLINGS, BaseLogic.LayerType.LOAD },
                 RiggingController.Instance.ActiveHookRiggingList.Select(l => l.LayerDescription));
         }
+
+        // One row a branch family of the factory, on the 5 ft box (pick points 5 - 2 = 3 ft apart, load top at 1.524 m):
+        // - OneSling: SetType sets a leg height of 8 ft over no pick-point spread, so the leg is vertical and 8 ft long.
+        // - OneSpreader: the upper slings run 60 degrees over half the 3 ft hole spacing, 1.5 / cos 60 = 3 ft; the lower
+        //   slings hang straight down the spreader's Leg2Height, trunc(0.65 * (3 + 2)) = 3 ft.
+        // - SingleBasket: as OneSling (8 ft, vertical), and the sling wraps round the load: the wrap's 7 points
+        //   (leg start, four corners, leg start, upper end) make 6 segments.
+        // - OneSnatchBlockZ: the upper sling drops Leg1Height = 3 / 2 = 1.5 ft; each lower sling leaves the 1 ft sheave
+        //   0.5 ft from its centre for a pick point 1.5 ft out, a 1 ft run at 60 degrees: 1 / cos 60 = 2 ft.
+        [Theory]
+        [InlineData(CRPP_Rigging.RigType.OneSling, 1, 0, 0, 0, 8f, 8f, 90f)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreader, 4, 1, 0, 0, 3f, 3f, 90f)]
+        [InlineData(CRPP_Rigging.RigType.SingleBasket, 1, 0, 0, 6, 8f, 8f, 90f)]
+        [InlineData(CRPP_Rigging.RigType.OneSnatchBlockZ, 3, 0, 1, 0, 1.5f, 2f, 60f)]
+        public void Each_rig_family_builds_its_pieces_with_the_computed_legs(CRPP_Rigging.RigType type, int slings, int spreaders,
+            int snatchBlocks, int wrapSegments, float leg1Length, float lowerSlingLength, float lowerSlingAngle)
+        {
+            CreateBoxLoad();
+
+            SetRigType(type);
+
+            NoExceptions();
+            Assert.Equal(leg1Length, RiggingComponentFactory.Instance.CurrentRigging.Leg1Length, 3);
+            SlingLogic[] built = Object.FindObjectsOfType<SlingLogic>();
+            Assert.Equal(slings, built.Length);
+            Assert.Equal(spreaders, Object.FindObjectsOfType<SpreaderbarLogic>().Length);
+            Assert.Equal(snatchBlocks, Object.FindObjectsOfType<SnatchBlockLogic>().Length);
+            Assert.Equal(wrapSegments, built.Where(s => s.HasHitch).Sum(s => s.HitchContainer.GetComponentsInChildren<A1ABHSelectParent>().Length));
+            SlingLogic[] lower = built.Where(s => Mathf.Abs(s.LowerPoint().y - 1.524f) < 0.001f).ToArray();
+            Assert.NotEmpty(lower);
+            foreach (SlingLogic sling in lower)
+            {
+                Assert.Equal(lowerSlingLength * 0.3048f, sling.GetLegLength(), 2);
+                Assert.Equal(lowerSlingAngle, sling.MyAngle(), 0);
+            }
+        }
     }
 }
