@@ -151,7 +151,7 @@ namespace Player
         }
 
         // The prefabs the simulator loads by name: the hand signal buttons (a press sends the signal to the panel), the
-        // signals' calls (blank clips) and the tip camera.
+        // signals' calls (blank clips), the tip camera and the hoist line's cable solver.
         static void GalraTixResources()
         {
             if (Resources.Load("HandSignalsButton") != null) return;
@@ -189,6 +189,11 @@ namespace Player
             Own.Set(tip, "_camera", tipCam.AddComponent<Camera>());
             Own.Set(tip, "positionOffset", new Vector3(0f, -1f, 1f));
             EngineHost.RegisterResource("TipCam", tipCam);
+
+            // A hoist line's cable solver: the rigging builder gives it the line's two ends as links.
+            GameObject hoistSolver = EngineHost.CreatePrefab("A1AhoistPullSolver");
+            hoistSolver.AddComponent<Filo.Cable>();
+            EngineHost.RegisterResource("A1AhoistPullSolver", hoistSolver);
         }
 
         // A blank asset of art (a picture, a sound) under its name.

@@ -17,12 +17,7 @@ namespace Tests.GalraTix
         {
             GameObject crane = null;
             OpenSimulator(() => crane = SimulatorCrane.Build());
-            // The boom model's telescoping sections (each its part and its cap), the sheave at the tip: 10 m in all.
-            GameObject boom = SimulatorCrane.LevelObject(CraneLevel.BOOM);
-            Described(boom, "Hydraulic Boom");
-            GameObject outer = Section(Described(boom, "Boom Section 1"));
-            GameObject inner = Section(Described(outer, "Boom Section 2"));
-            Described(inner, "Sheave").transform.localPosition = new Vector3(10f, 0f, 0f);
+            SimulatorCrane.HydraulicBoom();
 
             LVCraneData data = crane.GetComponent<LVCraneData>();
             data.CreateCraneData(new MyCraneParameter
@@ -58,26 +53,6 @@ namespace Tests.GalraTix
         static bool Selected(BoomConfigSelection config)
         {
             return config.GetComponentInChildren<Image>().enabled;
-        }
-
-        static GameObject Described(GameObject parent, string description)
-        {
-            GameObject go = new GameObject(description);
-            go.transform.SetParent(parent.transform, false);
-            go.AddComponent<Description>().description = description;
-            return go;
-        }
-
-        // A 10 m section: its part, then its cap at the end.
-        static GameObject Section(GameObject container)
-        {
-            new GameObject("Part").transform.SetParent(container.transform, false);
-            container.transform.GetChild(0).localScale = new Vector3(10f, 1f, 1f);
-            GameObject cap = new GameObject("Cap");
-            cap.transform.SetParent(container.transform, false);
-            cap.transform.localPosition = new Vector3(10f, 0f, 0f);
-            cap.transform.localScale = new Vector3(0.1f, 1f, 1f);
-            return container;
         }
     }
 }

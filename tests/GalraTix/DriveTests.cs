@@ -38,5 +38,69 @@ namespace Tests.GalraTix
             EngineHost.RunFrames(5);
             Assert.Equal(45f - lowered, boom.localEulerAngles.z, 3);
         }
+
+        // Each part on its own control, joystick 1's stick mapped to it, the cab swung a quarter turn: pushed right, the part
+        // moves the way its control takes a positive input (the cab and the crane turn right, the jib luffs up, the boom
+        // telescopes out, the crane drives along its -X); released, it stays.
+        [Theory]
+        [InlineData(VRJoystickActions.CAB_SWING)]
+        [InlineData(VRJoystickActions.JIB1)]
+        [InlineData(VRJoystickActions.TELESCOPE)]
+        [InlineData(VRJoystickActions.DRIVE_ACCELERATE)]
+        [InlineData(VRJoystickActions.DRIVE_TURN)]
+        public void A_stick_pushed_right_moves_the_part_its_axis_is_mapped_to(VRJoystickActions action)
+        {
+            GameObject crane = null;
+            OpenSimulator(() => crane = SimulatorCrane.Build(jibAngle: -60f));
+            SimulatorCrane.HydraulicBoom();
+            LVCraneData data = crane.GetComponent<LVCraneData>();
+            data.CreateCraneData(new MyCraneParameter { id = "C0", description = new MyCraneDetailsParameter(), boomModes = new string[0], boomConfigs = new BoomConfigParameter[0] });
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\",\"joysticks\":[{\"slot\":1,\"joystick\":1,\"horizontalControl\":"
+                + (int)action + "},{\"slot\":2},{\"slot\":3},{\"slot\":4},{\"slot\":5},{\"slot\":6}]}]");
+            Transform cab = SimulatorCrane.LevelObject(CraneLevel.SLEWING).transform;
+            Transform jib = SimulatorCrane.LevelObject(CraneLevel.JIB).transform;
+            Transform carrier = SimulatorCrane.LevelObject(CraneLevel.BASE).transform;
+            cab.localEulerAngles = new Vector3(0f, 90f, 0f);
+            float Reading() => action switch
+            {
+                VRJoystickActions.CAB_SWING => cab.localEulerAngles.y,
+                VRJoystickActions.JIB1 => jib.localEulerAngles.z,
+                VRJoystickActions.TELESCOPE => data.CalculateBoomLength(),
+                VRJoystickActions.DRIVE_ACCELERATE => -carrier.localPosition.x,
+                _ => carrier.localEulerAngles.y,
+            };
+
+            Joystick pqc = PlugJoystick(1);
+            EngineHost.RunFrames(3);
+            float before = Reading();
+            InputHost.Set(pqc.stick, FullRight);
+            EngineHost.RunFrames(10);
+            float moved = Reading();
+            Assert.True(moved > before + 0.01f, action + ": " + before + " to " + moved);
+            // The jib turns about its own luffing axis only.
+            Assert.Equal(0f, jib.localEulerAngles.x, 3);
+            InputHost.Set(pqc.stick, Rest);
+            EngineHost.RunFrames(5);
+            Assert.Equal(moved, Reading(), 3);
+        }
+
+        // The hoist (the default mapping: joystick 2 pushed forward) pays the hoist line out; released, the line stops.
+        [Fact]
+        public void The_hoist_stick_pays_out_the_hoist_line()
+        {
+            OpenSimulator(() => SimulatorCrane.Build());
+            SimulatorCrane.Hoist();
+            Filo.Cable line = Object.FindObjectOfType<Filo.Cable>();
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\"}]");
+
+            Joystick pqc = PlugJoystick(2);
+            EngineHost.RunFrames(3);
+            InputHost.Set(pqc.stick, FullForward);
+            EngineHost.RunFrames(10);
+            Assert.True(line.links[1].cableSpawnSpeed > 0f);
+            InputHost.Set(pqc.stick, Rest);
+            EngineHost.RunFrames(3);
+            Assert.Equal(0f, line.links[1].cableSpawnSpeed);
+        }
     }
 }

@@ -43,7 +43,7 @@ namespace GalraTix
             float speed = sensitivity > 0 ? luffingUpSpeed : luffingDownSpeed;
             if (!CanMoveBoom(speed * sensitivity))
                 return;
-            transform.Rotate(transform.forward, speed * sensitivity);
+            transform.Rotate(Vector3.forward, speed * sensitivity);
 
         }
 

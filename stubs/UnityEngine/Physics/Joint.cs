@@ -1,6 +1,8 @@
-// Stand-in for UnityEngine.Joint (Unity engine): what a joint connects and where (held; no solver moves anything).
+// Stand-in for UnityEngine.Joint (Unity engine): what a joint connects and where (held; no solver moves anything); a
+// joint brings its body's Rigidbody with it.
 namespace UnityEngine
 {
+    [RequireComponent(typeof(Rigidbody))]
     public class Joint : Component
     {
         public Rigidbody connectedBody { get; set; }
