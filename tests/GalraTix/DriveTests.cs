@@ -39,9 +39,9 @@ namespace Tests.GalraTix
             Assert.Equal(45f - lowered, boom.localEulerAngles.z, 3);
         }
 
-        // Each part on its own control, joystick 1's stick mapped to it, the cab swung a quarter turn: pushed right, the part
-        // moves the way its control takes a positive input (the cab and the crane turn right, the jib luffs up, the boom
-        // telescopes out, the crane drives along its -X); released, it stays.
+        // Each part on its own control, joystick 1's stick mapped to it, the cab swung a quarter turn, the jib 30 degrees below
+        // the boom: pushed right, the part moves as the cab display names a positive input (the cab and the crane turn
+        // right, the jib luffs up, the boom telescopes out, the crane drives along its -X); released, it stays.
         [Theory]
         [InlineData(VRJoystickActions.CAB_SWING)]
         [InlineData(VRJoystickActions.JIB1)]
@@ -51,7 +51,7 @@ namespace Tests.GalraTix
         public void A_stick_pushed_right_moves_the_part_its_axis_is_mapped_to(VRJoystickActions action)
         {
             GameObject crane = null;
-            OpenSimulator(() => crane = SimulatorCrane.Build(jibAngle: -60f));
+            OpenSimulator(() => crane = SimulatorCrane.Build(jibAngle: -30f));
             SimulatorCrane.HydraulicBoom();
             LVCraneData data = crane.GetComponent<LVCraneData>();
             data.CreateCraneData(new MyCraneParameter { id = "C0", description = new MyCraneDetailsParameter(), boomModes = new string[0], boomConfigs = new BoomConfigParameter[0] });

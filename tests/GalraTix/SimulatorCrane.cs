@@ -77,6 +77,7 @@ namespace Tests.GalraTix
             parts.transform.SetParent(rigging.transform, false);
             GameObject hook = Described(parts, "Hook");
             hook.transform.localPosition = Vector3.down * 4f;
+            // The ball finds the hook below it by a cast against the crane layer.
             hook.AddComponent<SphereCollider>();
             hook.layer = LayerMask.NameToLayer("Crane");
             Described(parts, "Headache Ball").transform.localPosition = Vector3.down * 3f;

@@ -32,8 +32,7 @@ namespace GalraTix
         /// </summary>
         public void Init()
         {
-            canMoveOutOfRange = transform.eulerAngles.z < minAngle ||
-                                      transform.eulerAngles.z > maxAngle;
+            canMoveOutOfRange = MoveIsOutOfRange(0);
         }
 
         public override void Move(float sensitivity)
