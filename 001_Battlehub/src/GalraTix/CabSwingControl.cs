@@ -208,7 +208,7 @@ namespace GalraTix
         /// </summary>
         protected override void UpdateData(int craneID, MyCraneDetailsParameter craneData)
         {
-            base.UpdateData(craneID, craneData);
+            if (this.craneID != craneID) return;
             if(craneData.minSwingAngle != 0)
             {
                 minSwingAngle = craneData.minSwingAngle;
