@@ -26,14 +26,14 @@ namespace StandIn.Server
 
         /// <summary>
         /// Plan addresses under /API/Plan/ (and /api/Plan/): GET gives back the last body POSTed
-        /// for the plan, "{}" before any; POST keeps the body and answers an empty script.
+        /// for the plan, "{}" before any (NoCraneBar for TopAndBottomBar); POST keeps the body and answers an empty script.
         /// </summary>
         public static readonly HashSet<string> PlanAddresses = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "Acct_Preferences", "AddDimension", "AdvancedLiftSetupPg3", "AdvancedLiftSetupPg4", "AppPreferences",
             "AppSettings", "BuildingSettings", "CraneConfiguration", "CraneDescriptions", "CraneDimensions",
             "CraneLoads", "CraneMats", "CreateWorksheet", "CurrentWorksheet", "CustomRigging", "DeleteDimension",
-            "DeleteWorksheet", "ExportPlan", "GenerateSearchResults", "GetCapacityRadius", "GetGalraTixCab",
+            "DeleteWorksheet", "GenerateSearchResults", "GetCapacityRadius", "GetGalraTixCab",
             "GetSearchSettings", "ImportLiftPlan", "ImportLiftPlanSettings", "ImportRigging", "ImportRiggingSettings",
             "ImportSketch", "ImportSketchSettings", "JobsiteInfo", "JobsiteType", "LiftPlanInfo", "LiftSimulation",
             "LiftSummary", "LoadChart", "LoadChartArray", "LoadDimensions", "LoadProps", "LoadType",
@@ -47,6 +47,12 @@ namespace StandIn.Server
             "ShareLiftPlan", "ShareSketchPlan", "SnapShot", "SupportEmail", "TiltUpLift", "TiltUpOpenings",
             "ToggleShowRiggingDetails", "TopAndBottomBar", "UploadImage", "UserSettings", "Video", "WorksheetData",
         };
+
+        /// <summary>
+        /// TopAndBottomBar of a plan the server holds no bar for: no crane in it, so none listed or named (the bar reads
+        /// these on every answer).
+        /// </summary>
+        public const string NoCraneBar = "{\"lstCurCrane\":[],\"craneObjectIDList\":[],\"litCrane1\":\"\",\"litCrane2\":\"\",\"litCrane3\":\"\"}";
 
         private HttpListener listener;
 
@@ -173,11 +179,14 @@ namespace StandIn.Server
                 case "/api/plan/appversioning": return AppVersioning(r);
                 case "/api/plan/verttexture": return VertTexture(r);
                 case "/api/plan/lvusersetcontrols": return CraneControls(r);
+                case "/api/plan/exportplan": return ExportPlan(r);
                 case "/sketchpadimagepost":
                 case "/sketchpadimagepost.aspx": return ImagePost(r);
             }
             if (path.StartsWith("/upload/", StringComparison.Ordinal))
                 return UploadedImage(r);
+            if (path.StartsWith("/export/", StringComparison.Ordinal))
+                return ExportedFile(r);
             if (path.StartsWith("/api/plan/", StringComparison.Ordinal))
             {
                 string name = r.Path.Substring("/api/plan/".Length);
@@ -427,13 +436,50 @@ namespace StandIn.Server
         {
             PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
             if (Is(r, "GET"))
-                return Reply.Json(plan.Panels.TryGetValue(name, out string body) ? JsonText.OneLine(body) : "{}");
+                return Reply.Json(plan.Panels.TryGetValue(name, out string body) ? JsonText.OneLine(body)
+                    : string.Equals(name, "TopAndBottomBar", StringComparison.OrdinalIgnoreCase) ? NoCraneBar : "{}");
             if (!Is(r, "POST"))
                 return Reply.Code(405);
             plan.Panels[name] = r.BodyText;
             if (string.Equals(name, "UploadImage", StringComparison.OrdinalIgnoreCase))
                 KeepUploadedImage(plan, r.BodyText);
             return Reply.Empty();
+        }
+
+        /// <summary>
+        /// ExportPlan: GET gives the held answer, whose buttonsEnabled is the licence's say ("{}" before any: locked).
+        /// POST asks for an export in the format of its convertToDXF: refused (403) unless the held answer enables the
+        /// buttons; else the export is kept at /Export/{LiftPlanID}/{plan name}.dxf (or .wrl) and the answer is the held
+        /// one with the format asked for and downloadURL that address. The export holds the plan's script lines as the
+        /// server keeps them (no WRL or DXF geometry is made here).
+        /// </summary>
+        private Reply ExportPlan(ServerRequest r)
+        {
+            if (!Is(r, "POST"))
+                return PlanAddress(r, "ExportPlan");
+            PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
+            var answer = plan.Panels.TryGetValue("ExportPlan", out string held) ? JsonNode.Parse(held) as JsonObject : null;
+            if (answer?["buttonsEnabled"]?.GetValue<bool>() != true)
+                return Reply.Code(403);
+            bool dxf = JsonNode.Parse(r.BodyText)?["convertToDXF"]?.GetValue<bool>() == true;
+            string file = (plan.Name ?? "LiftPlan") + (dxf ? ".dxf" : ".wrl");
+            plan.Exports[file] = Encoding.UTF8.GetBytes(string.Join("\r\n", plan.Script));
+            answer["convertToDXF"] = dxf;
+            answer["downloadURL"] = BaseUrl + "/Export/" + Uri.EscapeDataString(plan.ID) + "/" + Uri.EscapeDataString(file);
+            return Reply.Json(answer.ToJsonString());
+        }
+
+        /// <summary>GET /Export/{LiftPlanID}/{file}: an export kept by ExportPlan.</summary>
+        private Reply ExportedFile(ServerRequest r)
+        {
+            if (!Is(r, "GET"))
+                return Reply.Code(405);
+            string rest = r.Path.Substring("/Export/".Length);
+            int slash = rest.IndexOf('/');
+            if (slash < 0 || !Store.Plans.TryGetValue(rest.Substring(0, slash), out PlanData plan)
+                || !plan.Exports.TryGetValue(rest.Substring(slash + 1), out byte[] file))
+                return Reply.Code(404);
+            return Reply.Bytes(file, "application/octet-stream");
         }
 
         /// <summary>

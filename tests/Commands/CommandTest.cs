@@ -31,11 +31,9 @@ namespace Tests.Commands
             base.Dispose();
         }
 
-        // The top bar refreshes itself from the server after every script; the stand-in server holds no top bar state
-        // for a plan nobody opened, and the bar fails on the empty reply: that is the bar's, not the commands'.
         void OnLog(string message, string stack, LogType type)
         {
-            if ((type == LogType.Exception || type == LogType.Error) && !stack.Contains("NovaEditors.TopAndBottomBar.")) Errors.Add(message);
+            if (type == LogType.Exception || type == LogType.Error) Errors.Add(message);
         }
 
         /// <summary>Runs the lines as one script from the server, then lets a few frames pass.</summary>

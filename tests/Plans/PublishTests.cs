@@ -52,7 +52,7 @@ namespace Tests.Plans
         }
 
         [Fact]
-        public void Export_is_locked_until_the_server_allows_it_and_then_posts_the_format_asked_for()
+        public void Export_is_locked_until_the_server_allows_it_and_then_opens_the_download_of_the_format_asked_for()
         {
             OpenLiftPlanScene();
             PlanData plan = OpenSeeded("Bridge", Box(101, 10));
@@ -70,7 +70,8 @@ namespace Tests.Plans
             Assert.True(EngineHost.RunUntil(() => Find<NovaSamples.UIControls.Button>("DownloadLiftPlanDXFButton").Interactable));
             Assert.False(Find<Transform>("ExpiredLicenseMessage").gameObject.activeSelf);
             Click("DownloadLiftPlanDXFButton");
-            Assert.True(EngineHost.RunUntil(() => Posted("ExportPlan")?.Contains("\"convertToDXF\":true") == true));
+            Assert.True(EngineHost.RunUntil(() => EngineHost.OpenedUrls.Any(u => u.StartsWith(Server.BaseUrl + "/") && u.EndsWith(".dxf"))));
+            Assert.Contains("\"convertToDXF\":true", Posted("ExportPlan"));
         }
 
         [Fact]
