@@ -1,7 +1,7 @@
 // The Rigging Designer scene: the runtime editor with its scene window, the scene manager (which starts the designer
 // through InitRD once the scene camera is there), the rigging controller and factory, the command intake, the file
-// I/O and save dialog, and the rigging menu dialog with its menu prefabs. The Resources prefabs the rigging code
-// loads by name are blank placeholders carrying the components that code expects.
+// I/O and save dialog, the rigging menu dialog with its menu prefabs, and the jobsite drawing tool on its ground. The
+// Resources prefabs the rigging code loads by name are blank placeholders carrying the components that code expects.
 using System.Collections.Generic;
 using System.Reflection;
 using Battlehub.RTCommon;
@@ -42,6 +42,7 @@ namespace Player
             managers.AddComponent<Commander>();
             managers.AddComponent<SettingsManager>();
             managers.AddComponent<AssetLoader>();
+            managers.AddComponent<LiftObjectFactory>();
             managers.AddComponent<A1ABHEventController>();
 
             // The view-mode dropdown of the tool bar (iso views ... top down).
@@ -126,14 +127,23 @@ namespace Player
             GameObject menu = Root("RiggingMenuDialog");
             BuildRiggingMenuDialog(menu);
 
-            Activate(events, texts, editor, jobsite, managers, views, grid, rigging, factory, loading, files, menu);
+            // The drawing tool the edit-jobsite menu's shape buttons start, on the ground it raycasts.
+            GameObject draw = Root("DrawManager");
+            draw.AddComponent<DrawManagerBH>().jobsite = jobsite.transform;
+            GameObject ground = Root("BaseTerrain");
+            ground.AddComponent<BoxCollider>().size = new Vector3(1000, 0, 1000);
+
+            Activate(events, texts, editor, jobsite, managers, views, grid, rigging, factory, loading, files, menu, draw, ground);
 
             // The scene window's camera registers itself with the scene manager, as in the scene file.
             var windows = IOC.Resolve<IWindowManager>() as WindowManager;
             windows.WindowCreated += window =>
             {
                 Transform camera = window.Find("SceneCamera");
-                if (camera != null) camera.gameObject.AddComponent<FaceCameraHelper>();
+                if (camera == null) return;
+                camera.gameObject.AddComponent<FaceCameraHelper>();
+                // The drawing tool reads the view's facing from the camera.
+                camera.gameObject.AddComponent<CameraDirection>();
             };
         }
 
@@ -214,7 +224,7 @@ namespace Player
             if (!typeof(Component).IsAssignableFrom(t) || t.IsAbstract) return false;
             if (typeof(PropertyEditor).IsAssignableFrom(t)) return depth < 2;
             return t == typeof(Button) || t == typeof(Image) || t == typeof(Toggle) || t == typeof(TextMeshProUGUI)
-                || t == typeof(TMP_InputField) || t == typeof(TMP_Dropdown) || t == typeof(TextMeshPro) || t == typeof(Slider) || t == typeof(LineRenderer) || t == typeof(RiggingObjectsDropdownMenu);
+                || t == typeof(TMP_InputField) || t == typeof(TMP_Dropdown) || t == typeof(TextMeshPro) || t == typeof(Slider) || t == typeof(LineRenderer) || t == typeof(RiggingObjectsDropdownMenu) || t == typeof(JobsiteObjectsDropdownMenu);
         }
 
         // The load setup menu resizes its load through an edit-load panel it makes for the purpose.

@@ -17,27 +17,34 @@ public class DragUtil : MonoBehaviour
     protected Vector3 mousePos;
 
     /// <summary>
-    /// Set by the tools once a drag changed what is drawn, so a plain click can be told apart.
+    /// Set once a drag check below sees a drag (or by a tool itself), so a plain click can be told
+    /// apart; the tools clear it on each press.
     /// </summary>
     protected bool wasMouseMoved;
 
+    bool Moved(bool drag)
+    {
+        wasMouseMoved |= drag;
+        return drag;
+    }
+
     protected bool IsDragUp()
     {
-        return Input.mousePosition.y > mousePos.y + mouseDragBuffer;
+        return Moved(Input.mousePosition.y > mousePos.y + mouseDragBuffer);
     }
 
     protected bool IsDragDown()
     {
-        return Input.mousePosition.y < mousePos.y - mouseDragBuffer;
+        return Moved(Input.mousePosition.y < mousePos.y - mouseDragBuffer);
     }
 
     protected bool IsDragLeft()
     {
-        return Input.mousePosition.x < mousePos.x - mouseDragBuffer;
+        return Moved(Input.mousePosition.x < mousePos.x - mouseDragBuffer);
     }
 
     protected bool IsDragRight()
     {
-        return Input.mousePosition.x > mousePos.x + mouseDragBuffer;
+        return Moved(Input.mousePosition.x > mousePos.x + mouseDragBuffer);
     }
 }

@@ -102,5 +102,37 @@ namespace Tests.Rigging
             Assert.True(Vector3.Distance(Find<HookLogic>().hookSnapObj.transform.position, sling.UpperPoint()) < 0.01f, sling.UpperPoint().ToString());
             Assert.Contains(RiggingController.Instance.ActiveHookRiggingList, l => l.LayerDescription == BaseLogic.LayerType.SLINGS && l.LayerObjects.Contains(sling));
         }
+
+        // The edit-jobsite menu's Box button, then a press on the ground, a drag of 20 ft by 10 ft and the release: a box
+        // of that size stands on the ground under the jobsite, its corner at the press, and is selected.
+        [Fact]
+        public void A_drag_on_the_ground_draws_a_box()
+        {
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.EDIT_JOBSITE);
+            EngineHost.RunFrames(2);
+            Camera camera = IXTELIXSceneManager.Instance.SceneCamera;
+            const float ft = 0.3048f;
+
+            Assert.Null(Player.UserInput.Send("RiggingEditObjectPanel(Clone)", "DrawBox", null));
+            Input.mousePosition = camera.WorldToScreenPoint(new Vector3(10 * ft, 0, 4 * ft));
+            EngineHost.RunFrames(2);
+            Input.SetMouseButton(0, true);
+            EngineHost.RunFrames(1);
+            for (int i = 1; i <= 4; i++)
+            {
+                Input.mousePosition = camera.WorldToScreenPoint(new Vector3((10 + 5 * i) * ft, 0, (4 + 2.5f * i) * ft));
+                EngineHost.RunFrames(1);
+            }
+            Input.SetMouseButton(0, false);
+            EngineHost.RunFrames(3);
+
+            NoExceptions();
+            BoxObjectLogic box = Assert.Single(Object.FindObjectsOfType<BoxObjectLogic>());
+            BoxSettingsParameter settings = (BoxSettingsParameter)box.Settings;
+            Assert.Equal("Jobsite", box.transform.parent.name);
+            Assert.Equal((20f, 10f, 10f), (settings.Length, settings.Width, settings.Depth));
+            Assert.Equal((20f, 5f, -9f), (settings.X, settings.Y, settings.Z));
+            Assert.Same(box.gameObject, A1ABHEventController.Instance.ActiveSelectedObj);
+        }
     }
 }
