@@ -104,7 +104,8 @@ namespace Tests.Rigging
         }
 
         // The edit-jobsite menu's Box button, then a press on the ground, a drag of 20 ft by 10 ft and the release: a box
-        // of that size stands on the ground under the jobsite, its corner at the press, and is selected.
+        // of that footprint (the tool's 10 ft height) stands on the ground under the jobsite, its corner at the press, and
+        // is selected.
         [Fact]
         public void A_drag_on_the_ground_draws_a_box()
         {
