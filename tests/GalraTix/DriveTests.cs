@@ -84,23 +84,28 @@ namespace Tests.GalraTix
             Assert.Equal(moved, Reading(), 3);
         }
 
-        // Crane data reaches every crane's controls: the cab keeps to its own crane's swing limits, not another's.
+        // Crane data and controls reach every crane's controls: the cab keeps to its own crane's swing limits and glide.
         [Fact]
-        public void Another_cranes_swing_limits_leave_the_cab_free()
+        public void Another_cranes_swing_settings_leave_the_cab_alone()
         {
             OpenSimulator(() => SimulatorCrane.Build());
             new GameObject("C1").AddComponent<LVCraneData>().CreateCraneData(new MyCraneParameter
             {
                 id = "C1", description = new MyCraneDetailsParameter { minSwingAngle = 90f, maxSwingAngle = 180f }, boomModes = new string[0], boomConfigs = new BoomConfigParameter[0]
             });
-            // The defaults put the cab swing on joystick 1's stick, sideways.
-            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\"}]");
+            // The defaults put the cab swing on joystick 1's stick, sideways; this cab swings on freely once let go, the other doesn't.
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\",\"cabFreeSwing\":true},{\"craneID\":\"C1\"}]");
+            Transform cab = SimulatorCrane.LevelObject(CraneLevel.SLEWING).transform;
 
             Joystick pqc = PlugJoystick(1);
             EngineHost.RunFrames(3);
             InputHost.Set(pqc.stick, FullRight);
             EngineHost.RunFrames(10);
-            Assert.True(SimulatorCrane.LevelObject(CraneLevel.SLEWING).transform.localEulerAngles.y > 0.01f);
+            float swung = cab.localEulerAngles.y;
+            Assert.True(swung > 0.01f);
+            InputHost.Set(pqc.stick, Rest);
+            EngineHost.RunFrames(5);
+            Assert.True(cab.localEulerAngles.y > swung);
         }
 
         // The hoist (the default mapping: joystick 2 pushed forward) pays the hoist line out; released, the line stops.

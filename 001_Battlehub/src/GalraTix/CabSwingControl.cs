@@ -199,6 +199,7 @@ namespace GalraTix
 
         private void SetControls(CraneControlsParameter parameter, int arg2)
         {
+            if (arg2 != craneID) return;
             useFreeSwing = parameter.cabFreeSwing;
             useCabSwingAlarm = parameter.cabSwingAlarm;
         }
