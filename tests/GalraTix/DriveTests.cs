@@ -40,7 +40,7 @@ namespace Tests.GalraTix
         }
 
         // Each part on its own control, joystick 1's stick mapped to it, the cab swung a quarter turn, the jib 30 degrees below
-        // the boom: pushed right, the part moves as the cab display names a positive input (the cab and the crane turn
+        // the boom: pushed right, the part moves as JoystickControlsDisplay names a positive input (the cab and the crane turn
         // right, the jib luffs up, the boom telescopes out, the crane drives along its -X); released, it stays.
         [Theory]
         [InlineData(VRJoystickActions.CAB_SWING)]
