@@ -61,6 +61,8 @@ namespace Player
             Own.Set(terrain, "groundRenderer", ground.AddComponent<MeshRenderer>());
             Own.Set(terrain, "groundMaterials", Materials("Ground", Enum.GetValues(typeof(TerrainHandler.TerrainTypes)).Length));
 
+            GameObject grid = Grid();
+
             GameObject selection = Root("SelectionManager");
             selection.AddComponent<SelectionManager>();
             selection.AddComponent<A1ABHEventController>();
@@ -138,7 +140,7 @@ namespace Player
             homeButton.AddComponent<NovaSamples.UIControls.Button>();
             Own.Set(menuDialog, "homeButton", homeButton);
 
-            Activate(editor, jobsite, manager, commands, settings, sky, ground, selection, views, factories, measure, liftPlans,
+            Activate(editor, jobsite, manager, commands, settings, sky, ground, grid, selection, views, factories, measure, liftPlans,
                 clearances, clearancesToCrane, clearanceLines, texts, menus, events, canvas, dialog);
             AddPlanObjects();
 

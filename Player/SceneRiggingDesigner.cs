@@ -62,14 +62,7 @@ namespace Player
                 viewManager.cameraViews.Add(view);
             }
 
-            GameObject grid = Root("Grid");
-            IXTELIXGrid ixGrid = grid.AddComponent<IXTELIXGrid>();
-            Own.Set(ixGrid, "gridTextX", GridText("GridTextX"));
-            Own.Set(ixGrid, "gridTextZ", GridText("GridTextZ"));
-            GameObject gridLine = EngineHost.CreatePrefab("GridLine");
-            gridLine.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
-            Own.Set(ixGrid, "gridLinePrefab", gridLine);
-            Fill(ixGrid);
+            GameObject grid = Grid();
 
             GameObject rigging = Root("RiggingController");
             RiggingController controller = rigging.AddComponent<RiggingController>();
@@ -331,6 +324,20 @@ namespace Player
             for (int i = 0; i < 9; i++) Shape(Child(guide, "GuidePoint" + i), PrimitiveType.Sphere).transform.localPosition = new Vector3(0f, -0.05f * i, 0f);
             roll.RollBlockPrefab = pulley;
             return superHook;
+        }
+
+        // The jobsite's grid (the Rigging Designer's and the 3DLP's): its lines, labels and origin lines.
+        static GameObject Grid()
+        {
+            GameObject grid = Root("Grid");
+            IXTELIXGrid ixGrid = grid.AddComponent<IXTELIXGrid>();
+            Own.Set(ixGrid, "gridTextX", GridText("GridTextX"));
+            Own.Set(ixGrid, "gridTextZ", GridText("GridTextZ"));
+            GameObject gridLine = EngineHost.CreatePrefab("GridLine");
+            gridLine.AddComponent<LineRenderer>().sharedMaterial = new Material(Shader.Find("Unlit/Texture"));
+            Own.Set(ixGrid, "gridLinePrefab", gridLine);
+            Fill(ixGrid);
+            return grid;
         }
 
         // A grid label: the label text in the world, and its measurement display (background, text, line).
