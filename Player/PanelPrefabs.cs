@@ -119,10 +119,31 @@ namespace Player
                 SetMenuLink(panel, "NextPanel", entry.Next);
                 SetMenuLink(panel, "PreviousPanel", entry.Previous);
                 if (LiftPlan3DPanelValues.TryGetValue(entry.Menu, out var value)) Own.Set(panel, value.Field, value.Value);
+                if (entry.Menu == "JobsiteMenu") JobsiteShapeButtons(prefab);
                 Own.Set(menu, "primaryNovaMenu", prefab);
             }
             LiftPlan3DBars(menus);
             return data;
+        }
+
+        /// <summary>
+        /// The jobsite menu's shape buttons: each button field's button starts the drawing tool on its shape (the
+        /// model button, on none, opens the object catalogue).
+        /// </summary>
+        static void JobsiteShapeButtons(GameObject menu)
+        {
+            var shapes = new Dictionary<string, PossibleShapes>
+            {
+                { "modelButton", PossibleShapes.NONE }, { "boxButton", PossibleShapes.Box }, { "zCylinderButton", PossibleShapes.ZCylinder },
+                { "cylinderButton", PossibleShapes.Cylinder }, { "sphereButton", PossibleShapes.Sphere }, { "buildingButton", PossibleShapes.ConstrBuilding },
+                { "beamButton", PossibleShapes.Beam }, { "latticeButton", PossibleShapes.LatticeSection }, { "ropeButton", PossibleShapes.Rope },
+                { "textButton", PossibleShapes.Text }, { "panelButton", PossibleShapes.TiltUpPanel }, { "groundButton", PossibleShapes.Ground },
+                { "imageButton", PossibleShapes.Image }, { "mapButton", PossibleShapes.Map },
+            };
+            foreach (var shape in shapes)
+            {
+                Own.Set(menu.transform.Find(shape.Key).gameObject.AddComponent<CreateJobsiteObjectButton>(), "shapeToCreate", shape.Value);
+            }
         }
 
         static void SetMenuLink(Component panel, string field, string menu)

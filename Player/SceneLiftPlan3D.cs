@@ -89,6 +89,11 @@ namespace Player
             sphere.AddComponent<MeshRenderer>();
             Own.Set(measure.AddComponent<DrawMeasurement>(), "dimensionSphere", sphere);
 
+            // The drawing tool the jobsite menu's shape buttons start; it raycasts the ground.
+            GameObject draw = Root("CreateJobsiteObjects");
+            draw.AddComponent<CreateJobsiteObjects>();
+            ground.AddComponent<BoxCollider>().size = new Vector3(1000, 0, 1000);
+
             GameObject liftPlans = Root("LiftPlanManager");
             LiftPlanManager plans = liftPlans.AddComponent<LiftPlanManager>();
             liftPlans.AddComponent<CreateLiftPlanManager>();
@@ -138,7 +143,7 @@ namespace Player
             homeButton.AddComponent<NovaSamples.UIControls.Button>();
             Own.Set(menuDialog, "homeButton", homeButton);
 
-            Activate(editor, jobsite, manager, commands, settings, sky, ground, selection, views, factories, measure, liftPlans,
+            Activate(editor, jobsite, manager, commands, settings, sky, ground, selection, views, factories, measure, draw, liftPlans,
                 clearances, clearancesToCrane, clearanceLines, texts, menus, events, canvas, dialog);
             AddPlanObjects();
 
@@ -147,6 +152,8 @@ namespace Player
             {
                 Transform camera = window.Find("SceneCamera");
                 if (camera != null) camera.gameObject.AddComponent<FaceCameraHelper>();
+                // The drawing tool reads the view's facing from the camera.
+                if (camera != null) camera.gameObject.AddComponent<CameraDirection>();
                 Battlehub.RTHandles.SceneGizmo gizmo = window.GetComponentInChildren<Battlehub.RTHandles.SceneGizmo>(true);
                 if (gizmo != null) gizmo.gameObject.AddComponent<FaceCameraHelper>();
             };

@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 namespace StandIn.Server
@@ -428,8 +429,58 @@ namespace StandIn.Server
             if (!Is(r, "POST"))
                 return Reply.Code(405);
             // The body is a page call such as Fn({...,}); (not JSON): kept as it came.
-            Store.Plan(r.Arg("LiftPlanID")).UpdateCalls.Add(r.BodyText);
-            return Reply.Empty();
+            PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
+            plan.UpdateCalls.Add(r.BodyText);
+            string added = r.BodyText.StartsWith("CreateJobsiteObject(", StringComparison.Ordinal) ? AddObject(plan, r.BodyText) : null;
+            return added == null ? Reply.Empty() : Reply.Bytes(Encoding.UTF8.GetBytes(added + " \r\n"), "text/plain; charset=utf-8");
+        }
+
+        /// <summary>The drawn shapes (PossibleShapes numbers) the server makes as one object, with that object's Type.</summary>
+        private static readonly Dictionary<int, string> DrawnObjectTypes = new Dictionary<int, string>
+        {
+            { 1, "Box" }, { 2, "Cylinder" }, { 3, "Sphere" }, { 8, "Ground" }, { 9, "ZCylinder" },
+        };
+
+        /// <summary>
+        /// CreateJobsiteObject({Shape, Length, Width, Height, Diameter, X, Bottom, Z, Rotation, ...}) in feet: an object of
+        /// that shape under the Jobsite, with the next ID the plan's script leaves free, its sizes and place as posted (Y
+        /// is its centre: Bottom plus half the Height). Its AddObject line joins the plan's script and is the answer.
+        /// Other shapes (custom catalogue objects, those made of parts or points) get no answer (null).
+        /// </summary>
+        private static string AddObject(PlanData plan, string call)
+        {
+            int open = call.IndexOf('(') + 1;
+            JsonObject posted;
+            try
+            {
+                posted = JsonNode.Parse(call.Substring(open, call.LastIndexOf(')') - open), null,
+                    new JsonDocumentOptions { AllowTrailingCommas = true }) as JsonObject;
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+            if (posted == null || !DrawnObjectTypes.TryGetValue((int)Number(posted, "Shape"), out string type))
+                return null;
+            int id = 1 + plan.Script.Where(l => l.StartsWith("AddObject:", StringComparison.Ordinal))
+                .Select(l => Regex.Match(l, "\"ID\":\\s*\"?(\\d+)")).Where(m => m.Success)
+                .Select(m => int.Parse(m.Groups[1].Value)).DefaultIfEmpty(0).Max();
+            double height = Number(posted, "Height");
+            var added = new JsonObject
+            {
+                ["Type"] = type, ["ID"] = id, ["Parent"] = "Jobsite",
+                ["X"] = Number(posted, "X"), ["Y"] = Number(posted, "Bottom") + height / 2, ["Z"] = Number(posted, "Z"),
+                ["Length"] = Number(posted, "Length"), ["Width"] = Number(posted, "Width"), ["Depth"] = height,
+                ["Size"] = height, ["Radius"] = Number(posted, "Diameter") / 2, ["Rotation"] = Number(posted, "Rotation"),
+            };
+            string line = "AddObject: " + added.ToJsonString();
+            plan.Script.Add(line);
+            return line;
+        }
+
+        private static double Number(JsonObject o, string name)
+        {
+            return o[name] is JsonValue v && v.TryGetValue(out double d) ? d : 0;
         }
 
         private Reply PlanAddress(ServerRequest r, string name)

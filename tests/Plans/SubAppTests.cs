@@ -67,5 +67,40 @@ namespace Tests.Plans
             Assert.Null(GameObject.Find("JobsiteDesignerSideMenu(Clone)"));
             Assert.Equal(Player.Scenes.LiftPlan3D, SceneManager.GetActiveScene().name);
         }
+
+        // In the Jobsite Designer's jobsite menu, the Box button, then a press on the ground, a drag of 20 ft by 10 ft and
+        // the release: the drawn box goes to the server, whose answer adds its box of that size under the Jobsite.
+        [Fact]
+        public void A_drag_on_the_ground_after_the_Box_button_adds_the_servers_box_of_that_size()
+        {
+            OpenLiftPlanScene(SubApps.JobsiteDesigner);
+            PlanData plan = OpenSeeded("Yard", Box(101, 10));
+            Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == GlobalSettings.MenuData.JobsiteMenu && GameObject.Find("boxButton") != null));
+            Camera camera = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera;
+            camera.transform.position = new Vector3(0, 30, 0);
+            camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+            const float ft = 0.3048f;
+
+            Assert.Null(Player.UserInput.Click("boxButton"));
+            Input.mousePosition = camera.WorldToScreenPoint(new Vector3(10 * ft, 0, 4 * ft));
+            EngineHost.RunFrames(2);
+            Input.SetMouseButton(0, true);
+            EngineHost.RunFrames(1);
+            for (int i = 1; i <= 4; i++)
+            {
+                Input.mousePosition = camera.WorldToScreenPoint(new Vector3((10 + 5 * i) * ft, 0, (4 + 2.5f * i) * ft));
+                EngineHost.RunFrames(1);
+            }
+            Input.SetMouseButton(0, false);
+            Assert.True(EngineHost.RunUntil(() => Jobsite.Instance.FindGameObjectInJobSite("102") != null));
+
+            string posted = Requests().Single(r => r.Body.StartsWith("CreateJobsiteObject(")).Body;
+            Assert.StartsWith("CreateJobsiteObject({\"Shape\":1,\"Length\":20,\"Width\":10,", posted);
+            GameObject box = Jobsite.Instance.FindGameObjectInJobSite("102");
+            BoxSettingsParameter settings = (BoxSettingsParameter)box.GetComponent<BoxObjectLogic>().Settings;
+            Assert.Equal("Jobsite", box.transform.parent.name);
+            Assert.Equal((20f, 10f, 20f, -9f), (settings.Length, settings.Width, settings.X, settings.Z));
+            Assert.Equal((20 * ft, 10 * ft), (box.transform.localScale.x, box.transform.localScale.z));
+        }
     }
 }
