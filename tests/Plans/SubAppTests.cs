@@ -69,7 +69,8 @@ namespace Tests.Plans
         }
 
         // In the Jobsite Designer's jobsite menu, the Box button, then a press on the ground, a drag of 20 ft by 10 ft and
-        // the release: the drawn box goes to the server, whose answer adds its box of that size under the Jobsite.
+        // the release: the drawn box goes to the server, whose answer adds its box of that size under the Jobsite
+        // and closes the wait dialog.
         [Fact]
         public void A_drag_on_the_ground_after_the_Box_button_adds_the_servers_box_of_that_size()
         {
@@ -101,6 +102,8 @@ namespace Tests.Plans
             Assert.Equal("Jobsite", box.transform.parent.name);
             Assert.Equal((20f, 10f, 20f, -9f), (settings.Length, settings.Width, settings.X, settings.Z));
             Assert.Equal((20 * ft, 10 * ft), (box.transform.localScale.x, box.transform.localScale.z));
+            EngineHost.RunFrames(2);
+            Assert.Null(Object.FindObjectOfType<ProgressDialog>());
         }
     }
 }
