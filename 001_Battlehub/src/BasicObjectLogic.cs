@@ -364,7 +364,8 @@ public class BasicObjectLogic : AbstractObjectLogic
     public virtual void CreateJobsiteObject()
     {
         Vector3 t_Position = transform.position.ToFeet();
-        Vector3 t_Size = new Vector3(Mathf.Abs(transform.localScale.x), Mathf.Abs(transform.localScale.y), Mathf.Abs(transform.localScale.z)).ToFeet();
+        // The scale times the mesh's own size (a cylinder's mesh is two units tall).
+        Vector3 t_Size = Vector3.Scale(new Vector3(Mathf.Abs(transform.localScale.x), Mathf.Abs(transform.localScale.y), Mathf.Abs(transform.localScale.z)), GetComponent<MeshFilter>().sharedMesh.bounds.size).ToFeet();
         WebCallsUtil.ExternalCall("CreateJobsiteObject",
             "{" + WebCallsUtil.CreateParamNoBrackets("Shape", (int)MyShape) +
             "," + WebCallsUtil.CreateParamNoBrackets("Length", t_Size.x) +
