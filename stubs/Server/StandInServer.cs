@@ -445,7 +445,7 @@ namespace StandIn.Server
         /// CreateJobsiteObject({Shape, Length, Width, Height, Diameter, X, Bottom, Z, Rotation, ...}) in feet: an object of
         /// that shape under the Jobsite, with the next ID the plan's script leaves free, its sizes and place as posted (Y
         /// is its centre: Bottom plus half the Height). Its AddObject line joins the plan's script and is the answer.
-        /// Other shapes (custom catalogue objects, those made of parts or points) get no answer (null).
+        /// Other shapes (catalogue objects, text, the map, those made of parts or of points) get no answer (null).
         /// </summary>
         private static string AddObject(PlanData plan, string call)
         {
