@@ -199,6 +199,7 @@ namespace GalraTix
 
         private void SetControls(CraneControlsParameter parameter, int arg2)
         {
+            if (arg2 != craneID) return;
             useFreeSwing = parameter.cabFreeSwing;
             useCabSwingAlarm = parameter.cabSwingAlarm;
         }
@@ -208,7 +209,7 @@ namespace GalraTix
         /// </summary>
         protected override void UpdateData(int craneID, MyCraneDetailsParameter craneData)
         {
-            base.UpdateData(craneID, craneData);
+            if (this.craneID != craneID) return;
             if(craneData.minSwingAngle != 0)
             {
                 minSwingAngle = craneData.minSwingAngle;

@@ -32,8 +32,7 @@ namespace GalraTix
         /// </summary>
         public void Init()
         {
-            canMoveOutOfRange = transform.eulerAngles.z < minAngle ||
-                                      transform.eulerAngles.z > maxAngle;
+            canMoveOutOfRange = MoveIsOutOfRange(0);
         }
 
         public override void Move(float sensitivity)
@@ -43,7 +42,7 @@ namespace GalraTix
             float speed = sensitivity > 0 ? luffingUpSpeed : luffingDownSpeed;
             if (!CanMoveBoom(speed * sensitivity))
                 return;
-            transform.Rotate(transform.forward, speed * sensitivity);
+            transform.Rotate(Vector3.forward, speed * sensitivity);
 
         }
 
