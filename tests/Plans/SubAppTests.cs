@@ -95,7 +95,7 @@ namespace Tests.Plans
             Input.SetMouseButton(0, false);
             Assert.True(EngineHost.RunUntil(() => Jobsite.Instance.FindGameObjectInJobSite("102") != null));
 
-            string posted = Requests().Single(r => r.Body.StartsWith("CreateJobsiteObject(")).Body;
+            string posted = Requests().Single(r => r.Body.StartsWith("CreateJobsiteObject(") && r.Query == "LiftPlanID=" + plan.ID).Body;
             Assert.StartsWith("CreateJobsiteObject({\"Shape\":1,\"Length\":20,\"Width\":10,", posted);
             GameObject box = Jobsite.Instance.FindGameObjectInJobSite("102");
             BoxSettingsParameter settings = (BoxSettingsParameter)box.GetComponent<BoxObjectLogic>().Settings;
