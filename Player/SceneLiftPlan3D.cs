@@ -91,6 +91,11 @@ namespace Player
             sphere.AddComponent<MeshRenderer>();
             Own.Set(measure.AddComponent<DrawMeasurement>(), "dimensionSphere", sphere);
 
+            // The drawing tool the jobsite menu's shape buttons start; it raycasts the ground.
+            GameObject draw = Root("CreateJobsiteObjects");
+            draw.AddComponent<CreateJobsiteObjects>();
+            ground.AddComponent<BoxCollider>().size = new Vector3(1000, 0, 1000);
+
             GameObject liftPlans = Root("LiftPlanManager");
             LiftPlanManager plans = liftPlans.AddComponent<LiftPlanManager>();
             liftPlans.AddComponent<CreateLiftPlanManager>();
@@ -140,7 +145,7 @@ namespace Player
             homeButton.AddComponent<NovaSamples.UIControls.Button>();
             Own.Set(menuDialog, "homeButton", homeButton);
 
-            Activate(editor, jobsite, manager, commands, settings, sky, ground, grid, selection, views, factories, measure, liftPlans,
+            Activate(editor, jobsite, manager, commands, settings, sky, ground, grid, selection, views, factories, measure, draw, liftPlans,
                 clearances, clearancesToCrane, clearanceLines, texts, menus, events, canvas, dialog);
             AddPlanObjects();
 
@@ -149,6 +154,8 @@ namespace Player
             {
                 Transform camera = window.Find("SceneCamera");
                 if (camera != null) camera.gameObject.AddComponent<FaceCameraHelper>();
+                // The drawing tool reads the view's facing from the camera.
+                if (camera != null) camera.gameObject.AddComponent<CameraDirection>();
                 Battlehub.RTHandles.SceneGizmo gizmo = window.GetComponentInChildren<Battlehub.RTHandles.SceneGizmo>(true);
                 if (gizmo != null) gizmo.gameObject.AddComponent<FaceCameraHelper>();
             };
