@@ -8,6 +8,7 @@ using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 
 namespace StandIn.Server
@@ -26,14 +27,14 @@ namespace StandIn.Server
 
         /// <summary>
         /// Plan addresses under /API/Plan/ (and /api/Plan/): GET gives back the last body POSTed
-        /// for the plan, "{}" before any; POST keeps the body and answers an empty script.
+        /// for the plan, "{}" before any (NoCraneBar for TopAndBottomBar); POST keeps the body and answers an empty script.
         /// </summary>
         public static readonly HashSet<string> PlanAddresses = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
             "Acct_Preferences", "AddDimension", "AdvancedLiftSetupPg3", "AdvancedLiftSetupPg4", "AppPreferences",
             "AppSettings", "BuildingSettings", "CraneConfiguration", "CraneDescriptions", "CraneDimensions",
             "CraneLoads", "CraneMats", "CreateWorksheet", "CurrentWorksheet", "CustomRigging", "DeleteDimension",
-            "DeleteWorksheet", "ExportPlan", "GenerateSearchResults", "GetCapacityRadius", "GetGalraTixCab",
+            "DeleteWorksheet", "GenerateSearchResults", "GetCapacityRadius", "GetGalraTixCab",
             "GetSearchSettings", "ImportLiftPlan", "ImportLiftPlanSettings", "ImportRigging", "ImportRiggingSettings",
             "ImportSketch", "ImportSketchSettings", "JobsiteInfo", "JobsiteType", "LiftPlanInfo", "LiftSimulation",
             "LiftSummary", "LoadChart", "LoadChartArray", "LoadDimensions", "LoadProps", "LoadType",
@@ -47,6 +48,12 @@ namespace StandIn.Server
             "ShareLiftPlan", "ShareSketchPlan", "SnapShot", "SupportEmail", "TiltUpLift", "TiltUpOpenings",
             "ToggleShowRiggingDetails", "TopAndBottomBar", "UploadImage", "UserSettings", "Video", "WorksheetData",
         };
+
+        /// <summary>
+        /// TopAndBottomBar of a plan the server holds no bar for: no crane in it, so none listed or named (the bar reads
+        /// these on every answer).
+        /// </summary>
+        public const string NoCraneBar = "{\"lstCurCrane\":[],\"craneObjectIDList\":[],\"litCrane1\":\"\",\"litCrane2\":\"\",\"litCrane3\":\"\"}";
 
         private HttpListener listener;
 
@@ -173,11 +180,14 @@ namespace StandIn.Server
                 case "/api/plan/appversioning": return AppVersioning(r);
                 case "/api/plan/verttexture": return VertTexture(r);
                 case "/api/plan/lvusersetcontrols": return CraneControls(r);
+                case "/api/plan/exportplan": return ExportPlan(r);
                 case "/sketchpadimagepost":
                 case "/sketchpadimagepost.aspx": return ImagePost(r);
             }
             if (path.StartsWith("/upload/", StringComparison.Ordinal))
                 return UploadedImage(r);
+            if (path.StartsWith("/export/", StringComparison.Ordinal))
+                return ExportedFile(r);
             if (path.StartsWith("/api/plan/", StringComparison.Ordinal))
             {
                 string name = r.Path.Substring("/api/plan/".Length);
@@ -419,21 +429,108 @@ namespace StandIn.Server
             if (!Is(r, "POST"))
                 return Reply.Code(405);
             // The body is a page call such as Fn({...,}); (not JSON): kept as it came.
-            Store.Plan(r.Arg("LiftPlanID")).UpdateCalls.Add(r.BodyText);
-            return Reply.Empty();
+            PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
+            plan.UpdateCalls.Add(r.BodyText);
+            string added = r.BodyText.StartsWith("CreateJobsiteObject(", StringComparison.Ordinal) ? AddObject(plan, r.BodyText) : null;
+            return added == null ? Reply.Empty() : Reply.Bytes(Encoding.UTF8.GetBytes(added + " \r\n"), "text/plain; charset=utf-8");
+        }
+
+        /// <summary>The drawn shapes (PossibleShapes numbers) the server makes as one object, with that object's Type.</summary>
+        private static readonly Dictionary<int, string> DrawnObjectTypes = new Dictionary<int, string>
+        {
+            { 1, "Box" }, { 2, "Cylinder" }, { 3, "Sphere" }, { 8, "Ground" }, { 9, "ZCylinder" },
+        };
+
+        /// <summary>
+        /// CreateJobsiteObject({Shape, Length, Width, Height, Diameter, X, Bottom, Z, Rotation, ...}) in feet: an object of
+        /// that shape under the Jobsite, with the next ID the plan's script leaves free, its sizes and place as posted (Y
+        /// is its centre: Bottom plus half the Height). Its AddObject line joins the plan's script and is the answer.
+        /// Other shapes (catalogue objects, text, the map, those made of parts or of points) get no answer (null).
+        /// </summary>
+        private static string AddObject(PlanData plan, string call)
+        {
+            int open = call.IndexOf('(') + 1;
+            JsonObject posted;
+            try
+            {
+                posted = JsonNode.Parse(call.Substring(open, call.LastIndexOf(')') - open), null,
+                    new JsonDocumentOptions { AllowTrailingCommas = true }) as JsonObject;
+            }
+            catch (JsonException)
+            {
+                return null;
+            }
+            if (posted == null || !DrawnObjectTypes.TryGetValue((int)Number(posted, "Shape"), out string type))
+                return null;
+            int id = 1 + plan.Script.Where(l => l.StartsWith("AddObject:", StringComparison.Ordinal))
+                .Select(l => Regex.Match(l, "\"ID\":\\s*\"?(\\d+)")).Where(m => m.Success)
+                .Select(m => int.Parse(m.Groups[1].Value)).DefaultIfEmpty(0).Max();
+            double height = Number(posted, "Height");
+            var added = new JsonObject
+            {
+                ["Type"] = type, ["ID"] = id, ["Parent"] = "Jobsite",
+                ["X"] = Number(posted, "X"), ["Y"] = Number(posted, "Bottom") + height / 2, ["Z"] = Number(posted, "Z"),
+                ["Length"] = Number(posted, "Length"), ["Width"] = Number(posted, "Width"), ["Depth"] = height,
+                ["Size"] = height, ["Radius"] = Number(posted, "Diameter") / 2, ["Rotation"] = Number(posted, "Rotation"),
+            };
+            string line = "AddObject: " + added.ToJsonString();
+            plan.Script.Add(line);
+            return line;
+        }
+
+        private static double Number(JsonObject o, string name)
+        {
+            return o[name] is JsonValue v && v.TryGetValue(out double d) ? d : 0;
         }
 
         private Reply PlanAddress(ServerRequest r, string name)
         {
             PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
             if (Is(r, "GET"))
-                return Reply.Json(plan.Panels.TryGetValue(name, out string body) ? JsonText.OneLine(body) : "{}");
+                return Reply.Json(plan.Panels.TryGetValue(name, out string body) ? JsonText.OneLine(body)
+                    : string.Equals(name, "TopAndBottomBar", StringComparison.OrdinalIgnoreCase) ? NoCraneBar : "{}");
             if (!Is(r, "POST"))
                 return Reply.Code(405);
             plan.Panels[name] = r.BodyText;
             if (string.Equals(name, "UploadImage", StringComparison.OrdinalIgnoreCase))
                 KeepUploadedImage(plan, r.BodyText);
             return Reply.Empty();
+        }
+
+        /// <summary>
+        /// ExportPlan: GET gives the held answer, whose buttonsEnabled is the licence's say ("{}" before any: locked).
+        /// POST asks for an export in the format of its convertToDXF: refused (403) unless the held answer enables the
+        /// buttons; else the export is kept at /Export/{LiftPlanID}/{plan name}.dxf (or .wrl) and the answer is the held
+        /// one with the format asked for and downloadURL that address. The export holds the plan's script lines as the
+        /// server keeps them (no WRL or DXF geometry is made here).
+        /// </summary>
+        private Reply ExportPlan(ServerRequest r)
+        {
+            if (!Is(r, "POST"))
+                return PlanAddress(r, "ExportPlan");
+            PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
+            var answer = plan.Panels.TryGetValue("ExportPlan", out string held) ? JsonNode.Parse(held) as JsonObject : null;
+            if (answer?["buttonsEnabled"]?.GetValue<bool>() != true)
+                return Reply.Code(403);
+            bool dxf = JsonNode.Parse(r.BodyText)?["convertToDXF"]?.GetValue<bool>() == true;
+            string file = (plan.Name ?? "LiftPlan") + (dxf ? ".dxf" : ".wrl");
+            plan.Exports[file] = Encoding.UTF8.GetBytes(string.Join("\r\n", plan.Script));
+            answer["convertToDXF"] = dxf;
+            answer["downloadURL"] = BaseUrl + "/Export/" + Uri.EscapeDataString(plan.ID) + "/" + Uri.EscapeDataString(file);
+            return Reply.Json(answer.ToJsonString());
+        }
+
+        /// <summary>GET /Export/{LiftPlanID}/{file}: an export kept by ExportPlan.</summary>
+        private Reply ExportedFile(ServerRequest r)
+        {
+            if (!Is(r, "GET"))
+                return Reply.Code(405);
+            string rest = r.Path.Substring("/Export/".Length);
+            int slash = rest.IndexOf('/');
+            if (slash < 0 || !Store.Plans.TryGetValue(rest.Substring(0, slash), out PlanData plan)
+                || !plan.Exports.TryGetValue(rest.Substring(slash + 1), out byte[] file))
+                return Reply.Code(404);
+            return Reply.Bytes(file, "application/octet-stream");
         }
 
         /// <summary>
