@@ -457,7 +457,8 @@ public static class Utilities
         }
         Quaternion t_Rotation = aObject.transform.rotation;
         aObject.transform.rotation = Quaternion.identity;
-        Vector3 t_Size = ComputeBounds(aObject).size;
+        Renderer t_Own = aObject.GetComponent<Renderer>(); // its own body, not what hangs on it (snap spheres)
+        Vector3 t_Size = (t_Own != null ? t_Own.bounds : ComputeBounds(aObject)).size;
         aObject.transform.rotation = t_Rotation;
         return t_Size;
     }

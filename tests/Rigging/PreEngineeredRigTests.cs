@@ -49,13 +49,16 @@ namespace Tests.Rigging
         //   (leg start, four corners, leg start, upper end) make 6 segments.
         // - OneSnatchBlockZ: the upper sling drops Leg1Height = 3 / 2 = 1.5 ft; each lower sling leaves the 1 ft sheave
         //   0.5 ft from its centre for a pick point 1.5 ft out, a 1 ft run at 60 degrees: 1 / cos 60 = 2 ft.
+        // - ThreeSpreaders: the bridle runs 60 degrees over half the upper bar's (3 + 2) - 2 = 3 ft holes, 3 ft; each lower
+        //   bar hangs from it and its four slings reach all four pick points straight down Leg3Length, 8 ft (a bar under 25 ft).
         [Theory]
-        [InlineData(CRPP_Rigging.RigType.OneSling, 1, 0, 0, 0, 8f, 8f, 90f)]
-        [InlineData(CRPP_Rigging.RigType.OneSpreader, 4, 1, 0, 0, 3f, 3f, 90f)]
-        [InlineData(CRPP_Rigging.RigType.SingleBasket, 1, 0, 0, 6, 8f, 8f, 90f)]
-        [InlineData(CRPP_Rigging.RigType.OneSnatchBlockZ, 3, 0, 1, 0, 1.5f, 2f, 60f)]
+        [InlineData(CRPP_Rigging.RigType.OneSling, 1, 0, 0, 0, 8f, 1, 8f, 90f)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreader, 4, 1, 0, 0, 3f, 2, 3f, 90f)]
+        [InlineData(CRPP_Rigging.RigType.SingleBasket, 1, 0, 0, 6, 8f, 1, 8f, 90f)]
+        [InlineData(CRPP_Rigging.RigType.OneSnatchBlockZ, 3, 0, 1, 0, 1.5f, 2, 2f, 60f)]
+        [InlineData(CRPP_Rigging.RigType.ThreeSpreaders, 10, 3, 0, 0, 3f, 4, 8f, 90f)]
         public void Each_rig_family_builds_its_pieces_with_the_computed_legs(CRPP_Rigging.RigType type, int slings, int spreaders,
-            int snatchBlocks, int wrapSegments, float leg1Length, float lowerSlingLength, float lowerSlingAngle)
+            int snatchBlocks, int wrapSegments, float leg1Length, int loadSlings, float lowerSlingLength, float lowerSlingAngle)
         {
             CreateBoxLoad();
 
@@ -69,7 +72,7 @@ namespace Tests.Rigging
             Assert.Equal(snatchBlocks, Object.FindObjectsOfType<SnatchBlockLogic>().Length);
             Assert.Equal(wrapSegments, built.Where(s => s.HasHitch).Sum(s => s.HitchContainer.GetComponentsInChildren<A1ABHSelectParent>().Length));
             SlingLogic[] lower = built.Where(s => Mathf.Abs(s.LowerPoint().y - 1.524f) < 0.001f).ToArray();
-            Assert.NotEmpty(lower);
+            Assert.Equal(loadSlings, lower.Length);
             foreach (SlingLogic sling in lower)
             {
                 Assert.Equal(lowerSlingLength * 0.3048f, sling.GetLegLength(), 2);
