@@ -256,7 +256,7 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
         Vector3 snatch3Top = ExtensionMethods.ToMeters(new Vector3(currentRigging.Snatch3Mid.X,
                                                                    currentRigging.Snatch3Top.Y,
                                                                    currentRigging.Snatch3Top.Z));
-        Vector3 snatch3Top_startPos = new Vector3(snatchTop_startPos.x + snatch3Top.x, snatch1Y + snatch3Top.y, snatch3Top.z);
+        Vector3 snatch3Top_startPos = new Vector3(snatchTop_startPos.x + snatch3Top.x, snatch1Y + snatch3Top.y, snatchTop_startPos.z);
 
         for (int i = 0; i < lowerSnatchBlocks2.Length; i++)
         {
