@@ -49,6 +49,21 @@ namespace Tests
             Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<DoNotDestroyData>.Instance.Account != null));
         }
 
+        /// <summary>Presses the mouse on the ground at a point (in feet), drags it there in four steps and lets go, as a user draws.</summary>
+        protected static void DragOnGround(Camera camera, Vector3 from, Vector3 to)
+        {
+            Input.mousePosition = camera.WorldToScreenPoint(from * 0.3048f);
+            EngineHost.RunFrames(2);
+            Input.SetMouseButton(0, true);
+            EngineHost.RunFrames(1);
+            for (int i = 1; i <= 4; i++)
+            {
+                Input.mousePosition = camera.WorldToScreenPoint(Vector3.Lerp(from, to, i / 4f) * 0.3048f);
+                EngineHost.RunFrames(1);
+            }
+            Input.SetMouseButton(0, false);
+        }
+
         /// <summary>Opens a sub-app's scene after a login, with the sub-app set as its launcher tab sets it.</summary>
         protected static void Open(string scene, SubApps subApp)
         {

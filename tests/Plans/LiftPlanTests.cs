@@ -46,18 +46,6 @@ namespace Tests.Plans
             lock (Server.Store) { Assert.Single(Server.Store.PlansOf("tester")); }
             Assert.Equal(plan.ID, URILibrary.CurrentLiftPlanID);
         }
-        // A plan as the server holds it: its script rebuilds the scene's objects when it is opened.
-        PlanData Seed(string name, params string[] script)
-        {
-            lock (Server.Store)
-            {
-                PlanData plan = Server.Store.CreatePlan("tester", name, "seeded", "Acme");
-                plan.Text = "";
-                plan.Script.AddRange(script);
-                return plan;
-            }
-        }
-
 
         // Load Plan in Getting Started, then the plan picked in the list and Load.
         static LoadLiftPlanPopup LoadFromList(string name)

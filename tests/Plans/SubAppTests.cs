@@ -83,16 +83,7 @@ namespace Tests.Plans
             const float ft = 0.3048f;
 
             Assert.Null(Player.UserInput.Click("boxButton"));
-            Input.mousePosition = camera.WorldToScreenPoint(new Vector3(10 * ft, 0, 4 * ft));
-            EngineHost.RunFrames(2);
-            Input.SetMouseButton(0, true);
-            EngineHost.RunFrames(1);
-            for (int i = 1; i <= 4; i++)
-            {
-                Input.mousePosition = camera.WorldToScreenPoint(new Vector3((10 + 5 * i) * ft, 0, (4 + 2.5f * i) * ft));
-                EngineHost.RunFrames(1);
-            }
-            Input.SetMouseButton(0, false);
+            DragOnGround(camera, new Vector3(10, 0, 4), new Vector3(30, 0, 14));
             Assert.True(EngineHost.RunUntil(() => Jobsite.Instance.FindGameObjectInJobSite("102") != null));
 
             string posted = Requests().Single(r => r.Body.StartsWith("CreateJobsiteObject(") && r.Query == "LiftPlanID=" + plan.ID).Body;
