@@ -21,6 +21,12 @@ namespace StandIn.Server
         /// <summary>Script lines ("Name: {json}") that OpenLiftPlan sends back; only a caller of this class fills them.</summary>
         public List<string> Script = new List<string>();
 
+        /// <summary>
+        /// Script lines a Video POST answers with: the frames between two snapshots, an END_OF_FRAME line after each. The
+        /// real server works them out from the crane states it keeps; only a caller of this class fills them.
+        /// </summary>
+        public List<string> VideoFrames = new List<string>();
+
         /// <summary>The plan text last POSTed to the liftplan or rigging-plan address; null before any.</summary>
         public string Text;
 

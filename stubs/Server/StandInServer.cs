@@ -27,7 +27,8 @@ namespace StandIn.Server
 
         /// <summary>
         /// Plan addresses under /API/Plan/ (and /api/Plan/): GET gives back the last body POSTed
-        /// for the plan, "{}" before any (NoCraneBar for TopAndBottomBar); POST keeps the body and answers an empty script.
+        /// for the plan, "{}" before any (NoCraneBar for TopAndBottomBar); POST keeps the body and answers an empty script
+        /// (a Video POST: the plan's video frames, when it holds any).
         /// </summary>
         public static readonly HashSet<string> PlanAddresses = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -304,12 +305,12 @@ namespace StandIn.Server
         /// {"liftPlanID":..,"unityCommands":..}: each script line followed by the throw-away space
         /// and \r\n, quotes as \", as the program's converter reads it.
         /// </summary>
-        private static Reply ScriptReply(PlanData plan)
+        private static Reply ScriptReply(PlanData plan, List<string> lines = null)
         {
             var commands = new StringBuilder();
             if (plan != null)
             {
-                foreach (string line in plan.Script)
+                foreach (string line in lines ?? plan.Script)
                     commands.Append(line.TrimEnd('\r', '\n').Replace("\"", "\\\"")).Append(" \\r\\n");
             }
             return Reply.Json("{\"liftPlanID\":" + JsonText.Quote(plan?.ID ?? "") + ",\"unityCommands\":\"" + commands + "\"}");
@@ -494,6 +495,8 @@ namespace StandIn.Server
             plan.Panels[name] = r.BodyText;
             if (string.Equals(name, "UploadImage", StringComparison.OrdinalIgnoreCase))
                 KeepUploadedImage(plan, r.BodyText);
+            if (string.Equals(name, "Video", StringComparison.OrdinalIgnoreCase) && plan.VideoFrames.Count > 0)
+                return ScriptReply(plan, plan.VideoFrames);
             return Reply.Empty();
         }
 

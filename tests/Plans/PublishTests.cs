@@ -119,6 +119,11 @@ namespace Tests.Plans
             ((SnapShotImageVisual)south.Visuals).loadButton.SimulateClick();
             Assert.True(EngineHost.RunUntil(() => Posted("SnapShot")?.Contains("\"load\":true") == true));
 
+            EngineHost.RunUntil(() => false, 60); // the load's answer is taken in before the next click, as a user's pace allows
+
+            // The video: the server's frames (worked out from its crane states) play one after another.
+            lock (Server.Store)
+                Server.Store.Plan(plan.ID).VideoFrames.AddRange(new[] { "EditObject: {\"ID\":101,\"X\":20}", "END_OF_FRAME", "EditObject: {\"ID\":101,\"X\":30}", "END_OF_FRAME" });
             list = panel.GetComponentInChildren<Nova.ListView>(true);
             list.TryGetItemView(1, out south);
             ((SnapShotImageVisual)south.Visuals).videoButton.SimulateClick();
@@ -126,6 +131,18 @@ namespace Tests.Plans
             var video = System.Text.Json.JsonDocument.Parse(Posted("Video")).RootElement;
             Assert.Equal(2, video.GetProperty("loadSnapShot").GetProperty("selectedIndex").GetInt32());
             Assert.Equal(0, video.GetProperty("frameTime").GetProperty("selectedIndex").GetInt32());
+            // Each frame is shown for the frame time picked (0.1 s) before the next.
+            Transform box = Jobsite.Instance.FindGameObjectInJobSite("101").transform;
+            Assert.True(EngineHost.RunUntil(() => Mathf.Abs(box.position.x - 10 * 0.3048f) > 0.01f));
+            var xs = new System.Collections.Generic.List<float> { box.position.x };
+            for (int i = 0; i < 30; i++)
+            {
+                EngineHost.Frame();
+                xs.Add(box.position.x);
+            }
+            int first = xs.FindIndex(x => Mathf.Abs(x - 20 * 0.3048f) < 0.01f);
+            Assert.True(first >= 0 && xs.Skip(first).Take(5).All(x => Mathf.Abs(x - 20 * 0.3048f) < 0.01f), string.Join(",", xs));
+            Assert.Equal(30 * 0.3048f, xs[^1], 3);
         }
 
         [Fact]
