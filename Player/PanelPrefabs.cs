@@ -235,6 +235,13 @@ namespace Player
             { "userDefinedWeightContainer", new[] { typeof(NovaEditors.UserDefinedWeights) } },
         };
 
+        // The number fields that count (copies, floors, wraps, parts of line, pages, the job's number): whole numbers
+        // with no unit, as the prefabs tick useIntValue (SetAsIntField then drops the unit and the decimals).
+        static readonly HashSet<string> LiftPlan3DCountFields = new HashSet<string>
+        {
+            "Copies", "Floors", "MinFloors", "MaxFloors", "UpperSlingWraps", "PartsOfLineEditor", "PageNumber", "JobNumber",
+        };
+
         /// <summary>
         /// The inspector's part for one component (or a list item's visuals): a child named after each serialized field
         /// of a component type (or a prefab, for a field named ...Prefab), the fields a panel's Reset matches assigned
@@ -346,6 +353,11 @@ namespace Player
                 Component editor = go.AddComponent(type);
                 Own.Set(editor, "label", label);
                 if (editor is NovaEditors.NumberEditor) Own.Set(editor, "floatFieldData", FloatFields());
+                if (editor is NovaEditors.NumberEditor && LiftPlan3DCountFields.Contains(go.name))
+                {
+                    Own.Set(editor, "useIntValue", true);
+                    editor.GetType().GetMethod("SetAsIntField", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(editor, null);
+                }
                 return editor;
             }
             if (type == typeof(NovaEditors.DropDownEditor) || type == typeof(NovaEditors.BoolEditor))

@@ -77,6 +77,21 @@ namespace Tests.Panels
             Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) return Plan.UpdateCalls.Skip(calls).Any(c => c.StartsWith("ObjectSettingEdited(") && c.Contains("\"Length\":55")); }));
         }
 
+        // In metric units too, the duplicate's Copies field counts (no unit): two typed copies make two copies.
+        [Fact]
+        public void The_jobsite_menu_duplicates_the_selected_object_as_many_times_as_typed_in_metric_units()
+        {
+            RunScript("EditSettings: {\"Units\":1}", "SetViewMode: {\"ViewMode\":0}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":7,\"Parent\":\"Jobsite\",\"Length\":40,\"Width\":20,\"Height\":12}", "SelectObject: {\"ID\":\"7\"}");
+            GameObject panel = OpenMenu("JobsiteMenu");
+            int boxes = Jobsite.Instance.GetComponentsInChildren<BoxObjectLogic>().Length;
+            Edit(panel, "Copies", "2");
+            Assert.Equal("2", Part<NovaEditors.NumberEditor>(panel, "Copies").GetComponentInChildren<TextField>(true).Text.TrimEnd());
+            Click(panel, "DuplicateObjectXBackButton");
+            EngineHost.RunFrames(20);
+            Assert.Equal(boxes + 2, Jobsite.Instance.GetComponentsInChildren<BoxObjectLogic>().Length);
+        }
+
         // Each dimension drawn with the measuring tool gets a row in its menu; the menu's button starts a new one.
         [Fact]
         public void The_measuring_tool_lists_each_dimension_and_starts_a_new_one()
