@@ -4,7 +4,7 @@ using UnityEngine.InputSystem;
 /// The hot keys of the 3D lift plan, in the shape the Input System generates from an actions
 /// asset: the asset is built from its JSON, and the "3DLP" map's actions are typed properties.
 /// Escape cancels the action in progress; A selects every jobsite object (HotKeyManager ignores it
-/// while Ctrl is held); selecting all buildings has no key bound.
+/// while Ctrl is held); Ctrl+A selects every map building.
 /// </summary>
 public class HotKeyInputActions
 {
@@ -74,6 +74,39 @@ public class HotKeyInputActions
                     ""action"": ""SelectAllJobsiteObjects"",
                     ""isComposite"": false,
                     ""isPartOfComposite"": false
+                },
+                {
+                    ""name"": ""One Modifier"",
+                    ""id"": """",
+                    ""path"": ""OneModifier"",
+                    ""interactions"": """",
+                    ""processors"": """",
+                    ""groups"": """",
+                    ""action"": ""SelectAllBuildings"",
+                    ""isComposite"": true,
+                    ""isPartOfComposite"": false
+                },
+                {
+                    ""name"": ""modifier"",
+                    ""id"": """",
+                    ""path"": ""<Keyboard>/ctrl"",
+                    ""interactions"": """",
+                    ""processors"": """",
+                    ""groups"": """",
+                    ""action"": ""SelectAllBuildings"",
+                    ""isComposite"": false,
+                    ""isPartOfComposite"": true
+                },
+                {
+                    ""name"": ""binding"",
+                    ""id"": """",
+                    ""path"": ""<Keyboard>/a"",
+                    ""interactions"": """",
+                    ""processors"": """",
+                    ""groups"": """",
+                    ""action"": ""SelectAllBuildings"",
+                    ""isComposite"": false,
+                    ""isPartOfComposite"": true
                 }
             ]
         }

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.InputSystem.InputAction (Unity Input System): a named action with its bindings (kept as path strings)
-// and its started/performed/canceled events. An enabled action bound to a keyboard key ("<Keyboard>/a") is started and performed
-// on the frame the host presses that key, and canceled when it is released; other devices have nothing behind them headless.
+// and its started/performed/canceled events. An enabled action bound to a keyboard key ("<Keyboard>/a", or a key with a modifier held)
+// is started and performed on the frame the host presses that key, and canceled when it is released; other devices have nothing
+// behind them headless.
 using System;
 using System.Collections.Generic;
 
@@ -65,12 +66,19 @@ namespace UnityEngine.InputSystem
 
         void Poll()
         {
-            foreach (InputBinding binding in m_Bindings)
+            for (int i = 0; i < m_Bindings.Count; i++)
             {
-                const string keyboard = "<Keyboard>/";
-                if (binding.path == null || !binding.path.StartsWith(keyboard, StringComparison.OrdinalIgnoreCase)) continue;
-                if (!Enum.TryParse(binding.path.Substring(keyboard.Length), true, out Key key)) continue;
-                Controls.KeyControl control = Keyboard.current[key];
+                if (m_Bindings[i].isPartOfComposite) continue;
+                Controls.ButtonControl control = KeyOf(m_Bindings[i].path);
+                // A key with modifiers ("OneModifier"): its key part counts while each "modifier" part is held.
+                bool held = true;
+                for (int p = i + 1; m_Bindings[i].isComposite && p < m_Bindings.Count && m_Bindings[p].isPartOfComposite; p++)
+                {
+                    Controls.ButtonControl part = KeyOf(m_Bindings[p].path);
+                    if (m_Bindings[p].name == "modifier") held &= part != null && part.isPressed;
+                    else control = part;
+                }
+                if (control == null || !held) continue;
                 CallbackContext context = new CallbackContext(this, control);
                 if (control.wasPressedThisFrame)
                 {
@@ -82,6 +90,16 @@ namespace UnityEngine.InputSystem
                     canceled?.Invoke(context);
                 }
             }
+        }
+
+        // The keyboard control a binding path names ("<Keyboard>/a", "<Keyboard>/ctrl"); null for other devices.
+        static Controls.ButtonControl KeyOf(string path)
+        {
+            const string keyboard = "<Keyboard>/";
+            if (path == null || !path.StartsWith(keyboard, StringComparison.OrdinalIgnoreCase)) return null;
+            string name = path.Substring(keyboard.Length);
+            if (name.Equals("ctrl", StringComparison.OrdinalIgnoreCase)) return Keyboard.current.ctrlKey;
+            return Enum.TryParse(name, true, out Key key) ? Keyboard.current[key] : null;
         }
     }
 }

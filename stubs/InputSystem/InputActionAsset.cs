@@ -39,7 +39,10 @@ namespace UnityEngine.InputSystem
                             path = Text(b, "path"),
                             action = Text(b, "action"),
                             interactions = Text(b, "interactions"),
-                            processors = Text(b, "processors")
+                            processors = Text(b, "processors"),
+                            name = Text(b, "name"),
+                            isComposite = b.TryGetProperty("isComposite", out JsonElement c) && c.ValueKind == JsonValueKind.True,
+                            isPartOfComposite = b.TryGetProperty("isPartOfComposite", out JsonElement part) && part.ValueKind == JsonValueKind.True
                         };
                         map.FindAction(binding.action)?.AddBinding(binding);
                     }

@@ -146,6 +146,20 @@ namespace Tests.Commands
             Assert.Equal(new[] { "1", "2", "3" }, events.selectedObjects.Select(g => g.name).OrderBy(n => n).ToArray());
         }
 
+        // Ctrl+A selects the buildings the map placed, not the jobsite objects (the map's stand-in places no buildings
+        // from its data: one is set down as the map sets them).
+        [Fact]
+        public void The_select_all_buildings_hot_key_selects_the_map_buildings()
+        {
+            Run("SetViewMode: {\"ViewMode\":0}", "AddObject: {\"Type\":\"Box\",\"ID\":1,\"Parent\":\"Jobsite\"}");
+            GameObject building = new GameObject("Building");
+            building.AddComponent<OnlineMapsBuildingBuiltIn>();
+
+            Press(KeyCode.LeftControl, KeyCode.A);
+            Assert.Empty(Errors);
+            Assert.Equal(new[] { building }, IXTELIXSingleton<A1ABHEventController>.Instance.selectedObjects);
+        }
+
         static void Press(params KeyCode[] keys)
         {
             foreach (KeyCode key in keys) Input.SetKey(key, true);
