@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Networking;
 using UnityEngine.SceneManagement;
-using BHPropertyUtil = global::BHPropertyUtil;
 
 namespace Battlehub.RTEditor
 {
