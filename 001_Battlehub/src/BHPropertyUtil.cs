@@ -244,7 +244,7 @@ public static class BHPropertyUtil
     /// Only the first Button found under the transform is wired; repeat calls add duplicate
     /// listeners.
     /// </summary>
-    public static void OnEndEditListenerToButton(this Transform trans, System.Action _action,bool recordAction =false)
+    public static void OnEndEditListenerToButton(Transform trans, System.Action _action,bool recordAction =false)
     {
         UnityAction _updateAction = () =>
         {
@@ -259,7 +259,7 @@ public static class BHPropertyUtil
 
         }
     }
-    public static void OnEndEditListenerToButton(this Button button, System.Action _action, bool recordAction = false)
+    public static void OnEndEditListenerToButton(Button button, System.Action _action, bool recordAction = false)
     {
         UnityAction _updateAction = () =>
         {

@@ -479,7 +479,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         t_tempGameObject.transform.SetParent(t_loadSnapPoint.transform.parent);
         t_tempGameObject.transform.position = t_loadSnapPoint.transform.position;
         t_tempGameObject.transform.localEulerAngles = t_loadSnapPoint.transform.localEulerAngles;
-        t_tempGameObject.transform.Rotate(Vector3.up, 0f);
+        t_tempGameObject.transform.Rotate(Vector3.up, 0);
         // The first point moves a full pick distance along negative local Z. The other two move
         // the same distance forward at plus and minus 60 degrees, so all three lie 120 degrees
         // apart on a circle of that radius.

@@ -181,7 +181,8 @@ namespace UnityEngine
 
         public void Rotate(Vector3 eulers) { Rotate(eulers, Space.Self); }
 
-        public void Rotate(Vector3 eulers, Space relativeTo)
+        // Not public: the program calls no such form, and Rotate(axis, 0) takes the axis-angle one below.
+        void Rotate(Vector3 eulers, Space relativeTo)
         {
             Quaternion q = Quaternion.Euler(eulers);
             if (relativeTo == Space.Self) localRotation = m_LocalRotation * q;

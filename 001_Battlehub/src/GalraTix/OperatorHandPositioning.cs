@@ -17,11 +17,11 @@ namespace GalraTix{
             AddJoystickChildren();
             // VRJoystickSlot values are offset by one from array indices: None is skipped and slot
             // n maps to joysticks[n - 1], so this assumes None precedes the six slots.
-            if(rightSlot != VRJoystickSlot.NONE) currentRightStick = joysticks[(int)rightSlot - 1];
+            if(rightSlot != VRJoystickSlot.None) currentRightStick = joysticks[(int)rightSlot - 1];
             else{
                 currentRightStick= null;
             } 
-            if(leftSlot != VRJoystickSlot.NONE) currentLeftStick = joysticks[(int)leftSlot - 1];
+            if(leftSlot != VRJoystickSlot.None) currentLeftStick = joysticks[(int)leftSlot - 1];
             else{
                 currentLeftStick = null;
             } 
@@ -38,12 +38,12 @@ namespace GalraTix{
             // Skips until Initialize has filled the array, since the hand targets have nothing to
             // follow yet.
             if(joysticks[0] == null) return;
-            if(currentRightStick != null && rightSlot != VRJoystickSlot.NONE){
+            if(currentRightStick != null && rightSlot != VRJoystickSlot.None){
                 rightHandTarget.position = currentRightStick.position;
                 rightHandTarget.rotation = currentRightStick.rotation;
             }
 
-            if(currentLeftStick != null && leftSlot != VRJoystickSlot.NONE){
+            if(currentLeftStick != null && leftSlot != VRJoystickSlot.None){
                 leftHandTarget.position = currentLeftStick.position;
                 leftHandTarget.rotation = currentLeftStick.rotation;
             }
@@ -85,9 +85,9 @@ namespace GalraTix{
         private void ActiveJoystickChanged(VRJoystickSlot leftSlot, VRJoystickSlot rightSlot){
             this.leftSlot = leftSlot;
             this.rightSlot = rightSlot;
-            if(leftSlot == VRJoystickSlot.NONE) currentLeftStick = null;
+            if(leftSlot == VRJoystickSlot.None) currentLeftStick = null;
             else currentLeftStick = joysticks[((int)leftSlot) - 1];
-            if(rightSlot == VRJoystickSlot.NONE) currentRightStick = null;
+            if(rightSlot == VRJoystickSlot.None) currentRightStick = null;
             else currentRightStick = joysticks[((int)rightSlot) - 1];
         }
     }

@@ -1,6 +1,7 @@
 using NovaSamples.UIControls;
 using UnityEngine;
 using Battlehub.RTEditor;
+using Debug = Battlehub.RTCommon.Debug;
 using NovaEditors;
 using Nova;
 using LitJson;

@@ -2,6 +2,7 @@ using NovaSamples.UIControls;
 using UnityEngine;
 using Battlehub.RTEditor;
 using NovaEditors;
+using Debug = Battlehub.RTCommon.Debug;
 using LitJson;
 
 namespace NovaEditors
