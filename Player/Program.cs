@@ -3,7 +3,7 @@
 // the frame loop. Input lines stand in for the screen, mouse, keyboard and hosting page:
 //   click <GameObject>                 presses that object's button or toggle as a click would
 //   type <GameObject> <text>           fills its text field as typing would (raising its events)
-//   send <GameObject> <method> [arg]   delivers a message with SendMessage, as Unity does for a page
+//   send <GameObject> <method> [arg]   delivers a message to its public methods, as a page does (no app opens by it)
 //   look                               prints the scene's objects (the headless screen)
 //   wait <seconds>                     lets that much time pass (frames keep running meanwhile)
 //   quit                               ends the program

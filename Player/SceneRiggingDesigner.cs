@@ -167,7 +167,7 @@ namespace Player
                 Panel<RiggingDetailsPanelManager>("RiggingDetailsPanel", RiggingDetails),
                 Panel<RiggingEditRiggingPanelManager>("RiggingEditRiggingPanel", EditRigging),
                 Panel<RiggingHardwarePanelManager>("RiggingHardwarePanel", RiggingHardware),
-                Panel<RiggingEditObjectPanelManager>("RiggingEditObjectPanel", null),
+                Panel<RiggingEditObjectPanelManager>("RiggingEditObjectPanel", EditObject),
                 Panel<RiggingSettingsPanelManager>("RiggingSettingsPanel", null),
                 Panel<RiggingPrintPanelManager>("RiggingPrintPanel", null),
             };
@@ -224,6 +224,28 @@ namespace Player
         static void AdvancedLoadSetup(RiggingAdvancedLoadSetupPanelManager panel)
         {
             panel.riggingEditLoadPanelPrefab = Resource("RiggingEditLoadPanel");
+            foreach (string shape in new[] { "3DObject", "Box", "ZCylinder", "Cylinder", "Sphere", "Building", "Beam", "Lattice", "Panel" })
+            {
+                Wire(Child(panel.gameObject, shape + "Button"), panel.gameObject, "ChangeInto" + shape);
+            }
+        }
+
+        // The edit-jobsite menu's shape buttons start the drawing tool on their shape.
+        static void EditObject(RiggingEditObjectPanelManager panel)
+        {
+            foreach (string shape in new[] { "Box", "ZCylinder", "Cylinder", "Sphere", "Building", "Beam", "Lattice", "Panel", "Ground" })
+            {
+                Wire(panel.transform.Find(char.ToLower(shape[0]) + shape.Substring(1) + "Button").gameObject, panel.gameObject, "Draw" + shape);
+            }
+        }
+
+        // A menu's button as the scene file wires it: a click sends its handler's name to the menu (IXTELIXButtonMessenger).
+        static void Wire(GameObject button, GameObject menu, string handler)
+        {
+            if (button.GetComponent<Button>() == null) button.AddComponent<Button>();
+            IXTELIXButtonMessenger messenger = button.AddComponent<IXTELIXButtonMessenger>();
+            messenger.target = menu;
+            messenger.functionName = handler;
         }
 
         // The hardware menu: the hardware slots above and below the layer, and the rigging weight list (a row: name, weight).
@@ -289,6 +311,11 @@ namespace Player
             panel.slingWizard.OptionsContainer.SetActive(false);
             panel.slingWizard.addSlingButtonHighlight.SetActive(false);
             panel.slingWizard.SlingPrefab = Resource("Sling");
+            Wire(hook, panel.gameObject, "CreateHook");
+            Wire(sling, panel.gameObject, "CreateSling");
+            Wire(Child(panel.slingWizard.OptionsContainer, "AddSlingButton"), sling, "AddSling");
+            Wire(panel.createSpreaderButton.gameObject, panel.gameObject, "CreateSpreaderBar");
+            Wire(panel.createSnatchblockButton.gameObject, panel.gameObject, "CreateSnatchBlock");
             panel.editSpreaderMiniPanelPrefab = EditPanels()[1];
             panel.editHookMiniPanelPrefab = EditPanels()[2];
             panel.editSlingMiniPanelPrefab = EditPanels()[3];

@@ -39,6 +39,10 @@ namespace Player
         /// </summary>
         static void BuildLauncher()
         {
+            // The pop-ups a tab's open path shows while its app loads.
+            Register("DialogPopup", DialogPopupPrefab);
+            Register("Dialog/DialogPopupProgress", ProgressDialogPrefab);
+
             GameObject data = Root("DoNotDestroyData");
             Own.Add(data, "DoNotDestroyData");
 

@@ -1,5 +1,6 @@
-// The start's mouse, keyboard and hosting page: a click, typing, or a message as Unity delivers it to a page.
+// The start's mouse, keyboard and hosting page: a click, typing, or a message as a page delivers it (public methods only).
 using System.Linq;
+using System.Reflection;
 using TMPro;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -71,14 +72,35 @@ namespace Player
             return name + " has no text field";
         }
 
-        /// <summary>Delivers a message as Unity delivers one from a page (SendMessage with one argument).</summary>
+        /// <summary>
+        /// Delivers a message as a hosting page does (SendMessage with one argument), to public methods alone. No message
+        /// opens an app: a launcher tab, a sub-app switch or the scene loader opens one only by its click, behind its
+        /// licence check.
+        /// </summary>
         public static string Send(string name, string method, string argument)
         {
             GameObject go = GameObject.Find(name);
             if (go == null) return "no active object named " + name;
-            if (argument == null) go.SendMessage(method);
-            else go.SendMessage(method, argument);
-            return null;
+            MonoBehaviour[] scripts = go.GetComponents<MonoBehaviour>();
+            if (scripts.Any(s => s is LiftPlanningAppTab || s is ChangeSubApp || s is GalraTix.LoadGalraTix || s is IXTELIXSceneLoader))
+                return name + " opens an app: only its click does, behind the licence check";
+            bool received = false;
+            foreach (MonoBehaviour script in scripts)
+            {
+                MethodInfo m = script.GetType().GetMethods().OrderByDescending(x => x.GetParameters().Length).FirstOrDefault(x => x.Name == method && (x.GetParameters().Length == 0
+                    || argument != null && x.GetParameters().Length == 1 && x.GetParameters()[0].ParameterType == typeof(string)));
+                if (m == null) continue;
+                received = true;
+                try
+                {
+                    m.Invoke(script, m.GetParameters().Length == 0 ? null : new object[] { argument });
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException, script);
+                }
+            }
+            return received ? null : name + " has no public method " + method;
         }
     }
 }

@@ -46,10 +46,23 @@ namespace Tests.Launcher
             Assert.False(GameObject.Find("_3dlpButton").GetComponent<UnityEngine.UI.Button>().enabled);
             Assert.True(GameObject.Find("_3dlpLicenseWarning").GetComponent<UnityEngine.UI.Image>().enabled);
 
-            // A locked app does not open.
+            // A locked app does not open, by a click or by a page's message.
             Player.UserInput.Click("3DLiftPlan");
+            Assert.NotNull(Player.UserInput.Send("3DLiftPlan", "LoadScene", Player.Scenes.LiftPlan3D));
             EngineHost.RunFrames(5);
             Assert.Equal(Player.Scenes.Launcher, SceneManager.GetActiveScene().name);
+        }
+
+        // Behind the licence check, the tab's open path (what its click calls once licensed) sets the app and loads its scene.
+        [Fact]
+        public void A_tabs_open_path_loads_its_apps_scene()
+        {
+            Enter("jane", "secret");
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<DoNotDestroyData>.Instance.Account != null));
+
+            GameObject.Find("RiggingDesigner").GetComponent<NovaSamples.UIControls.Button>().OnClicked.Invoke();
+            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == Player.Scenes.RiggingDesigner));
+            Assert.Equal(SubApps._RiggingDesigner, IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp);
         }
 
         [Fact]

@@ -17,7 +17,7 @@ namespace Tests.Plans
         }
 
         [Fact]
-        public void Without_licences_every_sub_app_switch_is_locked_and_a_click_switches_nothing()
+        public void Without_licences_every_sub_app_switch_is_locked_and_a_click_or_a_message_switches_nothing()
         {
             OpenLiftPlanScene();
             foreach (string app in new[] { "3DLP", "Sketchpad", "JobsiteDesigner", "RiggingDesigner", "GalraTix" })
@@ -26,6 +26,8 @@ namespace Tests.Plans
             }
             Assert.Null(Player.UserInput.Click("SubAppSketchpad"));
             Assert.Null(Player.UserInput.Click("SubAppRiggingDesigner"));
+            Assert.NotNull(Player.UserInput.Send("SubAppRiggingDesigner", "LoadScene", Player.Scenes.RiggingDesigner));
+            Assert.NotNull(Player.UserInput.Send("LoadGalraTix", "LoadVR", null));
             EngineHost.RunFrames(10);
             Assert.Equal(SubApps.None, Data.ActiveSubApp);
             Assert.Equal(Player.Scenes.LiftPlan3D, SceneManager.GetActiveScene().name);

@@ -92,10 +92,10 @@ namespace Tests.Rigging
             RiggingMenuDialog menu = Find<RiggingMenuDialog>();
             menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
             EngineHost.RunFrames(2);
-            Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null);
+            Player.UserInput.Click("RiggingDetailsPanel(Clone)/AddHook");
             menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
             EngineHost.RunFrames(2);
-            Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateSnatchBlock", null);
+            Player.UserInput.Click("RiggingDetailsPanel(Clone)/createSnatchblockButton");
             EngineHost.RunFrames(5);
             SnatchBlockLogic block = Find<SnatchBlockLogic>();
             var panel = Find<RiggingEditSnatchBlockPanelManager>();

@@ -20,7 +20,7 @@ namespace Tests.Rigging
         [Fact]
         public void The_box_button_creates_a_load_tracked_in_a_layer()
         {
-            Assert.Null(Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null));
+            Assert.Null(Player.UserInput.Click("RiggingAdvancedLoadSetupPanel(Clone)/BoxButton"));
             EngineHost.RunFrames(10);
 
             NoExceptions();
@@ -39,13 +39,13 @@ namespace Tests.Rigging
         [Fact]
         public void The_add_hook_button_builds_a_hook_above_the_load()
         {
-            Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null);
+            Player.UserInput.Click("RiggingAdvancedLoadSetupPanel(Clone)/BoxButton");
             EngineHost.RunFrames(5);
             RiggingMenuDialog menu = Find<RiggingMenuDialog>();
             menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
             EngineHost.RunFrames(2);
 
-            Assert.Null(Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null));
+            Assert.Null(Player.UserInput.Click("RiggingDetailsPanel(Clone)/AddHook"));
             EngineHost.RunFrames(5);
 
             NoExceptions();
@@ -74,20 +74,20 @@ namespace Tests.Rigging
         [Fact]
         public void Two_clicks_draw_a_sling_from_the_hook_to_the_load()
         {
-            Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null);
+            Player.UserInput.Click("RiggingAdvancedLoadSetupPanel(Clone)/BoxButton");
             EngineHost.RunFrames(5);
             RiggingMenuDialog menu = Find<RiggingMenuDialog>();
             menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
             EngineHost.RunFrames(2);
-            Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateHook", null);
+            Player.UserInput.Click("RiggingDetailsPanel(Clone)/AddHook");
             EngineHost.RunFrames(2);
             menu.SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
             EngineHost.RunFrames(2);
             Vector3 hookSnap = Find<HookLogic>().hookSnapObj.transform.position;
             Vector3 corner = GameObject.Find("LoadCornerSnapTarget - TOP_FRONT_LEFT").transform.position;
 
-            Assert.Null(Player.UserInput.Send("RiggingDetailsPanel(Clone)", "CreateSling", null));
-            Assert.Null(Player.UserInput.Send("AddSling", "AddSling", null));
+            Assert.Null(Player.UserInput.Click("RiggingDetailsPanel(Clone)/AddSling"));
+            Assert.Null(Player.UserInput.Click("AddSlingButton"));
             EngineHost.RunFrames(40);
             ClickAt(hookSnap);
             ClickAt(corner);
@@ -113,7 +113,7 @@ namespace Tests.Rigging
             EngineHost.RunFrames(2);
             Camera camera = IXTELIXSceneManager.Instance.SceneCamera;
 
-            Assert.Null(Player.UserInput.Send("RiggingEditObjectPanel(Clone)", "DrawBox", null));
+            Assert.Null(Player.UserInput.Click("RiggingEditObjectPanel(Clone)/boxButton"));
             DragOnGround(camera, new Vector3(10, 0, 4), new Vector3(30, 0, 14));
             EngineHost.RunFrames(3);
 

@@ -48,7 +48,7 @@ namespace Tests.Rigging
         /// <summary>Presses the Box button of the load setup menu the designer opens on: a 5 ft box load.</summary>
         protected static void CreateBoxLoad()
         {
-            Assert.Null(Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null));
+            Assert.Null(Player.UserInput.Click("RiggingAdvancedLoadSetupPanel(Clone)/BoxButton"));
             EngineHost.RunFrames(5);
         }
 
