@@ -36,9 +36,6 @@ namespace StandIn.Server
         /// <summary>Every UpdateLiftPlan body for this plan, in the order received.</summary>
         public List<string> UpdateCalls = new List<string>();
 
-        /// <summary>Exports asked for through ExportPlan, by file name.</summary>
-        public Dictionary<string, byte[]> Exports = new Dictionary<string, byte[]>(StringComparer.Ordinal);
-
         /// <summary>Vert texture files by VertID.</summary>
         public Dictionary<string, string> VertTextures = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
     }

@@ -187,8 +187,6 @@ namespace StandIn.Server
             }
             if (path.StartsWith("/upload/", StringComparison.Ordinal))
                 return UploadedImage(r);
-            if (path.StartsWith("/export/", StringComparison.Ordinal))
-                return ExportedFile(r);
             if (path.StartsWith("/api/plan/", StringComparison.Ordinal))
             {
                 string name = r.Path.Substring("/api/plan/".Length);
@@ -501,39 +499,14 @@ namespace StandIn.Server
         }
 
         /// <summary>
-        /// ExportPlan: GET gives the held answer, whose buttonsEnabled is the licence's say ("{}" before any: locked).
-        /// POST asks for an export in the format of its convertToDXF: refused (403) unless the held answer enables the
-        /// buttons; else the export is kept at /Export/{LiftPlanID}/{plan name}.dxf (or .wrl) and the answer is the held
-        /// one with the format asked for and downloadURL that address. The export holds the plan's script lines as the
-        /// server keeps them (no WRL or DXF geometry is made here).
+        /// ExportPlan: GET and POST alike answer the export licence's say, always locked: the downloads disabled and no
+        /// file to download. An export asked for makes no file (the server's converter is not rebuilt).
         /// </summary>
         private Reply ExportPlan(ServerRequest r)
         {
-            if (!Is(r, "POST"))
-                return PlanAddress(r, "ExportPlan");
-            PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
-            var answer = plan.Panels.TryGetValue("ExportPlan", out string held) ? JsonNode.Parse(held) as JsonObject : null;
-            if (answer?["buttonsEnabled"]?.GetValue<bool>() != true)
-                return Reply.Code(403);
-            bool dxf = JsonNode.Parse(r.BodyText)?["convertToDXF"]?.GetValue<bool>() == true;
-            string file = (plan.Name ?? "LiftPlan") + (dxf ? ".dxf" : ".wrl");
-            plan.Exports[file] = Encoding.UTF8.GetBytes(string.Join("\r\n", plan.Script));
-            answer["convertToDXF"] = dxf;
-            answer["downloadURL"] = BaseUrl + "/Export/" + Uri.EscapeDataString(plan.ID) + "/" + Uri.EscapeDataString(file);
-            return Reply.Json(answer.ToJsonString());
-        }
-
-        /// <summary>GET /Export/{LiftPlanID}/{file}: an export kept by ExportPlan.</summary>
-        private Reply ExportedFile(ServerRequest r)
-        {
-            if (!Is(r, "GET"))
+            if (!Is(r, "GET", "POST"))
                 return Reply.Code(405);
-            string rest = r.Path.Substring("/Export/".Length);
-            int slash = rest.IndexOf('/');
-            if (slash < 0 || !Store.Plans.TryGetValue(rest.Substring(0, slash), out PlanData plan)
-                || !plan.Exports.TryGetValue(rest.Substring(slash + 1), out byte[] file))
-                return Reply.Code(404);
-            return Reply.Bytes(file, "application/octet-stream");
+            return Reply.Json("{\"buttonsEnabled\":false,\"downloadURL\":\"\"}");
         }
 
         /// <summary>

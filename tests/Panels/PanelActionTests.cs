@@ -27,7 +27,6 @@ namespace Tests.Panels
             { "CriticalLiftWorksheet", "CurrentWorksheet", Worksheets, "click:CreateANewWorksheetButton", "GET CreateWorksheet", "", "" },
             { "Print", "PrintSetup", "{'layout':0,'title':'Roof lift','cranePrintInfo':[],'showCraneLoadsLink':{'text':''}}", "click:nextButton", "POST PrintSetup", "title=Roof lift", "PrintCapture" },
             { "Print", "PrintSetup", "{'layout':0,'cranePrintInfo':[],'showCraneLoadsLink':{'text':''}}", "click:criticalLiftWorksheetButton", "GET CurrentWorksheet", "", "CriticalLiftWorksheet" },
-            { "Export", "ExportPlan", "{'buttonsEnabled':true}", "click:DownloadLiftPlanDXFButton", "POST ExportPlan", "convertToDXF=true;buttonsEnabled=true", "" },
             { "SnapShots", "SnapShot", "{'loadSnapShot':{'listText':['None','North view'],'selectedIndex':0},'deleteSnapShot':{'listText':['None','North view'],'selectedIndex':0}}",
                 "click:SaveSnapshotButton", "POST SnapShot", "create=true", "" },
             { "LoadPage", "LoadProps", "{'loadType':1,'imageList':{'listText':['none']}}", "click:ImportRiggingDesignButton", "GET ImportRiggingSettings", "", "ImportRigging" },

@@ -65,7 +65,6 @@ namespace Tests.Panels
         [Fact]
         public void Export_follows_the_servers_licence_answer()
         {
-            Seed("ExportPlan", "{\"buttonsEnabled\":false}");
             GameObject panel = OpenMenu("Export", "ExportPlan");
             Assert.False(Part<Button>(panel, "DownloadLiftPlanWRLButton").Interactable);
             Assert.False(Part<Button>(panel, "DownloadLiftPlanDXFButton").Interactable);

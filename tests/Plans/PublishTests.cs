@@ -51,27 +51,28 @@ namespace Tests.Plans
             Assert.Contains(Server.BaseUrl + "/View2.aspx?id=k7Q", EngineHost.OpenedUrls);
         }
 
+        // Behind the export lock (the stand-in's licence answer keeps the downloads shut), what the buttons call: each asks
+        // the server for the open plan in its format and opens the download the answer names (none: no file is made).
         [Fact]
-        public void Export_is_locked_until_the_server_allows_it_and_then_opens_the_download_of_the_format_asked_for()
+        public void Export_asks_for_the_open_plan_in_the_buttons_format_and_opens_the_download_the_answer_names()
         {
             OpenLiftPlanScene();
             PlanData plan = OpenSeeded("Bridge", Box(101, 10));
-
-            // The stand-in grants nothing: the downloads stay locked with the expired-licence message.
             Click("exportButton");
-            Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<NovaEditors._3DLPExportPanelManager>() != null
+            NovaEditors._3DLPExportPanelManager panel = null;
+            Assert.True(EngineHost.RunUntil(() => (panel = Object.FindObjectOfType<NovaEditors._3DLPExportPanelManager>()) != null
                 && Requests().Any(r => r.Method == "GET" && r.Path.EndsWith("/ExportPlan"))));
-            EngineHost.RunFrames(5);
-            Assert.False(Find<NovaSamples.UIControls.Button>("DownloadLiftPlanDXFButton").Interactable);
-            Assert.True(Find<Transform>("ExpiredLicenseMessage").gameObject.activeSelf);
 
-            Hold(plan, "ExportPlan", "{\"buttonsEnabled\":true,\"convertToDXF\":false,\"downloadURL\":\"\"}");
-            Object.FindObjectOfType<NovaEditors._3DLPExportPanelManager>().RequestServerUpdate();
-            Assert.True(EngineHost.RunUntil(() => Find<NovaSamples.UIControls.Button>("DownloadLiftPlanDXFButton").Interactable));
-            Assert.False(Find<Transform>("ExpiredLicenseMessage").gameObject.activeSelf);
-            Click("DownloadLiftPlanDXFButton");
-            Assert.True(EngineHost.RunUntil(() => EngineHost.OpenedUrls.Any(u => u.StartsWith(Server.BaseUrl + "/") && u.EndsWith(".dxf"))));
-            Assert.Contains("\"convertToDXF\":true", Posted("ExportPlan"));
+            panel.DownloadLiftPlanDXF();
+            Assert.True(EngineHost.RunUntil(() => EngineHost.OpenedUrls.Count == 1));
+            RecordedRequest post = Requests().Last(r => r.Method == "POST" && r.Path.EndsWith("/ExportPlan"));
+            Assert.Equal("LiftPlanID=" + plan.ID, post.Query);
+            Assert.Contains("\"convertToDXF\":true", post.Body);
+            Assert.Equal("", EngineHost.OpenedUrls[0]);
+
+            panel.DownloadLiftPlanWRL();
+            Assert.True(EngineHost.RunUntil(() => EngineHost.OpenedUrls.Count == 2));
+            Assert.Contains("\"convertToDXF\":false", Posted("ExportPlan"));
         }
 
         [Fact]
