@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -61,9 +60,8 @@ namespace StandIn.Server
         public ServerStore Store { get; } = new ServerStore();
 
         /// <summary>
-        /// The version AppVersioning answers with. When unset, the program's own
-        /// AppVersions.GetActiveVersion() is read if it is loaded in this process; otherwise the
-        /// address answers 404.
+        /// The version data AppVersioning answers from: the latest version the server offers. None held: the address
+        /// answers 404, no version to offer (the program's check then offers no update).
         /// </summary>
         public string AppVersion { get; set; }
 
@@ -246,32 +244,9 @@ namespace StandIn.Server
         {
             if (!Is(r, "GET"))
                 return Reply.Code(405);
-            string version = ProgramVersion();
-            if (string.IsNullOrEmpty(version))
+            if (string.IsNullOrEmpty(AppVersion))
                 return Reply.Code(404);
-            return Reply.Json("{\"standaloneWinVersion\":" + JsonText.Quote(version) + "}");
-        }
-
-        /// <summary>AppVersion if set, else the program's AppVersions.GetActiveVersion() when it is loaded here.</summary>
-        public string ProgramVersion()
-        {
-            if (!string.IsNullOrEmpty(AppVersion))
-                return AppVersion;
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                MethodInfo method = assembly.GetType("AppVersions", false)?.GetMethod("GetActiveVersion", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
-                if (method == null || method.ReturnType != typeof(string))
-                    continue;
-                try
-                {
-                    return (string)method.Invoke(null, null);
-                }
-                catch (Exception)
-                {
-                    return null;
-                }
-            }
-            return null;
+            return Reply.Json("{\"standaloneWinVersion\":" + JsonText.Quote(AppVersion) + "}");
         }
 
         #endregion
