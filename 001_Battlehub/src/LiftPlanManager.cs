@@ -506,6 +506,7 @@ public class LiftPlanManager : MonoBehaviour
         // WaitForPlanClosedAndCreateNewLiftPlan and WaitForJobsiteToClear.
         Jobsite.Instance.transform.DestroyChildren();
         currentLiftPlanID = "";
+        URILibrary.CurrentLiftPlanID = currentLiftPlanID;
         CurrentLiftPlanName = null;
     }
 
@@ -524,6 +525,7 @@ public class LiftPlanManager : MonoBehaviour
     private void OnServerPlanClosedAppQuit(string content)
     {
         currentLiftPlanID = "";
+        URILibrary.CurrentLiftPlanID = currentLiftPlanID;
         CurrentLiftPlanName = null;
     }
 

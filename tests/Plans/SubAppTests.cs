@@ -54,6 +54,24 @@ namespace Tests.Plans
                 && r.Body.Contains("\"salesPerson\":\"Ann Lee\"") && r.Body.Contains("\"phone\":\"555 0100\""))));
         }
 
+        // A plan closed (by quitting to the launcher) leaves no plan in use: back in the Sketchpad with none open, the info
+        // panel asks for and posts to no plan (it reached the closed one).
+        [Fact]
+        public void After_the_plan_is_closed_the_Sketchpad_info_panel_reaches_no_plan()
+        {
+            OpenLiftPlanScene(SubApps.Sketchpad);
+            PlanData plan = OpenSeeded("Yard sketch", Box(101, 10));
+            Assert.Null(Player.UserInput.Send("IXTELIXSceneManager", "QuitToLauncher", null));
+            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == Player.Scenes.Launcher && !LiftPlanManager.LiftPlanCurrentlyLoaded));
+
+            int before = Requests().Count;
+            Open(Player.Scenes.LiftPlan3D, SubApps.Sketchpad);
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("LoadDetails") != null));
+            Player.UserInput.Click("LoadDetails");
+            Assert.True(EngineHost.RunUntil(() => Requests().Skip(before).Any(r => r.Method == "POST" && r.Path.EndsWith("/JobsiteInfo"))));
+            Assert.DoesNotContain(Requests().Skip(before), r => r.Query.Contains("LiftPlanID=" + plan.ID));
+        }
+
         [Fact]
         public void The_Jobsite_Designer_adds_its_side_menu_and_returning_to_3DLP_takes_it_away()
         {
