@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
-using System.Reflection;
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
@@ -61,9 +60,8 @@ namespace StandIn.Server
         public ServerStore Store { get; } = new ServerStore();
 
         /// <summary>
-        /// The version AppVersioning answers with. When unset, the program's own
-        /// AppVersions.GetActiveVersion() is read if it is loaded in this process; otherwise the
-        /// address answers 404.
+        /// The version data AppVersioning answers from: the latest version the server offers. None held: the address
+        /// answers 404, no version to offer (the program's check then offers no update).
         /// </summary>
         public string AppVersion { get; set; }
 
@@ -187,8 +185,6 @@ namespace StandIn.Server
             }
             if (path.StartsWith("/upload/", StringComparison.Ordinal))
                 return UploadedImage(r);
-            if (path.StartsWith("/export/", StringComparison.Ordinal))
-                return ExportedFile(r);
             if (path.StartsWith("/api/plan/", StringComparison.Ordinal))
             {
                 string name = r.Path.Substring("/api/plan/".Length);
@@ -248,32 +244,9 @@ namespace StandIn.Server
         {
             if (!Is(r, "GET"))
                 return Reply.Code(405);
-            string version = ProgramVersion();
-            if (string.IsNullOrEmpty(version))
+            if (string.IsNullOrEmpty(AppVersion))
                 return Reply.Code(404);
-            return Reply.Json("{\"standaloneWinVersion\":" + JsonText.Quote(version) + "}");
-        }
-
-        /// <summary>AppVersion if set, else the program's AppVersions.GetActiveVersion() when it is loaded here.</summary>
-        public string ProgramVersion()
-        {
-            if (!string.IsNullOrEmpty(AppVersion))
-                return AppVersion;
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                MethodInfo method = assembly.GetType("AppVersions", false)?.GetMethod("GetActiveVersion", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
-                if (method == null || method.ReturnType != typeof(string))
-                    continue;
-                try
-                {
-                    return (string)method.Invoke(null, null);
-                }
-                catch (Exception)
-                {
-                    return null;
-                }
-            }
-            return null;
+            return Reply.Json("{\"standaloneWinVersion\":" + JsonText.Quote(AppVersion) + "}");
         }
 
         #endregion
@@ -501,39 +474,14 @@ namespace StandIn.Server
         }
 
         /// <summary>
-        /// ExportPlan: GET gives the held answer, whose buttonsEnabled is the licence's say ("{}" before any: locked).
-        /// POST asks for an export in the format of its convertToDXF: refused (403) unless the held answer enables the
-        /// buttons; else the export is kept at /Export/{LiftPlanID}/{plan name}.dxf (or .wrl) and the answer is the held
-        /// one with the format asked for and downloadURL that address. The export holds the plan's script lines as the
-        /// server keeps them (no WRL or DXF geometry is made here).
+        /// ExportPlan: GET and POST alike answer the export licence's say, always locked: the downloads disabled and no
+        /// file to download. An export asked for makes no file (the server's converter is not rebuilt).
         /// </summary>
         private Reply ExportPlan(ServerRequest r)
         {
-            if (!Is(r, "POST"))
-                return PlanAddress(r, "ExportPlan");
-            PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
-            var answer = plan.Panels.TryGetValue("ExportPlan", out string held) ? JsonNode.Parse(held) as JsonObject : null;
-            if (answer?["buttonsEnabled"]?.GetValue<bool>() != true)
-                return Reply.Code(403);
-            bool dxf = JsonNode.Parse(r.BodyText)?["convertToDXF"]?.GetValue<bool>() == true;
-            string file = (plan.Name ?? "LiftPlan") + (dxf ? ".dxf" : ".wrl");
-            plan.Exports[file] = Encoding.UTF8.GetBytes(string.Join("\r\n", plan.Script));
-            answer["convertToDXF"] = dxf;
-            answer["downloadURL"] = BaseUrl + "/Export/" + Uri.EscapeDataString(plan.ID) + "/" + Uri.EscapeDataString(file);
-            return Reply.Json(answer.ToJsonString());
-        }
-
-        /// <summary>GET /Export/{LiftPlanID}/{file}: an export kept by ExportPlan.</summary>
-        private Reply ExportedFile(ServerRequest r)
-        {
-            if (!Is(r, "GET"))
+            if (!Is(r, "GET", "POST"))
                 return Reply.Code(405);
-            string rest = r.Path.Substring("/Export/".Length);
-            int slash = rest.IndexOf('/');
-            if (slash < 0 || !Store.Plans.TryGetValue(rest.Substring(0, slash), out PlanData plan)
-                || !plan.Exports.TryGetValue(rest.Substring(slash + 1), out byte[] file))
-                return Reply.Code(404);
-            return Reply.Bytes(file, "application/octet-stream");
+            return Reply.Json("{\"buttonsEnabled\":false,\"downloadURL\":\"\"}");
         }
 
         /// <summary>

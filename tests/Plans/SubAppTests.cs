@@ -17,7 +17,7 @@ namespace Tests.Plans
         }
 
         [Fact]
-        public void Without_licences_every_sub_app_switch_is_locked_and_a_click_switches_nothing()
+        public void Without_licences_every_sub_app_switch_is_locked_and_a_click_or_a_message_switches_nothing()
         {
             OpenLiftPlanScene();
             foreach (string app in new[] { "3DLP", "Sketchpad", "JobsiteDesigner", "RiggingDesigner", "GalraTix" })
@@ -26,6 +26,8 @@ namespace Tests.Plans
             }
             Assert.Null(Player.UserInput.Click("SubAppSketchpad"));
             Assert.Null(Player.UserInput.Click("SubAppRiggingDesigner"));
+            Assert.NotNull(Player.UserInput.Send("SubAppRiggingDesigner", "LoadScene", Player.Scenes.RiggingDesigner));
+            Assert.NotNull(Player.UserInput.Send("LoadGalraTix", "LoadVR", null));
             EngineHost.RunFrames(10);
             Assert.Equal(SubApps.None, Data.ActiveSubApp);
             Assert.Equal(Player.Scenes.LiftPlan3D, SceneManager.GetActiveScene().name);
@@ -50,6 +52,24 @@ namespace Tests.Plans
             Player.UserInput.Click("LoadDetails");
             Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Method == "POST" && r.Path.EndsWith("/JobsiteInfo") && r.Query == "LiftPlanID=" + plan.ID
                 && r.Body.Contains("\"salesPerson\":\"Ann Lee\"") && r.Body.Contains("\"phone\":\"555 0100\""))));
+        }
+
+        // A plan closed (by quitting to the launcher) leaves no plan in use: back in the Sketchpad with none open, the info
+        // panel asks for and posts to no plan (it reached the closed one).
+        [Fact]
+        public void After_the_plan_is_closed_the_Sketchpad_info_panel_reaches_no_plan()
+        {
+            OpenLiftPlanScene(SubApps.Sketchpad);
+            PlanData plan = OpenSeeded("Yard sketch", Box(101, 10));
+            Assert.Null(Player.UserInput.Send("IXTELIXSceneManager", "QuitToLauncher", null));
+            Assert.True(EngineHost.RunUntil(() => SceneManager.GetActiveScene().name == Player.Scenes.Launcher && !LiftPlanManager.LiftPlanCurrentlyLoaded));
+
+            int before = Requests().Count;
+            Open(Player.Scenes.LiftPlan3D, SubApps.Sketchpad);
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("LoadDetails") != null));
+            Player.UserInput.Click("LoadDetails");
+            Assert.True(EngineHost.RunUntil(() => Requests().Skip(before).Any(r => r.Method == "POST" && r.Path.EndsWith("/JobsiteInfo"))));
+            Assert.DoesNotContain(Requests().Skip(before), r => r.Query.Contains("LiftPlanID=" + plan.ID));
         }
 
         [Fact]
