@@ -175,10 +175,23 @@ namespace Player
             data.name = "MenuLibrary";
             foreach (FieldInfo f in typeof(NovaEditors.MenuData).GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (f.FieldType == typeof(MenuPanel)) f.SetValue(data, new MenuPanel());
+                if (f.FieldType != typeof(MenuPanel)) continue;
+                MenuPanel menu = new MenuPanel();
+                if (LiftPlan3DMenuModes.TryGetValue(f.Name, out EUserModes mode)) Own.Set(menu, "eUserModes", mode);
+                f.SetValue(data, menu);
             }
             return data;
         }
+
+        // The user mode a menu belongs to, which its opening sets (the others' is View): the jobsite menu edits the jobsite
+        // (its action bar shows in EditJobsite), the search setup pages and the Sketchpad's jobsite info set up a search,
+        // the print capture prints, the custom rigging menu rigs.
+        static readonly System.Collections.Generic.Dictionary<string, EUserModes> LiftPlan3DMenuModes = new System.Collections.Generic.Dictionary<string, EUserModes>
+        {
+            { "JobsiteMenu", EUserModes.EditJobsite }, { "SearchSetupPg1", EUserModes.SearchSetup }, { "SearchSetupPg2", EUserModes.SearchSetup },
+            { "SearchSetupPg3", EUserModes.SearchSetup }, { "JobsiteInfo", EUserModes.SearchSetup }, { "PrintCapture", EUserModes.Print },
+            { "CustomRigging", EUserModes.CustomRigging },
+        };
 
         // The jobsite's text object: a text mesh with a background plane and an outline plane behind it, in a box
         // collider the text sizes.

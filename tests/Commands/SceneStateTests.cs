@@ -1,5 +1,4 @@
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -8,22 +7,16 @@ namespace Tests.Commands
     // View mode, selection, settings, app settings, sky and hot keys of the 3DLP scene.
     public class SceneStateTests : CommandTest
     {
+        // A mode that opens a menu keeps that mode: the menus the start's library holds carry the mode they belong to.
         [Fact]
-        public void SetViewMode_to_edit_opens_the_jobsite_menu_and_tells_the_action_bars()
+        public void SetViewMode_to_edit_the_jobsite_or_set_up_a_search_opens_its_menu_and_keeps_the_mode()
         {
-            // The jobsite menu's page (its art is the menu's own; a blank panel stands for it).
-            GameObject page = EngineHost.CreatePrefab("JobsiteMenuPanel");
-            page.AddComponent<Nova.UIBlock2D>();
-            page.AddComponent<Battlehub.RTEditor.PanelManager>();
-            MenuPanel jobsiteMenu = GlobalSettings.MenuData.JobsiteMenu;
-            typeof(MenuPanel).GetField("primaryNovaMenu", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(jobsiteMenu, page);
-            typeof(MenuPanel).GetField("eUserModes", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(jobsiteMenu, EUserModes.Edit);
             int changes = 0;
             System.Action onChanged = () => changes++;
             ChangeUserModeCommand.userModeChanged += onChanged;
             try
             {
-                Run("SetViewMode: {\"ViewMode\":1}");
+                Run("SetViewMode: {\"ViewMode\":4}");
             }
             finally
             {
@@ -31,11 +24,16 @@ namespace Tests.Commands
             }
 
             Assert.Empty(Errors);
-            Assert.Equal(EUserModes.Edit, GlobalSettings.currentUserMode);
+            Assert.Equal(EUserModes.EditJobsite, GlobalSettings.currentUserMode);
             Assert.Equal(1, changes);
-            Assert.Same(jobsiteMenu, _3DLPMenusLibrary.ActiveMenu);
-            Assert.Equal("JobsiteMenuPanel(Clone)", GameObject.Find("SideMenu").transform.GetChild(0).name);
+            Assert.Same(GlobalSettings.MenuData.JobsiteMenu, _3DLPMenusLibrary.ActiveMenu);
+            Assert.NotNull(GameObject.Find("SideMenu").GetComponentInChildren<NovaEditors._3DLPEditJobsitePanelManager>());
             Assert.True(IXTELIXSingleton<A1ABHEventController>.Instance.CanSelect);
+            Assert.DoesNotContain(PageCalls(), c => c.StartsWith("ViewModeEdited("));
+
+            Run("SetViewMode: {\"ViewMode\":5}");
+            Assert.Equal(EUserModes.SearchSetup, GlobalSettings.currentUserMode);
+            Assert.Same(GlobalSettings.MenuData.SearchSetupPg1, _3DLPMenusLibrary.ActiveMenu);
         }
 
         [Fact]
