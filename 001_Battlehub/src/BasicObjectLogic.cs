@@ -380,12 +380,13 @@ public class BasicObjectLogic : AbstractObjectLogic
     }
 
     /// <summary>
-    /// Makes aCopies copies of the object, aSpacing apart, in direction aDirection (a
+    /// Makes aCopies copies of the object, aSpacing feet apart (the panel's number fields hold
+    /// feet; the manager places the copies in metres), in direction aDirection (a
     /// DuplicateManager.DuplicateDir: 0 and 1 along x, 2 and 3 along z).
     /// </summary>
     public void DuplicateJobsiteObject(int aDirection, float aCopies, float aSpacing)
     {
-        IXTELIXSingleton<DuplicateManager>.Instance.DuplicateObject(GetComponent<ObjectDataDisplay>(), (DuplicateManager.DuplicateDir)aDirection, Mathf.RoundToInt(aCopies), aSpacing);
+        IXTELIXSingleton<DuplicateManager>.Instance.DuplicateObject(GetComponent<ObjectDataDisplay>(), (DuplicateManager.DuplicateDir)aDirection, Mathf.RoundToInt(aCopies), aSpacing.ToMeters(false));
     }
 
     #endregion

@@ -166,7 +166,7 @@ namespace Tests.Commands
         public void Duplicating_an_object_makes_spaced_copies_and_reports_each_to_the_page()
         {
             Run(Box);
-            Obj("1").GetComponent<BasicObjectLogic>().DuplicateJobsiteObject((int)DuplicateManager.DuplicateDir.X_BACKWARD, 2, M(15));
+            Obj("1").GetComponent<BasicObjectLogic>().DuplicateJobsiteObject((int)DuplicateManager.DuplicateDir.X_BACKWARD, 2, 15);
             EngineHost.RunFrames(20);
 
             Assert.Empty(Errors);
@@ -181,6 +181,25 @@ namespace Tests.Commands
                 Assert.Contains(PageCalls(), c => c.StartsWith("BoxScalingFinished(") && c.Contains("\"ID\":" + copy.name + ","));
             }
             Near(new Vector3(M(10), M(5), -M(20)), Obj("1").transform.position);
+        }
+
+        // The jobsite menu's duplicate fields hold feet: two copies 12 ft apart of a box at X -20 stand at -8 and 4.
+        [Fact]
+        public void The_jobsite_menus_duplicate_buttons_space_the_copies_by_the_feet_typed()
+        {
+            Run("SetViewMode: {\"ViewMode\":4}", "AddObject: {\"Type\":\"Box\",\"ID\":1,\"Parent\":\"Jobsite\",\"X\":-20,\"Length\":4,\"Width\":4,\"Depth\":4}");
+            Run("SelectObject: {\"ID\":\"1\"}", "EditObject: {\"ID\":1}");
+            Assert.Null(Player.UserInput.Type("SpaceBetween", "12"));
+            Assert.Null(Player.UserInput.Type("Copies", "2"));
+            Assert.Null(Player.UserInput.Click("DuplicateObjectXBackButton"));
+            EngineHost.RunFrames(20);
+
+            Assert.Empty(Errors);
+            double[] xs = PageCalls().Where(c => c.StartsWith("BoxScalingFinished(") && !c.Contains("\"ID\":1,"))
+                .Select(c => double.Parse(LitJson.JsonMapper.ToObject(c.Substring("BoxScalingFinished(".Length).TrimEnd(';', ')'))["X"].ToString(), System.Globalization.CultureInfo.InvariantCulture)).ToArray();
+            Assert.Equal(2, xs.Length);
+            Assert.Equal(-8, xs[0], 2);
+            Assert.Equal(4, xs[1], 2);
         }
     }
 }
