@@ -293,7 +293,8 @@ public static class Utilities
 
     /// <summary>
     /// An ID that no object of the jobsite has and that was not handed out before: one more than
-    /// the largest number that names an object below the jobsite.
+    /// the largest number that names an object below the jobsite. The measuring tool's dimensions
+    /// are not counted: their IDs run down from int.MaxValue (DrawMeasurement), apart from these.
     /// </summary>
     public static int AssignNewId()
     {
@@ -301,7 +302,7 @@ public static class Utilities
         foreach (Transform t_Object in Jobsite.Instance.GetComponentsInChildren<Transform>(true))
         {
             int t_ID;
-            if (int.TryParse(t_Object.name, out t_ID) && t_ID > t_Max)
+            if (int.TryParse(t_Object.name, out t_ID) && t_ID > t_Max && t_Object.GetComponent<MeasurementDisplay>() == null)
             {
                 t_Max = t_ID;
             }

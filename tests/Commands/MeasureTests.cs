@@ -35,6 +35,22 @@ namespace Tests.Commands
             Assert.Equal("50 ft@A1", dimension.measurementDisplay.measurementText.text);
         }
 
+        // A measured dimension comes back under the Jobsite with the tool's ID, int.MaxValue: copies made after it still take
+        // the next IDs of the jobsite's objects.
+        [Fact]
+        public void Objects_copied_after_a_measurement_take_the_next_IDs()
+        {
+            Run("AddObject: {\"Type\":\"Box\",\"ID\":1,\"Parent\":\"Jobsite\"}",
+                "AddObject: {\"Type\":\"Dimension\",\"ID\":2147483647,\"Parent\":\"Jobsite\",\"X2\":30,\"Text\":\"@A 1#\"}");
+            Obj("1").GetComponent<BasicObjectLogic>().DuplicateJobsiteObject((int)DuplicateManager.DuplicateDir.X_BACKWARD, 2, 10);
+            EngineHost.RunFrames(20);
+
+            Assert.Empty(Errors);
+            Assert.NotNull(Obj("2"));
+            Assert.NotNull(Obj("3"));
+            Assert.Contains(PageCalls(), c => c.StartsWith("BoxScalingFinished(") && c.Contains("\"ID\":3,"));
+        }
+
         static double Num(LitJson.JsonData value)
         {
             return double.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
