@@ -60,6 +60,15 @@ public class CustomDimensionMeasurementDisplay : MeasurementDisplay
         }
     }
 
+    /// <summary>
+    /// The length to a tenth in the user's units, then the attached text ("50 ft@A1"), as the
+    /// measuring tool writes it; a change of units writes it again.
+    /// </summary>
+    public override void UpdateText()
+    {
+        measurementText.text = Measurement.ConvertMetrics(true).ToString("0.#") + Utilities.GetMetricLabel() + angleAttachedText;
+    }
+
     public override void SetAdjustedTextPosition(Vector3 pos)
     {
         AdjustedTextPosition = pos;

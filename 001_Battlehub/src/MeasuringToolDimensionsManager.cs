@@ -41,8 +41,7 @@ public class MeasuringToolDimensionsManager : IXTELIXSingleton<MeasuringToolDime
             measurementDisplay.isRiggingDimension = !string.IsNullOrEmpty(_customName) ? true : false;
             ID = _id;
 
-            // Text is set once here; if units change later, SetMetricText must be called again to
-            // refresh it.
+            // The display keeps the length and writes it again when the units change.
             SetMetricText();
         }
 
@@ -59,8 +58,9 @@ public class MeasuringToolDimensionsManager : IXTELIXSingleton<MeasuringToolDime
         public void SetMetricText()
         {
             // The angle string is appended right after the unit label with no separator, so any
-            // spacing has to be inside it.
-            measurementDisplay.measurementText.text = distance.ConvertMetrics(false).ToString("0.#") + Utilities.GetMetricLabel() + angle;
+            // spacing has to be inside it. The display writes the text from the length in metres.
+            measurementDisplay.angleAttachedText = angle;
+            measurementDisplay.Measurement = distance.ToMeters(false);
         }
     }
 

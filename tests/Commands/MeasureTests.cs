@@ -51,6 +51,17 @@ namespace Tests.Commands
             Assert.Contains(PageCalls(), c => c.StartsWith("BoxScalingFinished(") && c.Contains("\"ID\":3,"));
         }
 
+        // A change of units writes a dimension's label again in the new units, with its name.
+        [Fact]
+        public void A_dimensions_label_follows_a_change_of_units()
+        {
+            Run("AddObject: {\"Type\":\"Dimension\",\"ID\":12,\"Parent\":\"Jobsite\",\"X2\":30,\"Z2\":40,\"Text\":\"@A 1#\"}");
+            Run("EditSettings: {\"Units\":1}");
+
+            Assert.Empty(Errors);
+            Assert.Equal("15.2 m@A1", GameObject.Find("12").GetComponent<CustomDimensionMeasurementDisplay>().measurementText.text);
+        }
+
         static double Num(LitJson.JsonData value)
         {
             return double.Parse(value.ToString(), System.Globalization.CultureInfo.InvariantCulture);
