@@ -45,13 +45,19 @@ public static class Utilities
 
     /// <summary>
     /// Destroys the object at the end of the frame; it is taken out of its parent at once, and
-    /// works on until then (callers read a panel they have just destroyed). Null is ignored.
+    /// works on until then (callers read a panel they have just destroyed). One that its parent
+    /// kept inactive (a removed object in its hidden holder) stays inactive, out of the scene's
+    /// searches. Null is ignored.
     /// </summary>
     public static void DestroyObject(this GameObject aObject)
     {
         if (aObject == null)
         {
             return;
+        }
+        if (!aObject.activeInHierarchy)
+        {
+            aObject.SetActive(false);
         }
         aObject.transform.SetParent(null);
         UnityEngine.Object.Destroy(aObject);

@@ -60,6 +60,24 @@ namespace Tests.Commands
             Near(new Vector3(M(20), M(10), 0), label.transform.position);
         }
 
+        // A removed obstruction takes its label with it: the next closest one is measured at once.
+        [Fact]
+        public void Removing_the_closest_obstruction_measures_the_next_one()
+        {
+            Run(Crane(0, 0).Prepend(Ground).Concat(new[]
+            {
+                "AddObject: {\"Type\":\"Box\",\"ID\":30,\"Parent\":\"Jobsite\",\"X\":30,\"Y\":10,\"Length\":10,\"Width\":10,\"Depth\":10}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":31,\"Parent\":\"Jobsite\",\"X\":-45,\"Y\":10,\"Length\":10,\"Width\":10,\"Depth\":10}"
+            }).ToArray());
+            Object.FindObjectOfType<ClearanceChecker>().ToggleClearances(true);
+            Assert.Equal(new[] { "Tower 0 240\"" }, Labels());
+
+            Run("RemoveObject: {\"ID\":30}");
+
+            Assert.Empty(Errors);
+            Assert.Equal(new[] { "Tower 0 420\"" }, Labels());
+        }
+
         // Levels 4 to 7 are one group: of the slewing part and the counter-jib part only the closer one gets a label; the base
         // is a group of its own.
         [Fact]
