@@ -48,11 +48,13 @@ public static class GlobalSettings
     public static int ActiveCraneID;
 
     /// <summary>
-    /// The cranes in the scene.
+    /// The crane IDs to go through: one more than the highest crane ID in the scene (0 without
+    /// cranes). Callers loop IDs 0..CraneCount-1, and cranes need not be numbered from 0 on
+    /// (a lone crane "C5" gives 6).
     /// </summary>
     public static int CraneCount
     {
-        get { return UnityEngine.Object.FindObjectsOfType<CraneLogic>().Length; }
+        get { return UnityEngine.Object.FindObjectsOfType<CraneLogic>().Select(c => Utilities.GetCraneID(c.name) + 1).DefaultIfEmpty(0).Max(); }
     }
 
     public static bool IsMobile

@@ -78,6 +78,18 @@ namespace Tests.Commands
             Assert.Equal(new[] { "Tower 0 420\"" }, Labels());
         }
 
+        // Cranes are measured by their own numbers, whichever they are.
+        [Fact]
+        public void A_crane_not_numbered_from_0_gets_its_clearances()
+        {
+            Run(Crane(5, 0).Prepend(Ground).Append("AddObject: {\"Type\":\"Box\",\"ID\":30,\"Parent\":\"Jobsite\",\"X\":30,\"Y\":10,\"Length\":10,\"Width\":10,\"Depth\":10}").ToArray());
+
+            Object.FindObjectOfType<ClearanceChecker>().ToggleClearances(true);
+
+            Assert.Empty(Errors);
+            Assert.Equal(new[] { "Tower 5 240\"" }, Labels());
+        }
+
         // Levels 4 to 7 are one group: of the slewing part and the counter-jib part only the closer one gets a label; the base
         // is a group of its own.
         [Fact]
@@ -102,7 +114,7 @@ namespace Tests.Commands
         [Fact]
         public void Clearances_between_cranes_measure_each_crane_to_the_others_parts()
         {
-            Run(Crane(0, 0).Concat(Crane(1, 30)).ToArray());
+            Run(Crane(1, 0).Concat(Crane(2, 30)).ToArray());
             int updates = 0;
             System.Action onUpdated = () => updates++;
             ClearanceToCraneChecker.ClearancesToCranesUpdated += onUpdated;
@@ -116,7 +128,7 @@ namespace Tests.Commands
             }
 
             Assert.Empty(Errors);
-            Assert.Equal(new[] { "Tower 0 240\"", "Tower 1 240\"" }, Labels());
+            Assert.Equal(new[] { "Tower 1 240\"", "Tower 2 240\"" }, Labels());
             Assert.Equal(1, updates);
         }
     }
