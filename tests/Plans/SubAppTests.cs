@@ -47,6 +47,11 @@ namespace Tests.Plans
             Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Path == "/api/plan/UpdateLiftPlan" && r.Body.StartsWith("SettingEdited("))));
 
             PlanData plan = OpenSeeded("Yard sketch", Box(101, 10));
+            // The plan's sketch is seen from the top view: orthographic, straight down over the origin.
+            Camera camera = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera;
+            Assert.True(camera.orthographic);
+            Assert.True(Vector3.Angle(Vector3.down, camera.transform.forward) < 0.1f, "looking " + camera.transform.forward);
+            Assert.True(new Vector2(camera.transform.position.x, camera.transform.position.z).magnitude < 0.01f, "at " + camera.transform.position);
             Player.UserInput.Click("LoadDetails");
             Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Method == "POST" && r.Path.EndsWith("/JobsiteInfo") && r.Query == "LiftPlanID=" + plan.ID
                 && r.Body.Contains("\"salesPerson\":\"Ann Lee\"") && r.Body.Contains("\"phone\":\"555 0100\""))));
