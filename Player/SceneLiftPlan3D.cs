@@ -191,12 +191,11 @@ namespace Player
         }
 
         // The user mode a menu belongs to, which its opening sets (the others' is View): the jobsite menu edits the jobsite
-        // (its action bar shows in EditJobsite), the search setup pages and the Sketchpad's jobsite info set up a search,
-        // the print capture prints, the custom rigging menu rigs.
+        // (its action bar shows in EditJobsite), the first search setup page sets up a search, the print capture prints, the
+        // custom rigging menu rigs. A mode that opens a menu itself (ChangeUserModeCommand) opens the one that carries it.
         static readonly System.Collections.Generic.Dictionary<string, EUserModes> LiftPlan3DMenuModes = new System.Collections.Generic.Dictionary<string, EUserModes>
         {
-            { "JobsiteMenu", EUserModes.EditJobsite }, { "SearchSetupPg1", EUserModes.SearchSetup }, { "SearchSetupPg2", EUserModes.SearchSetup },
-            { "SearchSetupPg3", EUserModes.SearchSetup }, { "JobsiteInfo", EUserModes.SearchSetup }, { "PrintCapture", EUserModes.Print },
+            { "JobsiteMenu", EUserModes.EditJobsite }, { "SearchSetupPg1", EUserModes.SearchSetup }, { "PrintCapture", EUserModes.Print },
             { "CustomRigging", EUserModes.CustomRigging },
         };
 
