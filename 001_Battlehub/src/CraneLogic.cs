@@ -73,27 +73,30 @@ public class CraneLogic : AbstractObjectLogic
     }
 
     /// <summary>
-    /// Colours the part of the crane: every material of the part's level, not those of the
-    /// levels mounted on it.
+    /// Colours the crane's part of that name ("Carrier", "Upperworks", "Counterweight" ...): the
+    /// objects of the crane that their description names so ("Boom Section" is BoomSection), and
+    /// those without one by their level's name ("Carrier" is the carrier level's own objects, not
+    /// those of the levels mounted on it).
     /// </summary>
-    public void SetPartColor(CraneParts aPart, Color aColor)
+    public void SetPartColor(string aPart, Color aColor)
     {
-        CraneLevel t_Level;
-        if (!System.Enum.TryParse(aPart.ToString().ToUpper(), out t_Level))
+        foreach (Renderer t_Renderer in GetComponentsInChildren<Renderer>())
         {
-            return;
-        }
-        GameObject t_LevelObject = GetLevel(t_Level);
-        if (t_LevelObject == null)
-        {
-            return;
-        }
-        foreach (Renderer t_Renderer in t_LevelObject.GetComponentsInChildren<Renderer>())
-        {
-            if (t_Renderer.GetComponentInParent<CranePartLogic>().gameObject == t_LevelObject)
+            if (string.Equals(PartName(t_Renderer.transform), aPart, System.StringComparison.OrdinalIgnoreCase))
             {
                 t_Renderer.material.color = aColor;
             }
         }
+    }
+
+    private static string PartName(Transform aObject)
+    {
+        BasicObjectLogic t_Object = aObject.GetComponentInParent<BasicObjectLogic>();
+        if (t_Object != null && t_Object.Settings != null && !string.IsNullOrEmpty(t_Object.Settings.Description))
+        {
+            return t_Object.Settings.Description.Replace(" ", "");
+        }
+        CranePartLogic t_Level = aObject.GetComponentInParent<CranePartLogic>();
+        return t_Level != null && t_Level.Parameter != null ? Utilities.GetObjectDescription(t_Level.Parameter.Level) : null;
     }
 }

@@ -2,8 +2,8 @@ using System;
 using System.Reflection;
 
 /// <summary>
-/// Applies per-part hex colours to the crane named by Parent, matching each CraneParts name to a
-/// field of the same name.
+/// Applies per-part hex colours to the crane named by Parent: each field colours the crane's part
+/// of the same name.
 /// </summary>
 public class SetCraneColors : AbstractCommand
 {
@@ -23,17 +23,15 @@ public class SetCraneColors : AbstractCommand
 
         Type type = typeof(CraneColorsParameters);
 
-        CraneParts[] craneParts = Enum.GetValues(typeof(CraneParts)) as CraneParts[];
-        foreach (var part in craneParts)
+        // The colours are the public fields named after the parts they paint (Carrier, Upperworks,
+        // Counterweight ...), Parent aside; the crane's parts are named so (CraneLogic.SetPartColor).
+        foreach (FieldInfo propInfo in type.GetFields())
         {
-            // The colours are public fields named after the parts; a part with no such field is
-            // skipped.
-            FieldInfo propInfo = type.GetField(part.ToString());
-            if (propInfo != null)
+            if (propInfo.Name != nameof(CraneColorsParameters.Parent))
             {
                 string value = propInfo.GetValue(mColorsParam) as string;
                 // A field left out of the JSON still passes null to ColorFromHex.
-                crane.SetPartColor(part, ColorUtil.ColorFromHex(value));
+                crane.SetPartColor(propInfo.Name, ColorUtil.ColorFromHex(value));
             }
         }
     }

@@ -63,19 +63,23 @@ namespace Tests.Commands
             Assert.Equal(new[] { "A crane level was added to something that is not a crane.", "The required crane level does not exist." }, Errors.ToArray());
         }
 
-        // The server's colour line colours the named part's own level, not the levels mounted on it; the page's colour
-        // call only tells the crane colours panel.
+        // The server's colour line colours each named part: the parts the crane's objects are described as, and an undescribed
+        // object by its own level, not the levels mounted on it; the page's colour call only tells the crane colours panel.
         [Fact]
-        public void SetCraneColors_colours_the_named_part_from_a_script_and_tells_the_panel_from_the_page()
+        public void SetCraneColors_colours_the_named_parts_from_a_script_and_tells_the_panel_from_the_page()
         {
             Run(Crane, Base, Carrier, Slewing,
                 "AddObject: {\"Type\":\"Box\",\"ID\":21,\"Parent\":\"C0_L2\",\"CraneID\":0}",
-                "AddObject: {\"Type\":\"Box\",\"ID\":22,\"Parent\":\"C0_L4\",\"CraneID\":0,\"strColor\":\"#0000FF\"}");
+                "AddObject: {\"Type\":\"Box\",\"ID\":22,\"Parent\":\"C0_L4\",\"CraneID\":0,\"strColor\":\"#0000FF\"}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":23,\"Parent\":\"C0_L4\",\"CraneID\":0,\"Description\":\"Upperworks\"}",
+                "AddObject: {\"Type\":\"Box\",\"ID\":24,\"Parent\":\"C0_L4\",\"CraneID\":0,\"Description\":\"Boom Section\"}");
 
-            Run("SetCraneColors: {\"Parent\":\"C0\",\"Carrier\":\"#00FF00\"}");
+            Run("SetCraneColors: {\"Parent\":\"C0\",\"Carrier\":\"#00FF00\",\"Upperworks\":\"#FF0000\",\"BoomSection\":\"#000000\"}");
             Assert.Empty(Errors);
             Assert.Equal(Color.green, Obj("21").GetComponent<Renderer>().material.color);
             Assert.Equal(Color.blue, Obj("22").GetComponent<Renderer>().material.color);
+            Assert.Equal(Color.red, Obj("23").GetComponent<Renderer>().material.color);
+            Assert.Equal(Color.black, Obj("24").GetComponent<Renderer>().material.color);
 
             CraneColorsParameter told = null;
             System.Action<CraneColorsParameter> onColors = p => told = p;
