@@ -69,13 +69,20 @@ namespace Player
             selection.AddComponent<HotKeyManager>();
             selection.AddComponent<EditCraneManager>();
 
-            // The camera views the view manager focuses on (Iso 1-4, then the 2D views), placed round the origin.
+            // The camera views the view manager focuses on (Iso 1-4, then the 2D views right, back, left, front and top),
+            // placed round the origin, each looking at it (the top view straight down, north up).
             GameObject views = Root("ViewManager");
             ViewManager viewManager = views.AddComponent<ViewManager>();
             viewManager.cameraViews = new System.Collections.Generic.List<GameObject>();
+            Vector3[] places = { new Vector3(45, 36, -45), new Vector3(-45, 36, -45), new Vector3(-45, 36, 45), new Vector3(45, 36, 45),
+                new Vector3(75, 9, 0), new Vector3(0, 9, 75), new Vector3(-75, 9, 0), new Vector3(0, 9, -75), new Vector3(0, 90, 0) };
             foreach (ViewManager.Views v in Enum.GetValues(typeof(ViewManager.Views)))
             {
-                viewManager.cameraViews.Add(Child(views, v.ToString()));
+                GameObject view = Child(views, v.ToString());
+                Vector3 at = places[viewManager.cameraViews.Count];
+                view.transform.position = at;
+                view.transform.rotation = v == ViewManager.Views._2D_Top ? Quaternion.LookRotation(Vector3.down, Vector3.forward) : Quaternion.LookRotation(-at);
+                viewManager.cameraViews.Add(view);
             }
 
             GameObject factories = Root("Factories");
@@ -175,10 +182,22 @@ namespace Player
             data.name = "MenuLibrary";
             foreach (FieldInfo f in typeof(NovaEditors.MenuData).GetFields(BindingFlags.Public | BindingFlags.Instance))
             {
-                if (f.FieldType == typeof(MenuPanel)) f.SetValue(data, new MenuPanel());
+                if (f.FieldType != typeof(MenuPanel)) continue;
+                MenuPanel menu = new MenuPanel();
+                if (LiftPlan3DMenuModes.TryGetValue(f.Name, out EUserModes mode)) Own.Set(menu, "eUserModes", mode);
+                f.SetValue(data, menu);
             }
             return data;
         }
+
+        // The user mode a menu belongs to, which its opening sets (the others' is View): the jobsite menu edits the jobsite
+        // (its action bar shows in EditJobsite), the first search setup page sets up a search, the print capture prints, the
+        // custom rigging menu rigs. A mode that opens a menu itself (ChangeUserModeCommand) opens the one that carries it.
+        static readonly System.Collections.Generic.Dictionary<string, EUserModes> LiftPlan3DMenuModes = new System.Collections.Generic.Dictionary<string, EUserModes>
+        {
+            { "JobsiteMenu", EUserModes.EditJobsite }, { "SearchSetupPg1", EUserModes.SearchSetup }, { "PrintCapture", EUserModes.Print },
+            { "CustomRigging", EUserModes.CustomRigging },
+        };
 
         // The jobsite's text object: a text mesh with a background plane and an outline plane behind it, in a box
         // collider the text sizes.

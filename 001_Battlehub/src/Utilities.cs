@@ -45,13 +45,19 @@ public static class Utilities
 
     /// <summary>
     /// Destroys the object at the end of the frame; it is taken out of its parent at once, and
-    /// works on until then (callers read a panel they have just destroyed). Null is ignored.
+    /// works on until then (callers read a panel they have just destroyed). One that its parent
+    /// kept inactive (a removed object in its hidden holder) stays inactive, out of the scene's
+    /// searches. Null is ignored.
     /// </summary>
     public static void DestroyObject(this GameObject aObject)
     {
         if (aObject == null)
         {
             return;
+        }
+        if (!aObject.activeInHierarchy)
+        {
+            aObject.SetActive(false);
         }
         aObject.transform.SetParent(null);
         UnityEngine.Object.Destroy(aObject);
@@ -293,7 +299,8 @@ public static class Utilities
 
     /// <summary>
     /// An ID that no object of the jobsite has and that was not handed out before: one more than
-    /// the largest number that names an object below the jobsite.
+    /// the largest number that names an object below the jobsite. The measuring tool's dimensions
+    /// are not counted: their IDs run down from int.MaxValue (DrawMeasurement), apart from these.
     /// </summary>
     public static int AssignNewId()
     {
@@ -301,7 +308,7 @@ public static class Utilities
         foreach (Transform t_Object in Jobsite.Instance.GetComponentsInChildren<Transform>(true))
         {
             int t_ID;
-            if (int.TryParse(t_Object.name, out t_ID) && t_ID > t_Max)
+            if (int.TryParse(t_Object.name, out t_ID) && t_ID > t_Max && t_Object.GetComponent<MeasurementDisplay>() == null)
             {
                 t_Max = t_ID;
             }
