@@ -145,8 +145,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 upperSpreader.transform.Rotate(Vector3.forward, angleFromHorizontal);
                 lowerSpreader.transform.Rotate(Vector3.forward, negativeAngle);
 
-                float translateBy = currentRigging.Leg1Length.ToMeters();
-                // Translate works in local space by default, so each bar moves Leg1Length along
+                // The bars' centres lie the drop Slant was worked out from below the hook: Leg1Height,
+                // the upper hole offset and half the bar's depth.
+                float translateBy = (currentRigging.Leg1Height + currentRigging.SpreaderUpperHoleY + currentRigging.SpreaderDepth * 0.5f).ToMeters();
+                // Translate works in local space by default, so each bar moves that drop along
                 // its own tilted down axis and not straight down. This is why the rotations must
                 // come before the translation.
                 upperSpreader.transform.Translate(0, -translateBy, 0);

@@ -1011,10 +1011,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 var offset = CreateSpreaderAttachedToHook(currentRigging, out var start2, out var spreaderLogicS);
 
                 // The triangle starts at the spreader's lower channel: the spreader's Y plus the
-                // SnatchTop offset plus its lower-lug distance.
+                // SnatchTop offset, less half its height and its lower-lug distance.
                 var lowerChannelOffsetSnatch = spreaderLogicS.transform.position.y +
                                                ExtensionMethods.ToMeters(currentRigging.SnatchTop.Y)
-                                               + spreaderLogicS.YLowerDistance;
+                                               - spreaderLogicS.YLowerDistance - 0.5f * spreaderLogicS.Height;
 
                 var responseSnatch = CreateSnatchBlockTriangle(currentRigging, start2,
                     lowerChannelOffsetSnatch, offset, out var rightTop2,
@@ -1032,7 +1032,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 // height for the whole triangle.
                 var lowerChannelOffsetSnatch = endSpreaderLogic[0].transform.position.y
                    + ExtensionMethods.ToMeters(currentRigging.SnatchTop.Y)
-                   + endSpreaderLogic[0].YLowerDistance;
+                   - endSpreaderLogic[0].YLowerDistance - 0.5f * endSpreaderLogic[0].Height;
 
                 var responseSnatch = CreateSnatchBlockTriangle(currentRigging, start2,
                     lowerChannelOffsetSnatch, offset, out var rightTop2,
@@ -1047,7 +1047,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
                 var lowerChannelOffsetSnatch = endSpreaderLogic[0].transform.position.y
                                                + ExtensionMethods.ToMeters(currentRigging.SnatchTop.Y)
-                + endSpreaderLogic[0].YLowerDistance;
+                - endSpreaderLogic[0].YLowerDistance - 0.5f * endSpreaderLogic[0].Height;
 
                 // The trailing 4 widens the triangle to twelve blocks, which AttachToLoad16PP then
                 // connects to sixteen pick points.

@@ -425,7 +425,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
         // Leg length, not angle, is set here, on the first lower sling and the first upper sling.
         IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerLegLength(p1Lay[0], loadLegLength);
-        IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerLegLength(upperSlings[0], loadLegLength);
+        IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerLegLength(upperSlings[0], ((float)currentRigging.Leg1Length).ToMeters());
         loadSnapPoints.DestroyObject();
         return p1Lay;
     }

@@ -223,9 +223,8 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
                                                                   currentRigging.SnatchTop.Z));
 
         Vector3 snatchTop_startPos = new Vector3(hookPos.x + snatchTop.x, pivotStartPoint, hookPos.z + snatchTop.z);
-        // SnatchHeight is halved here without ToMeters, unlike SnatchTop above, so it is taken in
-        // the scene's units as it stands.
-        float snatch1Y = snatchTop_startPos.y - currentRigging.SnatchHeight * 0.5f;
+        // Each block's centre stands its Mid offset from the pivot, as the rig works them out.
+        float snatch1Y = snatchTop_startPos.y + ExtensionMethods.ToMeters(currentRigging.SnatchMid.Y);
 
         for (int i = 0; i < upperSnatchBlocks.Length; i++)
         {
@@ -237,9 +236,9 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
 
         lowerSnatchBlocks1 = CreateSnatchBlockLayer(triangleCount);
         Vector3 snatch2Top = ExtensionMethods.ToMeters(new Vector3(currentRigging.Snatch2Mid.X,
-                                                                   currentRigging.Snatch2Top.Y,
+                                                                   currentRigging.Snatch2Mid.Y,
                                                                    currentRigging.Snatch2Top.Z));
-        Vector3 snatch2Top_startPos = new Vector3(snatchTop_startPos.x + snatch2Top.x, snatch1Y + snatch2Top.y, snatchTop_startPos.z);
+        Vector3 snatch2Top_startPos = new Vector3(snatchTop_startPos.x + snatch2Top.x, snatchTop_startPos.y + snatch2Top.y, snatchTop_startPos.z);
 
         float angle = 90 - currentRigging.Leg1Angle;
 
@@ -254,9 +253,9 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
 
         lowerSnatchBlocks2 = CreateSnatchBlockLayer(triangleCount);
         Vector3 snatch3Top = ExtensionMethods.ToMeters(new Vector3(currentRigging.Snatch3Mid.X,
-                                                                   currentRigging.Snatch3Top.Y,
+                                                                   currentRigging.Snatch3Mid.Y,
                                                                    currentRigging.Snatch3Top.Z));
-        Vector3 snatch3Top_startPos = new Vector3(snatchTop_startPos.x + snatch3Top.x, snatch1Y + snatch3Top.y, snatchTop_startPos.z);
+        Vector3 snatch3Top_startPos = new Vector3(snatchTop_startPos.x + snatch3Top.x, snatchTop_startPos.y + snatch3Top.y, snatchTop_startPos.z);
 
         for (int i = 0; i < lowerSnatchBlocks2.Length; i++)
         {
@@ -336,7 +335,7 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
 
         float upperSpreaderY = hookPos.y;
         upperSpreaderY -= ExtensionMethods.ToMeters(currentRigging.SpreaderDepth * 0.5f);
-        upperSpreaderY -= ExtensionMethods.ToMeters(currentRigging.SpreaderUpperHoleY * 0.5f);
+        upperSpreaderY -= ExtensionMethods.ToMeters(currentRigging.SpreaderUpperHoleY);
         upperSpreader.transform.position = new Vector3(hookPos.x, upperSpreaderY, hookPos.z);
         return upperSpreaderZ;
     }

@@ -1,5 +1,7 @@
 using System.Linq;
+using Battlehub.RTEditor;
 using Rigging;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -51,18 +53,16 @@ namespace Tests.Rigging
         //   0.5 ft from its centre for a pick point 1.5 ft out, a 1 ft run at 60 degrees: 1 / cos 60 = 2 ft.
         // - ThreeSpreaders: the bridle runs 60 degrees over half the upper bar's (3 + 2) - 2 = 3 ft holes, 3 ft; each lower
         //   bar hangs from it and its four slings reach all four pick points straight down Leg3Length, 8 ft (a bar under 25 ft).
-        // - ThreeSpreadersSixSnatchBlocksX2: the fit keeps the asked 5 ft bridle. Each lower block hangs Snatch2Mid.X = 0.826 ft to
-        //   either side at 2.430 m (the lower bars' channel 3.856 m, less half the SnatchHeight 0.899 taken as metres and the
-        //   3.207 ft drop to Snatch2Top), 0.906 m = 2.97 ft over the load top, tilted 90 - 84.18 = 5.82 degrees: its 1 ft sheave's
-        //   ends stand 0.826 +- 0.497 = 1.323 and 0.329 ft out, 2.97 +- 0.05 ft up, so to the pick points 1.5 and 0.5 ft out the
-        //   slings run atan(3.02 / 0.177) = atan(2.92 / 0.171) = 86.6 degrees on both sides (their lengths differ, none given).
+        // - ThreeSpreadersSixSnatchBlocksX2: the fit keeps the asked 5 ft bridle. Each block's centre stands its Mid offset below
+        //   the lower bars' lower hole, so the slings from the lower blocks to the pick points 1.5 and 0.5 ft out run at the fit's
+        //   Leg2Angle, 84.2 degrees (84.28 and 84.08 on the two sides; their lengths differ, none given).
         [Theory]
         [InlineData(CRPP_Rigging.RigType.OneSling, 1, 0, 0, 0, 8f, 1, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.OneSpreader, 4, 1, 0, 0, 3f, 2, 3f, 90f)]
         [InlineData(CRPP_Rigging.RigType.SingleBasket, 1, 0, 0, 6, 8f, 1, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.OneSnatchBlockZ, 3, 0, 1, 0, 1.5f, 2, 2f, 60f)]
         [InlineData(CRPP_Rigging.RigType.ThreeSpreaders, 10, 3, 0, 0, 3f, 4, 8f, 90f)]
-        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2, 12, 3, 6, 0, 5f, 8, null, 87f)]
+        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2, 12, 3, 6, 0, 5f, 8, null, 84f)]
         public void Each_rig_family_builds_its_pieces_with_the_computed_legs(CRPP_Rigging.RigType type, int slings, int spreaders,
             int snatchBlocks, int wrapSegments, float leg1Length, int loadSlings, float? lowerSlingLength, float lowerSlingAngle)
         {
@@ -83,6 +83,31 @@ namespace Tests.Rigging
             {
                 if (lowerSlingLength.HasValue) Assert.Equal(lowerSlingLength.Value * 0.3048f, sling.GetLegLength(), 2);
                 Assert.Equal(lowerSlingAngle, sling.MyAngle(), 0);
+            }
+        }
+
+        // On a 6 ft wide box the legs of the spreader rigs differ: OneSpreader's upper slings run 60 degrees over half the 4 ft
+        // holes, 4 ft, its lower ones hang trunc(0.65 * 6) = 3 ft; TwoSpreaders asks 8 ft above and below the tilted bars.
+        // Each sling the factory hangs is as long as the rig's leg of its layer.
+        [Theory]
+        [InlineData(CRPP_Rigging.RigType.OneSpreader)]
+        [InlineData(CRPP_Rigging.RigType.TwoSpreaders)]
+        public void Spreader_rigs_hang_each_sling_layer_at_its_legs_length(CRPP_Rigging.RigType type)
+        {
+            CreateBoxLoad();
+            TMP_InputField width = Find<RiggingAdvancedLoadSetupPanelManager>().transform.Find("WidthEditor").GetComponentInChildren<TMP_InputField>();
+            width.text = "6";
+            width.onEndEdit.Invoke("6");
+            EngineHost.RunFrames(3);
+
+            SetRigType(type);
+
+            NoExceptions();
+            CRPP_Rigging rig = RiggingComponentFactory.Instance.CurrentRigging;
+            foreach (SlingLogic sling in Object.FindObjectsOfType<SlingLogic>())
+            {
+                float leg = sling.MyDisplayName == "Upper Slings" ? rig.Leg1Length : rig.Leg2Length;
+                Assert.Equal(leg * 0.3048f, sling.GetLegLength(), 2);
             }
         }
     }
