@@ -210,9 +210,9 @@ public static class ExtensionMethods
     }
 
     /// <summary>
-    /// A weight in tons (aIsInTons) or in pounds into the user's units.
+    /// A weight in tons (aIsInTons) or in pounds (the default, as the server's catalogue gives it) into the user's units.
     /// </summary>
-    public static float ConvertWeight(this float aWeight, bool aIsInTons = true)
+    public static float ConvertWeight(this float aWeight, bool aIsInTons = false)
     {
         if (aIsInTons)
         {

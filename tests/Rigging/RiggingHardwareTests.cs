@@ -20,7 +20,8 @@ namespace Tests.Rigging
         }
 
         // On the hardware menu a sling layer gets a shackle above it: the slot's kind, then its type, model and item
-        // from the server's catalogue. The layer keeps the shackle and the rigging weight list counts it.
+        // from the server's catalogue. The slot shows the catalogue's weight (0.8 lb), the layer keeps the shackle and the
+        // rigging weight list counts it.
         [Fact]
         public void A_shackle_chosen_from_the_catalogue_goes_on_the_sling_layer()
         {
@@ -39,6 +40,8 @@ namespace Tests.Rigging
             EngineHost.RunFrames(5);
 
             NoExceptions();
+            RiggingHardwareDTOPanelManager slot = GameObject.Find("nameDropdownList").GetComponentInParent<RiggingHardwareDTOPanelManager>();
+            Assert.Equal("0.8", slot.transform.Find("Weight").GetComponentInChildren<TMP_InputField>().text);
             RiggingLayer layer = RiggingController.Instance.GetRiggingLayer(sling);
             Assert.Equal("G-209", layer.GetHardwareAtLayer(HardwareLayer.ABOVE_LAYER_1).filename);
             var rows = GameObject.Find("RiggingListContainer").GetComponentsInChildren<TextMeshProUGUI>().Select(t => t.text).ToList();
