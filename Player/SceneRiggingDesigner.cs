@@ -21,11 +21,17 @@ namespace Player
         static void BuildRiggingDesigner()
         {
             RiggingResources();
+            // The message dialog the save and open warnings come up in, as in the 3DLP scene.
+            Register("DialogPopup", DialogPopupPrefab);
 
             GameObject events = Root("EventSystem");
             events.AddComponent<EventSystem>();
             // Where measurement labels are kept.
             GameObject texts = Root("GlobalTextContainer");
+            // The canvas the message dialogs open on.
+            GameObject canvas = Root("OverlayCanvas");
+            canvas.AddComponent<RectTransform>();
+            canvas.AddComponent<Canvas>();
 
             GameObject editor = Root("RuntimeEditor");
             editor.AddComponent<RuntimeEditor>();
@@ -126,7 +132,7 @@ namespace Player
             GameObject ground = Root("BaseTerrain");
             ground.AddComponent<BoxCollider>().size = new Vector3(1000, 0, 1000);
 
-            Activate(events, texts, editor, jobsite, managers, views, grid, rigging, factory, loading, files, menu, draw, ground);
+            Activate(events, texts, canvas, editor, jobsite, managers, views, grid, rigging, factory, loading, files, menu, draw, ground);
 
             // The scene window's camera registers itself with the scene manager, as in the scene file.
             var windows = IOC.Resolve<IWindowManager>() as WindowManager;

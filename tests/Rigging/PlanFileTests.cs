@@ -39,6 +39,24 @@ namespace Tests.Rigging
             Assert.Equal(RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS, Find<RiggingMenuDialog>().RiggingMenu);
         }
 
+        // A plan needs a hook and a load: the save dialog's OK on a load alone opens a warning and writes no file.
+        [Fact]
+        public void Saving_a_load_without_a_hook_warns_and_writes_nothing()
+        {
+            CreateBoxLoad();
+            File.Delete(Find<IXTELIXFileIO>().GetFilePath("No hook"));
+            Find<DialogSaveOpen>().CreateSaveFileDialog();
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Type("FileName", "No hook"));
+            Assert.Null(Player.UserInput.Click("OkButton"));
+            EngineHost.RunFrames(5);
+
+            NoExceptions();
+            DialogPopUp warning = Find<DialogPopUp>();
+            Assert.Equal("Cannot save without a hook and load in the scene", warning.transform.Find("Message").GetComponent<TextMeshProUGUI>().text);
+            Assert.False(File.Exists(Find<IXTELIXFileIO>().GetFilePath("No hook")));
+        }
+
         // The save dialog writes the rig to a plan file; the open dialog reads it back into the same rig.
         [Fact]
         public void A_saved_plan_opens_with_the_same_rig()
