@@ -2,8 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Keeps its object's size in the world while the objects it hangs under are scaled: with
-/// bKeepSize, the world scale it had at Start is restored after each frame's changes (the load's
-/// snap spheres stay the same size whatever size the load gets).
+/// bKeepSize, the world scale it had when it was added (before it is hung under anything) is
+/// restored after each frame's changes (the load's snap spheres stay the same size whatever size the load gets).
 /// </summary>
 public class PreserveTransform : MonoBehaviour
 {
@@ -11,7 +11,7 @@ public class PreserveTransform : MonoBehaviour
 
     private Vector3 worldSize;
 
-    private void Start()
+    private void Awake()
     {
         worldSize = transform.lossyScale;
     }

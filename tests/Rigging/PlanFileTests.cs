@@ -57,12 +57,15 @@ namespace Tests.Rigging
             Assert.False(File.Exists(Find<IXTELIXFileIO>().GetFilePath("No hook")));
         }
 
-        // The save dialog writes the rig to a plan file; the open dialog reads it back into the same rig.
+        // The save dialog writes the rig to a plan file; the open dialog reads it back into the same rig. On a 12 x 6 ft box the
+        // lower slings' ends stand 1 ft in from the load's corners, and stay there (not drawn onto the corners' snap spheres).
         [Fact]
         public void A_saved_plan_opens_with_the_same_rig()
         {
             CreateBoxLoad();
-            SetRigType(CRPP_Rigging.RigType.OneSpreader);
+            SizeLoad("LengthEditor", "12");
+            SizeLoad("WidthEditor", "6");
+            SetRigType(CRPP_Rigging.RigType.OneSpreaderTwoSlings);
             var before = SlingEnds();
             Vector3 spreaderBefore = Find<SpreaderbarLogic>().transform.position;
 
@@ -84,7 +87,7 @@ namespace Tests.Rigging
 
             NoExceptions();
             Assert.Single(Object.FindObjectsOfType<LoadLogic>());
-            Assert.Equal(spreaderBefore.y, Find<SpreaderbarLogic>().transform.position.y, 2);
+            Assert.True(Mathf.Abs(spreaderBefore.y - Find<SpreaderbarLogic>().transform.position.y) < 0.01f);
             var after = SlingEnds();
             Assert.Equal(before.Count, after.Count);
             for (int i = 0; i < before.Count; i++)

@@ -1,7 +1,5 @@
 using System.Linq;
-using Battlehub.RTEditor;
 using Rigging;
-using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -95,10 +93,7 @@ namespace Tests.Rigging
         public void Spreader_rigs_hang_each_sling_layer_at_its_legs_length(CRPP_Rigging.RigType type)
         {
             CreateBoxLoad();
-            TMP_InputField width = Find<RiggingAdvancedLoadSetupPanelManager>().transform.Find("WidthEditor").GetComponentInChildren<TMP_InputField>();
-            width.text = "6";
-            width.onEndEdit.Invoke("6");
-            EngineHost.RunFrames(3);
+            SizeLoad("WidthEditor", "6");
 
             SetRigType(type);
 

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Battlehub.RTEditor;
+using TMPro;
 using UnityEngine;
 using Xunit;
 
@@ -50,6 +52,15 @@ namespace Tests.Rigging
         {
             Assert.Null(Player.UserInput.Send("RiggingAdvancedLoadSetupPanel(Clone)", "ChangeIntoBox", null));
             EngineHost.RunFrames(5);
+        }
+
+        /// <summary>Types feet into a size editor of the load setup menu (LengthEditor, WidthEditor ...): the load takes the size.</summary>
+        protected static void SizeLoad(string editor, string feet)
+        {
+            TMP_InputField input = Find<RiggingAdvancedLoadSetupPanelManager>().transform.Find(editor).GetComponentInChildren<TMP_InputField>();
+            input.text = feet;
+            input.onEndEdit.Invoke(feet);
+            EngineHost.RunFrames(3);
         }
 
         /// <summary>Picks a pre-engineered rig type for the lift, as a command line of the lift setup sends it.</summary>
