@@ -384,17 +384,23 @@ public static class Utilities
     /// </summary>
     public static GameObject CreateCloneObj(GameObject aObject, bool aWithoutScripts)
     {
-        GameObject t_Clone = UnityEngine.Object.Instantiate(aObject, aObject.transform.parent);
-        t_Clone.transform.position = aObject.transform.position;
-        t_Clone.transform.rotation = aObject.transform.rotation;
-        t_Clone.transform.localScale = aObject.transform.localScale;
+        // The copy is made under an inactive holder, so its scripts are removed before they ever run
+        // (a load's copy would otherwise wake and, when removed, unhook the slings of the load it copies).
+        GameObject t_Holder = new GameObject();
+        t_Holder.SetActive(false);
+        GameObject t_Clone = UnityEngine.Object.Instantiate(aObject, t_Holder.transform);
         if (aWithoutScripts)
         {
             foreach (MonoBehaviour t_Script in t_Clone.GetComponentsInChildren<MonoBehaviour>(true))
             {
-                UnityEngine.Object.Destroy(t_Script);
+                UnityEngine.Object.DestroyImmediate(t_Script);
             }
         }
+        t_Clone.transform.SetParent(aObject.transform.parent);
+        UnityEngine.Object.Destroy(t_Holder);
+        t_Clone.transform.position = aObject.transform.position;
+        t_Clone.transform.rotation = aObject.transform.rotation;
+        t_Clone.transform.localScale = aObject.transform.localScale;
         return t_Clone;
     }
 

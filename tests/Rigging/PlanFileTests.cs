@@ -12,10 +12,15 @@ namespace Tests.Rigging
 {
     public class PlanFileTests : RiggingTest
     {
-        // SpreaderPick.lp: a 5 ft box (1000 lb) under one 5 ft spreader bar, two slings above the bar, two below.
+        // SpreaderPick.lp: a 5 ft box (1000 lb) under one 5 ft spreader bar, two slings above the bar, two below. It opens over
+        // the rig the details menu shows, which it clears.
         [Fact]
         public void Opening_a_plan_file_builds_its_load_and_rig()
         {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(3);
             File.Copy(Path.Combine("Rigging", "data", "SpreaderPick.lp"), Find<IXTELIXFileIO>().GetFilePath("SpreaderPick"), true);
 
             Find<LiftPlanReader>().LoadLocalFile("SpreaderPick");

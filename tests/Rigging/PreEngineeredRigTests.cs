@@ -41,6 +41,20 @@ namespace Tests.Rigging
                 RiggingController.Instance.ActiveHookRiggingList.Select(l => l.LayerDescription));
         }
 
+        // A basket picked after another rig replaces it: the old slings go, and the basket wraps the load.
+        [Fact]
+        public void A_basket_replaces_the_rig_before_it()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+
+            SetRigType(CRPP_Rigging.RigType.SingleBasket);
+
+            NoExceptions();
+            SlingLogic sling = Assert.Single(Object.FindObjectsOfType<SlingLogic>());
+            Assert.True(sling.HasHitch);
+        }
+
         // One row a branch family of the factory, on the 5 ft box (pick points 5 - 2 = 3 ft apart, load top at 1.524 m):
         // - OneSling: SetType sets a leg height of 8 ft over no pick-point spread, so the leg is vertical and 8 ft long.
         // - OneSpreader: the upper slings run 60 degrees over half the 3 ft hole spacing, 1.5 / cos 60 = 3 ft; the lower

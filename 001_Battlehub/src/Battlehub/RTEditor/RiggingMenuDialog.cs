@@ -846,8 +846,11 @@ namespace Battlehub.RTEditor
             {
                 activeMenu.SetActive(false);
             }
-            else
+            else if (activeMenu != null)
             {
+                // The replaced menu is hidden at once too, so its editors stop reading the rig a
+                // switch (such as opening a plan) is about to clear.
+                activeMenu.SetActive(false);
                 Utilities.DestroyObject(activeMenu);
             }
 
