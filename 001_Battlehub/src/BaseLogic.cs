@@ -514,4 +514,123 @@ public class BaseLogic : MonoBehaviour
     public virtual void OnTransformChanged() { }
 
     public virtual void Duplicate() { }
+
+    #region Mirrors
+
+    // The copies that mirror this piece on the load's x, on its z, and on both.
+    public GameObject MMirrorXObject { get; set; }
+    public GameObject MMirrorZObject { get; set; }
+    public GameObject MMirrorXZObject { get; set; }
+
+    protected IEnumerable<T> Mirrors<T>() where T : BaseLogic
+    {
+        foreach (GameObject go in new[] { MMirrorXObject, MMirrorZObject, MMirrorXZObject })
+        {
+            if (go != null && go.GetComponent<T>() != null)
+            {
+                yield return go.GetComponent<T>();
+            }
+        }
+    }
+
+    public virtual void SetNormalColors() { }
+
+    public void UnselectAllMyMirrors()
+    {
+        foreach (BaseLogic mirror in Mirrors<BaseLogic>())
+        {
+            mirror.SetNormalColors();
+        }
+    }
+
+    /// <summary>
+    /// Which of the load's axes a mirror flips; an original flips none.
+    /// </summary>
+    protected virtual void MirrorFlips(out bool flipX, out bool flipZ)
+    {
+        flipX = flipZ = false;
+    }
+
+    /// <summary>
+    /// A mirror takes the original's name and look; each kind of piece adds its own.
+    /// </summary>
+    protected virtual void CopyLook(BaseLogic orig)
+    {
+        MyDisplayName = orig.MyDisplayName;
+    }
+
+    protected virtual void CopySize(BaseLogic orig) { }
+
+    /// <summary>
+    /// Puts a mirror at the original's place mirrored across the original's centre (the object
+    /// it is placed relative to, else the load), turned the mirrored way.
+    /// </summary>
+    protected void CopyPlace(BaseLogic orig)
+    {
+        MirrorFlips(out bool flipX, out bool flipZ);
+        Transform center = orig.RelativeToObj != null ? orig.RelativeToObj.transform : (orig.Load != null ? orig.Load.transform : null);
+        Vector3 local = center != null ? center.InverseTransformPoint(orig.transform.position) : orig.transform.position;
+        local = new Vector3(flipX ? -local.x : local.x, local.y, flipZ ? -local.z : local.z);
+        transform.position = center != null ? center.TransformPoint(local) : local;
+
+        Vector3 e = orig.transform.eulerAngles;
+        transform.eulerAngles = flipX && flipZ ? new Vector3(e.x, e.y + 180f, e.z)
+            : (flipX ? new Vector3(e.x, -e.y, -e.z) : new Vector3(-e.x, -e.y, e.z));
+    }
+
+    public void SetMirroredPosition()
+    {
+        foreach (BaseLogic mirror in Mirrors<BaseLogic>())
+        {
+            mirror.CopyPlace(this);
+        }
+    }
+
+    public void SetMirroredRotation()
+    {
+        SetMirroredPosition();
+    }
+
+    public void SetMirroredSize()
+    {
+        foreach (BaseLogic mirror in Mirrors<BaseLogic>())
+        {
+            mirror.CopySize(this);
+        }
+    }
+
+    /// <summary>
+    /// Brings every mirror in line with this piece: name, look, size and place.
+    /// </summary>
+    public virtual void UpdateMirrors()
+    {
+        foreach (BaseLogic mirror in Mirrors<BaseLogic>())
+        {
+            mirror.CopyLook(this);
+            mirror.CopySize(this);
+            mirror.CopyPlace(this);
+        }
+    }
+
+    #endregion Mirrors
+
+    /// <summary>
+    /// Puts each object of this piece's layer into a layer of its own.
+    /// </summary>
+    public void BreakIntoLayers()
+    {
+        RiggingController rc = IXTELIXSingleton<RiggingController>.Instance;
+        RiggingLayer layer = rc.GetRiggingLayer(this);
+        if (layer == null || layer.LayerObjects.Count <= 1)
+        {
+            return;
+        }
+
+        List<BaseLogic> objects = new List<BaseLogic>(layer.LayerObjects);
+        for (int i = 1; i < objects.Count; i++)
+        {
+            layer.RemoveObjectFromLayer(objects[i]);
+            rc.AddToTrack(objects[i].gameObject, true);
+        }
+    }
 }

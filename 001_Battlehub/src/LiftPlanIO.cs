@@ -50,15 +50,19 @@ public class LiftPlanIO
 	/// <summary>
 	/// Floats are rounded to the nearest 0.01 unless told otherwise, e.g. 12.345 is written as
 	/// about 12.35. The value is written in the current culture's number format, while loading uses
-	/// float.Parse.
+	/// float.Parse. With appendNewline an empty line follows the value's line.
 	/// </summary>
-	public void WriteLine(string varName, float varValue, bool ignoreRounding = false)
+	public void WriteLine(string varName, float varValue, bool ignoreRounding = false, bool appendNewline = false)
 	{
 		if (!ignoreRounding)
 		{
 			varValue = MathUtil.NearestRound(varValue, .01f);
 		}
 		IXTELIXSingleton<LiftPlanWriter>.Instance.SB.AppendLine(varName + "=" + varValue);
+		if (appendNewline)
+		{
+			IXTELIXSingleton<LiftPlanWriter>.Instance.SB.AppendLine();
+		}
 	}
 
 	public void WriteLine(string varName, bool varValue)

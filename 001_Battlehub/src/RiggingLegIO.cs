@@ -549,12 +549,12 @@ public class RiggingLegIO : LiftPlanIO
                 X2 = belowPos.x;
                 Y2 = belowPos.y;
                 Z2 = belowPos.z;
-                WriteLine($"X", X);
-                WriteLine($"Y", Y);
-                WriteLine($"Z", Z);
-                WriteLine($"X2", X2);
-                WriteLine($"Y2", Y2);
-                WriteLine($"Z2", Z2);
+                WriteLine($"X", X, appendNewline: false);
+                WriteLine($"Y", Y, appendNewline: false);
+                WriteLine($"Z", Z, appendNewline: false);
+                WriteLine($"X2", X2, appendNewline: false);
+                WriteLine($"Y2", Y2, appendNewline: false);
+                WriteLine($"Z2", Z2, appendNewline: false);
 
                 // RD_* store the live end points. X..Z2 above may hold static ones.
                 // CreateCustomLegs falls back to X..Z2 only when both RD points are zero.
@@ -570,12 +570,12 @@ public class RiggingLegIO : LiftPlanIO
                 RD_X2 = belowPos.x;
                 RD_Y2 = belowPos.y;
                 RD_Z2 = belowPos.z;
-                WriteLine($"RD_X", RD_X);
-                WriteLine($"RD_Y", RD_Y);
-                WriteLine($"RD_Z", RD_Z);
-                WriteLine($"RD_X2", RD_X2);
-                WriteLine($"RD_Y2", RD_Y2);
-                WriteLine($"RD_Z2", RD_Z2);
+                WriteLine($"RD_X", RD_X, appendNewline: false);
+                WriteLine($"RD_Y", RD_Y, appendNewline: false);
+                WriteLine($"RD_Z", RD_Z, appendNewline: false);
+                WriteLine($"RD_X2", RD_X2, appendNewline: false);
+                WriteLine($"RD_Y2", RD_Y2, appendNewline: false);
+                WriteLine($"RD_Z2", RD_Z2, appendNewline: false);
 
                 break;
             case (BaseLogic.LayerType.SPREADER_BAR):
@@ -606,12 +606,12 @@ public class RiggingLegIO : LiftPlanIO
                 Angle = layerObject.transform.localEulerAngles.z;
                 Rotation = layerObject.transform.localEulerAngles.y;
 
-                WriteLine($"X", X);
-                WriteLine($"Y", Y);
-                WriteLine($"Z", Z);
-                WriteLine($"Tilt", Tilt);
-                WriteLine($"Angle", Angle);
-                WriteLine($"Rotation", Rotation);
+                WriteLine($"X", X, appendNewline: false);
+                WriteLine($"Y", Y, appendNewline: false);
+                WriteLine($"Z", Z, appendNewline: false);
+                WriteLine($"Tilt", Tilt, appendNewline: false);
+                WriteLine($"Angle", Angle, appendNewline: false);
+                WriteLine($"Rotation", Rotation, appendNewline: false);
                 break;
             case (BaseLogic.LayerType.SNATCH_BLOCK):
                 SnatchBlockLogic snatchblockLogic = layerObject as SnatchBlockLogic;
@@ -627,12 +627,12 @@ public class RiggingLegIO : LiftPlanIO
                 Angle = layerObject.transform.localEulerAngles.z;
                 Rotation = layerObject.transform.localEulerAngles.y;
 
-                WriteLine($"X", X);
-                WriteLine($"Y", Y);
-                WriteLine($"Z", Z);
-                WriteLine($"Tilt", Tilt);
-                WriteLine($"Angle", Angle);
-                WriteLine($"Rotation", Rotation);
+                WriteLine($"X", X, appendNewline: false);
+                WriteLine($"Y", Y, appendNewline: false);
+                WriteLine($"Z", Z, appendNewline: false);
+                WriteLine($"Tilt", Tilt, appendNewline: false);
+                WriteLine($"Angle", Angle, appendNewline: false);
+                WriteLine($"Rotation", Rotation, appendNewline: false);
                 break;
             case (BaseLogic.LayerType.LOAD):
                 WriteLine(" ### PrimaryObject");
@@ -732,12 +732,12 @@ public class RiggingLegIO : LiftPlanIO
         WriteLine("PrimaryQuantity=1");
         WriteLine("UpperQuantity=1");
         WriteLine("LowerQuantity=1");
-        WriteLine($"X", X);
-        WriteLine($"Y", Y);
-        WriteLine($"Z", Z);
-        WriteLine($"X2", X2);
-        WriteLine($"Y2", Y2);
-        WriteLine($"Z2", Z2);
+        WriteLine($"X", X, appendNewline: false);
+        WriteLine($"Y", Y, appendNewline: false);
+        WriteLine($"Z", Z, appendNewline: false);
+        WriteLine($"X2", X2, appendNewline: false);
+        WriteLine($"Y2", Y2, appendNewline: false);
+        WriteLine($"Z2", Z2, appendNewline: false);
         WriteLine($"Tilt=0");
         WriteLine($"Angle=0");
         WriteLine($"Rotation=0");

@@ -81,9 +81,6 @@ public class SlingLogic : BaseLogic
 
     public bool IsOriginal { get; set; }
     public GameObject OriginalSling { get; set; }
-    public GameObject MMirrorXObject { get; set; }
-    public GameObject MMirrorZObject { get; set; }
-    public GameObject MMirrorXZObject { get; set; }
 
     public SlingDataDisplay SlingDataDisplay { get; private set; }
 
@@ -274,7 +271,9 @@ public class SlingLogic : BaseLogic
     {
         float length = GetLegLength();
         if (length <= 0)
+        {
             return 0;
+        }
 
         return Mathf.Asin(Mathf.Clamp(GetLegHeight() / length, -1f, 1f)) * Mathf.Rad2Deg;
     }
@@ -290,7 +289,9 @@ public class SlingLogic : BaseLogic
     public void UpdateCylinderBetweenPoints(GameObject movedObj = null, SPHERE_END fixedEnd = SPHERE_END.START)
     {
         if (StartSnapTarget == null || EndSnapTarget == null || isBeingDestroyed)
+        {
             return;
+        }
 
         Vector3 top = staticAbovePoint;
         Vector3 bottom = staticBelowPoint;
@@ -412,7 +413,7 @@ public class SlingLogic : BaseLogic
         SetColor(m_selectedColor);
     }
 
-    public void SetNormalColors()
+    public override void SetNormalColors()
     {
         SetColor(m_normalColor);
     }
@@ -430,28 +431,9 @@ public class SlingLogic : BaseLogic
         }
     }
 
-    public void UnselectAllMyMirrors()
-    {
-        foreach (SlingLogic mirror in Mirrors())
-        {
-            mirror.SetNormalColors();
-        }
-    }
-
     #endregion Colors
 
     #region Mirrors
-
-    private IEnumerable<SlingLogic> Mirrors()
-    {
-        foreach (GameObject go in new[] { MMirrorXObject, MMirrorZObject, MMirrorXZObject })
-        {
-            if (go != null && go.GetComponent<SlingLogic>() != null)
-            {
-                yield return go.GetComponent<SlingLogic>();
-            }
-        }
-    }
 
     /// <summary>
     /// Mirrors both points across the load's centre: X flips the load's local x, Z its local z,
@@ -490,9 +472,9 @@ public class SlingLogic : BaseLogic
     /// <summary>
     /// As UpdateSlingMirrors, and the mirrors also take this sling's size, name and weight.
     /// </summary>
-    public void UpdateMirrors()
+    public override void UpdateMirrors()
     {
-        foreach (SlingLogic mirror in Mirrors())
+        foreach (SlingLogic mirror in Mirrors<SlingLogic>())
         {
             mirror.m_slingDiameter = SlingDiameter;
             mirror.MyDisplayName = MyDisplayName;
@@ -507,7 +489,9 @@ public class SlingLogic : BaseLogic
     {
         SlingLogic mirror = mirrorObj != null ? mirrorObj.GetComponent<SlingLogic>() : null;
         if (mirror == null || mirror.StartSnapTarget == null)
+        {
             return;
+        }
 
         StartEndPoints points = FindMirrorPoint(axis, new StartEndPoints(StartSnapTarget.transform.position, EndSnapTarget.transform.position));
         mirror.StartSnapTarget.transform.position = points.start;
@@ -534,7 +518,9 @@ public class SlingLogic : BaseLogic
         GameObject load = LowerPointAttachedObj();
         Battlehub.RTEditor.LoadLogic ll = load != null ? load.GetComponentInParent<Battlehub.RTEditor.LoadLogic>() : null;
         if (ll == null)
+        {
             return;
+        }
 
         HitchContainer = new GameObject(MyDisplayName + "_Hitch");
         HitchContainer.transform.SetParent(Jobsite.Instance.transform);
@@ -615,7 +601,9 @@ public class SlingLogic : BaseLogic
         foreach (GameObject go in m_lowerCustomHardware)
         {
             if (go != null)
+            {
                 count++;
+            }
         }
         return count;
     }
@@ -641,17 +629,37 @@ public class SlingLogic : BaseLogic
         if (upperEnd)
         {
             for (int i = 4; i < HardwareSlots; i++)
-                if (m_upperStaticHardware[i] != null) list.Add(m_upperStaticHardware[i]);
+            {
+                if (m_upperStaticHardware[i] != null)
+                {
+                    list.Add(m_upperStaticHardware[i]);
+                }
+            }
             for (int i = 0; i < 3; i++)
-                if (m_upperCustomHardware[i] != null) list.Add(m_upperCustomHardware[i]);
+            {
+                if (m_upperCustomHardware[i] != null)
+                {
+                    list.Add(m_upperCustomHardware[i]);
+                }
+            }
         }
         else
         {
             // Listed from the lower end upward: the held object's hardware, then the sling's.
             for (int i = 2; i >= 0; i--)
-                if (m_lowerStaticHardware[i] != null) list.Add(m_lowerStaticHardware[i]);
+            {
+                if (m_lowerStaticHardware[i] != null)
+                {
+                    list.Add(m_lowerStaticHardware[i]);
+                }
+            }
             for (int i = HardwareSlots - 1; i >= 4; i--)
-                if (m_lowerCustomHardware[i] != null) list.Add(m_lowerCustomHardware[i]);
+            {
+                if (m_lowerCustomHardware[i] != null)
+                {
+                    list.Add(m_lowerCustomHardware[i]);
+                }
+            }
         }
         return list;
     }
@@ -660,7 +668,9 @@ public class SlingLogic : BaseLogic
     {
         float length = 0;
         foreach (GameObject go in HardwareTopDown(true))
+        {
             length += HardwareLength(go);
+        }
         return length;
     }
 
@@ -668,7 +678,9 @@ public class SlingLogic : BaseLogic
     {
         float length = 0;
         foreach (GameObject go in HardwareTopDown(false))
+        {
             length += HardwareLength(go);
+        }
         return length;
     }
 
@@ -679,28 +691,6 @@ public class SlingLogic : BaseLogic
     }
 
     #endregion Hardware
-
-    #region Layers
-
-    /// <summary>
-    /// Puts each object of this sling's layer into a layer of its own.
-    /// </summary>
-    public void BreakIntoLayers()
-    {
-        RiggingController rc = IXTELIXSingleton<RiggingController>.Instance;
-        RiggingLayer layer = rc.GetRiggingLayer(this);
-        if (layer == null || layer.LayerObjects.Count <= 1)
-            return;
-
-        List<BaseLogic> objects = new List<BaseLogic>(layer.LayerObjects);
-        for (int i = 1; i < objects.Count; i++)
-        {
-            layer.RemoveObjectFromLayer(objects[i]);
-            rc.AddToTrack(objects[i].gameObject, true);
-        }
-    }
-
-    #endregion Layers
 
     new void OnDestroy()
     {

@@ -45,9 +45,6 @@ public class SnatchBlockLogic : BaseLogic
 
     public bool IsOriginal { get; set; }
     public GameObject OriginalSnatchblock { get; set; }
-    public GameObject MMirrorXObject { get; set; }
-    public GameObject MMirrorZObject { get; set; }
-    public GameObject MMirrorXZObject { get; set; }
 
     public Color CurrentColor
     {
@@ -128,7 +125,7 @@ public class SnatchBlockLogic : BaseLogic
 
     #region Colors
 
-    public void SetNormalColors()
+    public override void SetNormalColors()
     {
         SetColor(m_currentColor);
     }
@@ -142,27 +139,14 @@ public class SnatchBlockLogic : BaseLogic
     {
         MeshRenderer mr = m_body != null ? m_body.GetComponent<MeshRenderer>() : GetComponent<MeshRenderer>();
         if (mr != null && mr.material != null)
+        {
             mr.material.color = c;
-    }
-
-    public void UnselectAllMyMirrors()
-    {
-        foreach (SnatchBlockLogic mirror in Mirrors())
-            mirror.SetNormalColors();
+        }
     }
 
     #endregion Colors
 
     #region Mirrors
-
-    private IEnumerable<SnatchBlockLogic> Mirrors()
-    {
-        foreach (GameObject go in new[] { MMirrorXObject, MMirrorZObject, MMirrorXZObject })
-        {
-            if (go != null && go.GetComponent<SnatchBlockLogic>() != null)
-                yield return go.GetComponent<SnatchBlockLogic>();
-        }
-    }
 
     /// <summary>
     /// Makes this copy the mirror of original on axis (Y stands for the XZ mirror).
@@ -174,18 +158,24 @@ public class SnatchBlockLogic : BaseLogic
         LayerDescription = LayerType.SNATCH_BLOCK;
         ObjectDescription = "Snatch Block";
         IsOriginal = false;
-        OriginalSnatchblock = original;
         m_mirrorAxis = axis;
-        MyDisplayName = orig.MyDisplayName;
         RelativeToObj = orig.RelativeToObj;
-        m_currentColor = orig.m_currentColor;
+        CopyLook(orig);
         MMirrorXObject = MMirrorZObject = MMirrorXZObject = null;
         CopySize(orig);
         CopyPlace(orig);
     }
 
-    private void CopySize(SnatchBlockLogic orig)
+    protected override void CopyLook(BaseLogic original)
     {
+        base.CopyLook(original);
+        OriginalSnatchblock = original.gameObject;
+        m_currentColor = ((SnatchBlockLogic)original).m_currentColor;
+    }
+
+    protected override void CopySize(BaseLogic original)
+    {
+        SnatchBlockLogic orig = (SnatchBlockLogic)original;
         Size = orig.Size;
         Diameter = orig.Diameter;
         Weight = orig.Weight;
@@ -193,67 +183,11 @@ public class SnatchBlockLogic : BaseLogic
         UpdateSnapPoints();
     }
 
-    private void CopyPlace(SnatchBlockLogic orig)
+    protected override void MirrorFlips(out bool flipX, out bool flipZ)
     {
-        Transform center = orig.RelativeToObj != null ? orig.RelativeToObj.transform : (orig.Load != null ? orig.Load.transform : null);
-        bool flipX = m_mirrorAxis != InputAxis.Z;
-        bool flipZ = m_mirrorAxis != InputAxis.X;
-        Vector3 local = center != null ? center.InverseTransformPoint(orig.transform.position) : orig.transform.position;
-        local = new Vector3(flipX ? -local.x : local.x, local.y, flipZ ? -local.z : local.z);
-        transform.position = center != null ? center.TransformPoint(local) : local;
-
-        Vector3 e = orig.transform.eulerAngles;
-        transform.eulerAngles = m_mirrorAxis == InputAxis.Y ? new Vector3(e.x, e.y + 180f, e.z)
-            : (m_mirrorAxis == InputAxis.X ? new Vector3(e.x, -e.y, -e.z) : new Vector3(-e.x, -e.y, e.z));
-    }
-
-    public void SetMirroredPosition()
-    {
-        foreach (SnatchBlockLogic mirror in Mirrors())
-            mirror.CopyPlace(this);
-    }
-
-    public void SetMirroredRotation()
-    {
-        foreach (SnatchBlockLogic mirror in Mirrors())
-            mirror.CopyPlace(this);
-    }
-
-    public void SetMirroredSize()
-    {
-        foreach (SnatchBlockLogic mirror in Mirrors())
-            mirror.CopySize(this);
-    }
-
-    public void UpdateMirrors()
-    {
-        foreach (SnatchBlockLogic mirror in Mirrors())
-        {
-            mirror.OriginalSnatchblock = gameObject;
-            mirror.MyDisplayName = MyDisplayName;
-            mirror.m_currentColor = m_currentColor;
-            mirror.CopySize(this);
-            mirror.CopyPlace(this);
-        }
+        flipX = m_mirrorAxis != InputAxis.Z;
+        flipZ = m_mirrorAxis != InputAxis.X;
     }
 
     #endregion Mirrors
-
-    /// <summary>
-    /// Puts each object of this block's layer into a layer of its own.
-    /// </summary>
-    public void BreakIntoLayers()
-    {
-        RiggingController rc = IXTELIXSingleton<RiggingController>.Instance;
-        RiggingLayer layer = rc.GetRiggingLayer(this);
-        if (layer == null || layer.LayerObjects.Count <= 1)
-            return;
-
-        List<BaseLogic> objects = new List<BaseLogic>(layer.LayerObjects);
-        for (int i = 1; i < objects.Count; i++)
-        {
-            layer.RemoveObjectFromLayer(objects[i]);
-            rc.AddToTrack(objects[i].gameObject, true);
-        }
-    }
 }

@@ -15,7 +15,9 @@ public class SplitSlingMeasurementDisplay : MeasurementDisplay
     public void SetLinePosition(Vector3[] points)
     {
         if (measurementLine == null)
+        {
             return;
+        }
 
         LineRendererUtil lru = new LineRendererUtil();
         lru.SetColor(measurementLine, SplitLineColor);

@@ -58,9 +58,6 @@ public class SpreaderbarLogic : BaseLogic
     public bool IsOriginal { get; set; }
     public bool BoxMirrors { get; set; }
     public GameObject OriginalSpreader { get; set; }
-    public GameObject MMirrorXObject { get; set; }
-    public GameObject MMirrorZObject { get; set; }
-    public GameObject MMirrorXZObject { get; set; }
 
     public Color CurrentColor
     {
@@ -123,7 +120,9 @@ public class SpreaderbarLogic : BaseLogic
         foreach (LugLogic lug in old)
         {
             if (lug != null)
+            {
                 Utilities.DestroyObject(lug.LugDaddy != null ? lug.LugDaddy.gameObject : lug.gameObject);
+            }
         }
 
         LugLogic[] lugs = new LugLogic[Mathf.Max(count, 0)];
@@ -165,28 +164,38 @@ public class SpreaderbarLogic : BaseLogic
     public void UnparentLiftingLugs()
     {
         foreach (LugLogic lug in AllLugs())
+        {
             lug.Unparent();
+        }
     }
 
     public void ReparentLiftingLugs()
     {
         foreach (LugLogic lug in AllLugs())
+        {
             lug.RestoreParent();
+        }
     }
 
     private IEnumerable<LugLogic> AllLugs()
     {
-        foreach (LugLogic lug in UpperLugArray)
-            if (lug != null) yield return lug;
-        foreach (LugLogic lug in LowerLugArray)
-            if (lug != null) yield return lug;
+        foreach (LugLogic[] lugs in new[] { UpperLugArray, LowerLugArray })
+        {
+            foreach (LugLogic lug in lugs)
+            {
+                if (lug != null)
+                {
+                    yield return lug;
+                }
+            }
+        }
     }
 
     #endregion Lugs
 
     #region Colors
 
-    public void SetNormalColors()
+    public override void SetNormalColors()
     {
         SetColor(m_currentColor);
     }
@@ -210,27 +219,14 @@ public class SpreaderbarLogic : BaseLogic
     {
         MeshRenderer mr = GetComponent<MeshRenderer>();
         if (mr != null && mr.material != null)
+        {
             mr.material.color = c;
-    }
-
-    public void UnselectAllMyMirrors()
-    {
-        foreach (SpreaderbarLogic mirror in Mirrors())
-            mirror.SetNormalColors();
+        }
     }
 
     #endregion Colors
 
     #region Mirrors
-
-    private IEnumerable<SpreaderbarLogic> Mirrors()
-    {
-        foreach (GameObject go in new[] { MMirrorXObject, MMirrorZObject, MMirrorXZObject })
-        {
-            if (go != null && go.GetComponent<SpreaderbarLogic>() != null)
-                yield return go.GetComponent<SpreaderbarLogic>();
-        }
-    }
 
     /// <summary>
     /// Makes this copy the mirror of original on axis: same size and look, mirrored place.
@@ -242,87 +238,34 @@ public class SpreaderbarLogic : BaseLogic
         LayerDescription = LayerType.SPREADER_BAR;
         ObjectDescription = "Spreader Bar";
         IsOriginal = false;
-        OriginalSpreader = original;
         m_mirrorAxis = axis;
-        MyDisplayName = orig.MyDisplayName;
         RelativeToObj = orig.RelativeToObj;
-        m_currentColor = orig.m_currentColor;
+        CopyLook(orig);
         CopySize(orig);
         CopyPlace(orig);
     }
 
-    private void CopySize(SpreaderbarLogic orig)
+    protected override void CopyLook(BaseLogic original)
     {
+        base.CopyLook(original);
+        OriginalSpreader = original.gameObject;
+        m_currentColor = ((SpreaderbarLogic)original).m_currentColor;
+    }
+
+    protected override void CopySize(BaseLogic original)
+    {
+        SpreaderbarLogic orig = (SpreaderbarLogic)original;
         Weight = orig.Weight;
         Capacity = orig.Capacity;
         CreateSpreaderBar(orig.Length, orig.Height, orig.Width, orig.UpperLiftingLugCount, orig.DistanceBetweenUpperHoles, orig.YUpperDistance,
             orig.LowerLiftingLugCount, orig.DistanceBetweenLowerHoles, orig.YLowerDistance);
     }
 
-    private void CopyPlace(SpreaderbarLogic orig)
+    protected override void MirrorFlips(out bool flipX, out bool flipZ)
     {
-        Transform center = orig.RelativeToObj != null ? orig.RelativeToObj.transform : (orig.Load != null ? orig.Load.transform : null);
-        bool flipX = m_mirrorAxis != SpreaderbarMirrorAxis.Z;
-        bool flipZ = m_mirrorAxis != SpreaderbarMirrorAxis.X;
-        Vector3 local = center != null ? center.InverseTransformPoint(orig.transform.position) : orig.transform.position;
-        local = new Vector3(flipX ? -local.x : local.x, local.y, flipZ ? -local.z : local.z);
-        transform.position = center != null ? center.TransformPoint(local) : local;
-
-        Vector3 e = orig.transform.eulerAngles;
-        transform.eulerAngles = m_mirrorAxis == SpreaderbarMirrorAxis.XZ ? new Vector3(e.x, e.y + 180f, e.z)
-            : (m_mirrorAxis == SpreaderbarMirrorAxis.X ? new Vector3(e.x, -e.y, -e.z) : new Vector3(-e.x, -e.y, e.z));
-    }
-
-    public void SetMirroredPosition()
-    {
-        foreach (SpreaderbarLogic mirror in Mirrors())
-            mirror.CopyPlace(this);
-    }
-
-    public void SetMirroredRotation()
-    {
-        foreach (SpreaderbarLogic mirror in Mirrors())
-            mirror.CopyPlace(this);
-    }
-
-    public void SetMirroredSize()
-    {
-        foreach (SpreaderbarLogic mirror in Mirrors())
-            mirror.CopySize(this);
-    }
-
-    /// <summary>
-    /// Brings every mirror in line with this bar: name, look, size and place.
-    /// </summary>
-    public void UpdateMirrors()
-    {
-        foreach (SpreaderbarLogic mirror in Mirrors())
-        {
-            mirror.OriginalSpreader = gameObject;
-            mirror.MyDisplayName = MyDisplayName;
-            mirror.m_currentColor = m_currentColor;
-            mirror.CopySize(this);
-            mirror.CopyPlace(this);
-        }
+        flipX = m_mirrorAxis != SpreaderbarMirrorAxis.Z;
+        flipZ = m_mirrorAxis != SpreaderbarMirrorAxis.X;
     }
 
     #endregion Mirrors
-
-    /// <summary>
-    /// Puts each object of this bar's layer into a layer of its own.
-    /// </summary>
-    public void BreakIntoLayers()
-    {
-        RiggingController rc = IXTELIXSingleton<RiggingController>.Instance;
-        RiggingLayer layer = rc.GetRiggingLayer(this);
-        if (layer == null || layer.LayerObjects.Count <= 1)
-            return;
-
-        List<BaseLogic> objects = new List<BaseLogic>(layer.LayerObjects);
-        for (int i = 1; i < objects.Count; i++)
-        {
-            layer.RemoveObjectFromLayer(objects[i]);
-            rc.AddToTrack(objects[i].gameObject, true);
-        }
-    }
 }

@@ -34,7 +34,9 @@ namespace Rigging
         public void AddObjectToLayer(BaseLogic layerObject)
         {
             if (layerObject == null || LayerObjects.Contains(layerObject))
+            {
                 return;
+            }
 
             LayerObjects.Add(layerObject);
             layerObject.LayerID = LayerID;
@@ -57,7 +59,9 @@ namespace Rigging
             foreach (BaseLogic bl in LayerObjects)
             {
                 if (bl != null)
+                {
                     list.Add(bl.gameObject);
+                }
             }
             return list;
         }
@@ -92,7 +96,9 @@ namespace Rigging
             foreach (BaseLogic bl in LayerObjects)
             {
                 if (bl is SlingLogic)
+                {
                     return (SlingLogic)bl;
+                }
             }
             return null;
         }
@@ -107,7 +113,9 @@ namespace Rigging
             {
                 SlingLogic sl = bl as SlingLogic;
                 if (sl == null)
+                {
                     continue;
+                }
 
                 if (best == null)
                 {
@@ -117,7 +125,9 @@ namespace Rigging
                 Vector3 p = sl.LowerPoint();
                 Vector3 b = best.LowerPoint();
                 if (p.y < b.y || (Mathf.Approximately(p.y, b.y) && (p.x > b.x || (Mathf.Approximately(p.x, b.x) && p.z < b.z))))
+                {
                     best = sl;
+                }
             }
             return best;
         }
@@ -159,7 +169,9 @@ namespace Rigging
             foreach (RiggingHardwareDTOModel m in new[] { aboveObject3, aboveObject2, aboveObject1, middleObj, belowObject1, belowObject2, belowObject3 })
             {
                 if (m != null)
+                {
                     list.Add(m);
+                }
             }
             return list;
         }
