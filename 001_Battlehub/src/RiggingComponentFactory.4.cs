@@ -105,7 +105,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 spreaderLogic.transform.position = hookPos;
                 // The spreader hangs below the hook position by Leg1Height. That is the vertical
                 // drop of the upper slings, not their length.
-                spreaderLogic.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Height));
+                spreaderLogic.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Height + currentRigging.SpreaderUpperHoleY + currentRigging.SpreaderDepth * 0.5f));
 
                 var t_01a = LayerConnector(2, new[] { s1.transform },
                     new[] { spreaderLogic.UpperLugArray[0].transform, spreaderLogic.UpperLugArray[1].transform });
@@ -265,7 +265,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 var spreaderLogicx = Spreader(true, false, true, currentRigging.SpreaderLength, currentRigging.SpreaderWidth, currentRigging.SpreaderDepth, 2, 2
                     , currentRigging.SpreaderUpperHoleSpacing, currentRigging.SpreaderLowerHoleSpacing, currentRigging.SpreaderUpperHoleY, currentRigging.SpreaderLowerHoleY);
                 spreaderLogicx.transform.position = hookPos;
-                spreaderLogicx.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Height));
+                spreaderLogicx.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Height + currentRigging.SpreaderUpperHoleY + currentRigging.SpreaderDepth * 0.5f));
 
                 var t_02ax = LayerConnector(2, new[] { s1x.transform },
                     new[] { spreaderLogicx.UpperLugArray[0].transform, spreaderLogicx.UpperLugArray[1].transform });
@@ -457,7 +457,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 var angle = 90f - currentRigging.Leg2Angle;
 
                 spreaderLogicxxx.transform.position = hookPos;
-                spreaderLogicxxx.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Length));
+                spreaderLogicxxx.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Height + currentRigging.SpreaderUpperHoleY + currentRigging.SpreaderDepth * 0.5f));
 
 
                 var t_02axxx = LayerConnector(2, new[] { s1xxx.transform },

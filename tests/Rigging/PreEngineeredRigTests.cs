@@ -99,12 +99,16 @@ namespace Tests.Rigging
         }
 
         // On a 6 ft wide box the legs of the spreader rigs differ: OneSpreader's upper slings run 60 degrees over half the 4 ft
-        // holes, 4 ft, its lower ones hang trunc(0.65 * 6) = 3 ft; TwoSpreaders asks 8 ft above and below the tilted bars.
-        // Each sling the factory hangs is as long as the rig's leg of its layer.
+        // holes, 4 ft, its lower ones hang trunc(0.65 * 6) = 3 ft; TwoSpreaders asks 8 ft above and below the tilted bars. Each
+        // sling the factory hangs is as long as the rig's leg of its layer; over the snatch-block rigs' bar, the upper slings
+        // are Leg1's (the bar hangs Leg1Height, its upper hole offset and half its depth below the hook).
         [Theory]
-        [InlineData(CRPP_Rigging.RigType.OneSpreader)]
-        [InlineData(CRPP_Rigging.RigType.TwoSpreaders)]
-        public void Spreader_rigs_hang_each_sling_layer_at_its_legs_length(CRPP_Rigging.RigType type)
+        [InlineData(CRPP_Rigging.RigType.OneSpreader, true)]
+        [InlineData(CRPP_Rigging.RigType.TwoSpreaders, true)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksZ, false)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksX, false)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderFourSnatchBlocksX, false)]
+        public void Spreader_rigs_hang_each_sling_layer_at_its_legs_length(CRPP_Rigging.RigType type, bool lowerSlingsAreLeg2)
         {
             CreateBoxLoad();
             SizeLoad("WidthEditor", "6");
@@ -113,10 +117,15 @@ namespace Tests.Rigging
 
             NoExceptions();
             CRPP_Rigging rig = RiggingComponentFactory.Instance.CurrentRigging;
-            foreach (SlingLogic sling in Object.FindObjectsOfType<SlingLogic>())
+            SlingLogic[] slings = Object.FindObjectsOfType<SlingLogic>();
+            Assert.Contains(slings, s => s.MyDisplayName == "Upper Slings");
+            foreach (SlingLogic sling in slings)
             {
-                float leg = sling.MyDisplayName == "Upper Slings" ? rig.Leg1Length : rig.Leg2Length;
-                Assert.Equal(leg * 0.3048f, sling.GetLegLength(), 2);
+                if (sling.MyDisplayName == "Upper Slings" || lowerSlingsAreLeg2)
+                {
+                    float leg = (sling.MyDisplayName == "Upper Slings" ? rig.Leg1Length : rig.Leg2Length) * 0.3048f;
+                    Assert.InRange(sling.GetLegLength(), leg - 0.005f, leg + 0.005f);
+                }
             }
         }
     }
