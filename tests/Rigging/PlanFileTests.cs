@@ -12,10 +12,15 @@ namespace Tests.Rigging
 {
     public class PlanFileTests : RiggingTest
     {
-        // SpreaderPick.lp: a 5 ft box (1000 lb) under one 5 ft spreader bar, two slings above the bar, two below.
+        // SpreaderPick.lp: a 5 ft box (1000 lb) under one 5 ft spreader bar, two slings above the bar, two below. It opens over
+        // the rig the details menu shows, which it clears.
         [Fact]
         public void Opening_a_plan_file_builds_its_load_and_rig()
         {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(3);
             File.Copy(Path.Combine("Rigging", "data", "SpreaderPick.lp"), Find<IXTELIXFileIO>().GetFilePath("SpreaderPick"), true);
 
             Find<LiftPlanReader>().LoadLocalFile("SpreaderPick");
@@ -39,12 +44,33 @@ namespace Tests.Rigging
             Assert.Equal(RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS, Find<RiggingMenuDialog>().RiggingMenu);
         }
 
-        // The save dialog writes the rig to a plan file; the open dialog reads it back into the same rig.
+        // A plan needs a hook and a load: the save dialog's OK on a load alone opens a warning and writes no file.
+        [Fact]
+        public void Saving_a_load_without_a_hook_warns_and_writes_nothing()
+        {
+            CreateBoxLoad();
+            File.Delete(Find<IXTELIXFileIO>().GetFilePath("No hook"));
+            Find<DialogSaveOpen>().CreateSaveFileDialog();
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Type("FileName", "No hook"));
+            Assert.Null(Player.UserInput.Click("OkButton"));
+            EngineHost.RunFrames(5);
+
+            NoExceptions();
+            DialogPopUp warning = Find<DialogPopUp>();
+            Assert.Equal("Cannot save without a hook and load in the scene", warning.transform.Find("Message").GetComponent<TextMeshProUGUI>().text);
+            Assert.False(File.Exists(Find<IXTELIXFileIO>().GetFilePath("No hook")));
+        }
+
+        // The save dialog writes the rig to a plan file; the open dialog reads it back into the same rig. On a 12 x 6 ft box the
+        // lower slings' ends stand 1 ft in from the load's corners, and stay there (not drawn onto the corners' snap spheres).
         [Fact]
         public void A_saved_plan_opens_with_the_same_rig()
         {
             CreateBoxLoad();
-            SetRigType(CRPP_Rigging.RigType.OneSpreader);
+            SizeLoad("LengthEditor", "12");
+            SizeLoad("WidthEditor", "6");
+            SetRigType(CRPP_Rigging.RigType.OneSpreaderTwoSlings);
             var before = SlingEnds();
             Vector3 spreaderBefore = Find<SpreaderbarLogic>().transform.position;
 
@@ -66,7 +92,7 @@ namespace Tests.Rigging
 
             NoExceptions();
             Assert.Single(Object.FindObjectsOfType<LoadLogic>());
-            Assert.Equal(spreaderBefore.y, Find<SpreaderbarLogic>().transform.position.y, 2);
+            Assert.True(Mathf.Abs(spreaderBefore.y - Find<SpreaderbarLogic>().transform.position.y) < 0.01f);
             var after = SlingEnds();
             Assert.Equal(before.Count, after.Count);
             for (int i = 0; i < before.Count; i++)

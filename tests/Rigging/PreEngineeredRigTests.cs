@@ -41,6 +41,20 @@ namespace Tests.Rigging
                 RiggingController.Instance.ActiveHookRiggingList.Select(l => l.LayerDescription));
         }
 
+        // A basket picked after another rig replaces it: the old slings go, and the basket wraps the load.
+        [Fact]
+        public void A_basket_replaces_the_rig_before_it()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+
+            SetRigType(CRPP_Rigging.RigType.SingleBasket);
+
+            NoExceptions();
+            SlingLogic sling = Assert.Single(Object.FindObjectsOfType<SlingLogic>());
+            Assert.True(sling.HasHitch);
+        }
+
         // One row a branch family of the factory, on the 5 ft box (pick points 5 - 2 = 3 ft apart, load top at 1.524 m):
         // - OneSling: SetType sets a leg height of 8 ft over no pick-point spread, so the leg is vertical and 8 ft long.
         // - OneSpreader: the upper slings run 60 degrees over half the 3 ft hole spacing, 1.5 / cos 60 = 3 ft; the lower
@@ -51,18 +65,16 @@ namespace Tests.Rigging
         //   0.5 ft from its centre for a pick point 1.5 ft out, a 1 ft run at 60 degrees: 1 / cos 60 = 2 ft.
         // - ThreeSpreaders: the bridle runs 60 degrees over half the upper bar's (3 + 2) - 2 = 3 ft holes, 3 ft; each lower
         //   bar hangs from it and its four slings reach all four pick points straight down Leg3Length, 8 ft (a bar under 25 ft).
-        // - ThreeSpreadersSixSnatchBlocksX2: the fit keeps the asked 5 ft bridle. Each lower block hangs Snatch2Mid.X = 0.826 ft to
-        //   either side at 2.430 m (the lower bars' channel 3.856 m, less half the SnatchHeight 0.899 taken as metres and the
-        //   3.207 ft drop to Snatch2Top), 0.906 m = 2.97 ft over the load top, tilted 90 - 84.18 = 5.82 degrees: its 1 ft sheave's
-        //   ends stand 0.826 +- 0.497 = 1.323 and 0.329 ft out, 2.97 +- 0.05 ft up, so to the pick points 1.5 and 0.5 ft out the
-        //   slings run atan(3.02 / 0.177) = atan(2.92 / 0.171) = 86.6 degrees on both sides (their lengths differ, none given).
+        // - ThreeSpreadersSixSnatchBlocksX2: the fit keeps the asked 5 ft bridle. Each block's centre stands its Mid offset below
+        //   the lower bars' lower hole, so the slings from the lower blocks to the pick points 1.5 and 0.5 ft out run at the fit's
+        //   Leg2Angle, 84.2 degrees (84.28 and 84.08 on the two sides; their lengths differ, none given).
         [Theory]
         [InlineData(CRPP_Rigging.RigType.OneSling, 1, 0, 0, 0, 8f, 1, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.OneSpreader, 4, 1, 0, 0, 3f, 2, 3f, 90f)]
         [InlineData(CRPP_Rigging.RigType.SingleBasket, 1, 0, 0, 6, 8f, 1, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.OneSnatchBlockZ, 3, 0, 1, 0, 1.5f, 2, 2f, 60f)]
         [InlineData(CRPP_Rigging.RigType.ThreeSpreaders, 10, 3, 0, 0, 3f, 4, 8f, 90f)]
-        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2, 12, 3, 6, 0, 5f, 8, null, 87f)]
+        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2, 12, 3, 6, 0, 5f, 8, null, 84f)]
         public void Each_rig_family_builds_its_pieces_with_the_computed_legs(CRPP_Rigging.RigType type, int slings, int spreaders,
             int snatchBlocks, int wrapSegments, float leg1Length, int loadSlings, float? lowerSlingLength, float lowerSlingAngle)
         {
@@ -83,6 +95,37 @@ namespace Tests.Rigging
             {
                 if (lowerSlingLength.HasValue) Assert.Equal(lowerSlingLength.Value * 0.3048f, sling.GetLegLength(), 2);
                 Assert.Equal(lowerSlingAngle, sling.MyAngle(), 0);
+            }
+        }
+
+        // On a 6 ft wide box the legs of the spreader rigs differ: OneSpreader's upper slings run 60 degrees over half the 4 ft
+        // holes, 4 ft, its lower ones hang trunc(0.65 * 6) = 3 ft; TwoSpreaders asks 8 ft above and below the tilted bars. Each
+        // sling the factory hangs is as long as the rig's leg of its layer; over the snatch-block rigs' bar, the upper slings
+        // are Leg1's (the bar hangs Leg1Height, its upper hole offset and half its depth below the hook).
+        [Theory]
+        [InlineData(CRPP_Rigging.RigType.OneSpreader, true)]
+        [InlineData(CRPP_Rigging.RigType.TwoSpreaders, true)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksZ, false)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksX, false)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderFourSnatchBlocksX, false)]
+        public void Spreader_rigs_hang_each_sling_layer_at_its_legs_length(CRPP_Rigging.RigType type, bool lowerSlingsAreLeg2)
+        {
+            CreateBoxLoad();
+            SizeLoad("WidthEditor", "6");
+
+            SetRigType(type);
+
+            NoExceptions();
+            CRPP_Rigging rig = RiggingComponentFactory.Instance.CurrentRigging;
+            SlingLogic[] slings = Object.FindObjectsOfType<SlingLogic>();
+            Assert.Contains(slings, s => s.MyDisplayName == "Upper Slings");
+            foreach (SlingLogic sling in slings)
+            {
+                if (sling.MyDisplayName == "Upper Slings" || lowerSlingsAreLeg2)
+                {
+                    float leg = (sling.MyDisplayName == "Upper Slings" ? rig.Leg1Length : rig.Leg2Length) * 0.3048f;
+                    Assert.InRange(sling.GetLegLength(), leg - 0.005f, leg + 0.005f);
+                }
             }
         }
     }
