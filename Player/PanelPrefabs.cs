@@ -235,11 +235,15 @@ namespace Player
             { "userDefinedWeightContainer", new[] { typeof(NovaEditors.UserDefinedWeights) } },
         };
 
-        // The number fields that count (copies, floors, wraps, parts of line, pages, the job's number): whole numbers
-        // with no unit, as the prefabs tick useIntValue (SetAsIntField then drops the unit and the decimals).
+        // The number fields that count (copies, floors, wraps, parts of line, pages, the job's number) and the line widths,
+        // text sizes and grid thickness the panels read as whole numbers: no unit, as the prefabs tick useIntValue
+        // (SetAsIntField then drops the unit and the decimals).
         static readonly HashSet<string> LiftPlan3DCountFields = new HashSet<string>
         {
             "Copies", "Floors", "MinFloors", "MaxFloors", "UpperSlingWraps", "PartsOfLineEditor", "PageNumber", "JobNumber",
+            "ClearanceLineWidth", "ClearanceTextSize", "DimensionLineWidth", "DimensionTextSize", "RiggingLineWidth", "RiggingTextSize",
+            "AppClearanceLineWidth", "AppClearanceTextSize", "AppDimensionLineWidth", "AppDimensionTextSize", "AppRiggingLineWidth",
+            "AppRiggingTextSize", "GridThickness",
         };
 
         /// <summary>
