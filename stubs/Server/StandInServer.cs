@@ -27,8 +27,9 @@ namespace StandIn.Server
 
         /// <summary>
         /// Plan addresses under /API/Plan/ (and /api/Plan/): GET gives back the last body POSTed
-        /// for the plan, "{}" before any (NoCraneBar for TopAndBottomBar); POST keeps the body and answers an empty script
-        /// (a Video POST: the plan's video frames, when it holds any).
+        /// for the plan, "{}" before any (NoCraneBar for TopAndBottomBar, NoSnapShots for SnapShot); POST keeps the body and
+        /// answers an empty script (a Video POST: the plan's video frames, when it holds any; an import's settings: the
+        /// settings posted, as the import panel reads them back).
         /// </summary>
         public static readonly HashSet<string> PlanAddresses = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -55,6 +56,9 @@ namespace StandIn.Server
         /// these on every answer).
         /// </summary>
         public const string NoCraneBar = "{\"lstCurCrane\":[],\"craneObjectIDList\":[],\"litCrane1\":\"\",\"litCrane2\":\"\",\"litCrane3\":\"\"}";
+
+        /// <summary>SnapShot of a plan the server holds none for: no snapshot, the lists holding only their leading "None" entry.</summary>
+        public const string NoSnapShots = "{\"newSnapShotName\":\"\",\"loadSnapShot\":{\"listText\":[\"None\"],\"selectedIndex\":0},\"deleteSnapShot\":{\"listText\":[\"None\"],\"selectedIndex\":0}}";
 
         private HttpListener listener;
 
@@ -489,7 +493,8 @@ namespace StandIn.Server
             PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
             if (Is(r, "GET"))
                 return Reply.Json(plan.Panels.TryGetValue(name, out string body) ? JsonText.OneLine(body)
-                    : string.Equals(name, "TopAndBottomBar", StringComparison.OrdinalIgnoreCase) ? NoCraneBar : "{}");
+                    : string.Equals(name, "TopAndBottomBar", StringComparison.OrdinalIgnoreCase) ? NoCraneBar
+                    : string.Equals(name, "SnapShot", StringComparison.OrdinalIgnoreCase) ? NoSnapShots : "{}");
             if (!Is(r, "POST"))
                 return Reply.Code(405);
             plan.Panels[name] = r.BodyText;
@@ -497,6 +502,8 @@ namespace StandIn.Server
                 KeepUploadedImage(plan, r.BodyText);
             if (string.Equals(name, "Video", StringComparison.OrdinalIgnoreCase) && plan.VideoFrames.Count > 0)
                 return ScriptReply(plan, plan.VideoFrames);
+            if (name.StartsWith("Import", StringComparison.OrdinalIgnoreCase) && name.EndsWith("Settings", StringComparison.OrdinalIgnoreCase))
+                return Reply.Json(r.BodyText);
             return Reply.Empty();
         }
 

@@ -38,6 +38,36 @@ namespace Tests.Panels
             AwaitPost("ResetWorksheet", b => Same(At(b, "reset"), 5));
         }
 
+        // A user weight on a level other than the first: the list keeps its rows, so the menu posts the typed weight with
+        // its level, once, and then rests.
+        [Fact]
+        public void Crane_loads_post_a_typed_user_weight_with_its_level_once()
+        {
+            Seed("CraneLoads", ("{'manufacturerChartsToggle':{},'craneWeightsToggle':{'value':true},'chartsVisible':false,'crawlerTrackDimensions':{'listText':['a']},"
+                + "'groundSurfaceType':{'listText':['b']},'craneWeights':{'valueList':[]},'userDefinedWeights':[{'description':'Cab','weight':3.5,'level':1}],"
+                + "'levelList':{'listText':['Carrier','Upper'],'listValues':['Carrier','Upper']}}").Replace('\'', '"'));
+            GameObject panel = OpenMenu("CraneLoads", "CraneLoads");
+            GameObject row = panel.GetComponentsInChildren<ItemView>().Single(v => v.Visuals is NovaEditors.UserDefinedWeights).gameObject;
+
+            Edit(row, "weight", "4.25");
+            var body = AwaitPost("CraneLoads", b => Same(At(b, "userDefinedWeights.0.weight"), 4.25));
+            Assert.True(Same(At(body, "userDefinedWeights.0.level"), 1));
+            int posts = Requests("POST", "CraneLoads");
+            Assert.False(EngineHost.RunUntil(() => Requests("POST", "CraneLoads") > posts, 200));
+        }
+
+        // A plan with no snapshot yet lists none, and a named snapshot is asked for.
+        [Fact]
+        public void Snapshots_of_a_new_plan_list_none_and_save_a_named_one()
+        {
+            GameObject panel = OpenMenu("SnapShots", "SnapShot");
+            Assert.Empty(Part<ListView>(panel, "SnapShotList").GetDataSource<string>());
+            Edit(panel, "Description", "Crane set");
+            Click(panel, "SaveSnapshotButton");
+            AwaitPost("SnapShot", b => Same(At(b, "create"), true) && Same(At(b, "newSnapShotName"), "Crane set"));
+            Assert.Empty(Exceptions);
+        }
+
         // The corporate rigging configurations stay shut to an account that is not corporate (the plan's settings say so).
         [Fact]
         public void Advanced_lift_setup_keeps_corporate_rigging_shut_for_other_accounts_and_shows_the_servers_warning()

@@ -164,18 +164,45 @@ namespace Tests.Panels
             AwaitPost("SearchChooseMake", b => Same(At(b, "craneMakeList.selectedIndex"), 1));
         }
 
-        // Importing a plan is a corporate feature: for another account the list stays empty and nothing is imported.
+        // Importing a plan is a corporate feature: for another account the list stays empty, and the server's answer to
+        // the import's settings refuses it (the wait closes, the refusal shows, nothing is imported).
         [Fact]
         public void Import_lists_no_plans_for_an_account_that_is_not_corporate()
         {
-            Seed("ImportLiftPlanSettings", "{\"userText\":{},\"userList\":{\"listText\":[\"tester\"]},\"recentLP\":true,\"lpList\":{\"listText\":[\"Tower\",\"Bridge\"],\"selectedIndex\":1}}");
+            Seed("ImportLiftPlanSettings", "{\"userText\":{},\"userList\":{\"listText\":[\"tester\"]},\"recentLP\":true,\"lpList\":{\"listText\":[\"Tower\",\"Bridge\"],\"selectedIndex\":1},"
+                + "\"errorMessage\":\"Importing is for corporate accounts.\"}");
             GameObject panel = OpenMenu("ImportLiftPlan", "ImportLiftPlanSettings");
             Assert.Equal(0, Part<ListView>(panel, "LiftPlanSection").DataSourceItemCount);
 
             int posts = Requests("POST", "ImportLiftPlan");
             Click(panel, "ImportLiftPlanButton");
-            EngineHost.RunFrames(30);
+            Assert.True(EngineHost.RunUntil(() => Dialogs().Contains("Importing is for corporate accounts.") && !Dialogs().Contains(ImportWait)));
             Assert.Equal(posts, Requests("POST", "ImportLiftPlan"));
+        }
+
+        // A corporate account (the plan's settings say so) sees the plans and imports the one it picks.
+        [Fact]
+        public void A_corporate_account_imports_the_plan_it_picks()
+        {
+            RunScript("EditSettings: {\"IsCorporateAccount\":true}");
+            Seed("ImportLiftPlanSettings", "{\"userText\":{},\"userList\":{\"listText\":[\"tester\"]},\"recentLP\":true,\"lpList\":{\"listText\":[\"Tower\",\"Bridge\"],\"selectedIndex\":-1}}");
+            GameObject panel = OpenMenu("ImportLiftPlan", "ImportLiftPlanSettings");
+            var plans = panel.GetComponentsInChildren<ItemView>().Select(v => v.Visuals).OfType<SelectPlanVisuals>().ToList();
+            Assert.Equal(new[] { "Tower", "Bridge" }, plans.Select(p => p.Label.Text));
+
+            plans[1].toggle.ToggledOn = true;
+            Click(panel, "ImportLiftPlanButton");
+            AwaitPost("ImportLiftPlan", b => Same(At(b, "lpList.selectedIndex"), 1) && Same(At(b, "recentLP"), true));
+            Assert.True(EngineHost.RunUntil(() => !Dialogs().Contains(ImportWait)));
+            Assert.Empty(Exceptions);
+        }
+
+        const string ImportWait = "Please wait while we import the plan.";
+
+        // The messages of the dialogs open on screen.
+        static IEnumerable<string> Dialogs()
+        {
+            return Object.FindObjectsOfType<DialogPopUp>().Select(d => d.transform.Find("Message").GetComponent<TMPro.TextMeshProUGUI>().text);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Nova.ListView (Nova UI asset): makes an item view for each item of its data source and binds it through the registered binders; draws nothing.
+// Stand-in for Nova.ListView (Nova UI asset): keeps an item view for each item of its data source and binds it through the registered binders; draws nothing.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -58,18 +58,10 @@ namespace Nova
             return dataSource as IList<T>;
         }
 
-        // Binds every item again, remaking the item views when the data source changed length.
+        // Binds every item again.
         public void Refresh()
         {
-            if (dataSource == null || items.Count != dataSource.Count)
-            {
-                Rebuild();
-                return;
-            }
-            for (int i = 0; i < items.Count; i++)
-            {
-                BindItem(i, items[i]);
-            }
+            Rebuild();
         }
 
         public bool TryGetItemView(int index, out ItemView itemView)
@@ -78,26 +70,37 @@ namespace Nova
             return itemView != null;
         }
 
+        // Binds each item to its view: the views the list holds are kept and bound again (as Nova recycles them), one is
+        // made for an item that has none or whose view is of another visuals type, and those past the end are removed.
         void Rebuild()
         {
-            foreach (ItemView item in items)
+            int count = dataSource != null ? dataSource.Count : 0;
+            for (int i = items.Count - 1; i >= count; i--)
             {
-                if (item != null)
-                {
-                    item.gameObject.SetActive(false);
-                    Destroy(item.gameObject);
-                }
+                Remove(items[i]);
+                items.RemoveAt(i);
             }
-            items.Clear();
-            if (dataSource == null)
-            {
-                return;
-            }
-            for (int i = 0; i < dataSource.Count; i++)
+            for (int i = 0; i < count; i++)
             {
                 Binder binder = FindBinder(dataSource[i]);
-                ItemView item = binder != null ? CreateItem(binder.VisualsType, i) : null;
-                items.Add(item);
+                ItemView item = i < items.Count ? items[i] : null;
+                if (item != null && (binder == null || !binder.VisualsType.IsInstanceOfType(item.Visuals)))
+                {
+                    Remove(item);
+                    item = null;
+                }
+                if (item == null && binder != null)
+                {
+                    item = CreateItem(binder.VisualsType, i);
+                }
+                if (i < items.Count)
+                {
+                    items[i] = item;
+                }
+                else
+                {
+                    items.Add(item);
+                }
                 if (item != null)
                 {
                     binder.Bind(dataSource, i, item.Visuals);
@@ -105,12 +108,12 @@ namespace Nova
             }
         }
 
-        void BindItem(int index, ItemView item)
+        static void Remove(ItemView item)
         {
-            Binder binder = FindBinder(dataSource[index]);
-            if (item != null && binder != null && binder.VisualsType.IsInstanceOfType(item.Visuals))
+            if (item != null)
             {
-                binder.Bind(dataSource, index, item.Visuals);
+                item.gameObject.SetActive(false);
+                Destroy(item.gameObject);
             }
         }
 
