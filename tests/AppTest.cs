@@ -19,6 +19,7 @@ namespace Tests
         {
             EngineHost.Reset();
             Utilities.appIsQuitting = Utilities.changingScenes = false; // statics a scene switch sets and a later frame clears
+            GlobalSettings.ActivePanelManager = null; // a fresh start has no menu open
             // The last ID given to an object (a fresh start has none): a later test's IDs would follow an earlier one's, and a
             // hidden model's ID could then fall on an object the test names (the snatch-block preload destroys what bears it).
             typeof(Utilities).GetField("mLastAssignedId", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 0);

@@ -814,7 +814,7 @@ public class A1ABHEventController : IXTELIXSingleton<A1ABHEventController>
         {
             if (!SelectionManager.multipleObjectsSelected)
             {
-                GlobalSettings.ActivePanelManager.UpdatePanel(objectDataDisplay);
+                GlobalSettings.ActivePanelManager?.UpdatePanel(objectDataDisplay);
             }
         }
     }

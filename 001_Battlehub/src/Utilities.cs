@@ -44,8 +44,8 @@ public static class Utilities
     #region Destroying
 
     /// <summary>
-    /// Destroys the object at the end of the frame; it is taken out of its parent at once, and
-    /// works on until then (callers read a panel they have just destroyed). Null is ignored.
+    /// Destroys the object at the end of the frame; it stays in its parent and works on until then
+    /// (callers read a panel they have just destroyed, and its parent). Null is ignored.
     /// </summary>
     public static void DestroyObject(this GameObject aObject)
     {
@@ -53,7 +53,6 @@ public static class Utilities
         {
             return;
         }
-        aObject.transform.SetParent(null);
         UnityEngine.Object.Destroy(aObject);
     }
 

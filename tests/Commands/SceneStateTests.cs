@@ -49,8 +49,12 @@ namespace Tests.Commands
             Assert.Equal(new[] { Obj("1") }, events.selectedObjects.ToArray());
             Assert.True(events.IsSelected(Obj("1")));
 
+            // No menu is open yet (the plan's objects are still coming): an edit of the selected object and the clearing
+            // line find no panel to show them in, and go on.
+            Run("EditObject: {\"ID\":1,\"X\":40}");
             Run("SelectObject: {\"ID\":\"0\"}");
             Assert.Empty(events.selectedObjects);
+            Assert.Empty(Errors);
         }
 
         // A settings line changes only what it names: the sky and ground show the new numbers, a change of units is

@@ -32,9 +32,13 @@ namespace Tests.Panels
                 "click:SaveSnapshotButton", "POST SnapShot", "create=true", "" },
             { "LoadPage", "LoadProps", "{'loadType':1,'imageList':{'listText':['none']}}", "click:ImportRiggingDesignButton", "GET ImportRiggingSettings", "", "ImportRigging" },
             { "LiftSimulation", "LiftSimulation", "{'canEditLoadContols':true}", "click:SetUpTiltUpliftButton", "POST LiftSimulation", "canEditLoadContols=true", "TiltUpLift" },
+            { "MultiCraneLift", "MultiCraneLift", MultiCrane, "click:RotateLoadButton", "POST MultiCraneLiftSwapXZ", "pickPoint0.x=1;pickPoint0.z=3;crane0List.selectedIndex=1", "" },
+            { "MultiCraneLift", "MultiCraneLift", MultiCrane, "click:ConvertLoadButton", "POST MultiCraneLiftSwapZCylinder", "pickPoint0.y=2;rotateWithBoom=true", "" },
         };
 
         const string Worksheets = "{'worksheetNames':['North','South'],'currentWorksheetIndex':0}";
+        const string MultiCrane = "{'crane0List':{'listText':['C0','C1'],'selectedIndex':1},'pickPoint0':{'x':1,'y':2,'z':3},'rotateWithBoom':true,"
+            + "'crane1List':{'listText':['C0','C1'],'selectedIndex':0},'crane2List':{'listText':['None','C0','C1'],'selectedIndex':0}}";
 
         [Theory]
         [MemberData(nameof(Actions))]

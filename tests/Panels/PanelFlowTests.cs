@@ -33,6 +33,9 @@ namespace Tests.Panels
 
             Edit(panel, "Customer", "ACME West");
             AwaitPost("WorksheetData", b => Same(At(b, "customer"), "ACME West") && Same(At(b, "title"), "Roof"));
+            Edit(panel, "Project", "HX-12b");
+            Edit(panel, "Sig3", "J. Ortiz");
+            AwaitPost("WorksheetData", b => Same(At(b, "project"), "HX-12b") && Same(At(b, "sig3"), "J. Ortiz") && Same(At(b, "customer"), "ACME West"));
 
             Click(panel, "ResetMatInfo");
             AwaitPost("ResetWorksheet", b => Same(At(b, "reset"), 5));

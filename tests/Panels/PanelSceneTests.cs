@@ -75,6 +75,11 @@ namespace Tests.Panels
             lock (Server.Store) calls = Plan.UpdateCalls.Count;
             Edit(panel, "ObjectLength", "55");
             Assert.True(EngineHost.RunUntil(() => { lock (Server.Store) return Plan.UpdateCalls.Skip(calls).Any(c => c.StartsWith("ObjectSettingEdited(") && c.Contains("\"Length\":55")); }));
+
+            // Opened again while the object is still selected, the menu shows it again.
+            panel = OpenMenu("JobsiteMenu");
+            Assert.Equal("Shed", Shown(panel, "ObjectName"));
+            Assert.Empty(Exceptions);
         }
 
         // Each dimension drawn with the measuring tool gets a row in its menu; the menu's button starts a new one.

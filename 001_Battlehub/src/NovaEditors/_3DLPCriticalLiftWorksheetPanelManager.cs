@@ -644,6 +644,7 @@ namespace NovaEditors
             
             PanelParameter.documentHeader = DocumentHeader.GetValue();
             PanelParameter.title = Title.GetValue();
+            PanelParameter.project = Project.GetValue();
             PanelParameter.description = Description.GetValue();
             PanelParameter.jobsiteAddress = JobsiteAddress.GetValue();
             PanelParameter.customer = Customer.GetValue();
@@ -717,6 +718,10 @@ namespace NovaEditors
             PanelParameter.plA14 = PLA14.GetValue();
             PanelParameter.plA15 = PLA15.GetValue();
             PanelParameter.considerations = OtherConsiderations.GetValue();
+            PanelParameter.sig1 = Sig1.GetValue();
+            PanelParameter.sig2 = Sig2.GetValue();
+            PanelParameter.sig3 = Sig3.GetValue();
+            PanelParameter.sig4 = Sig4.GetValue();
             
             return PanelParameter;
         }

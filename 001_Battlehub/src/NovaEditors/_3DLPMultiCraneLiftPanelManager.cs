@@ -292,13 +292,20 @@ namespace NovaEditors
 		{
 
 		}
+		/// <summary>
+		/// Posts the current values to the swap endpoint, then calls RequestServerUpdate on
+		/// completion so the panel reloads the swapped result from the server.
+		/// </summary>
 		public void RotateLoadButtonListener()
 		{
-
+			IXTELIXSingleton<CommLineOut>.Instance.PostMenuToServer(URILibrary.MultiCraneLiftSwapXZ(), GetUpdatedParameter(), RequestServerUpdate);
 		}
+		/// <summary>
+		/// Works the same way as RotateLoadButtonListener, against the Z cylinder swap endpoint.
+		/// </summary>
 		public void ConvertLoadButtonListener()
 		{
-
+			IXTELIXSingleton<CommLineOut>.Instance.PostMenuToServer(URILibrary.MultiCraneLiftSwapZCylinder(), GetUpdatedParameter(), RequestServerUpdate);
 		}
 	}
 }
