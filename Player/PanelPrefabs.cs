@@ -27,7 +27,7 @@ namespace Player
             ("QLSPg2", typeof(NovaEditors._3DLPQLSPg2PanelManager), null, "QLSPg3", "QLSPg1"),
             ("QLSPg3", typeof(NovaEditors._3DLPQLSPg3PanelManager), null, "QLSPg4", "QLSPg2"),
             ("QLSPg4", typeof(NovaEditors._3DLPQLSPg4PanelManager), null, "QLSPg5", "QLSPg3"),
-            ("QLSPg5", typeof(NovaEditors._3DLPQLSPg5PanelManager), null, null, "QLSPg4"),
+            ("QLSPg5", typeof(NovaEditors._3DLPQLSPg5PanelManager), null, "CraneSetupOptions", "QLSPg4"),
             ("ALSetupPg3", typeof(NovaEditors._3DLPALSetupPg3PanelManager), null, "ALSetupPg4", "StartPage"),
             ("ALSetupPg4", typeof(NovaEditors._3DLPALSetupPg4PanelManager), null, null, "ALSetupPg3"),
             ("Rigging", typeof(NovaEditors._3DLPALSetupPg4PanelManager), null, null, "ALSetupPg3"),
@@ -88,9 +88,11 @@ namespace Player
             { "ImportRigging", ("planType", "RiggingPlan") },
         };
 
-        // Parts a panel reaches through their section (foreach over the section's children): section -> its parts.
+        // Parts a panel reaches through their section (foreach over the section's children), and parts of a section no
+        // heading names: section -> its parts (their path from the panel).
         static readonly Dictionary<string, string[]> LiftPlan3DSections = new Dictionary<string, string[]>
         {
+            { "change3DObject", new[] { "DescriptionContainer/Change3DObjectButton" } },
             { "BasketsAndChokersSection", new[] { "Basket1Button1", "Choker1Button2", "Spreader1Basket2Button3", "Spreader1Choker2Button4", "Basket2Button5", "Choker2Button6" } },
             { "SnatchBlocksSection", new[] { "OneSnatchBlock", "TwoSnatchBlock", "OneSpreaderTwoSnatchBlock", "OneSnatchBlockX", "TwoSnatchBlockX", "OneSpreaderTwoSnatchBlockX",
                 "OneSpreaderFourSnatchBlockX", "ThreeSpreaderTwoSnatchBlockX", "ThreeSpreaderFourSnatchBlockX", "OneSpreaderSixSnatchBlockX", "ThreeSpreaderSixSnatchBlockX",
@@ -244,11 +246,19 @@ namespace Player
         static void Fill(GameObject go, object c, int depth)
         {
             var parts = new List<(FieldInfo Field, Component Part)>();
+            // The section a field sits in: that of its heading's words (its ...Section or ...Container), the panel's root if none.
+            Transform section = go.transform;
+            string heading = null;
             for (Type t = c.GetType(); t != null && t.Assembly == typeof(PanelManager).Assembly; t = t.BaseType)
             {
                 bool panelBase = t == typeof(PanelManager) || t == typeof(NetworkedPanelManager);
                 foreach (FieldInfo f in t.GetFields(DeclaredFields))
                 {
+                    foreach (HeaderAttribute header in f.GetCustomAttributes<HeaderAttribute>(false))
+                    {
+                        heading = header.header.Replace(" ", "");
+                        section = go.transform.Find(heading + "Section") ?? go.transform.Find(heading + "Container") ?? go.transform;
+                    }
                     if (!f.IsPublic && !f.IsDefined(typeof(SerializeField), false)) continue;
                     if (f.IsDefined(typeof(NonSerializedAttribute), false) || f.IsInitOnly || f.IsLiteral) continue;
                     Type type = f.FieldType;
@@ -265,14 +275,17 @@ namespace Player
                     LiftPlan3DFieldParts.TryGetValue(f.Name, out Type[] extra);
                     if (type == typeof(GameObject))
                     {
-                        GameObject part = prefab ? EngineHost.CreatePrefab(f.Name) : Child(go, f.Name);
+                        GameObject part = prefab ? EngineHost.CreatePrefab(f.Name) : Child(section.gameObject, f.Name);
                         part.AddComponent<UIBlock2D>();
                         foreach (Type e in extra ?? Type.EmptyTypes) Part(part, e, depth + 1);
                         f.SetValue(c, part);
+                        // A section declared under its own heading holds the fields after it.
+                        if (f.Name == heading + "Section" || f.Name == heading + "Container") section = part.transform;
                     }
                     else if (typeof(Component).IsAssignableFrom(type) && !type.IsAbstract && depth < 3)
                     {
-                        GameObject holder = prefab ? EngineHost.CreatePrefab(f.Name) : Child(go, f.Name);
+                        GameObject holder = prefab ? EngineHost.CreatePrefab(f.Name) : Child(section.gameObject, f.Name);
+                        if (f.Name == heading + "Section" || f.Name == heading + "Container") section = holder.transform;
                         Component part = Part(holder, type, depth + 1);
                         foreach (Type e in extra ?? Type.EmptyTypes)
                         {

@@ -144,6 +144,9 @@ namespace Player
             homeButton.AddComponent<UIBlock2D>();
             homeButton.AddComponent<NovaSamples.UIControls.Button>();
             Own.Set(menuDialog, "homeButton", homeButton);
+            // The home menus' buttons, and the asset loader's image texture (inspector fields of the scene).
+            HomeMenuButtons(dialog, sceneManager);
+            factories.GetComponentInChildren<AssetLoader>(true).loadedTexture1024 = new Texture2D(1024, 1024);
 
             Activate(editor, jobsite, manager, commands, settings, sky, ground, grid, selection, views, factories, measure, draw, liftPlans,
                 clearances, clearancesToCrane, clearanceLines, texts, menus, events, canvas, dialog);
@@ -199,6 +202,39 @@ namespace Player
                 else logic.background = go.transform;
             }
             return text;
+        }
+
+        // Each sub-app's home menu (the home button opens it): a button a menu, named after it.
+        static readonly System.Collections.Generic.Dictionary<string, string[]> LiftPlan3DHomeMenus = new System.Collections.Generic.Dictionary<string, string[]>
+        {
+            { "HomeMenus", new[] { "StartPage", "LoadPage", "Rigging", "JobsiteMenu", "DTOObjects3DLP", "CraneConfiguration", "LiftSimulation", "CraneLoads",
+                "CraneMats", "TiltUpLift", "MultiCraneLift", "LoadChart", "LiftSummary", "Dimensions", "SnapShots", "Clearances", "MeasurementTool",
+                "LiftPlanInfo", "Settings", "Preferences" } },
+            { "SketchpadHomeMenus", new[] { "JobsiteInfo", "JobsiteMenu", "DTOObjects3DLP", "MeasurementTool", "LiftPlanInfo", "Settings", "Preferences" } },
+            { "JobsiteDesignerHomeMenus", new[] { "JobsiteMenu", "DTOObjects3DLP", "MeasurementTool", "LiftPlanInfo", "Settings", "Preferences" } },
+        };
+
+        /// <summary>
+        /// The home menus' buttons, each wired as the scene wires it: the settings menus to the scene manager's Open*Menu,
+        /// the rigging menu to its side-menu button (advanced lift setup's rigging page), the others to their menu library
+        /// entry by SetMenuState3DLP.
+        /// </summary>
+        static void HomeMenuButtons(GameObject dialog, IXTELIXSceneManager sceneManager)
+        {
+            var opens = new System.Collections.Generic.Dictionary<string, UnityEngine.Events.UnityAction>
+            {
+                { "LiftPlanInfo", sceneManager.OpenLiftPlanInfoMenu }, { "Settings", sceneManager.OpenSettingsMenu }, { "Preferences", sceneManager.OpenPreferencesMenu },
+            };
+            foreach (var home in LiftPlan3DHomeMenus)
+            {
+                foreach (string menu in home.Value)
+                {
+                    NovaSamples.UIControls.Button button = NovaButton(dialog.transform.Find(home.Key).gameObject, menu);
+                    if (opens.TryGetValue(menu, out UnityEngine.Events.UnityAction open)) button.OnClicked.AddListener(open);
+                    else if (menu == "Rigging") button.OnClicked.AddListener(button.gameObject.AddComponent<_3DLPSideMenuRiggingButton>().OpenRiggingMenu);
+                    else button.gameObject.AddComponent<SetMenuState3DLP>().menuPanelFieldName = menu;
+                }
+            }
         }
 
         // The prefabs and materials the 3DLP code loads from Resources: blank ones with the parts the code reaches for.

@@ -178,7 +178,7 @@ namespace Player
             return view;
         }
 
-        // The progress dialog: header, message, percent, spinner and stop button.
+        // The progress dialog: header, message, percent, spinner and stop button, and the crane search's progress manager.
         static GameObject ProgressDialogPrefab()
         {
             GameObject popup = EngineHost.CreatePrefab("DialogPopupProgress");
@@ -189,6 +189,8 @@ namespace Player
             Own.Set(dialog, "progressPercent", Child(popup, "ProgressPercent").AddComponent<TextBlock>());
             Own.Set(dialog, "spinBlock", Child(popup, "Spinner").AddComponent<UIBlock2D>());
             Own.Set(dialog, "stopButton", Child(popup, "StopButton").AddComponent<NovaSamples.UIControls.Button>());
+            // A crane search's progress is polled by the dialog's own search progress manager.
+            popup.AddComponent<SearchProgressManager>();
             return popup;
         }
     }

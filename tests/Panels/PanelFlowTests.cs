@@ -41,6 +41,54 @@ namespace Tests.Panels
             AwaitPost("ResetWorksheet", b => Same(At(b, "reset"), 5));
         }
 
+        // Each panel is reached by a click in the scene: the start page's buttons, each button of the home menu (the home
+        // button shows it), and quick lift setup's last page leads on to the crane setup's options.
+        [Fact]
+        public void The_start_page_and_the_home_menu_open_their_panels_by_a_click()
+        {
+            foreach (var (button, menu) in new[] { ("QLSButton", Menus.QLSPg1), ("QCSButton", Menus.QuickCraneSetup), ("ALSButton", Menus.ALSetupPg3),
+                ("ChooseCraneButton", Menus.SearchSpecificCranes), ("ImportLiftPlanButton", Menus.ImportLiftPlan) })
+            {
+                Assert.Same(Menus.StartPage, _3DLPMenusLibrary.ActiveMenu);
+                Assert.Null(Player.UserInput.Click(button));
+                Assert.Same(menu, _3DLPMenusLibrary.ActiveMenu);
+                EngineHost.RunFrames(5);
+                Assert.Null(Player.UserInput.Click("HomeButton"));
+                Assert.Null(Player.UserInput.Click("StartPage"));
+            }
+            foreach (string home in new[] { "LoadPage", "Rigging", "JobsiteMenu", "CraneConfiguration", "LiftSimulation", "CraneLoads", "CraneMats", "TiltUpLift",
+                "MultiCraneLift", "LoadChart", "LiftSummary", "Dimensions", "SnapShots", "Clearances", "MeasurementTool", "LiftPlanInfo", "Settings", "Preferences", "DTOObjects3DLP" })
+            {
+                // The rigging button opens advanced lift setup's rigging page (the server sees no error in the plan's load).
+                MenuPanel menu = (MenuPanel)typeof(NovaEditors.MenuData).GetField(home == "Rigging" ? "ALSetupPg3" : home).GetValue(Menus);
+                Assert.Null(Player.UserInput.Click("HomeButton"));
+                Assert.Null(Player.UserInput.Click(home));
+                Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == menu || menu == Menus.DTOObjects3DLP && menu.MenuPanelObj != null), home);
+                EngineHost.RunFrames(5);
+            }
+
+            GameObject last = OpenMenu("QLSPg5", "QuickLiftSetupPg5");
+            Click(last, "NextButton");
+            Assert.Same(Menus.CraneSetupOptions, _3DLPMenusLibrary.ActiveMenu);
+        }
+
+        // A search started from the last setup page shows its progress until the server says it is done, then the results.
+        [Fact]
+        public void A_crane_search_shows_its_progress_then_the_results()
+        {
+            Seed("SearchSetupPg3", "{\"craneGroups\":{\"listText\":[\"All\"]},\"craneMakes\":{\"listText\":[\"Grove\"]},\"craneBranches\":{\"listText\":[\"North\"]},\"maxTonnage\":300}");
+            Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":true,\"resultCount\":1}}");
+            Seed("SearchResults", "{\"chartsFoundText\":\"1 chart found\",\"showSearchDetails\":{},\"searchResults\":[{\"make\":\"Grove\",\"model\":\"GMK5250\",\"loadChartDescription\":{\"boom\":\"XX\"},\"craneConfig\":{}}],\"craneIsSponsored\":[false]}");
+            GameObject panel = OpenMenu("SearchSetupPg3", "SearchSetupPg3");
+            Click(panel, "NextButton");
+            Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == Menus.SearchResults));
+            EngineHost.RunFrames(5);
+            Assert.True(SettingsManager.Instance.hasSearchResults);
+            Assert.StartsWith("1 chart found", Part<TextBlock>(Menus.SearchResults.MenuPanelObj, "ChartsFoundText").Text);
+            Assert.Null(Object.FindFirstObjectByType<ProgressDialog>());
+            Assert.Empty(Exceptions);
+        }
+
         // A user weight on a level other than the first: the list keeps its rows, so the menu posts the typed weight with
         // its level, once, and then rests.
         [Fact]
@@ -68,6 +116,16 @@ namespace Tests.Panels
             Edit(panel, "Description", "Crane set");
             Click(panel, "SaveSnapshotButton");
             AwaitPost("SnapShot", b => Same(At(b, "create"), true) && Same(At(b, "newSnapShotName"), "Crane set"));
+            Assert.Empty(Exceptions);
+        }
+
+        // The print setup shows the chosen layout's preview picture (a blank one here: its host is not this machine).
+        [Fact]
+        public void Print_setup_shows_the_layouts_preview_picture()
+        {
+            Seed("PrintSetup", "{\"layout\":1,\"cranePrintInfo\":[],\"showCraneLoadsLink\":{\"text\":\"\"}}");
+            GameObject panel = OpenMenu("Print", "PrintSetup");
+            Assert.True(EngineHost.RunUntil(() => Part<UIBlock2D>(panel, "printPreviewImage").Texture != null));
             Assert.Empty(Exceptions);
         }
 

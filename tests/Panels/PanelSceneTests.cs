@@ -70,6 +70,7 @@ namespace Tests.Panels
             Assert.Equal(40f, Shown(panel, "ObjectLength"));
             Assert.Equal(20f, Shown(panel, "ObjectWidth"));
             Assert.False(Part<NovaEditors.NumberEditor>(panel, "ObjectDiameter").gameObject.activeInHierarchy);
+            Assert.False(Part<Button>(panel, "Change3DObjectButton").gameObject.activeInHierarchy);
 
             int calls;
             lock (Server.Store) calls = Plan.UpdateCalls.Count;

@@ -43,22 +43,27 @@ namespace NovaEditors
 
         public void QLSButtonListener()
         {
+            GlobalSettings.MenuData.QLSPg1.LoadMenu();
         }
         
         public void QCSButtonListener()
         {
+            GlobalSettings.MenuData.QuickCraneSetup.LoadMenu();
         }
 
         public void ALSButtonListener()
         {
+            GlobalSettings.MenuData.ALSetupPg3.LoadMenu();
         }
 
         public void ChooseCraneButtonListener()
         {
+            GlobalSettings.MenuData.SearchSpecificCranes.LoadMenu();
         }
         
         public void ImportLiftPlanButtonListener()
         {
+            GlobalSettings.MenuData.ImportLiftPlan.LoadMenu();
         }
         
         public void ImportSketchPlanButtonListener()
