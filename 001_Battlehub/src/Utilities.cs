@@ -44,10 +44,8 @@ public static class Utilities
     #region Destroying
 
     /// <summary>
-    /// Destroys the object at the end of the frame; it is taken out of its parent at once, and
-    /// works on until then (callers read a panel they have just destroyed). One that its parent
-    /// kept inactive (a removed object in its hidden holder) stays inactive, out of the scene's
-    /// searches. Null is ignored.
+    /// Destroys the object at the end of the frame; it stays in its parent and works on until then
+    /// (callers read a panel they have just destroyed, and its parent). Null is ignored.
     /// </summary>
     public static void DestroyObject(this GameObject aObject)
     {
@@ -55,11 +53,6 @@ public static class Utilities
         {
             return;
         }
-        if (!aObject.activeInHierarchy)
-        {
-            aObject.SetActive(false);
-        }
-        aObject.transform.SetParent(null);
         UnityEngine.Object.Destroy(aObject);
     }
 
