@@ -84,6 +84,28 @@ namespace Tests.GalraTix
             Assert.Equal(moved, Reading(), 3);
         }
 
+        // A jib left below its range (250 degrees on the boom; the range is 270 to 360) luffs only back toward it, the boom
+        // level or raised steeply (the jib at 330 degrees in the world): pushed left (down) it stays, pushed right (up) it rises.
+        [Theory]
+        [InlineData(0f)]
+        [InlineData(80f)]
+        public void A_jib_below_its_range_luffs_only_back_toward_it(float boomAngle)
+        {
+            OpenSimulator(() => SimulatorCrane.Build(boomAngle, jibAngle: 250f));
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\",\"joysticks\":[{\"slot\":1,\"joystick\":1,\"horizontalControl\":"
+                + (int)VRJoystickActions.JIB1 + "},{\"slot\":2},{\"slot\":3},{\"slot\":4},{\"slot\":5},{\"slot\":6}]}]");
+            Transform jib = SimulatorCrane.LevelObject(CraneLevel.JIB).transform;
+
+            Joystick pqc = PlugJoystick(1);
+            EngineHost.RunFrames(3);
+            InputHost.Set(pqc.stick, new Vector2(0.44f, 0.9f));
+            EngineHost.RunFrames(10);
+            Assert.Equal(250f, jib.localEulerAngles.z, 3);
+            InputHost.Set(pqc.stick, FullRight);
+            EngineHost.RunFrames(10);
+            Assert.True(jib.localEulerAngles.z > 250.1f, "jib at " + jib.localEulerAngles.z);
+        }
+
         // Crane data and controls reach every crane's controls: the cab keeps to its own crane's swing limits and glide.
         [Fact]
         public void Another_cranes_swing_settings_leave_the_cab_alone()

@@ -107,16 +107,16 @@ namespace GalraTix
         /// </summary>
         private bool MoveIsCloserToRange(float nextRotation)
         {
-            float closeToMax = Mathf.Abs(maxAngle - transform.eulerAngles.z);
-            float closeToMin = Mathf.Abs(minAngle - transform.eulerAngles.z);
+            float closeToMax = Mathf.Abs(maxAngle - transform.localEulerAngles.z);
+            float closeToMin = Mathf.Abs(minAngle - transform.localEulerAngles.z);
 
             if (closeToMax > closeToMin)
             {
-                return closeToMax > Mathf.Abs(maxAngle - transform.eulerAngles.z + nextRotation);
+                return closeToMax > Mathf.Abs(maxAngle - transform.localEulerAngles.z - nextRotation);
             }
             else
             {
-                return closeToMin > Mathf.Abs(minAngle - transform.eulerAngles.z + nextRotation);
+                return closeToMin > Mathf.Abs(minAngle - transform.localEulerAngles.z - nextRotation);
             }
         }
 
