@@ -124,6 +124,9 @@ namespace Player
 
             GameObject canvas = Root("Canvas");
             canvas.AddComponent<Canvas>();
+            // The handle tools' toggles (the active crane's base takes the move handle).
+            GameObject tools = Child(canvas, "Tools");
+            foreach (string tool in new[] { "Move", "Rotate", "Scale" }) Child(tools, tool).AddComponent<Toggle>();
             GameObject dropdown = Child(canvas, "LVActiveCraneDropdown");
             dropdown.AddComponent<LVActiveCraneDropdown>().activeCranesDropdown = Child(dropdown, "Dropdown").AddComponent<TMP_Dropdown>();
             GameObject view = Child(canvas, "ViewSceneMenu");
@@ -189,6 +192,13 @@ namespace Player
             Own.Set(tip, "_camera", tipCam.AddComponent<Camera>());
             Own.Set(tip, "positionOffset", new Vector3(0f, -1f, 1f));
             EngineHost.RegisterResource("TipCam", tipCam);
+
+            // The operator seated in the active cab (a blank model): his hands follow the cab's joysticks, his grip its input.
+            GameObject operatorModel = EngineHost.CreatePrefab("GalraTix_Operator");
+            operatorModel.AddComponent<Animator>();
+            operatorModel.AddComponent<OperatorAnimationController>();
+            Fill(operatorModel.AddComponent<OperatorHandPositioning>());
+            EngineHost.RegisterResource("GalraTix_Operator", operatorModel);
 
             // A hoist line's cable solver: the rigging builder gives it the line's two ends as links.
             GameObject hoistSolver = EngineHost.CreatePrefab("A1AhoistPullSolver");

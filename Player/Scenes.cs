@@ -24,6 +24,7 @@ namespace Player
         /// <summary>Registers every scene the start can build; each scene's builder is in its own file (Scene*.cs).</summary>
         public static void RegisterAll()
         {
+            ProjectLayers();
             SceneManager.RegisterScene(Launcher, BuildLauncher);
             SceneManager.RegisterScene(LiftPlan3D, BuildLiftPlan3D);
             SceneManager.RegisterScene(Sketchpad, BuildSketchpad);
@@ -31,6 +32,15 @@ namespace Player
             SceneManager.RegisterScene(RiggingDesigner, BuildRiggingDesigner);
             SceneManager.RegisterScene(GalraTixLoaderRoom, BuildGalraTixLoaderRoom);
             SceneManager.RegisterScene(GalraTix, BuildGalraTix);
+        }
+
+        /// <summary>The project's layers (its settings): the names the program asks for, at the indices its ObjectLayer declares.</summary>
+        static void ProjectLayers()
+        {
+            EngineHost.RegisterLayer((int)ObjectLayer.TERRAIN, "Terrain");
+            EngineHost.RegisterLayer((int)ObjectLayer.CRANE, "Crane");
+            EngineHost.RegisterLayer((int)ObjectLayer.OBSTRUCTION, "Obstruction");
+            EngineHost.RegisterLayer((int)ObjectLayer.HIDE_FROM_VRCAMERA, "HideFromVRCamera");
         }
 
         /// <summary>

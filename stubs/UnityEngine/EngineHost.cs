@@ -1,5 +1,5 @@
 // Stand-in only (no Unity type): the headless player loop. The start (Player/) and tests drive frames with it:
-// Frame, RunFrames, RunUntil, Reset, QuitRequested, OpenedUrls. Everything runs on the thread that calls Frame().
+// Frame, RunFrames, RunUntil, Reset, QuitRequested, OpenedUrls; the start gives it the project's prefabs, resources and layers. Everything runs on the thread that calls Frame().
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -116,6 +116,9 @@ namespace UnityEngine
 
         // Makes Resources.Load(path) find this asset (a prefab from CreatePrefab, a ScriptableObject ...).
         public static void RegisterResource(string path, Object asset) { Resources.s_Registered[path] = asset; }
+
+        // The project's layer settings: names the layer at that index (LayerMask.NameToLayer, GetMask, LayerToName).
+        public static void RegisterLayer(int layer, string name) { LayerMask.Register(layer, name); }
 
         // For tests: destroys every object (scene objects, DontDestroyOnLoad ones, prefabs, materials and other assets)
         // and forgets the registered resources, as a fresh start of the player would have none; clears scenes,

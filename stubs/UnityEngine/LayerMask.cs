@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.LayerMask (Unity engine core): layer names and masks. Unity's built-in layers are known;
-// the project's own layer names (its tag manager is not in the sources) get free layers 8..31 as they are first asked for.
+// the project's own layers (its tag manager is not in the sources) are those the start registers (EngineHost.RegisterLayer);
+// any other name gets a free layer 8..31 as it is first asked for.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,6 +29,15 @@ namespace UnityEngine
             LayerMask m;
             m.m_Mask = intVal;
             return m;
+        }
+
+        internal static void Register(int layer, string layerName)
+        {
+            for (int i = 0; i < 32; i++)
+            {
+                if (s_Names[i] == layerName) s_Names[i] = null;
+            }
+            s_Names[layer] = layerName;
         }
 
         public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? s_Names[layer] ?? "" : ""; }

@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using System.Linq;
 using GalraTix;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Tests.GalraTix
@@ -31,6 +33,7 @@ namespace Tests.GalraTix
                 "AddCrane: {\"ID\":\"C0\"}",
                 "AddCraneLevel: {\"ID\":\"C0_L1\",\"Parent\":\"C0\",\"Level\":1,\"X\":100,\"Z\":50}",
                 "AddCraneLevel: {\"ID\":\"C0_L4\",\"Parent\":\"C0_L1\",\"Level\":4,\"Y\":6}",
+                "AddCraneLevel: {\"ID\":\"C0_L6\",\"Parent\":\"C0_L4\",\"Level\":6,\"Y\":2}",
                 "AddCraneLevel: {\"ID\":\"C0_L8\",\"Parent\":\"C0_L4\",\"Level\":8}",
                 "AddCraneLevel: {\"ID\":\"C0_L9\",\"Parent\":\"C0_L4\",\"Level\":9,\"Y\":4,\"RotationZ\":45}",
                 "AddCraneLevel: {\"ID\":\"C0_L10\",\"Parent\":\"C0_L9\",\"Level\":10,\"X\":100}",
@@ -81,6 +84,57 @@ namespace Tests.GalraTix
             // The sheave wraps hang from the boom's sheave, and the crane is offered in the simulator's crane list.
             Assert.Equal("Sheave", Utilities.GetLevelObjOnCrane(0, CraneLevel.HOISTLINE).transform.parent.name);
             Assert.Equal("Grove GMK5250L", Object.FindObjectOfType<LVActiveCraneDropdown>().activeCranesDropdown.options[0].text);
+        }
+
+        // A crane holding its load: its rigging is built on entry (the load hangs from the hook), its cab arriving makes it
+        // the crane of the menus with no exception, and the load control panel turns its load.
+        [Fact]
+        public void A_crane_holding_its_load_enters_with_its_rigging_built_and_its_panel_turns_the_load()
+        {
+            GameObject crane = PlanWithCrane(loadY: 0f);
+            // The plan's box on the crane's load level, named a load as a load's model is.
+            GameObject load = Utilities.GetLevelObjOnCrane(0, CraneLevel.LOAD).transform.GetChild(0).gameObject;
+            load.AddComponent<Description>().description = "Load";
+            // The model's hoist line, from the boom's sheave (its cylinder) down to the hook.
+            GameObject sheave = Utilities.GetLevelObjOnCrane(0, CraneLevel.BOOMATTACHMENT).transform.Find("Sheave").gameObject;
+            new GameObject("Cylinder").AddComponent<CylinderObjectLogic>().transform.SetParent(sheave.transform, false);
+            GameObject line = new GameObject("Line");
+            line.transform.SetParent(Part(sheave, "Hoist Line").transform, false);
+            line.AddComponent<MeshRenderer>();
+            new GameObject("startPoint").transform.SetParent(line.transform, false);
+            new GameObject("endPoint").transform.SetParent(line.transform, false);
+            List<string> exceptions = new List<string>();
+            Application.LogCallback onLog = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + "\n" + stack); };
+            Application.logMessageReceived += onLog;
+            try
+            {
+                Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+                Assert.True(EngineHost.RunUntil(() => load.GetComponent<LoadRotationControl>() != null));
+                LVCraneData data = crane.GetComponent<LVCraneData>();
+                Assert.Same(data.RiggingBuilder.hook.GetComponent<Rigidbody>(), load.GetComponent<FixedJoint>().connectedBody);
+
+                // The cab the server streams (its model: the operator's head and seat, the six joysticks) arrives.
+                GameObject cab = new GameObject("120HT_Cabcrane0");
+                foreach (string part in new[] { "HeadTarget", "SeatBase", "Operator_Position", "LJoy1", "LJoy2", "LJoy3", "RJoy1", "RJoy2", "RJoy3" })
+                    new GameObject(part).transform.SetParent(cab.transform, false);
+                Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<LVCranesManager>.Instance.ActiveCraneInMenusData == data));
+
+                GalraTixLoadControlPanel panel = Object.FindObjectOfType<GalraTixLoadControlPanel>();
+                panel.Init();
+                TMP_InputField target = GameObject.Find("TargetRotation").GetComponentInChildren<TMP_InputField>();
+                target.text = "30";
+                target.onEndEdit.Invoke("30");
+                GameObject.Find("EnableLoadControl").GetComponentInChildren<Toggle>().isOn = true;
+                LoadRotationControl control = load.GetComponent<LoadRotationControl>();
+                Assert.True(EngineHost.RunUntil(() => control.isMoving));
+                Assert.True(EngineHost.RunUntil(() => !control.isMoving, 3000));
+                Assert.Equal(30f, load.transform.eulerAngles.y, 2);
+                Assert.Empty(exceptions);
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
         }
 
         [Fact]
