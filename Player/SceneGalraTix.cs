@@ -108,6 +108,8 @@ namespace Player
             controls.AddComponent<LVCraneControlManager>();
             GameObject rodeo = Root("LVRodeoObjectManager");
             rodeo.AddComponent<LVRodeoObjectManager>();
+            GameObject liftables = Root("LVObjectManager");
+            liftables.AddComponent<LVObjectManager>();
 
             // The VR rig: the camera offset and the headset under it.
             GameObject rig = Root("VRCameraController");
@@ -144,7 +146,7 @@ namespace Player
             Fill(boomConfigs.AddComponent<BoomConfigPanel>());
 
             Activate(events, editor, mainCamera, target, manager, commands, sky, ground, selection, views, lv, cranes,
-                controls, rodeo, rig, signal, canvas);
+                controls, rodeo, liftables, rig, signal, canvas);
 
             IOC.Resolve<IWindowManager>().WindowCreated += window =>
             {

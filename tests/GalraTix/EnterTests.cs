@@ -137,6 +137,22 @@ namespace Tests.GalraTix
             }
         }
 
+        // A box on the jobsite (a plain shape: no model, so no description) becomes a load the hook can lift once the plan is in
+        // the simulator.
+        [Fact]
+        public void The_jobsite_boxes_become_liftable_loads_in_the_simulator()
+        {
+            GameObject crane = PlanWithCrane(loadY: 0f);
+            IXTELIXSingleton<CommLineIn>.Instance.ExecuteCommands("AddObject: {\"Type\":\"Box\",\"ID\":31,\"Parent\":\"Jobsite\",\"X\":-100,\"Length\":8,\"Width\":8,\"Depth\":4} ");
+            EngineHost.RunFrames(2);
+            GameObject box = Jobsite.Instance.FindGameObjectInJobSite("31");
+            Assert.Null(box.GetComponent<Description>());
+
+            Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+            Assert.True(EngineHost.RunUntil(() => crane.GetComponent<LVCraneData>()?.MyCraneParameter != null));
+            Assert.NotNull(box.GetComponent<LiftableLoad>());
+        }
+
         [Fact]
         public void A_load_below_ground_keeps_the_plan_out_of_the_simulator_with_its_message()
         {

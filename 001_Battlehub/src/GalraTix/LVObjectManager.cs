@@ -42,7 +42,7 @@ namespace GalraTix
             {
                 foreach (BasicObjectLogic bol in targetObjects)
                 {
-                    if (bol.gameObject.GetComponent<Description>().description.Contains(ExcludeObjects[i]))
+                    if (bol.gameObject.GetComponent<Description>()?.description.Contains(ExcludeObjects[i]) == true)
                     {
                         targetObjects.Remove(bol);
                         break;
