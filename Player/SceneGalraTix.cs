@@ -135,6 +135,8 @@ namespace Player
             Fill(view.AddComponent<ViewSceneMenu>());
             GameObject rodeoPanel = Child(canvas, "RodeoPanel");
             Fill(rodeoPanel.AddComponent<RodeoPanel>());
+            // The courses, in the order of RodeoPanel.Levels after NONE.
+            rodeoPanel.GetComponentInChildren<TMP_Dropdown>(true).AddOptions(new List<string> { "Cone Maze", "Barrel Slalom", "Pipe Challenge", "City Scape" });
             GameObject signals = Child(canvas, "LVHandSignalsManager");
             LVHandSignalsManager signalsPanel = signals.AddComponent<LVHandSignalsManager>();
             Fill(signalsPanel);

@@ -8,8 +8,9 @@ using Xunit;
 
 namespace Tests.GalraTix
 {
-    // The rodeo game: a course's start gate, barrel and target pad get their behaviour from LVRodeoObjectManager; the hook
-    // passing the gate starts the clock, a barrel it knocks counts, the target pad stops the run; the rodeo panel shows it.
+    // The rodeo game: the course chosen in the rodeo panel's list is loaded, its start gate, barrel and target pad get their
+    // behaviour from LVRodeoObjectManager; the hook passing the gate starts the clock, a barrel it knocks counts, the target
+    // pad stops the run; the rodeo panel shows it.
     public class RodeoTests : SimulatorTest
     {
         [Fact]
@@ -19,13 +20,18 @@ namespace Tests.GalraTix
             // The rodeo panel's stats line.
             TextMeshProUGUI stats = GameObject.Find("statsText").GetComponent<TextMeshProUGUI>();
 
+            // Barrel Slalom chosen in the panel's list and loaded.
+            TMP_Dropdown levels = GameObject.Find("rodeoDropdown").GetComponent<TMP_Dropdown>();
+            levels.value = levels.options.FindIndex(o => o.text == "Barrel Slalom");
+            GameObject.Find("loadRodeo").GetComponent<Button>().onClick.Invoke();
+            EngineHost.RunFrames(2);
+
             // The course as it arrives from the server, under the rodeo container.
             GameObject course = new GameObject("BarrelSlalom");
             course.transform.SetParent(GameObject.Find("RodeoLevels").transform);
             GameObject gate = Child(course, "Start_Target");
             GameObject barrel = Child(course, "Metal_Barrel");
             GameObject pad = Child(course, "Load_Target");
-            UnityEngine.Object.FindObjectOfType<LVRodeoObjectManager>().ProcessRodeoObjects(course);
             EngineHost.RunFrames(2);
             Assert.NotNull(gate.GetComponent<StartGate>());
             Assert.NotNull(barrel.GetComponent<Barrel>());
