@@ -146,6 +146,24 @@ namespace Player
             Fill(loadControl.AddComponent<GalraTixLoadControlPanel>());
             GameObject boomConfigs = Child(canvas, "BoomConfigPanel");
             Fill(boomConfigs.AddComponent<BoomConfigPanel>());
+            GameObject weather = Child(canvas, "WeatherPanel");
+            Fill(weather.AddComponent<WeatherPanel>());
+            // The joystick configuration panel, closed (open, it holds the cranes' controls back while sticks are assigned).
+            GameObject joysticks = Child(canvas, "JoystickConfigPanel");
+            joysticks.SetActive(false);
+            JoystickConfigPanel joystickConfig = joysticks.AddComponent<JoystickConfigPanel>();
+            Fill(joystickConfig);
+            foreach (string array in new[] { "assignButtons", "helperText", "joyLabels" })
+            {
+                System.Array parts = (System.Array)typeof(JoystickConfigPanel).GetField(array, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(joystickConfig);
+                System.Type part = parts.GetType().GetElementType();
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    GameObject slot = Child(joysticks, array + i);
+                    parts.SetValue(slot.AddComponent(part), i);
+                    if (part == typeof(Button)) Child(slot, "Text").AddComponent<TextMeshProUGUI>();
+                }
+            }
 
             Activate(events, editor, mainCamera, target, manager, commands, sky, ground, selection, views, lv, cranes,
                 controls, rodeo, liftables, rig, signal, canvas);

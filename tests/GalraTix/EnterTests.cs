@@ -66,6 +66,22 @@ namespace Tests.GalraTix
             return part;
         }
 
+        // The plan's box on the crane's load level, named a load as a load's model is, and the model's hoist line from the
+        // boom's sheave (its cylinder) down to the hook.
+        static GameObject HeldLoad()
+        {
+            GameObject load = Utilities.GetLevelObjOnCrane(0, CraneLevel.LOAD).transform.GetChild(0).gameObject;
+            load.AddComponent<Description>().description = "Load";
+            GameObject sheave = Utilities.GetLevelObjOnCrane(0, CraneLevel.BOOMATTACHMENT).transform.Find("Sheave").gameObject;
+            new GameObject("Cylinder").AddComponent<CylinderObjectLogic>().transform.SetParent(sheave.transform, false);
+            GameObject line = new GameObject("Line");
+            line.transform.SetParent(Part(sheave, "Hoist Line").transform, false);
+            line.AddComponent<MeshRenderer>();
+            new GameObject("startPoint").transform.SetParent(line.transform, false);
+            new GameObject("endPoint").transform.SetParent(line.transform, false);
+            return load;
+        }
+
         [Fact]
         public void LoadVR_takes_the_plans_crane_into_the_simulator_as_a_controlled_machine()
         {
@@ -92,17 +108,7 @@ namespace Tests.GalraTix
         public void A_crane_holding_its_load_enters_with_its_rigging_built_and_its_panel_turns_the_load()
         {
             GameObject crane = PlanWithCrane(loadY: 0f);
-            // The plan's box on the crane's load level, named a load as a load's model is.
-            GameObject load = Utilities.GetLevelObjOnCrane(0, CraneLevel.LOAD).transform.GetChild(0).gameObject;
-            load.AddComponent<Description>().description = "Load";
-            // The model's hoist line, from the boom's sheave (its cylinder) down to the hook.
-            GameObject sheave = Utilities.GetLevelObjOnCrane(0, CraneLevel.BOOMATTACHMENT).transform.Find("Sheave").gameObject;
-            new GameObject("Cylinder").AddComponent<CylinderObjectLogic>().transform.SetParent(sheave.transform, false);
-            GameObject line = new GameObject("Line");
-            line.transform.SetParent(Part(sheave, "Hoist Line").transform, false);
-            line.AddComponent<MeshRenderer>();
-            new GameObject("startPoint").transform.SetParent(line.transform, false);
-            new GameObject("endPoint").transform.SetParent(line.transform, false);
+            GameObject load = HeldLoad();
             List<string> exceptions = new List<string>();
             Application.LogCallback onLog = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + "\n" + stack); };
             Application.logMessageReceived += onLog;
@@ -151,6 +157,25 @@ namespace Tests.GalraTix
             Object.FindObjectOfType<LoadGalraTix>().LoadVR();
             Assert.True(EngineHost.RunUntil(() => crane.GetComponent<LVCraneData>()?.MyCraneParameter != null));
             Assert.NotNull(box.GetComponent<LiftableLoad>());
+        }
+
+        // The weather panel, opened in the simulator, turns the wind on: the crane's load takes the panel's wind (5 mph by
+        // default).
+        [Fact]
+        public void The_weather_panel_turns_the_wind_on_for_the_cranes_load()
+        {
+            GameObject crane = PlanWithCrane(loadY: 0f);
+            GameObject load = HeldLoad();
+            Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+            Assert.True(EngineHost.RunUntil(() => load.GetComponent<LoadRotationControl>() != null));
+            WindTarget wind = load.GetComponent<WindTarget>();
+            Assert.False(wind.enabled);
+
+            Object.FindObjectOfType<Battlehub.RTEditor.WeatherPanel>().Init();
+            GameObject.Find("EnableWind").GetComponentInChildren<Toggle>().isOn = true;
+            EngineHost.RunFrames(3);
+            Assert.True(wind.enabled);
+            Assert.InRange(wind.WindSpeed, 5f * 0.44704f * 0.9f, 5f * 0.44704f * 1.1f);
         }
 
         [Fact]

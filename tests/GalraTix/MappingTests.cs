@@ -1,3 +1,4 @@
+using Battlehub.RTEditor;
 using GalraTix;
 using UnityEngine;
 using Xunit;
@@ -5,7 +6,7 @@ using Xunit;
 namespace Tests.GalraTix
 {
     // The joystick mapping: the crane's controls come from the server as the program saved them (actions and buttons as
-    // numbers), reach the crane's controller and are changed as the configuration panel changes them.
+    // numbers), reach the crane's controller and are changed in the joystick configuration panel.
     public class MappingTests : SimulatorTest
     {
         const string Saved = "[{\"craneID\":\"C0\",\"numberLeftJoysticks\":1,\"numberRightJoysticks\":1,\"joysticks\":["
@@ -30,21 +31,32 @@ namespace Tests.GalraTix
             Assert.Equal(VRJoystickActions.CAB_SWING, left.horizontalControl);
             Assert.Equal(VRButtonActions.RELEASE_LOAD, left.button1);
 
-            // The configuration panel sets a slot's stick and buttons on the controller, then saves the crane's controls.
-            controller.SetJoyStickConfig(new LVCraneController.JoystickConfig(VRJoystickSlot.Left1)
-            {
-                joystick = VRJoystick.JOYSTICK_4,
-                verticalControl = VRJoystickActions.HOIST,
-                horizontalControl = VRJoystickActions.BOOM
-            });
-            controller.SetButtonConfig(VRJoystickSlot.Left1, VRJoystick.JOYSTICK_4, VRButtonActions.HORN, VRButtonActions.NONE, VRButtonActions.TELESCOPE_OUT);
-            // What the panel then saves is the crane's controls as the manager holds them: the new mapping.
+            // The configuration panel, opened for the crane, shows the slot's mapping; the stick's vertical action and first
+            // button chosen there reach the controller and, the panel closed, are saved with the crane's controls.
+            IXTELIXSingleton<LVCranesManager>.Instance.ActiveCraneInMenusData = crane.GetComponent<LVCraneData>();
+            JoystickConfigPanel panel = Object.FindObjectOfType<JoystickConfigPanel>(true);
+            panel.gameObject.SetActive(true);
+            panel.Init();
+            EngineHost.RunFrames(1);
+            EnumEditor vertical = GameObject.Find("LJoy1VerticalAxis").GetComponent<EnumEditor>();
+            Assert.Equal("JIB1", vertical.m_input.options[vertical.m_input.value].text);
+            Choose(vertical, "HOIST");
+            Choose(GameObject.Find("LJoy1Button1").GetComponent<EnumEditor>(), "HORN");
+            EngineHost.RunFrames(2);
+            controller.TryGetJoystick(VRJoystickSlot.Left1, out left);
+            Assert.Equal(VRJoystickActions.HOIST, left.verticalControl);
+            Assert.Equal(VRJoystickActions.CAB_SWING, left.horizontalControl);
+            Assert.Equal(VRButtonActions.HORN, left.button1);
+            panel.gameObject.SetActive(false);
             LVCraneController.Joystick saved = manager.GetCraneControls(0).joysticks[0];
-            Assert.Equal(VRJoystick.JOYSTICK_4, saved.joystick);
+            Assert.Equal(VRJoystick.JOYSTICK_3, saved.joystick);
             Assert.Equal(VRJoystickActions.HOIST, saved.verticalControl);
-            Assert.Equal(VRJoystickActions.BOOM, saved.horizontalControl);
             Assert.Equal(VRButtonActions.HORN, saved.button1);
-            Assert.Equal(VRButtonActions.TELESCOPE_OUT, saved.button3);
+        }
+
+        static void Choose(EnumEditor editor, string option)
+        {
+            editor.SetInputValue(editor.m_input.options.FindIndex(o => o.text == option));
         }
     }
 }

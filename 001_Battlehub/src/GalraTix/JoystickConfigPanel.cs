@@ -138,6 +138,7 @@ namespace GalraTix
         /// </summary>
         void Awake()
         {
+            m_localization = Battlehub.RTCommon.IOC.Resolve<Battlehub.ILocalization>();
             joystickActions = new JoystickInputActions();
         }
 
