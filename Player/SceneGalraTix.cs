@@ -118,6 +118,20 @@ namespace Player
             vr.myHMD = Child(vr.cameraOffset.gameObject, "HMD").transform;
             vr.realWorld = Child(rig, "RealWorld").transform;
 
+            // The VR HUD the active cab's seat takes: a display of each joystick slot's controls, shown and hidden by the menu key.
+            GameObject hud = Root("VRHUD");
+            hud.AddComponent<Canvas>();
+            hud.AddComponent<VRHUD>();
+            foreach (VRJoystickSlot slot in System.Enum.GetValues(typeof(VRJoystickSlot)))
+            {
+                if (slot == VRJoystickSlot.NONE) continue;
+                GameObject display = Child(hud, "CabControls" + slot);
+                display.AddComponent<LayoutElement>();
+                CabControlsDisplay slotControls = display.AddComponent<CabControlsDisplay>();
+                Fill(slotControls);
+                Own.Set(slotControls, "slot", slot);
+            }
+
             // The hand signal shown in the world.
             GameObject signal = Root("HandSignals");
             HandSignals handSignals = signal.AddComponent<HandSignals>();
@@ -166,7 +180,7 @@ namespace Player
             }
 
             Activate(events, editor, mainCamera, target, manager, commands, sky, ground, selection, views, lv, cranes,
-                controls, rodeo, liftables, rig, signal, canvas);
+                controls, rodeo, liftables, rig, hud, signal, canvas);
 
             IOC.Resolve<IWindowManager>().WindowCreated += window =>
             {

@@ -3,10 +3,10 @@ using UnityEngine.InputSystem;
 /// <summary>
 /// The crane cab's joysticks, in the shape the Input System generates from an actions asset: the
 /// asset is built from its JSON, and the "CraneJoystick" map's actions are typed properties:
-/// six stick axes (a Vector2 each), three buttons per stick, the menu toggle and the view
-/// re-centring. Stick and button N are bound to every joystick and keep only the PQC joystick N
-/// ("PQCJoystick", "PQCJoystick1" ...): JoystickFilter and PQButton filter by device, PQStick
-/// rescales the raw stick.
+/// six stick axes (a Vector2 each), three buttons per stick, the menu toggle (key M) and the view
+/// re-centring (key R), on keys so that they take no stick's button from the crane. Stick and
+/// button N are bound to every joystick and keep only the PQC joystick N ("PQCJoystick",
+/// "PQCJoystick1" ...): JoystickFilter and PQButton filter by device, PQStick rescales the raw stick.
 /// </summary>
 public class JoystickInputActions
 {
@@ -308,7 +308,9 @@ public class JoystickInputActions
                 { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=5)"", ""action"": ""Joy5Button3"" },
                 { ""path"": ""<Joystick>/trigger"", ""interactions"": """", ""processors"": ""PQButton(joystickID=6)"", ""action"": ""Joy6Button1"" },
                 { ""path"": ""<Joystick>/button2"", ""interactions"": """", ""processors"": ""PQButton(joystickID=6)"", ""action"": ""Joy6Button2"" },
-                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=6)"", ""action"": ""Joy6Button3"" }
+                { ""path"": ""<Joystick>/button3"", ""interactions"": """", ""processors"": ""PQButton(joystickID=6)"", ""action"": ""Joy6Button3"" },
+                { ""path"": ""<Keyboard>/m"", ""interactions"": """", ""processors"": """", ""action"": ""MenuToggle"" },
+                { ""path"": ""<Keyboard>/r"", ""interactions"": """", ""processors"": """", ""action"": ""ReCenter"" }
             ]
         }
     ],

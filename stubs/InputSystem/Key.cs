@@ -12,6 +12,8 @@ namespace UnityEngine.InputSystem
         D = 18,
         H = 22,
         I = 23,
+        M = 27,
+        R = 32,
         LeftShift = 51,
         RightShift = 52,
         LeftCtrl = 55,

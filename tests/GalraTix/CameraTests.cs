@@ -58,6 +58,29 @@ namespace Tests.GalraTix
             Assert.True(tipCamPicture.activeSelf);
         }
 
+        // The re-centre key (R) puts the operator's headset back on his head in the cab after he has moved in the room.
+        [Fact]
+        public void The_recentre_key_puts_the_headset_back_on_the_operators_head()
+        {
+            GameObject head = null;
+            OpenSimulator(() =>
+            {
+                SimulatorCrane.Build();
+                head = new GameObject("HeadTarget");
+                head.transform.SetParent(SimulatorCrane.LevelObject(CraneLevel.SLEWING).transform, false);
+                head.transform.localPosition = new Vector3(1f, 3f, 1f);
+            });
+            VRCameraController rig = LVManager.Instance.VrCameraController;
+            rig.CalibrateCamera(head);
+            rig.myHMD.localPosition += new Vector3(0.5f, 0f, 0.3f);
+            Assert.True(Vector3.Distance(head.transform.position, rig.myHMD.position) > 0.5f);
+
+            Input.SetKey(KeyCode.R, true);
+            EngineHost.RunFrames(1);
+            Input.SetKey(KeyCode.R, false);
+            Assert.True(Vector3.Distance(head.transform.position, rig.myHMD.position) < 0.001f);
+        }
+
         // The camera looks at it, tilted down 10 degrees from it.
         static bool LookingAt(Camera camera, GameObject target)
         {

@@ -54,6 +54,33 @@ namespace Tests.GalraTix
             Assert.Equal(VRButtonActions.HORN, saved.button1);
         }
 
+        // The menu key (M) shows the cab's displays of the slots that have a joystick (by the defaults, joystick 1 on the
+        // first left slot, none on the second) and hides them again.
+        [Fact]
+        public void The_menu_key_shows_the_cab_displays_of_the_slots_with_a_joystick_and_hides_them()
+        {
+            OpenSimulator(() => SimulatorCrane.Build());
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\"}]");
+            CanvasGroup left1 = GameObject.Find("CabControlsLeft1").GetComponent<CanvasGroup>();
+            CanvasGroup left2 = GameObject.Find("CabControlsLeft2").GetComponent<CanvasGroup>();
+            EngineHost.RunFrames(2);
+            Assert.Equal(0f, left1.alpha);
+
+            PressMenuKey();
+            Assert.True(EngineHost.RunUntil(() => left1.alpha == 1f));
+            Assert.Equal(0f, left2.alpha);
+            EngineHost.RunFrames(2);
+            PressMenuKey();
+            Assert.True(EngineHost.RunUntil(() => left1.alpha == 0f));
+        }
+
+        static void PressMenuKey()
+        {
+            Input.SetKey(KeyCode.M, true);
+            EngineHost.RunFrames(1);
+            Input.SetKey(KeyCode.M, false);
+        }
+
         static void Choose(EnumEditor editor, string option)
         {
             editor.SetInputValue(editor.m_input.options.FindIndex(o => o.text == option));
