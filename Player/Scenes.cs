@@ -39,7 +39,6 @@ namespace Player
         {
             EngineHost.RegisterLayer((int)ObjectLayer.TERRAIN, "Terrain");
             EngineHost.RegisterLayer((int)ObjectLayer.CRANE, "Crane");
-            EngineHost.RegisterLayer((int)ObjectLayer.OBSTRUCTION, "Obstruction");
             EngineHost.RegisterLayer((int)ObjectLayer.HIDE_FROM_VRCAMERA, "HideFromVRCamera");
         }
 

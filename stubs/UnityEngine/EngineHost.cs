@@ -1,5 +1,6 @@
 // Stand-in only (no Unity type): the headless player loop. The start (Player/) and tests drive frames with it:
-// Frame, RunFrames, RunUntil, Reset, QuitRequested, OpenedUrls; the start gives it the project's prefabs, resources and layers. Everything runs on the thread that calls Frame().
+// Frame, RunFrames, RunUntil, Reset, QuitRequested, OpenedUrls; the start gives it the project's prefabs, resources and
+// layers. Everything runs on the thread that calls Frame().
 using System;
 using System.Collections;
 using System.Collections.Generic;
