@@ -108,6 +108,8 @@ namespace Player
             controls.AddComponent<LVCraneControlManager>();
             GameObject rodeo = Root("LVRodeoObjectManager");
             rodeo.AddComponent<LVRodeoObjectManager>();
+            GameObject liftables = Root("LVObjectManager");
+            liftables.AddComponent<LVObjectManager>();
 
             // The VR rig: the camera offset and the headset under it.
             GameObject rig = Root("VRCameraController");
@@ -115,6 +117,20 @@ namespace Player
             vr.cameraOffset = Child(rig, "CameraOffset").transform;
             vr.myHMD = Child(vr.cameraOffset.gameObject, "HMD").transform;
             vr.realWorld = Child(rig, "RealWorld").transform;
+
+            // The VR HUD the active cab's seat takes: a display of each joystick slot's controls, shown and hidden by the menu key.
+            GameObject hud = Root("VRHUD");
+            hud.AddComponent<Canvas>();
+            hud.AddComponent<VRHUD>();
+            foreach (VRJoystickSlot slot in System.Enum.GetValues(typeof(VRJoystickSlot)))
+            {
+                if (slot == VRJoystickSlot.NONE) continue;
+                GameObject display = Child(hud, "CabControls" + slot);
+                display.AddComponent<LayoutElement>();
+                CabControlsDisplay slotControls = display.AddComponent<CabControlsDisplay>();
+                Fill(slotControls);
+                Own.Set(slotControls, "slot", slot);
+            }
 
             // The hand signal shown in the world.
             GameObject signal = Root("HandSignals");
@@ -124,12 +140,17 @@ namespace Player
 
             GameObject canvas = Root("Canvas");
             canvas.AddComponent<Canvas>();
+            // The handle tools' toggles (the active crane's base takes the move handle).
+            GameObject tools = Child(canvas, "Tools");
+            foreach (string tool in new[] { "Move", "Rotate", "Scale" }) Child(tools, tool).AddComponent<Toggle>();
             GameObject dropdown = Child(canvas, "LVActiveCraneDropdown");
             dropdown.AddComponent<LVActiveCraneDropdown>().activeCranesDropdown = Child(dropdown, "Dropdown").AddComponent<TMP_Dropdown>();
             GameObject view = Child(canvas, "ViewSceneMenu");
             Fill(view.AddComponent<ViewSceneMenu>());
             GameObject rodeoPanel = Child(canvas, "RodeoPanel");
             Fill(rodeoPanel.AddComponent<RodeoPanel>());
+            // The courses, in the order of RodeoPanel.Levels after NONE.
+            rodeoPanel.GetComponentInChildren<TMP_Dropdown>(true).AddOptions(new List<string> { "Cone Maze", "Barrel Slalom", "Pipe Challenge", "City Scape" });
             GameObject signals = Child(canvas, "LVHandSignalsManager");
             LVHandSignalsManager signalsPanel = signals.AddComponent<LVHandSignalsManager>();
             Fill(signalsPanel);
@@ -139,9 +160,27 @@ namespace Player
             Fill(loadControl.AddComponent<GalraTixLoadControlPanel>());
             GameObject boomConfigs = Child(canvas, "BoomConfigPanel");
             Fill(boomConfigs.AddComponent<BoomConfigPanel>());
+            GameObject weather = Child(canvas, "WeatherPanel");
+            Fill(weather.AddComponent<WeatherPanel>());
+            // The joystick configuration panel, closed (open, it holds the cranes' controls back while sticks are assigned).
+            GameObject joysticks = Child(canvas, "JoystickConfigPanel");
+            joysticks.SetActive(false);
+            JoystickConfigPanel joystickConfig = joysticks.AddComponent<JoystickConfigPanel>();
+            Fill(joystickConfig);
+            foreach (string array in new[] { "assignButtons", "helperText", "joyLabels" })
+            {
+                System.Array parts = (System.Array)typeof(JoystickConfigPanel).GetField(array, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(joystickConfig);
+                System.Type part = parts.GetType().GetElementType();
+                for (int i = 0; i < parts.Length; i++)
+                {
+                    GameObject slot = Child(joysticks, array + i);
+                    parts.SetValue(slot.AddComponent(part), i);
+                    if (part == typeof(Button)) Child(slot, "Text").AddComponent<TextMeshProUGUI>();
+                }
+            }
 
             Activate(events, editor, mainCamera, target, manager, commands, sky, ground, selection, views, lv, cranes,
-                controls, rodeo, rig, signal, canvas);
+                controls, rodeo, liftables, rig, hud, signal, canvas);
 
             IOC.Resolve<IWindowManager>().WindowCreated += window =>
             {
@@ -189,6 +228,13 @@ namespace Player
             Own.Set(tip, "_camera", tipCam.AddComponent<Camera>());
             Own.Set(tip, "positionOffset", new Vector3(0f, -1f, 1f));
             EngineHost.RegisterResource("TipCam", tipCam);
+
+            // The operator seated in the active cab (a blank model): his hands follow the cab's joysticks, his grip its input.
+            GameObject operatorModel = EngineHost.CreatePrefab("GalraTix_Operator");
+            operatorModel.AddComponent<Animator>();
+            operatorModel.AddComponent<OperatorAnimationController>();
+            Fill(operatorModel.AddComponent<OperatorHandPositioning>());
+            EngineHost.RegisterResource("GalraTix_Operator", operatorModel);
 
             // A hoist line's cable solver: the rigging builder gives it the line's two ends as links.
             GameObject hoistSolver = EngineHost.CreatePrefab("A1AhoistPullSolver");
