@@ -16,6 +16,14 @@ namespace Tests.Plans
             return found;
         }
 
+        // The top view: orthographic, straight down over the origin.
+        static void SeenFromTop(Camera camera)
+        {
+            Assert.True(camera.orthographic);
+            Assert.True(Vector3.Angle(Vector3.down, camera.transform.forward) < 0.1f, "looking " + camera.transform.forward);
+            Assert.True(new Vector2(camera.transform.position.x, camera.transform.position.z).magnitude < 0.01f, "at " + camera.transform.position);
+        }
+
         [Fact]
         public void Without_licences_every_sub_app_switch_is_locked_and_a_click_or_a_message_switches_nothing()
         {
@@ -47,13 +55,12 @@ namespace Tests.Plans
             Assert.Equal(SubApps.Sketchpad, Data.ActiveSubApp);
             Assert.Same(GlobalSettings.MenuData.JobsiteInfo, _3DLPMenusLibrary.ActiveMenu);
             Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Path == "/api/plan/UpdateLiftPlan" && r.Body.StartsWith("SettingEdited("))));
+            // Before any plan, once the camera is raised (a second after the setup), the Sketchpad is seen from the top view.
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera.transform.position.y > 6999f));
+            SeenFromTop(IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera);
 
             PlanData plan = OpenSeeded("Yard sketch", Box(101, 10));
-            // The plan's sketch is seen from the top view: orthographic, straight down over the origin.
-            Camera camera = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera;
-            Assert.True(camera.orthographic);
-            Assert.True(Vector3.Angle(Vector3.down, camera.transform.forward) < 0.1f, "looking " + camera.transform.forward);
-            Assert.True(new Vector2(camera.transform.position.x, camera.transform.position.z).magnitude < 0.01f, "at " + camera.transform.position);
+            SeenFromTop(IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera);
             Player.UserInput.Click("LoadDetails");
             Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Method == "POST" && r.Path.EndsWith("/JobsiteInfo") && r.Query == "LiftPlanID=" + plan.ID
                 && r.Body.Contains("\"salesPerson\":\"Ann Lee\"") && r.Body.Contains("\"phone\":\"555 0100\""))));

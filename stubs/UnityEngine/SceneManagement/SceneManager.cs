@@ -244,10 +244,11 @@ namespace UnityEngine.SceneManagement
             return op.operation;
         }
 
-        // Called by the host at the start of a frame: carries out the loads and unloads asked for since the last one.
+        // Called by the host at the start of a frame: carries out the loads and unloads asked for since the last one; one
+        // asked for meanwhile (by a scene being loaded) waits for the next frame.
         internal static void ProcessPending()
         {
-            while (s_Pending.Count > 0)
+            for (int n = s_Pending.Count; n > 0; n--)
             {
                 PendingOp op = s_Pending[0];
                 if (op.operation != null && !op.operation.allowSceneActivation)
