@@ -82,10 +82,9 @@ namespace Player
             GameObject selection = Root("SelectionManager");
             selection.AddComponent<SelectionManager>();
             selection.AddComponent<A1ABHEventController>();
+            // The camera views, placed as the 3DLP scene's: the simulator's scene camera starts at the first iso view.
             GameObject views = Root("ViewManager");
-            ViewManager viewManager = views.AddComponent<ViewManager>();
-            viewManager.cameraViews = new List<GameObject>();
-            foreach (ViewManager.Views v in System.Enum.GetValues(typeof(ViewManager.Views))) viewManager.cameraViews.Add(Child(views, v.ToString()));
+            CameraViews(views);
 
             // The simulator's managers; the audio manager sits on LVManager's object (LVManager.LVAudioManager).
             GameObject lv = Root("LVManager");

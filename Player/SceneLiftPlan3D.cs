@@ -69,21 +69,8 @@ namespace Player
             selection.AddComponent<HotKeyManager>();
             selection.AddComponent<EditCraneManager>();
 
-            // The camera views the view manager focuses on (Iso 1-4, then the 2D views right, back, left, front and top),
-            // placed round the origin, each looking at it (the top view straight down, north up).
             GameObject views = Root("ViewManager");
-            ViewManager viewManager = views.AddComponent<ViewManager>();
-            viewManager.cameraViews = new System.Collections.Generic.List<GameObject>();
-            Vector3[] places = { new Vector3(45, 36, -45), new Vector3(-45, 36, -45), new Vector3(-45, 36, 45), new Vector3(45, 36, 45),
-                new Vector3(75, 9, 0), new Vector3(0, 9, 75), new Vector3(-75, 9, 0), new Vector3(0, 9, -75), new Vector3(0, 90, 0) };
-            foreach (ViewManager.Views v in Enum.GetValues(typeof(ViewManager.Views)))
-            {
-                GameObject view = Child(views, v.ToString());
-                Vector3 at = places[viewManager.cameraViews.Count];
-                view.transform.position = at;
-                view.transform.rotation = v == ViewManager.Views._2D_Top ? Quaternion.LookRotation(Vector3.down, Vector3.forward) : Quaternion.LookRotation(-at);
-                viewManager.cameraViews.Add(view);
-            }
+            CameraViews(views);
 
             GameObject factories = Root("Factories");
             LiftObjectFactory factory = Child(factories, "LiftObjectFactory").AddComponent<LiftObjectFactory>();
@@ -176,6 +163,24 @@ namespace Player
             Material[] materials = new Material[count];
             for (int i = 0; i < count; i++) materials[i] = new Material(Shader.Find("Standard")) { name = name + i };
             return materials;
+        }
+
+        // The camera views the view manager focuses on (Iso 1-4, then the 2D views right, back, left, front and top),
+        // placed round the origin, each looking at it (the top view straight down, north up).
+        static void CameraViews(GameObject views)
+        {
+            ViewManager viewManager = views.AddComponent<ViewManager>();
+            viewManager.cameraViews = new System.Collections.Generic.List<GameObject>();
+            Vector3[] places = { new Vector3(45, 36, -45), new Vector3(-45, 36, -45), new Vector3(-45, 36, 45), new Vector3(45, 36, 45),
+                new Vector3(75, 9, 0), new Vector3(0, 9, 75), new Vector3(-75, 9, 0), new Vector3(0, 9, -75), new Vector3(0, 90, 0) };
+            foreach (ViewManager.Views v in Enum.GetValues(typeof(ViewManager.Views)))
+            {
+                GameObject view = Child(views, v.ToString());
+                Vector3 at = places[viewManager.cameraViews.Count];
+                view.transform.position = at;
+                view.transform.rotation = v == ViewManager.Views._2D_Top ? Quaternion.LookRotation(Vector3.down, Vector3.forward) : Quaternion.LookRotation(-at);
+                viewManager.cameraViews.Add(view);
+            }
         }
 
         // The menu library asset: one entry a menu page; the pages' prefabs are the menus' own.

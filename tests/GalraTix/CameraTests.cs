@@ -5,8 +5,9 @@ using Xunit;
 
 namespace Tests.GalraTix
 {
-    // The view menu's cameras: the cab view's lock, which has the scene camera sit at the operator's head and look at the
-    // hook wherever it goes (unlocked, it leaves the hook alone), and the tip camera's picture shown or hidden.
+    // The scene camera at its first iso view, then the view menu's cameras: the cab view's lock, which has the scene camera
+    // sit at the operator's head and look at the hook wherever it goes (unlocked, it leaves the hook alone), and the tip
+    // camera's picture shown or hidden.
     public class CameraTests : SimulatorTest
     {
         [Fact]
@@ -30,6 +31,9 @@ namespace Tests.GalraTix
             });
             Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera != null));
             Camera camera = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera;
+            // Before the cab, the scene camera takes the first iso view: above the ground, looking down at the origin.
+            Assert.True(EngineHost.RunUntil(() => camera.transform.position.y > 1f), "at " + camera.transform.position);
+            Assert.True(Vector3.Angle(camera.transform.forward, -camera.transform.position) < 0.1f, "looking " + camera.transform.forward);
             // The cab in, the VR rig is calibrated to the operator's head.
             LVManager.Instance.VrCameraController.CalibrateCamera(head);
 
