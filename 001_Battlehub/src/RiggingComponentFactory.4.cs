@@ -358,11 +358,11 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 // so they splay apart from the common hook point. The rotation comes before
                 // Translate, so the downward move follows the tilted local axis.
                 spreaderLogicxx.transform.Rotate(Vector3.back * angle);
-                spreaderLogicxx.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Length));
+                spreaderLogicxx.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Height + currentRigging.SpreaderUpperHoleY + currentRigging.SpreaderDepth * 0.5f));
 
                 spreaderLogicx2.transform.position = hookPos;
                 spreaderLogicx2.transform.Rotate(Vector3.forward * angle);
-                spreaderLogicx2.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Length));
+                spreaderLogicx2.transform.Translate(Vector3.down * ExtensionMethods.ToMeters(currentRigging.Leg1Height + currentRigging.SpreaderUpperHoleY + currentRigging.SpreaderDepth * 0.5f));
 
 
                 var t_02axx = LayerConnector(2, new[] { s1xx.transform },
@@ -661,11 +661,11 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 var halfpX = ExtensionMethods.ToMeters(currentRigging.PickPointX);
 
 
-                // The four upper blocks share one height, Leg1Height below the first spreader's
-                // lug. They are centered over the load and not under the lugs.
+                // The four upper blocks share one height, the block size and Leg1Height below the first
+                // spreader's lug. They are centered over the load and not under the lugs.
                 var toph2 = new Vector3(
                     GetLoadTopCenter.x,
-                    tripleSpreaderTLeft[0].LowerLugArray[0].MySnapSphere.position.y - ExtensionMethods.ToMeters(currentRigging.Leg1Height),
+                    tripleSpreaderTLeft[0].LowerLugArray[0].MySnapSphere.position.y - ExtensionMethods.ToMeters(currentRigging.SnatchBlockSize + currentRigging.Leg1Height),
                     GetLoadTopCenter.z);
 
 
@@ -752,10 +752,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 // A spreader with 1 upper and 2 lower lugs hangs directly from the hook point.
                 var spreader = Spreader(true, false, true, currentRigging.SpreaderLength, currentRigging.SpreaderWidth, currentRigging.SpreaderDepth, 1, 2
                     , currentRigging.SpreaderUpperHoleSpacing, currentRigging.SpreaderLowerHoleSpacing, currentRigging.SpreaderUpperHoleY, currentRigging.SpreaderLowerHoleY);
-                // The spreader is lowered by half of the difference between the depth and the
-                // lower hole Y, both converted together.
+                // The spreader is lowered by half its depth and its upper hole Y, both converted
+                // together, so its upper lug is at the hook point.
                 spreader.transform.position = new Vector3(top.x, top.y - ExtensionMethods.ToMeters(currentRigging.SpreaderDepth * 0.5f
-                    - currentRigging.SpreaderLowerHoleY * 0.5f), top.z);
+                    + currentRigging.SpreaderUpperHoleY), top.z);
 
                 var p3 = spreader.LowerLugArray[1].MySnapSphere.transform.position;
 

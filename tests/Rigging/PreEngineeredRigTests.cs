@@ -68,6 +68,10 @@ namespace Tests.Rigging
         // - ThreeSpreadersSixSnatchBlocksX2: the fit keeps the asked 5 ft bridle. Each block's centre stands its Mid offset below
         //   the lower bars' lower hole, so the slings from the lower blocks to the pick points 1.5 and 0.5 ft out run at the fit's
         //   Leg2Angle, 84.2 degrees (84.28 and 84.08 on the two sides; their lengths differ, none given).
+        // - ThreeSpreadersFourSnatchBlocksX: each block hangs its size and Leg1Height, 7.5 ft, below its bar's lug, as in the
+        //   two-block rig; each run from a block to a pick point 1 ft out and 3 ft down is the rig's 3.16 ft at Leg2Angle, 71.6.
+        // - OneSpreaderSixSnatchBlocksX: the bar hangs half its depth and its upper hole offset below the hook (its upper lug
+        //   at the hook), so the lower blocks stand where the rig's stack puts them: 3.16 ft runs at 71.6 degrees.
         [Theory]
         [InlineData(CRPP_Rigging.RigType.OneSling, 1, 0, 0, 0, 8f, 1, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.OneSpreader, 4, 1, 0, 0, 3f, 2, 3f, 90f)]
@@ -75,6 +79,8 @@ namespace Tests.Rigging
         [InlineData(CRPP_Rigging.RigType.OneSnatchBlockZ, 3, 0, 1, 0, 1.5f, 2, 2f, 60f)]
         [InlineData(CRPP_Rigging.RigType.ThreeSpreaders, 10, 3, 0, 0, 3f, 4, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2, 12, 3, 6, 0, 5f, 8, null, 84f)]
+        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersFourSnatchBlocksX, 12, 3, 4, 0, 6f, 8, 3.16f, 72f)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderSixSnatchBlocksX, 12, 1, 6, 0, 8f, 8, 3.16f, 72f)]
         public void Each_rig_family_builds_its_pieces_with_the_computed_legs(CRPP_Rigging.RigType type, int slings, int spreaders,
             int snatchBlocks, int wrapSegments, float leg1Length, int loadSlings, float? lowerSlingLength, float lowerSlingAngle)
         {
@@ -101,13 +107,15 @@ namespace Tests.Rigging
         // On a 6 ft wide box the legs of the spreader rigs differ: OneSpreader's upper slings run 60 degrees over half the 4 ft
         // holes, 4 ft, its lower ones hang trunc(0.65 * 6) = 3 ft; TwoSpreaders asks 8 ft above and below the tilted bars. Each
         // sling the factory hangs is as long as the rig's leg of its layer; over the snatch-block rigs' bar, the upper slings
-        // are Leg1's (the bar hangs Leg1Height, its upper hole offset and half its depth below the hook).
+        // are Leg1's (the bar hangs Leg1Height, its upper hole offset and half its depth below the hook, along its tilt where
+        // two bars splay).
         [Theory]
         [InlineData(CRPP_Rigging.RigType.OneSpreader, true)]
         [InlineData(CRPP_Rigging.RigType.TwoSpreaders, true)]
         [InlineData(CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksZ, false)]
         [InlineData(CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksX, false)]
         [InlineData(CRPP_Rigging.RigType.OneSpreaderFourSnatchBlocksX, false)]
+        [InlineData(CRPP_Rigging.RigType.TwoSpreadersFourSnatchBlocksX, false)]
         public void Spreader_rigs_hang_each_sling_layer_at_its_legs_length(CRPP_Rigging.RigType type, bool lowerSlingsAreLeg2)
         {
             CreateBoxLoad();
