@@ -160,7 +160,7 @@ namespace Tests.GalraTix
         }
 
         // The weather panel, opened in the simulator, turns the wind on: the crane's load takes the panel's wind (5 mph by
-        // default).
+        // default). Opening it logs no exception: with no weather scene loaded its Show Weather shows off and unloads nothing.
         [Fact]
         public void The_weather_panel_turns_the_wind_on_for_the_cranes_load()
         {
@@ -171,11 +171,16 @@ namespace Tests.GalraTix
             WindTarget wind = load.GetComponent<WindTarget>();
             Assert.False(wind.enabled);
 
+            List<string> exceptions = new List<string>();
+            Application.LogCallback onLog = (message, stack, type) => { if (type == LogType.Exception) exceptions.Add(message + "\n" + stack); };
+            Application.logMessageReceived += onLog;
             Object.FindObjectOfType<Battlehub.RTEditor.WeatherPanel>().Init();
             GameObject.Find("EnableWind").GetComponentInChildren<Toggle>().isOn = true;
             EngineHost.RunFrames(3);
+            Application.logMessageReceived -= onLog;
             Assert.True(wind.enabled);
             Assert.InRange(wind.WindSpeed, 5f * 0.44704f * 0.9f, 5f * 0.44704f * 1.1f);
+            Assert.Empty(exceptions);
         }
 
         [Fact]

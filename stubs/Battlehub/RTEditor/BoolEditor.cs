@@ -1,4 +1,4 @@
-// Stand-in for Battlehub.RTEditor.BoolEditor (runtime-editor asset): a toggle; turning it writes the bound member.
+// Stand-in for Battlehub.RTEditor.BoolEditor (runtime-editor asset): a toggle; turning it writes the bound member; showing the member's value sets the toggle without raising its event.
 using UnityEngine.UI;
 
 namespace Battlehub.RTEditor
@@ -32,7 +32,7 @@ namespace Battlehub.RTEditor
         {
             if (m_input != null)
             {
-                m_input.isOn = value;
+                m_input.SetIsOnWithoutNotify(value);
             }
         }
     }
