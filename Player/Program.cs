@@ -4,6 +4,7 @@
 //   click <GameObject>                 presses that object's button or toggle as a click would
 //   type <GameObject> <text>           fills its text field as typing would (raising its events)
 //   send <GameObject> <method> [arg]   delivers a message to its public methods, as a page does (no app opens by it)
+//   key <Key> [modifiers]              presses that key with the modifier keys held (key A LeftControl), then lets go
 //   look                               prints the scene's objects (the headless screen)
 //   wait <seconds>                     lets that much time pass (frames keep running meanwhile)
 //   quit                               ends the program
@@ -92,8 +93,15 @@ namespace Player
                         Report(UserInput.Send(p[0], p[1], p.Length > 2 ? p[2] : null));
                         break;
                     }
+                case "key":
+                    {
+                        string[] p = rest.Split(new[] { ' ' }, System.StringSplitOptions.RemoveEmptyEntries);
+                        if (p.Length < 1) { Console.WriteLine("usage: key <Key> [modifiers]"); return true; }
+                        Report(UserInput.Key(p[0], p.Skip(1).ToArray()));
+                        break;
+                    }
                 default:
-                    Console.WriteLine("unknown input line: " + line + " (click, type, send, look, wait, quit)");
+                    Console.WriteLine("unknown input line: " + line + " (click, type, send, key, look, wait, quit)");
                     return true;
             }
             // A click or a key takes a few frames to show, as on screen.

@@ -1,4 +1,4 @@
-// The start's mouse, keyboard and hosting page: a click, typing, or a message as a page delivers it (public methods only).
+// The start's mouse, keyboard and hosting page: a click, typing, a key, or a message as a page delivers it (public methods only).
 using System.Linq;
 using System.Reflection;
 using TMPro;
@@ -70,6 +70,24 @@ namespace Player
                 return null;
             }
             return name + " has no text field";
+        }
+
+        /// <summary>
+        /// Presses a key (a KeyCode name: M, Escape, A) with the modifier keys named held (LeftControl for Ctrl+A) through
+        /// the keyboard the Input System reads, for one frame, then lets them go.
+        /// </summary>
+        public static string Key(string key, params string[] modifiers)
+        {
+            KeyCode[] keys = new KeyCode[modifiers.Length + 1];
+            string[] names = modifiers.Append(key).ToArray();
+            for (int i = 0; i < names.Length; i++)
+            {
+                if (!System.Enum.TryParse(names[i], true, out keys[i]) || int.TryParse(names[i], out _)) return "no key named " + names[i];
+            }
+            foreach (KeyCode k in keys) Input.SetKey(k, true);
+            EngineHost.Frame();
+            foreach (KeyCode k in keys) Input.SetKey(k, false);
+            return null;
         }
 
         /// <summary>

@@ -121,5 +121,20 @@ namespace Tests.Plans
             EngineHost.RunFrames(2);
             Assert.Null(Object.FindObjectOfType<ProgressDialog>());
         }
+
+        // The Box button, then the Escape key: the box is no longer being drawn.
+        [Fact]
+        public void Escape_after_the_Box_button_cancels_the_draw()
+        {
+            OpenLiftPlanScene(SubApps.JobsiteDesigner);
+            OpenSeeded("Yard", Box(101, 10));
+            Assert.True(EngineHost.RunUntil(() => GameObject.Find("boxButton") != null));
+            CreateJobsiteObjects draw = Object.FindObjectOfType<CreateJobsiteObjects>();
+
+            Assert.Null(Player.UserInput.Click("boxButton"));
+            Assert.Equal(PossibleShapes.Box, draw.activeShape);
+            Assert.Null(Player.UserInput.Key("Escape"));
+            Assert.Equal(PossibleShapes.NONE, draw.activeShape);
+        }
     }
 }
