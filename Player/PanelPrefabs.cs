@@ -18,7 +18,8 @@ namespace Player
     {
         /// <summary>
         /// Each live 3DLP menu: its MenuData entry, its panel (the Nova twin), the sections its prefab holds, and the
-        /// menus its Next and Back buttons (NextPanel/PreviousPanel) lead to.
+        /// menus its Next and Back buttons (NextPanel/PreviousPanel) lead to. Advanced lift setup runs from the start page
+        /// through the load page (the older panels' ALS page 2 edits the load) to the rigging type (page 3) and rigging (page 4).
         /// </summary>
         static readonly (string Menu, Type Panel, Type[] Sections, string Next, string Previous)[] LiftPlan3DPanels =
         {
@@ -28,7 +29,7 @@ namespace Player
             ("QLSPg3", typeof(NovaEditors._3DLPQLSPg3PanelManager), null, "QLSPg4", "QLSPg2"),
             ("QLSPg4", typeof(NovaEditors._3DLPQLSPg4PanelManager), null, "QLSPg5", "QLSPg3"),
             ("QLSPg5", typeof(NovaEditors._3DLPQLSPg5PanelManager), null, "CraneSetupOptions", "QLSPg4"),
-            ("ALSetupPg3", typeof(NovaEditors._3DLPALSetupPg3PanelManager), null, "ALSetupPg4", "StartPage"),
+            ("ALSetupPg3", typeof(NovaEditors._3DLPALSetupPg3PanelManager), null, "ALSetupPg4", "LoadPage"),
             ("ALSetupPg4", typeof(NovaEditors._3DLPALSetupPg4PanelManager), null, null, "ALSetupPg3"),
             ("Rigging", typeof(NovaEditors._3DLPALSetupPg4PanelManager), null, null, "ALSetupPg3"),
             ("CustomRigging", typeof(NovaEditors._3DLPCustomRiggingPanelManager), null, null, "ALSetupPg4"),
@@ -48,7 +49,7 @@ namespace Player
             ("LiftSimulation", typeof(NovaEditors._3DLPLiftSimulationPanelManager), null, null, "CraneConfiguration"),
             ("LoadChart", typeof(NovaEditors._LoadChartPanelManager), null, null, "LiftSimulation"),
             ("LiftSummary", typeof(NovaEditors._3DLPLiftSummaryPanelManager), null, null, "LiftSimulation"),
-            ("LoadPage", typeof(NovaEditors._3DLPLoadPanelManager), null, null, null),
+            ("LoadPage", typeof(NovaEditors._3DLPLoadPanelManager), null, "ALSetupPg3", "StartPage"),
             ("JobsiteMenu", typeof(NovaEditors._3DLPEditJobsitePanelManager), null, null, null),
             ("DTOObjects3DLP", typeof(NovaEditors.DTOModels3DLP), null, null, null),
             ("JobsiteInfo", typeof(NovaEditors.JobsiteInfoPanel), null, null, null),

@@ -56,7 +56,7 @@ public abstract class IXTELIXInputField : MonoBehaviour, IHaveLabel
         set
         {
             interactable = value;
-            GetComponentInChildren<Nova.Interactable>().enabled = interactable;
+            GetComponentInChildren<Nova.Interactable>(true).enabled = interactable;
             ClipMask mask = GetComponent<ClipMask>();
             var color = mask.Tint;
             // Non-interactable fields are drawn at half alpha through the ClipMask tint; a missing

@@ -28,7 +28,8 @@ namespace StandIn.Server
         /// Plan addresses under /API/Plan/ (and /api/Plan/): GET gives back the last body POSTed
         /// for the plan, "{}" before any (NoCraneBar for TopAndBottomBar, NoSnapShots for SnapShot); POST keeps the body and
         /// answers an empty script (a Video POST: the plan's video frames, when it holds any; an import's settings: the
-        /// settings posted, as the import panel reads them back).
+        /// settings posted, as the import panel reads them back; GenerateSearchResults: the search's progress held, not
+        /// replaced by the poll's body). Other panels held for none: NoPanelData.
         /// </summary>
         public static readonly HashSet<string> PlanAddresses = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
         {
@@ -58,6 +59,19 @@ namespace StandIn.Server
 
         /// <summary>SnapShot of a plan the server holds none for: no snapshot, the lists holding only their leading "None" entry.</summary>
         public const string NoSnapShots = "{\"newSnapShotName\":\"\",\"loadSnapShot\":{\"listText\":[\"None\"],\"selectedIndex\":0},\"deleteSnapShot\":{\"listText\":[\"None\"],\"selectedIndex\":0}}";
+
+        /// <summary>
+        /// Other panels of a plan the server holds nothing for, in the shape each panel reads: the load chart's header row
+        /// (no rows under it), the lift summary's rigging and sling tables as empty text, the multi-crane lift's crane
+        /// lists holding only their leading no-crane entry, a search's results the one blank row (nothing found).
+        /// </summary>
+        public static readonly Dictionary<string, string> NoPanelData = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "LoadChart", "{\"data\":[{\"stringList\":[]}]}" },
+            { "LiftSummary", "{\"riggingData\":\"\",\"slingData\":\"\"}" },
+            { "MultiCraneLift", "{\"crane0List\":{\"listText\":[\"None\"]},\"crane1List\":{\"listText\":[\"None\"]},\"crane2List\":{\"listText\":[\"None\"]}}" },
+            { "SearchResults", "{\"chartsFoundText\":\"\",\"showSearchDetails\":{},\"searchResults\":[{\"make\":\"\"}]}" },
+        };
 
         private HttpListener listener;
 
@@ -464,10 +478,12 @@ namespace StandIn.Server
         private Reply PlanAddress(ServerRequest r, string name)
         {
             PlanData plan = Store.Plan(r.Arg("LiftPlanID"));
-            if (Is(r, "GET"))
+            // A search's progress is the server's own: the program's poll (a POST of its last answer) gets it as a GET does.
+            if (Is(r, "GET") || Is(r, "POST") && string.Equals(name, "GenerateSearchResults", StringComparison.OrdinalIgnoreCase))
                 return Reply.Json(plan.Panels.TryGetValue(name, out string body) ? JsonText.OneLine(body)
                     : string.Equals(name, "TopAndBottomBar", StringComparison.OrdinalIgnoreCase) ? NoCraneBar
-                    : string.Equals(name, "SnapShot", StringComparison.OrdinalIgnoreCase) ? NoSnapShots : "{}");
+                    : string.Equals(name, "SnapShot", StringComparison.OrdinalIgnoreCase) ? NoSnapShots
+                    : NoPanelData.TryGetValue(name, out string none) ? none : "{}");
             if (!Is(r, "POST"))
                 return Reply.Code(405);
             plan.Panels[name] = r.BodyText;

@@ -9,7 +9,7 @@ namespace Tests.Panels
     // rigging type, obstruction types, a worksheet reset ...) and the menu it leads to.
     public class PanelActionTests : PanelTest
     {
-        // menu, its address, server body (' for "), the user's action ("click:Button" / "toggle:Editor=true"),
+        // menu, its address, server body (' for "; none held if empty), the user's action ("click:Button" / "toggle:Editor=true"),
         // the request it makes ("POST Address" / "GET Address"), the body's values ("path=value;..."), the menu it opens
         public static TheoryData<string, string, string, string, string, string, string> Actions => new TheoryData<string, string, string, string, string, string, string>
         {
@@ -32,7 +32,8 @@ namespace Tests.Panels
             { "LoadPage", "LoadProps", "{'loadType':1,'imageList':{'listText':['none']}}", "click:ImportRiggingDesignButton", "GET ImportRiggingSettings", "", "ImportRigging" },
             { "LiftSimulation", "LiftSimulation", "{'canEditLoadContols':true}", "click:SetUpTiltUpliftButton", "POST LiftSimulation", "canEditLoadContols=true", "TiltUpLift" },
             { "MultiCraneLift", "MultiCraneLift", MultiCrane, "click:RotateLoadButton", "POST MultiCraneLiftSwapXZ", "pickPoint0.x=1;pickPoint0.z=3;crane0List.selectedIndex=1", "" },
-            { "MultiCraneLift", "MultiCraneLift", MultiCrane, "click:ConvertLoadButton", "POST MultiCraneLiftSwapZCylinder", "pickPoint0.y=2;rotateWithBoom=true", "" },
+            // A new plan's (the server holds no multi-crane lift for it: no crane chosen).
+            { "MultiCraneLift", "MultiCraneLift", "", "click:ConvertLoadButton", "POST MultiCraneLiftSwapZCylinder", "crane0List.selectedIndex=0;crane2List.selectedIndex=0", "" },
         };
 
         const string Worksheets = "{'worksheetNames':['North','South'],'currentWorksheetIndex':0}";
@@ -43,7 +44,7 @@ namespace Tests.Panels
         [MemberData(nameof(Actions))]
         public void A_menus_own_action_reaches_its_address_and_leads_on(string menu, string address, string body, string action, string request, string values, string next)
         {
-            Seed(address, body.Replace('\'', '"'));
+            if (body.Length > 0) Seed(address, body.Replace('\'', '"'));
             GameObject panel = OpenMenu(menu, address);
             string method = request.Split(' ')[0], target = request.Split(' ')[1];
             int before = Requests(method, target);
@@ -65,6 +66,7 @@ namespace Tests.Panels
                 MenuPanel expected = (MenuPanel)typeof(NovaEditors.MenuData).GetField(next).GetValue(Menus);
                 Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == expected), menu + " did not lead to " + next);
             }
+            Assert.Empty(Exceptions);
         }
     }
 }

@@ -42,11 +42,12 @@ namespace Tests.Panels
         }
 
         // Each panel is reached by a click in the scene: the start page's buttons, each button of the home menu (the home
-        // button shows it), and quick lift setup's last page leads on to the crane setup's options.
+        // button shows it), and quick lift setup's last page leads on to the crane setup's options. On this new plan, whose
+        // panels the server holds nothing for, none of them throws.
         [Fact]
         public void The_start_page_and_the_home_menu_open_their_panels_by_a_click()
         {
-            foreach (var (button, menu) in new[] { ("QLSButton", Menus.QLSPg1), ("QCSButton", Menus.QuickCraneSetup), ("ALSButton", Menus.ALSetupPg3),
+            foreach (var (button, menu) in new[] { ("QLSButton", Menus.QLSPg1), ("QCSButton", Menus.QuickCraneSetup), ("ALSButton", Menus.LoadPage),
                 ("ChooseCraneButton", Menus.SearchSpecificCranes), ("ImportLiftPlanButton", Menus.ImportLiftPlan) })
             {
                 Assert.Same(Menus.StartPage, _3DLPMenusLibrary.ActiveMenu);
@@ -66,26 +67,47 @@ namespace Tests.Panels
                 Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == menu || menu == Menus.DTOObjects3DLP && menu.MenuPanelObj != null), home);
                 EngineHost.RunFrames(5);
             }
+            Assert.Empty(Exceptions);
 
             GameObject last = OpenMenu("QLSPg5", "QuickLiftSetupPg5");
             Click(last, "NextButton");
             Assert.Same(Menus.CraneSetupOptions, _3DLPMenusLibrary.ActiveMenu);
         }
 
-        // A search started from the last setup page shows its progress until the server says it is done, then the results.
+        // A search started from the last setup page shows its progress and polls again until the server says it is done
+        // (here on the second poll), then the results: none found, as the server holds none for this plan.
         [Fact]
-        public void A_crane_search_shows_its_progress_then_the_results()
+        public void A_crane_search_shows_its_progress_polls_until_done_then_the_results()
         {
             Seed("SearchSetupPg3", "{\"craneGroups\":{\"listText\":[\"All\"]},\"craneMakes\":{\"listText\":[\"Grove\"]},\"craneBranches\":{\"listText\":[\"North\"]},\"maxTonnage\":300}");
-            Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":true,\"resultCount\":1}}");
-            Seed("SearchResults", "{\"chartsFoundText\":\"1 chart found\",\"showSearchDetails\":{},\"searchResults\":[{\"make\":\"Grove\",\"model\":\"GMK5250\",\"loadChartDescription\":{\"boom\":\"XX\"},\"craneConfig\":{}}],\"craneIsSponsored\":[false]}");
+            Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":false,\"progress\":1,\"maxProgress\":4}}");
             GameObject panel = OpenMenu("SearchSetupPg3", "SearchSetupPg3");
             Click(panel, "NextButton");
+            Assert.True(EngineHost.RunUntil(() => Object.FindFirstObjectByType<ProgressDialog>() is ProgressDialog p && Part<TextBlock>(p.gameObject, "ProgressMessage").Text.StartsWith("Searching 1 of 4")));
+            Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":true,\"progress\":4,\"maxProgress\":4}}");
             Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == Menus.SearchResults));
+            Assert.Equal(1, Requests("POST", "GenerateSearchResults"));
             EngineHost.RunFrames(5);
             Assert.True(SettingsManager.Instance.hasSearchResults);
-            Assert.StartsWith("1 chart found", Part<TextBlock>(Menus.SearchResults.MenuPanelObj, "ChartsFoundText").Text);
+            Assert.Empty(Part<ListView>(Menus.SearchResults.MenuPanelObj, "SearchResults").GetDataSource<BackendUIModel.SearchResultModel>());
             Assert.Null(Object.FindFirstObjectByType<ProgressDialog>());
+            Assert.Empty(Exceptions);
+        }
+
+        // Advanced lift setup's load page leads on to the rigging type, whose Back returns to it; its own Back to the start page.
+        [Fact]
+        public void The_load_page_leads_on_to_the_rigging_type_and_back_to_the_start_page()
+        {
+            Assert.Null(Player.UserInput.Click("ALSButton"));
+            EngineHost.RunFrames(5);
+            Click(Menus.LoadPage.MenuPanelObj, "NextButton");
+            Assert.Same(Menus.ALSetupPg3, _3DLPMenusLibrary.ActiveMenu);
+            EngineHost.RunFrames(5);
+            Click(Menus.ALSetupPg3.MenuPanelObj, "BackButton");
+            Assert.Same(Menus.LoadPage, _3DLPMenusLibrary.ActiveMenu);
+            EngineHost.RunFrames(5);
+            Click(Menus.LoadPage.MenuPanelObj, "BackButton");
+            Assert.Same(Menus.StartPage, _3DLPMenusLibrary.ActiveMenu);
             Assert.Empty(Exceptions);
         }
 

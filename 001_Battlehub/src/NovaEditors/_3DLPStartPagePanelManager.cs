@@ -53,7 +53,7 @@ namespace NovaEditors
 
         public void ALSButtonListener()
         {
-            GlobalSettings.MenuData.ALSetupPg3.LoadMenu();
+            GlobalSettings.MenuData.LoadPage.LoadMenu();
         }
 
         public void ChooseCraneButtonListener()
