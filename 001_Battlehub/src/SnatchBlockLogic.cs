@@ -5,7 +5,7 @@ using UnityEngine;
 
 /// <summary>
 /// A snatch block: a sheave of Diameter in a block Size high (metres). snapPoints[2] is the eye on
-/// top, Size/2 above the sheave centre; snapPoints[0] and [1] are where the sling leaves the sheave
+/// top, Size above the sheave centre; snapPoints[0] and [1] are where the sling leaves the sheave
 /// on either side, Diameter/2 from the centre along the block's z (the factory turns a block 90 degrees about y
 /// to line its sheaves up with X pick points). An original block drives its
 /// mirrored copies.
@@ -116,7 +116,7 @@ public class SnatchBlockLogic : BaseLogic
         }
         snapPoints[0].transform.localPosition = new Vector3(0, 0, Diameter / 2f);
         snapPoints[1].transform.localPosition = new Vector3(0, 0, -Diameter / 2f);
-        snapPoints[2].transform.localPosition = new Vector3(0, Size / 2f, 0);
+        snapPoints[2].transform.localPosition = new Vector3(0, Size, 0);
         if (m_body != null)
         {
             m_body.transform.localScale = new Vector3(Diameter, Size / 8f, Diameter);

@@ -67,22 +67,27 @@ namespace Tests.Rigging
         //   bar hangs from it and its four slings reach all four pick points straight down Leg3Length, 8 ft (a bar under 25 ft).
         // - ThreeSpreadersSixSnatchBlocksX2: the fit keeps the asked 5 ft bridle. Each block's centre stands its Mid offset below
         //   the lower bars' lower hole, so the slings from the lower blocks to the pick points 1.5 and 0.5 ft out run at the fit's
-        //   Leg2Angle, 84.2 degrees (84.28 and 84.08 on the two sides; their lengths differ, none given).
+        //   Leg2Angle, 84.2 degrees (84.28 and 84.08 on the two sides; their lengths differ, none given); each upper run, from an
+        //   upper block's sheave to a lower block's eye (its size above its centre), is half of Leg1 less half the sheave's turn,
+        //   (5 - pi * 1 / 2) / 2 = 1.71 ft.
         // - ThreeSpreadersFourSnatchBlocksX: each block hangs its size and Leg1Height, 7.5 ft, below its bar's lug, as in the
-        //   two-block rig; each run from a block to a pick point 1 ft out and 3 ft down is the rig's 3.16 ft at Leg2Angle, 71.6.
+        //   two-block rig; each run from a block to a pick point 1 ft out and 3 ft down is the rig's 3.16 ft at Leg2Angle, 71.6;
+        //   the upper slings, lug to eye, are Leg1's 6 ft.
         // - OneSpreaderSixSnatchBlocksX: the bar hangs half its depth and its upper hole offset below the hook (its upper lug
-        //   at the hook), so the lower blocks stand where the rig's stack puts them: 3.16 ft runs at 71.6 degrees.
+        //   at the hook), so the lower blocks stand where the rig's stack puts them: 3.16 ft runs at 71.6 degrees; the upper
+        //   blocks' eyes are at the bar's lugs, and each upper run is (8 - pi * 1 / 2) / 2 = 3.21 ft.
         [Theory]
         [InlineData(CRPP_Rigging.RigType.OneSling, 1, 0, 0, 0, 8f, 1, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.OneSpreader, 4, 1, 0, 0, 3f, 2, 3f, 90f)]
         [InlineData(CRPP_Rigging.RigType.SingleBasket, 1, 0, 0, 6, 8f, 1, 8f, 90f)]
         [InlineData(CRPP_Rigging.RigType.OneSnatchBlockZ, 3, 0, 1, 0, 1.5f, 2, 2f, 60f)]
         [InlineData(CRPP_Rigging.RigType.ThreeSpreaders, 10, 3, 0, 0, 3f, 4, 8f, 90f)]
-        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2, 12, 3, 6, 0, 5f, 8, null, 84f)]
-        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersFourSnatchBlocksX, 12, 3, 4, 0, 6f, 8, 3.16f, 72f)]
-        [InlineData(CRPP_Rigging.RigType.OneSpreaderSixSnatchBlocksX, 12, 1, 6, 0, 8f, 8, 3.16f, 72f)]
+        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2, 12, 3, 6, 0, 5f, 8, null, 84f, 1.71f)]
+        [InlineData(CRPP_Rigging.RigType.ThreeSpreadersFourSnatchBlocksX, 12, 3, 4, 0, 6f, 8, 3.16f, 72f, 6f)]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderSixSnatchBlocksX, 12, 1, 6, 0, 8f, 8, 3.16f, 72f, 3.21f)]
         public void Each_rig_family_builds_its_pieces_with_the_computed_legs(CRPP_Rigging.RigType type, int slings, int spreaders,
-            int snatchBlocks, int wrapSegments, float leg1Length, int loadSlings, float? lowerSlingLength, float lowerSlingAngle)
+            int snatchBlocks, int wrapSegments, float leg1Length, int loadSlings, float? lowerSlingLength, float lowerSlingAngle,
+            float? upperSlingLength = null)
         {
             CreateBoxLoad();
 
@@ -102,13 +107,17 @@ namespace Tests.Rigging
                 if (lowerSlingLength.HasValue) Assert.Equal(lowerSlingLength.Value * 0.3048f, sling.GetLegLength(), 2);
                 Assert.Equal(lowerSlingAngle, sling.MyAngle(), 0);
             }
+            foreach (SlingLogic sling in built.Where(s => upperSlingLength.HasValue && s.MyDisplayName == "Upper Slings"))
+            {
+                Assert.Equal(upperSlingLength.Value * 0.3048f, sling.GetLegLength(), 2);
+            }
         }
 
         // On a 6 ft wide box the legs of the spreader rigs differ: OneSpreader's upper slings run 60 degrees over half the 4 ft
         // holes, 4 ft, its lower ones hang trunc(0.65 * 6) = 3 ft; TwoSpreaders asks 8 ft above and below the tilted bars. Each
         // sling the factory hangs is as long as the rig's leg of its layer; over the snatch-block rigs' bar, the upper slings
         // are Leg1's (the bar hangs Leg1Height, its upper hole offset and half its depth below the hook, along its tilt where
-        // two bars splay).
+        // two bars splay), and the middle slings, from the bar's lower lugs to the blocks' eyes, Leg2's.
         [Theory]
         [InlineData(CRPP_Rigging.RigType.OneSpreader, true)]
         [InlineData(CRPP_Rigging.RigType.TwoSpreaders, true)]
@@ -129,7 +138,7 @@ namespace Tests.Rigging
             Assert.Contains(slings, s => s.MyDisplayName == "Upper Slings");
             foreach (SlingLogic sling in slings)
             {
-                if (sling.MyDisplayName == "Upper Slings" || lowerSlingsAreLeg2)
+                if (sling.MyDisplayName == "Upper Slings" || sling.MyDisplayName == "Middle Slings" || lowerSlingsAreLeg2)
                 {
                     float leg = (sling.MyDisplayName == "Upper Slings" ? rig.Leg1Length : rig.Leg2Length) * 0.3048f;
                     Assert.InRange(sling.GetLegLength(), leg - 0.005f, leg + 0.005f);

@@ -105,8 +105,8 @@ namespace Tests.Rigging
 
             NoExceptions();
             Assert.Equal(3 * 0.3048f, block.Size, 3);
-            // The eye the upper sling hangs from sits half the size above the sheave.
-            Assert.Equal(1.5f * 0.3048f, block.snapPoints[2].transform.localPosition.y, 3);
+            // The eye the upper sling hangs from sits the size above the sheave.
+            Assert.Equal(3 * 0.3048f, block.snapPoints[2].transform.localPosition.y, 3);
         }
     }
 }
