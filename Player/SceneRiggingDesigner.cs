@@ -329,7 +329,8 @@ namespace Player
         }
 
         // The hook: its logic, the pivot the roll block turns on, the roll block with its plates, pulley and
-        // headache-ball containers, and the snap sphere slings hang from.
+        // headache-ball containers, and the snap sphere slings hang from (a quarter metre across, as the program
+        // sizes its snap spheres).
         static GameObject superHook;
         static GameObject SuperHook()
         {
@@ -347,6 +348,7 @@ namespace Player
             roll.PinTransforms = new[] { Child(pivot, "Pin").transform };
             roll.SnapSphere = SlingSnap(Shape(Child(superHook, "HookSnapSphere"), PrimitiveType.Sphere));
             roll.SnapSphere.AddComponent<RiggingSnapTarget>();
+            roll.SnapSphere.transform.localScale = new Vector3(0.25f, 0.25f, 0.25f);
             hook.hookSnapObj = roll.SnapSphere;
             Own.Set(hook, "_rollBlockLogic", roll);
 
@@ -440,10 +442,11 @@ namespace Player
             SlingLogic slingLogic = sling.GetComponent<SlingLogic>();
             slingLogic.StartSnapTarget = Shape(Child(sling, "SlingStartSnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
             slingLogic.EndSnapTarget = Shape(Child(sling, "SlingEndSnapSphere"), PrimitiveType.Sphere).AddComponent<RiggingSnapTarget>();
-            // A spreader bar (a box its scale sizes; it makes its lugs), a mirrored bar in a parent, a snatch block (it makes its sheave).
+            // A spreader bar (a box its scale sizes; it makes its lugs), a mirrored bar in a parent, a snatch block (it makes its sheave;
+            // its CRPP block holds the sheave width a saved plan writes).
             Rigging<SpreaderbarLogic>(Resource("SpreaderBar"), PrimitiveType.Cube);
             Rigging<SpreaderbarLogic>(Child(Resource("SpreaderParent"), "SpreaderBar"), PrimitiveType.Cube);
-            Rigging<SnatchBlockLogic>(Resource("KingSnatchBlock"), null);
+            Rigging<SnatchBlockLogic>(Resource("KingSnatchBlock"), null).AddComponent<CrppObj_SnatchBlock>();
             // A basket's or choker's wrap round the load: its segments (cylinders) and the corners between them.
             Shape(Resource("SlingWrap"), PrimitiveType.Cylinder).AddComponent<A1ABHSelectParent>();
             Shape(Resource("SlingWrapCorner"), PrimitiveType.Sphere);

@@ -64,35 +64,41 @@ namespace Tests.Rigging
 
         // The save dialog writes the rig to a plan file; the open dialog reads it back into the same rig. On a 12 x 6 ft box the
         // lower slings' ends stand 1 ft in from the load's corners, and stay there (not drawn onto the corners' snap spheres).
-        [Fact]
-        public void A_saved_plan_opens_with_the_same_rig()
+        // Three snatch blocks: each block is saved with its sheave width, and the top block's eye hangs at the hook, so the upper
+        // slings leave its sheave 1.5 ft below the hook's snap sphere (and stay there, not drawn onto it).
+        [Theory]
+        [InlineData(CRPP_Rigging.RigType.OneSpreaderTwoSlings)]
+        [InlineData(CRPP_Rigging.RigType.ThreeSnatchBlocksX)]
+        public void A_saved_plan_opens_with_the_same_rig(CRPP_Rigging.RigType type)
         {
             CreateBoxLoad();
             SizeLoad("LengthEditor", "12");
             SizeLoad("WidthEditor", "6");
-            SetRigType(CRPP_Rigging.RigType.OneSpreaderTwoSlings);
+            SetRigType(type);
             var before = SlingEnds();
-            Vector3 spreaderBefore = Find<SpreaderbarLogic>().transform.position;
+            float[] hardwareBefore = HardwareHeights();
 
-            File.Delete(Find<IXTELIXFileIO>().GetFilePath("Spreader rig"));
+            File.Delete(Find<IXTELIXFileIO>().GetFilePath(type.ToString()));
             DialogSaveOpen dialogs = Find<DialogSaveOpen>();
             dialogs.CreateSaveFileDialog();
             EngineHost.RunFrames(2);
             GameObject.Find("Toggle").GetComponent<Toggle>().isOn = false;
-            Assert.Null(Player.UserInput.Type("FileName", "Spreader rig"));
+            Assert.Null(Player.UserInput.Type("FileName", type.ToString()));
             Assert.Null(Player.UserInput.Click("OkButton"));
             EngineHost.RunFrames(5);
-            Assert.True(File.Exists(Find<IXTELIXFileIO>().GetFilePath("Spreader rig")));
+            Assert.True(File.Exists(Find<IXTELIXFileIO>().GetFilePath(type.ToString())));
 
             dialogs.CreateOpenFileDialog();
             EngineHost.RunFrames(2);
-            Assert.Null(Player.UserInput.Type("FileName", "Spreader rig"));
+            Assert.Null(Player.UserInput.Type("FileName", type.ToString()));
             Assert.Null(Player.UserInput.Click("OkButton"));
-            EngineHost.RunFrames(40);
+            EngineHost.RunFrames(80);
 
             NoExceptions();
             Assert.Single(Object.FindObjectsOfType<LoadLogic>());
-            Assert.True(Mathf.Abs(spreaderBefore.y - Find<SpreaderbarLogic>().transform.position.y) < 0.01f);
+            float[] hardwareAfter = HardwareHeights();
+            Assert.Equal(hardwareBefore.Length, hardwareAfter.Length);
+            Assert.All(hardwareBefore.Zip(hardwareAfter), y => Assert.True(Mathf.Abs(y.First - y.Second) < 0.01f));
             var after = SlingEnds();
             Assert.Equal(before.Count, after.Count);
             for (int i = 0; i < before.Count; i++)
@@ -100,6 +106,12 @@ namespace Tests.Rigging
                 Assert.True(Vector3.Distance(before[i].upper, after[i].upper) < 0.01f, i + ": " + before[i].upper + " / " + after[i].upper);
                 Assert.True(Vector3.Distance(before[i].lower, after[i].lower) < 0.01f, i + ": " + before[i].lower + " / " + after[i].lower);
             }
+        }
+
+        /// <summary>The heights of the rig's bars and blocks, from the bottom up.</summary>
+        static float[] HardwareHeights()
+        {
+            return Object.FindObjectsOfType<BaseLogic>().Where(b => b is SpreaderbarLogic || b is SnatchBlockLogic).Select(b => b.transform.position.y).OrderBy(y => y).ToArray();
         }
     }
 }
