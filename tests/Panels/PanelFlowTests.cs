@@ -75,11 +75,11 @@ namespace Tests.Panels
         }
 
         // A search started from the last setup page shows its progress and polls again until the server says it is done
-        // (here on the second poll), then the results: none found, as the server holds none for this plan.
+        // (here on the second poll), then the results: none found, as the server holds none for this plan, nor its crane
+        // groups, makes or branches.
         [Fact]
         public void A_crane_search_shows_its_progress_polls_until_done_then_the_results()
         {
-            Seed("SearchSetupPg3", "{\"craneGroups\":{\"listText\":[\"All\"]},\"craneMakes\":{\"listText\":[\"Grove\"]},\"craneBranches\":{\"listText\":[\"North\"]},\"maxTonnage\":300}");
             Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":false,\"progress\":1,\"maxProgress\":4}}");
             GameObject panel = OpenMenu("SearchSetupPg3", "SearchSetupPg3");
             Click(panel, "NextButton");

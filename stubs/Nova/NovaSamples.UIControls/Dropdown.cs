@@ -1,5 +1,5 @@
 // Stand-in for NovaSamples.UIControls.Dropdown (Nova samples, as this program extends it): holds the options and the selected one and
-// raises ValueChanged when the selection changes; no list is drawn.
+// raises ValueChanged when the selection changes; no list is drawn. With no options it reads index 0, as before any choice.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -11,18 +11,14 @@ namespace NovaSamples.UIControls
         public event Action<(int index, string name)> ValueChanged;
 
         List<string> options = new List<string>();
-        int selectedIndex = -1;
+        int selectedIndex;
 
         public void SetOptions(List<string> newOptions)
         {
             options = new List<string>(newOptions ?? new List<string>());
             if (selectedIndex >= options.Count)
             {
-                selectedIndex = options.Count - 1;
-            }
-            if (selectedIndex < 0 && options.Count > 0)
-            {
-                selectedIndex = 0;
+                selectedIndex = Math.Max(0, options.Count - 1);
             }
         }
 
@@ -33,7 +29,7 @@ namespace NovaSamples.UIControls
 
         public (int index, string name) GetValue()
         {
-            return (selectedIndex, selectedIndex >= 0 && selectedIndex < options.Count ? options[selectedIndex] : null);
+            return (selectedIndex, selectedIndex < options.Count ? options[selectedIndex] : null);
         }
 
         public void SetValue(int index)
