@@ -66,6 +66,7 @@ namespace Player
             ("SnapShots", typeof(NovaEditors._3DLPSnapshotsPanelManager), null, null, null),
             ("ImportLiftPlan", typeof(NovaEditors._3DLPImportLiftPlanPanelManager), null, null, "StartPage"),
             ("ImportRigging", typeof(NovaEditors._3DLPImportLiftPlanPanelManager), null, null, "ALSetupPg3"),
+            ("ImportSketch", typeof(NovaEditors._3DLPImportLiftPlanPanelManager), null, null, "StartPage"),
             ("Clearances", typeof(NovaEditors.ClearancesToWorldPanelManager), new[] { typeof(NovaEditors.ClearancesToCranesPanelManager) }, null, null),
             ("MeasurementTool", typeof(NovaEditors.MeasuringToolPanelManager), null, null, null),
         };
@@ -87,6 +88,7 @@ namespace Player
         static readonly Dictionary<string, (string Field, object Value)> LiftPlan3DPanelValues = new Dictionary<string, (string, object)>
         {
             { "ImportRigging", ("planType", "RiggingPlan") },
+            { "ImportSketch", ("planType", "SketchpadPlan") },
         };
 
         // Parts a panel reaches through their section (foreach over the section's children), and parts of a section no

@@ -48,7 +48,8 @@ namespace Tests.Panels
         public void The_start_page_and_the_home_menu_open_their_panels_by_a_click()
         {
             foreach (var (button, menu) in new[] { ("QLSButton", Menus.QLSPg1), ("QCSButton", Menus.QuickCraneSetup), ("ALSButton", Menus.LoadPage),
-                ("ChooseCraneButton", Menus.SearchSpecificCranes), ("ImportLiftPlanButton", Menus.ImportLiftPlan) })
+                ("ChooseCraneButton", Menus.SearchSpecificCranes), ("ImportLiftPlanButton", Menus.ImportLiftPlan),
+                ("ImportSketchPlanButton", Menus.ImportSketch) })
             {
                 Assert.Same(Menus.StartPage, _3DLPMenusLibrary.ActiveMenu);
                 Assert.Null(Player.UserInput.Click(button));

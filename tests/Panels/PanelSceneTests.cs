@@ -218,6 +218,29 @@ namespace Tests.Panels
             Assert.Empty(Exceptions);
         }
 
+        // The start page's Import Sketch Plan opens the sketchpad plans; the one picked is imported with the parts ticked.
+        [Fact]
+        public void The_start_page_imports_the_sketch_a_corporate_account_picks()
+        {
+            RunScript("EditSettings: {\"IsCorporateAccount\":true}");
+            Seed("ImportSketchSettings", "{\"userText\":{},\"userList\":{},\"recentSketch\":false,\"sketchList\":{\"listText\":[\"Yard\",\"Pier\"],\"selectedIndex\":-1},\"craneLocation\":true}");
+            Assert.Null(Player.UserInput.Click("ImportSketchPlanButton"));
+            Assert.Same(Menus.ImportSketch, _3DLPMenusLibrary.ActiveMenu);
+            GameObject panel = Menus.ImportSketch.MenuPanelObj;
+            Assert.True(EngineHost.RunUntil(() => panel.GetComponentsInChildren<ItemView>().Length == 2));
+            var plans = panel.GetComponentsInChildren<ItemView>().Select(v => v.Visuals).OfType<SelectPlanVisuals>().ToList();
+            Assert.Equal(new[] { "Yard", "Pier" }, plans.Select(p => p.Label.Text));
+            Assert.Equal(true, Shown(panel, "CraneLocation"));
+
+            plans[0].toggle.ToggledOn = true;
+            Edit(panel, "LoadDimensions", "true");
+            Click(panel, "ImportLiftPlanButton");
+            AwaitPost("ImportSketch", b => Same(At(b, "sketchList.selectedIndex"), 0) && Same(At(b, "craneLocation"), true) && Same(At(b, "loadDimensions"), true)
+                && Same(At(b, "recentSketch"), false));
+            Assert.True(EngineHost.RunUntil(() => !Dialogs().Contains(ImportWait)));
+            Assert.Empty(Exceptions);
+        }
+
         const string ImportWait = "Please wait while we import the plan.";
 
         // The messages of the dialogs open on screen.

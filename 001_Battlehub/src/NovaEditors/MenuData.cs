@@ -97,6 +97,7 @@ namespace NovaEditors
         [Header("Import Pages")]
         public MenuPanel ImportRigging;
         public MenuPanel ImportLiftPlan;
+        public MenuPanel ImportSketch;
 
         [Header("RiggingDesigner")]
         public MenuPanel CustomRigging;

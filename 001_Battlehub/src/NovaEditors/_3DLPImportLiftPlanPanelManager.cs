@@ -31,7 +31,8 @@ namespace NovaEditors
         enum PlanType
         {
             LiftPlan,
-            RiggingPlan
+            RiggingPlan,
+            SketchpadPlan
         }
 
         TextField[] textFields;
@@ -110,6 +111,14 @@ namespace NovaEditors
         [SerializeField] private BoolEditor RecentRiggingPlans;
         [SerializeField] private BoolEditor AllRiggingPlans;
 
+        [Header("Sketchpad Plan Options")]
+        [SerializeField] private BoolEditor RecentSketchpadPlans;
+        [SerializeField] private BoolEditor AllSketchpadPlans;
+        [SerializeField] private BoolEditor CraneAndLoadLocation;
+        [SerializeField] private BoolEditor CraneLocation;
+        [SerializeField] private BoolEditor LoadLocation;
+        [SerializeField] private BoolEditor LoadDimensions;
+
         [Header("Menu Buttons")]
         [SerializeField] private Button ImportLiftPlanButton;
 
@@ -132,9 +141,10 @@ namespace NovaEditors
             textFields = GetComponentsInChildren<TextField>(true);
             CommLineOut.PostToServerComplete += RequestServerUpdate;
             ImportLiftPlanCommand.SettingsChanged += UpdateMenu;
-            // Both commands are subscribed. UpdateMenu then casts by planType, so a rigging update
+            // All three commands are subscribed. UpdateMenu then casts by planType, so a rigging update
             // reaching a lift-plan panel would fail the cast.
             ImportRiggingCommand.SettingsChanged += UpdateMenu;
+            ImportSketchCommand.SettingsChanged += UpdateMenu;
 
             SetupInputFieldListeners();
             RequestServerUpdate();
@@ -147,6 +157,7 @@ namespace NovaEditors
         {
             ImportLiftPlanCommand.SettingsChanged -= UpdateMenu;
             ImportRiggingCommand.SettingsChanged -= UpdateMenu;
+            ImportSketchCommand.SettingsChanged -= UpdateMenu;
             RemoveInputFieldListeners();
             CommLineOut.PostToServerComplete -= RequestServerUpdate;
 
@@ -168,6 +179,9 @@ namespace NovaEditors
 
             RecentRiggingPlans.ValueChanged += SendUpdatesAtEndOfFrame;
             AllRiggingPlans.ValueChanged += SendUpdatesAtEndOfFrame;
+
+            RecentSketchpadPlans.ValueChanged += SendUpdatesAtEndOfFrame;
+            AllSketchpadPlans.ValueChanged += SendUpdatesAtEndOfFrame;
         }
 
         public void RemoveInputFieldListeners()
@@ -180,6 +194,9 @@ namespace NovaEditors
 
             RecentRiggingPlans.ValueChanged -= SendUpdatesAtEndOfFrame;
             AllRiggingPlans.ValueChanged -= SendUpdatesAtEndOfFrame;
+
+            RecentSketchpadPlans.ValueChanged -= SendUpdatesAtEndOfFrame;
+            AllSketchpadPlans.ValueChanged -= SendUpdatesAtEndOfFrame;
         }
 
         public override void UpdateMenu(AbstractParameter _abstractParameter)
@@ -199,6 +216,10 @@ namespace NovaEditors
                     RiggingPlanParameter = (ImportRiggingParameter) _abstractParameter;
                     UpdateRiggingPlanMenu();
                     break;
+                case PlanType.SketchpadPlan:
+                    SketchpadPlanParameter = (ImportSketchParameter) _abstractParameter;
+                    UpdateSketchpadPlanMenu();
+                    break;
             }
 
             HideFieldVisuals();
@@ -213,6 +234,13 @@ namespace NovaEditors
                 ImportOptionsHeader.SetActive(true);
                 ImportButtonLabel.Text = "Import Lift Plan";
             }
+            else if (planType == PlanType.SketchpadPlan)
+            {
+                MenuHeader.SetLabel("Import Sketchpad Plan");
+                PlanListHeader.SetLabel("Sketchpad Plans");
+                ImportOptionsHeader.SetActive(true);
+                ImportButtonLabel.Text = "Import Sketchpad Plan";
+            }
             else
             {
                 MenuHeader.SetLabel("Import Rigging Plan");
@@ -223,13 +251,20 @@ namespace NovaEditors
 
             RecentLiftPlans.gameObject.SetActive(planType == PlanType.LiftPlan);
             AllLiftPlans.gameObject.SetActive(planType == PlanType.LiftPlan);
-            Jobsite.gameObject.SetActive(planType == PlanType.LiftPlan);
+            Jobsite.gameObject.SetActive(planType != PlanType.RiggingPlan);
             LoadAndRigging.gameObject.SetActive(planType == PlanType.LiftPlan);
             AllCranesLoadAndRigging.gameObject.SetActive(planType == PlanType.LiftPlan);
             EntireLiftPlan.gameObject.SetActive(planType == PlanType.LiftPlan);
 
             RecentRiggingPlans.gameObject.SetActive(planType == PlanType.RiggingPlan);
             AllRiggingPlans.gameObject.SetActive(planType == PlanType.RiggingPlan);
+
+            RecentSketchpadPlans.gameObject.SetActive(planType == PlanType.SketchpadPlan);
+            AllSketchpadPlans.gameObject.SetActive(planType == PlanType.SketchpadPlan);
+            CraneAndLoadLocation.gameObject.SetActive(planType == PlanType.SketchpadPlan);
+            CraneLocation.gameObject.SetActive(planType == PlanType.SketchpadPlan);
+            LoadLocation.gameObject.SetActive(planType == PlanType.SketchpadPlan);
+            LoadDimensions.gameObject.SetActive(planType == PlanType.SketchpadPlan);
         }
 
         void UpdateLiftPlanMenu()
@@ -282,6 +317,37 @@ namespace NovaEditors
             LiftPlanSection.SetDataSource(data);
         }
 
+        /// <summary>
+        /// The server's import options are shown as it sends them; only the user and the Recent/All pair post.
+        /// </summary>
+        void UpdateSketchpadPlanMenu()
+        {
+            UserPanel.gameObject.SetActive(SketchpadPlanParameter.userText.visible);
+            UserNameDropDown.gameObject.SetActive(SketchpadPlanParameter.userList.visible);
+            UserNameDropDown.SetOptions(SketchpadPlanParameter.userList.listText);
+
+            RecentSketchpadPlans.SetValue(SketchpadPlanParameter.recentSketch);
+            AllSketchpadPlans.SetValue(!SketchpadPlanParameter.recentSketch);
+            Jobsite.SetValue(SketchpadPlanParameter.jobsite);
+            CraneAndLoadLocation.SetValue(SketchpadPlanParameter.craneLoadLocationForSearch);
+            CraneLocation.SetValue(SketchpadPlanParameter.craneLocation);
+            LoadLocation.SetValue(SketchpadPlanParameter.loadLocation);
+            LoadDimensions.SetValue(SketchpadPlanParameter.loadDimensions);
+
+            List<ImportPlanData> data = new List<ImportPlanData>();
+            for(int i = 0; i < SketchpadPlanParameter.sketchList.listText.Count; ++i)
+            {
+                ImportPlanData plan = new ImportPlanData();
+                plan.index = i;
+                plan.planName = SketchpadPlanParameter.sketchList.listText[i];
+                plan.toggleGroup = toggleGroup;
+                plan.callback = PlanSelected;
+                data.Add(plan);
+            }
+
+            LiftPlanSection.SetDataSource(data);
+        }
+
         void PopulatePlans(Nova.Data.OnBind<ImportPlanData> evt, SelectPlanVisuals target, int index)
         {
             target.SetLiftPlan(evt.UserData);
@@ -301,6 +367,9 @@ namespace NovaEditors
                 case PlanType.RiggingPlan:
                     RiggingPlanParameter.riggingList.selectedIndex = index;
                     break;
+                case PlanType.SketchpadPlan:
+                    SketchpadPlanParameter.sketchList.selectedIndex = index;
+                    break;
             }
         }
 
@@ -312,6 +381,8 @@ namespace NovaEditors
                     return URILibrary.ImportLiftPlanSettings();
                 case PlanType.RiggingPlan:
                     return URILibrary.ImportRiggingSettings();
+                case PlanType.SketchpadPlan:
+                    return URILibrary.ImportSketchSettings();
                 default:
                     return URILibrary.ImportLiftPlanSettings();
             }
@@ -325,6 +396,8 @@ namespace NovaEditors
                     return "ImportLiftPlanCommand";
                 case PlanType.RiggingPlan:
                     return "ImportRiggingCommand";
+                case PlanType.SketchpadPlan:
+                    return "ImportSketchCommand";
                 default:
                     return "ImportLiftPlanCommand";
             }
@@ -338,6 +411,8 @@ namespace NovaEditors
                     return GetLiftPlanParameter();
                 case PlanType.RiggingPlan:
                     return GetRiggingPlanParameter();
+                case PlanType.SketchpadPlan:
+                    return GetSketchpadPlanParameter();
                 default:
                     return GetLiftPlanParameter();
             }   
@@ -382,6 +457,24 @@ namespace NovaEditors
             return RiggingPlanParameter;
         }
 
+        AbstractParameter GetSketchpadPlanParameter()
+        {
+            SketchpadPlanParameter.userText.text = Username.GetValue();
+
+            SketchpadPlanParameter.recentSketch = RecentSketchpadPlans.GetValue();
+
+            if (UserNameDropDown.gameObject.activeInHierarchy)
+                SketchpadPlanParameter.userList.selectedText = UserNameDropDown.GetValue().Item2;
+
+            SketchpadPlanParameter.jobsite = Jobsite.GetValue();
+            SketchpadPlanParameter.craneLoadLocationForSearch = CraneAndLoadLocation.GetValue();
+            SketchpadPlanParameter.craneLocation = CraneLocation.GetValue();
+            SketchpadPlanParameter.loadLocation = LoadLocation.GetValue();
+            SketchpadPlanParameter.loadDimensions = LoadDimensions.GetValue();
+
+            return SketchpadPlanParameter;
+        }
+
         /// <summary>
         /// After an import, the post-complete event lands here. Skipping the fetch once and then
         /// clearing the flag closes the "Importing Plan" dialog.
@@ -413,6 +506,10 @@ namespace NovaEditors
                     RiggingPlanParameter = JsonMapper.ToObject<ImportRiggingParameter>(aParams);
                     UpdateMenu(RiggingPlanParameter);
                     break;
+                case PlanType.SketchpadPlan:
+                    SketchpadPlanParameter = JsonMapper.ToObject<ImportSketchParameter>(aParams);
+                    UpdateMenu(SketchpadPlanParameter);
+                    break;
             }
         }
 
@@ -431,6 +528,9 @@ namespace NovaEditors
                     break;
                 case PlanType.RiggingPlan:
                     selectedIndex = RiggingPlanParameter.riggingList.selectedIndex;
+                    break;
+                case PlanType.SketchpadPlan:
+                    selectedIndex = SketchpadPlanParameter.sketchList.selectedIndex;
                     break;
             }
 
@@ -482,6 +582,8 @@ namespace NovaEditors
                     return URILibrary.ImportLiftPlan();
                 case PlanType.RiggingPlan:
                     return URILibrary.ImportRigging();
+                case PlanType.SketchpadPlan:
+                    return URILibrary.ImportSketch();
                 default:
                     return "";
             }

@@ -68,6 +68,7 @@ namespace NovaEditors
         
         public void ImportSketchPlanButtonListener()
         {
+            GlobalSettings.MenuData.ImportSketch.LoadMenu();
         }
         #endregion
 
