@@ -222,6 +222,11 @@ namespace Player
             Own.Set(labels, "encouragingSFX", Child(lmi, "Encouragement").AddComponent<AudioSource>());
             EngineHost.RegisterResource("IXTELIX_LMI/LV_LMI", lmi);
 
+            // The pick point's marker over a liftable load (a blank model): the renderer the load shows it by.
+            GameObject pickPoint = EngineHost.CreatePrefab("SimplifiedHook");
+            pickPoint.AddComponent<MeshRenderer>();
+            EngineHost.RegisterResource("SimplifiedHook", pickPoint);
+
             GameObject tipCam = EngineHost.CreatePrefab("TipCam");
             TipCamController tip = tipCam.AddComponent<TipCamController>();
             Own.Set(tip, "_camera", tipCam.AddComponent<Camera>());

@@ -63,13 +63,15 @@ namespace StandIn.Server
         /// <summary>
         /// Other panels of a plan the server holds nothing for, in the shape each panel reads: the load chart's header row
         /// (no rows under it), the lift summary's rigging and sling tables as empty text, the multi-crane lift's crane
-        /// lists holding only their leading no-crane entry, a search's results the one blank row (nothing found).
+        /// lists holding only their leading no-crane entry, a search's progress done, and its results the one blank row
+        /// (nothing found).
         /// </summary>
         public static readonly Dictionary<string, string> NoPanelData = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             { "LoadChart", "{\"data\":[{\"stringList\":[]}]}" },
             { "LiftSummary", "{\"riggingData\":\"\",\"slingData\":\"\"}" },
             { "MultiCraneLift", "{\"crane0List\":{\"listText\":[\"None\"]},\"crane1List\":{\"listText\":[\"None\"]},\"crane2List\":{\"listText\":[\"None\"]}}" },
+            { "GenerateSearchResults", "{\"status\":{\"searchIsDone\":true}}" },
             { "SearchResults", "{\"chartsFoundText\":\"\",\"showSearchDetails\":{},\"searchResults\":[{\"make\":\"\"}]}" },
         };
 

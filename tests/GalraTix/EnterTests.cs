@@ -144,7 +144,7 @@ namespace Tests.GalraTix
         }
 
         // A box on the jobsite (a plain shape: no model, so no description) becomes a load the hook can lift once the plan is in
-        // the simulator.
+        // the simulator: once it has settled, its pick point (the start's marker) stands over it.
         [Fact]
         public void The_jobsite_boxes_become_liftable_loads_in_the_simulator()
         {
@@ -154,9 +154,21 @@ namespace Tests.GalraTix
             GameObject box = Jobsite.Instance.FindGameObjectInJobSite("31");
             Assert.Null(box.GetComponent<Description>());
 
-            Object.FindObjectOfType<LoadGalraTix>().LoadVR();
-            Assert.True(EngineHost.RunUntil(() => crane.GetComponent<LVCraneData>()?.MyCraneParameter != null));
-            Assert.NotNull(box.GetComponent<LiftableLoad>());
+            List<string> errors = new List<string>();
+            Application.LogCallback onLog = (message, stack, type) => { if (type == LogType.Exception) errors.Add(message); };
+            Application.logMessageReceived += onLog;
+            try
+            {
+                Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+                Assert.True(EngineHost.RunUntil(() => crane.GetComponent<LVCraneData>()?.MyCraneParameter != null));
+                Assert.NotNull(box.GetComponent<LiftableLoad>());
+                Assert.True(EngineHost.RunUntil(() => box.transform.Find("SimplifiedHook(Clone)") != null));
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                Application.logMessageReceived -= onLog;
+            }
         }
 
         // The weather panel, opened in the simulator, turns the wind on: the crane's load takes the panel's wind (5 mph by

@@ -19,10 +19,6 @@ namespace Tests.GalraTix
             {
                 crane = SimulatorCrane.Build();
                 IXTELIXSingleton<LVCranesManager>.Instance.ActiveCraneInOperationData = crane.GetComponent<LVCraneData>();
-                // The pick point's marker model.
-                GameObject marker = EngineHost.CreatePrefab("SimplifiedHook");
-                marker.AddComponent<MeshRenderer>();
-                EngineHost.RegisterResource("SimplifiedHook", marker);
                 load = GameObject.CreatePrimitive(PrimitiveType.Cube);
                 load.name = "Load";
                 load.transform.position = new Vector3(10f, 0.5f, 0f);

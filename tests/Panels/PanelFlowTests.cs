@@ -75,14 +75,22 @@ namespace Tests.Panels
             Assert.Same(Menus.CraneSetupOptions, _3DLPMenusLibrary.ActiveMenu);
         }
 
-        // A search started from the last setup page shows its progress and polls again until the server says it is done
-        // (here on the second poll), then the results: none found, as the server holds none for this plan, nor its crane
-        // groups, makes or branches.
+        // A search started from the last setup page on a plan the server holds no progress for is done at once: the
+        // results show none found, as the server holds none for this plan, nor its crane groups, makes or branches. A
+        // search under way shows its progress and polls again until the server says it is done (here on the second poll).
         [Fact]
         public void A_crane_search_shows_its_progress_polls_until_done_then_the_results()
         {
-            Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":false,\"progress\":1,\"maxProgress\":4}}");
             GameObject panel = OpenMenu("SearchSetupPg3", "SearchSetupPg3");
+            Click(panel, "NextButton");
+            Assert.True(EngineHost.RunUntil(() => _3DLPMenusLibrary.ActiveMenu == Menus.SearchResults));
+            EngineHost.RunFrames(5);
+            Assert.Null(Object.FindFirstObjectByType<ProgressDialog>());
+            Assert.Equal(0, Requests("POST", "GenerateSearchResults"));
+            Assert.Empty(Exceptions);
+
+            Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":false,\"progress\":1,\"maxProgress\":4}}");
+            panel = OpenMenu("SearchSetupPg3", "SearchSetupPg3");
             Click(panel, "NextButton");
             Assert.True(EngineHost.RunUntil(() => Object.FindFirstObjectByType<ProgressDialog>() is ProgressDialog p && Part<TextBlock>(p.gameObject, "ProgressMessage").Text.StartsWith("Searching 1 of 4")));
             Seed("GenerateSearchResults", "{\"status\":{\"searchIsDone\":true,\"progress\":4,\"maxProgress\":4}}");
@@ -128,6 +136,32 @@ namespace Tests.Panels
             Assert.True(Same(At(body, "userDefinedWeights.0.level"), 1));
             int posts = Requests("POST", "CraneLoads");
             Assert.False(EngineHost.RunUntil(() => Requests("POST", "CraneLoads") > posts, 200));
+        }
+
+        // In manufacturer-charts mode the crane weights' list is hidden and binds no row: the radius, load, swing and results
+        // show. Opened again in crane-weights mode, the weight rows show.
+        [Fact]
+        public void Crane_loads_in_charts_mode_show_the_results_and_in_weights_mode_the_weight_rows()
+        {
+            string data = "{'manufacturerChartsToggle':{'value':true},'craneWeightsToggle':{},'chartsVisible':true,'liftRadius':42,'loadWeight':7.5,"
+                + "'swingAngle':90,'resultsALabel':{'text':'A 1'},'resultsBLabel':{'text':'B 2'},'resultsCLabel':{'text':'C 3'},'resultsDLabel':{'text':'D 4'},"
+                + "'resultsFLabel':{'text':'F 5','visible':true},'crawlerTrackDimensions':{'listText':['a']},'groundSurfaceType':{'listText':['b']},"
+                + "'craneWeights':{'valueList':[{'name':'Counterweight','numericValue':20,'isOn':true},{'name':'Jib','numericValue':3}]},'levelList':{}}";
+            Seed("CraneLoads", data.Replace('\'', '"'));
+            GameObject panel = OpenMenu("CraneLoads", "CraneLoads");
+            Assert.Equal(new object[] { 42f, 7.5f, 90f }, new[] { "LiftRadius", "LoadWeight", "SwingAngle" }.Select(n => Shown(panel, n)));
+            Assert.Equal(new[] { "A 1", "B 2", "C 3", "D 4", "F 5" }, new[] { "ResultA", "ResultB", "ResultC", "ResultD", "ResultF" }.Select(n => Shown(panel, n)));
+            Assert.Empty(Exceptions);
+
+            Seed("CraneLoads", data.Replace("'chartsVisible':true", "'chartsVisible':false").Replace('\'', '"'));
+            int gets = Requests("GET", "CraneLoads");
+            Assert.Null(Player.UserInput.Click("HomeButton"));
+            Assert.Null(Player.UserInput.Click("CraneLoads"));
+            Assert.True(EngineHost.RunUntil(() => Requests("GET", "CraneLoads") > gets));
+            EngineHost.RunFrames(5);
+            Assert.Equal(new[] { "Counterweight", "Jib", "Net Load Weight" }, Menus.CraneLoads.MenuPanelObj.GetComponentsInChildren<ItemView>()
+                .Select(v => v.Visuals).OfType<NovaEditors.ToggleNumberVisual>().Select(v => v.label.Text));
+            Assert.Empty(Exceptions);
         }
 
         // A plan with no snapshot yet lists none, and a named snapshot is asked for.

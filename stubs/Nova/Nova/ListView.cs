@@ -1,4 +1,5 @@
 // Stand-in for Nova.ListView (Nova UI asset): keeps an item view for each item of its data source and binds it through the registered binders; draws nothing.
+// As Nova's list binds items as they come into view, a list hidden in the hierarchy binds none until it is shown.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,6 +16,7 @@ namespace Nova
         readonly List<Binder> binders = new List<Binder>();
         readonly List<ItemView> items = new List<ItemView>();
         IList dataSource;
+        bool pending;
 
         class Binder
         {
@@ -66,7 +68,7 @@ namespace Nova
 
         public bool TryGetItemView(int index, out ItemView itemView)
         {
-            itemView = index >= 0 && index < items.Count ? items[index] : null;
+            itemView = !pending && index >= 0 && index < items.Count ? items[index] : null;
             return itemView != null;
         }
 
@@ -74,6 +76,11 @@ namespace Nova
         // made for an item that has none or whose view is of another visuals type, and those past the end are removed.
         void Rebuild()
         {
+            pending = !gameObject.activeInHierarchy;
+            if (pending)
+            {
+                return;
+            }
             int count = dataSource != null ? dataSource.Count : 0;
             for (int i = items.Count - 1; i >= count; i--)
             {
@@ -105,6 +112,14 @@ namespace Nova
                 {
                     binder.Bind(dataSource, i, item.Visuals);
                 }
+            }
+        }
+
+        void OnEnable()
+        {
+            if (pending)
+            {
+                Rebuild();
             }
         }
 
