@@ -92,6 +92,10 @@ public class MenuPanel
         }
 
         var menu = GetVariant();
+        if (menu == null)
+        {
+            menu = primaryMenu;
+        }
 
         if (this == GlobalSettings.MenuData.DTOObjects3DLP)
         {
@@ -188,7 +192,7 @@ public class _3DLPMenusLibrary : MonoBehaviour
 
     public bool IsPanelActive(string name)
     {
-        if (ActiveMenu.MenuName == name)
+        if (ActiveMenu != null && ActiveMenu.MenuName == name)
             return true;
         return false;
     }
