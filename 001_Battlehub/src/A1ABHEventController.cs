@@ -1033,10 +1033,8 @@ public class A1ABHEventController : IXTELIXSingleton<A1ABHEventController>
             RTEditor.Undo.BeginRecord();
             for (int i = 0; i < selectedObjects.Count; i++)
             {
-                // Every transform is recorded against ActiveSelectedObj's parent, not its own
-                // parent, so this expects ActiveSelectedObj to be set whenever objects are
-                // selected.
-                RTEditor.Undo.BeginRecordTransform(selectedObjects[i].transform, ActiveSelectedObj.transform.parent);
+                // Every transform is recorded against its own parent.
+                RTEditor.Undo.BeginRecordTransform(selectedObjects[i].transform, selectedObjects[i].transform.parent);
             }
             RTEditor.Undo.EndRecord();
         }
@@ -1052,7 +1050,7 @@ public class A1ABHEventController : IXTELIXSingleton<A1ABHEventController>
             {
                 // This must pair with the BeginRecordTransform above and use the same selection
                 // and parent, so the before and after states match.
-                RTEditor.Undo.EndRecordTransform(selectedObjects[i].transform, ActiveSelectedObj.transform.parent);
+                RTEditor.Undo.EndRecordTransform(selectedObjects[i].transform, selectedObjects[i].transform.parent);
             }
             RTEditor.Undo.EndRecord();
         }
