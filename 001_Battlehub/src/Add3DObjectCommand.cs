@@ -195,7 +195,8 @@ public class Add3DObjectCommand : AbstractCommand
         {
             combined = MergeParts(key, components[key]);
             combined.name = mAddedObject.name + "_mesh" + count;
-            combined.transform.SetParent(Jobsite.Instance.transform);
+            combined.transform.SetParent(mAddedObject.transform, false);
+            combined.transform.SetParent(Jobsite.Instance.transform, true);
             count++;
         }
 
@@ -236,12 +237,11 @@ public class Add3DObjectCommand : AbstractCommand
     Dictionary<Color, MergeInfos> SortMeshFilters(MeshFilter[] aFilters)
     {
         Dictionary<Color, MergeInfos> components = new Dictionary<Color, MergeInfos>();
-        // The colour key is read once, from the first filter, so every filter is added under that
-        // same key. Requires a non-empty array with Renderers.
-        Color rendered = aFilters[0].GetComponent<Renderer>().material.color;
-
+        // The colour key is read from each filter, so filters are grouped by their colour.
+        // Requires filters with Renderers.
         foreach (var filter in aFilters)
         {
+            Color rendered = filter.GetComponent<Renderer>().material.color;
             if (!components.ContainsKey(rendered))
             {
                 MergeInfos info = new MergeInfos();
@@ -251,8 +251,8 @@ public class Add3DObjectCommand : AbstractCommand
 
             CombineInstance combine = new CombineInstance();
             combine.mesh = filter.sharedMesh;
-            // Baking localToWorldMatrix puts the merged vertices in world space.
-            combine.transform = filter.transform.localToWorldMatrix;
+            // Baking relative to mAddedObject puts the merged vertices in its local space.
+            combine.transform = mAddedObject.transform.worldToLocalMatrix * filter.transform.localToWorldMatrix;
             filter.gameObject.SetActive(true);
             components[rendered].toCombine.Add(combine);
         }
