@@ -64,6 +64,8 @@ public class AddCustomRiggingHardwareCommand : AbstractCommand
 
         if (activeRiggingHardwareDTOModel != null)
         {
+            // Work on a copy so the shared catalogue entry keeps its own values.
+            activeRiggingHardwareDTOModel = new RiggingHardwareDTOModel(activeRiggingHardwareDTOModel);
             activeRiggingHardwareDTOModel.rotation = mSettings.Rotation;
             activeRiggingHardwareDTOModel.angle = mSettings.Angle;
             // The model is stored on the layer before ApplyCustomizations, which reads it back
