@@ -265,7 +265,7 @@ public class AddRiggingLoadCommand : AbstractCommand
         {
             activeLoad.transform.position = new Vector3(0, mSettings.Radius.ConvertIfFeet(false), 0);
         }
-        else if (ll.ObjectMode == PossibleShapes.ZCylinder)
+        else if (ll.ObjectMode == PossibleShapes.Cylinder)
         {
             activeLoad.transform.position = new Vector3(0, mSettings.Size.ConvertIfFeet(false) * 0.5f, 0);
         }
