@@ -264,6 +264,10 @@ public class AssetLoader : MonoBehaviour
             {
                 StartCoroutine(LoadImage(aTextureURL, aObjectToApplyTo, size));
             }
+            else
+            {
+                StartCoroutine(WaitForLoadingTexture(aTextureURL, aObjectToApplyTo, null));
+            }
         }
     }
 
@@ -328,6 +332,11 @@ public class AssetLoader : MonoBehaviour
             if (!string.IsNullOrEmpty(www.error))
             {
                 Debug.LogError("Error loading texture from " + aTextureURL + ": " + www.error);
+                mLoadingImages.Remove(aTextureURL);
+                if (aTextureAppliedCallback != null)
+                {
+                    aTextureAppliedCallback();
+                }
             }
             else
             {
@@ -377,7 +386,7 @@ public class AssetLoader : MonoBehaviour
 
             yield return www;
 
-            if (www.error == "404 Not Found")
+            if (!string.IsNullOrEmpty(www.error))
             {
                 if (aObjectToApplyTo.GetComponent<Renderer>() != null)
                 {
@@ -557,6 +566,11 @@ public class AssetLoader : MonoBehaviour
         yield return uwr.SendWebRequest();
 
         AssetBundle tempBundle = DownloadHandlerAssetBundle.GetContent(uwr);
+
+        if (tempBundle == null)
+        {
+            mLoadingUrls.Remove(aBundleURL);
+        }
 
         if (tempBundle != null)
         {

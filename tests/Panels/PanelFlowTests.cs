@@ -176,13 +176,16 @@ namespace Tests.Panels
             Assert.Empty(Exceptions);
         }
 
-        // The print setup shows the chosen layout's preview picture (a blank one here: its host is not this machine).
+        // The print setup asks for the chosen layout's preview picture. Its host is not this machine, so the download
+        // fails: the preview stays blank and no broken picture is kept in its place.
         [Fact]
-        public void Print_setup_shows_the_layouts_preview_picture()
+        public void Print_setup_asks_for_the_layouts_preview_picture_and_keeps_none_it_could_not_download()
         {
             Seed("PrintSetup", "{\"layout\":1,\"cranePrintInfo\":[],\"showCraneLoadsLink\":{\"text\":\"\"}}");
             GameObject panel = OpenMenu("Print", "PrintSetup");
-            Assert.True(EngineHost.RunUntil(() => Part<UIBlock2D>(panel, "printPreviewImage").Texture != null));
+            AddTextureParameter preview = Commander.Instance.ExecutedCommands.Select(c => c.Parameters).OfType<AddTextureParameter>().Last(p => p.ID == "printPreviewImage");
+            Assert.False(EngineHost.RunUntil(() => AppVersions.mLoadedImages.ContainsKey(preview.URL)));
+            Assert.Null(Part<UIBlock2D>(panel, "printPreviewImage").Texture);
             Assert.Empty(Exceptions);
         }
 
