@@ -136,6 +136,8 @@ namespace Battlehub.RTEditor
                 m_BoomMode.UpdateOptions(defaultModeNames);
                 m_BoomMode.m_input.value = 0;
                 BoomMode = 0;
+                Utilities.DestroyObjectsInList(boomConfigButtons);
+                boomConfigButtons.Clear();
                 return;
             }
 
@@ -147,32 +149,31 @@ namespace Battlehub.RTEditor
                     continue;
                 modeNames.Add(ActiveCraneData.BoomModes[i]);
 
-                // i is the index in the full array, including skipped empty entries, not the
-                // position in modeNames.
+                // The position in modeNames, which excludes skipped empty entries.
                 if (ActiveCraneData.BoomModes[i] == ActiveCraneData.ActiveBoomModeDescription)
-                    selectedBoomModeIndex = i;
+                    selectedBoomModeIndex = modeNames.Count - 1;
             }
 
             //there are times where the BoomModes array has not been initialized. This will show the default description (START) in that case
             if (selectedBoomModeIndex == -1)
             {
                 // Looks the description up among the default names; a match at index i also reads
-                // BoomModes[i], so BoomModes must have more than i entries.
+                // BoomModes[i], so only indices within BoomModes are matched.
                 for (int i = 0; i < (int)DefaultModes.LAST; i++)
                 {
-                    if (((DefaultModes)i).ToString() == ActiveCraneData.ActiveBoomModeDescription)
+                    if (i < ActiveCraneData.BoomModes.Length && ((DefaultModes)i).ToString() == ActiveCraneData.ActiveBoomModeDescription)
                     {
-                        selectedBoomModeIndex = i;
+                        selectedBoomModeIndex = modeNames.IndexOf(ActiveCraneData.BoomModes[i]);
                         ActiveCraneData.ActiveBoomModeDescription = ActiveCraneData.BoomModes[i];
                     }
                 }
             }
 
             m_BoomMode.UpdateOptions(modeNames);
-            // The dropdown is offset by one from the array index; with selectedBoomModeIndex 3,
-            // option 2 is shown. If nothing matched, -1 gives -2.
-            m_BoomMode.m_input.value = selectedBoomModeIndex - 1;
-            BoomMode = selectedBoomModeIndex - 1;
+            // selectedBoomModeIndex is the position in modeNames, so it is the dropdown option.
+            // If nothing matched, it stays -1.
+            m_BoomMode.m_input.value = selectedBoomModeIndex;
+            BoomMode = selectedBoomModeIndex;
             // Building the configuration buttons is deferred through FunctionDelayer rather than
             // run inline, so the dropdown options set above are in place before GetCurrentOption
             // is read.
