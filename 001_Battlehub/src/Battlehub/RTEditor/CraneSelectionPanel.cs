@@ -80,7 +80,7 @@ namespace Battlehub.RTEditor
 
                 // Button order follows craneDatas order, so a button's list position equals its
                 // index in craneDatas.
-                button.Init(gameObject, item.CraneID, item.CraneDescription.make + " " + item.CraneDescription.model, item == IXTELIXSingleton<LVCranesManager>.Instance.ActiveCraneInMenusData);
+                button.Init(gameObject, i, item.CraneDescription.make + " " + item.CraneDescription.model, item == IXTELIXSingleton<LVCranesManager>.Instance.ActiveCraneInMenusData);
                 craneSelectionButtons.Add(button);
             }
             
