@@ -280,6 +280,13 @@ namespace Battlehub.RTEditor
             // Rotation and scale are reset first, so that FinishMerge measures the raw model size
             // and not a size distorted by the previous load's transform.
             SelectedObj.transform.localEulerAngles = Vector3.zero;
+            // A load that already holds a merged model was raised by half its height; lower it back
+            // to its base height before the new model is measured and raised.
+            if (SelectedObj.GetComponent<CrppPrim_Custom>() != null)
+            {
+                Vector3 prevPos = SelectedObj.transform.localPosition;
+                SelectedObj.transform.localPosition = new Vector3(prevPos.x, prevPos.y - Utilities.GetObjectLHW(SelectedObj, false).y * 0.5f, prevPos.z);
+            }
             SelectedObj.transform.localScale = Vector3.one;
 
             // Mesh, materials and collider are copied onto the selected object before the loaded
