@@ -76,7 +76,11 @@ namespace Battlehub.RTEditor
             {
                 return;
             }
-            IXTELIXSingleton<CommLineOut>.Instance.PostMenuToServer(GetURI(), GetUpdatedParameter(), callback);
+            IXTELIXSingleton<CommLineOut>.Instance.PostMenuToServer(GetURI(), GetUpdatedParameter(), delegate
+            {
+                UnlockInputFields();
+                callback?.Invoke();
+            });
             LockInputFields();
         }
 
@@ -204,8 +208,15 @@ namespace Battlehub.RTEditor
                 Debug.LogError("There is no prev panel assigned.");
                 return;
             }
-            // Moves without posting despite its name, so edits on this panel are not sent.
-            GlobalSettings.MenusLibrary.LoadMenu(previousPanel, false);
+            if (GetURI() == null)
+            {
+                MoveToPrevious();
+                return;
+            }
+            SendServerUpdates(delegate
+            {
+                MoveToPrevious();
+            });
         }
 
         public void MoveToPrevious()
