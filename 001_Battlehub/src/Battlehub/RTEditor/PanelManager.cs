@@ -167,7 +167,7 @@ namespace Battlehub.RTEditor
             {
                 if (floatEditorFields[i].GetValue(this) == null)
                 {
-                    if (floatEditors.Any(f => floatEditorFields[i].Name.Contains(f.name)))
+                    if (floatEditors.Any(f => floatEditorFields[i].Name.Contains(f.name) && f.GetType() == floatEditorFields[i].FieldType))
                     {
                         floatEditorFields[i].SetValue(this, floatEditors.First(f => floatEditorFields[i].Name.Contains(f.name) && f.GetType() == floatEditorFields[i].FieldType));
                     }
