@@ -350,9 +350,8 @@ namespace Battlehub.RTEditor
         }
         /// <summary>
         /// The lookup for an object named "selectcolor" gates the post. When no such object is
-        /// found, the colour is only stored locally. UpdateAppSettings assigns every colour
-        /// property while loading, and this guard decides whether those assignments also post back
-        /// to the server.
+        /// found, the colour is only stored locally. UpdateAppSettings writes the colour fields
+        /// directly while loading, so those assignments never post back to the server.
         /// </summary>
         public void SetDimensionLineColor()
         {
@@ -556,6 +555,7 @@ namespace Battlehub.RTEditor
             m_ShowGridLabels = FindPropertyEditor("ShowGridLabels") as BoolEditor;
             m_ShowJobsiteOriginXZ = FindPropertyEditor("ShowJobsiteOriginXZ") as BoolEditor;
             m_ShowJobsiteOriginY = FindPropertyEditor("ShowJobsiteOriginY") as BoolEditor;
+            m_DimensionMode = FindPropertyEditor("DimensionMode") as EnumEditor;
 
             m_Increment = FindPropertyEditor("Increment") as NoUnitsFloatEditor;
             m_CarrierClearance = FindPropertyEditor("CarrierClearance") as FeetMetersFloatEditor;
@@ -582,7 +582,7 @@ namespace Battlehub.RTEditor
             m_AppDimensionLineWidth = FindPropertyEditor("AppDimensionLineWidth") as IntEditor;
             m_AppDimensionTextSize = FindPropertyEditor("AppDimensionTextSize") as IntEditor;
             m_AppRiggingLineWidth = FindPropertyEditor("AppRiggingLineWidth") as IntEditor;
-            m_AppRiggingTextSize = FindPropertyEditor("AppRigghingTextSize") as IntEditor;
+            m_AppRiggingTextSize = FindPropertyEditor("AppRiggingTextSize") as IntEditor;
 
         }
         public override void CreateProperties()
@@ -763,9 +763,8 @@ namespace Battlehub.RTEditor
         }
 
         /// <summary>
-        /// Replaces the local record first, so the colour setters below write into the received
-        /// object and not the previous one. The sizes are assigned through plain properties, so
-        /// they never trigger a send.
+        /// Replaces the local record first. The colours are written to their backing fields and
+        /// the sizes through plain properties, so loading never triggers a send.
         /// </summary>
         public void UpdateAppSettings(AccountPreferencesAppSettingsParameter appSettingsParameter)
         {
@@ -776,22 +775,22 @@ namespace Battlehub.RTEditor
 
             // ColorUtil.ColorFromHex expects strings in the "#rrggbb" form shown in the sample
             // above.
-            ClearanceLineColor = ColorUtil.ColorFromHex(AppSettingsParameter.appClearanceLineColor);
+            clearanceLineColor = ColorUtil.ColorFromHex(AppSettingsParameter.appClearanceLineColor);
             AppClearanceLineWidth = AppSettingsParameter.appClearanceLineWidth;
 
-           ClearanceTextColor = ColorUtil.ColorFromHex(AppSettingsParameter.appClearanceTextColor);
+           clearanceTextColor = ColorUtil.ColorFromHex(AppSettingsParameter.appClearanceTextColor);
             AppClearanceTextSize = AppSettingsParameter.appClearanceTextSize;
 
-            DimensionLineColor =ColorUtil.ColorFromHex(AppSettingsParameter.appDimensionLineColor);
+            dimensionLineColor =ColorUtil.ColorFromHex(AppSettingsParameter.appDimensionLineColor);
             AppDimensionLineWidth = AppSettingsParameter.appDimensionLineWidth;
 
-           DimensionTextColor = ColorUtil.ColorFromHex(AppSettingsParameter.appDimensionTextColor);
+           dimensionTextColor = ColorUtil.ColorFromHex(AppSettingsParameter.appDimensionTextColor);
             AppDimensionTextSize = AppSettingsParameter.appDimensionTextSize;
 
-           RiggingLineColor = ColorUtil.ColorFromHex(AppSettingsParameter.appRiggingLineColor);
+           riggingLineColor = ColorUtil.ColorFromHex(AppSettingsParameter.appRiggingLineColor);
             AppRiggingLineWidth = AppSettingsParameter.appRiggingLineWidth;
 
-           RiggingTextColor = ColorUtil.ColorFromHex(AppSettingsParameter.appRiggingTextColor);
+           riggingTextColor = ColorUtil.ColorFromHex(AppSettingsParameter.appRiggingTextColor);
             AppRiggingTextSize = AppSettingsParameter.appRiggingTextSize;
         }
 
@@ -807,7 +806,7 @@ namespace Battlehub.RTEditor
             //For language, we need to populate the options
             m_Language.UpdateOptions(LanguageOptions);
             int index = LanguageOptions.IndexOf(Parameter.language);
-            m_Language.LinkedSetInputField(0);
+            m_Language.LinkedSetInputField(Math.Max(index, 0));
 
             Units = (UnitsEnum)Parameter.units;
 
@@ -919,8 +918,8 @@ namespace Battlehub.RTEditor
         {
             Parameter.language = LanguageOptions[Language];
             Parameter.units = (int)Units;
-            // Sends the display label, such as "Month/Day/Year", taken from dateFormatOptions.
-            Parameter.dateFormat = dateFormatOptions[DateFormat];
+            // Sends the server format string, such as "M/d/yyyy", at the same position as in dateFormatOptions.
+            Parameter.dateFormat = new[] { "M/d/yyyy", "d/M/yyyy", "yyyy/M/d" }[DateFormat];
             Parameter.numberFormat = NumberFormat;
             Parameter.isPublic = LiftPlanIsPublic;
 
