@@ -55,19 +55,17 @@ namespace Battlehub.RTEditor
 		private int craneid;
 		public int CraneID
 		{
-			// Reads from the controller's active hook, not from SelectedObj. The panel shows that
-			// hook's crane number even when another hook is loaded.
+			// Reads from the edited hook's HookLogic, falling back to the local copy when no hook
+			// is loaded.
 			get
 			{
-				var hook = IXTELIXSingleton<Rigging.RiggingController>.Instance.ActiveHook;
-				return hook.GetComponent<HookLogic>().CraneID;
+				return HookLogic != null ? HookLogic.CraneID : craneid;
 			}
 			set
 			{
 				craneid = value;
-				// Writes straight to the active hook. The craneid field is only a local copy.
-				var hook = IXTELIXSingleton<Rigging.RiggingController>.Instance.ActiveHook;
-				hook.GetComponent<HookLogic>().CraneID = value;
+				// Writes straight to the edited hook. The craneid field is only a local copy.
+				HookLogic.CraneID = value;
 			}
 		}
 
@@ -542,6 +540,9 @@ namespace Battlehub.RTEditor
 				PartsOfLine = 24;
 			else if (PartsOfLine < 1)
 				PartsOfLine = 1;
+
+			if (rollBlockLogic == null)
+				return;
 
 			rollBlockLogic.ChangePartsOfLineCount(PartsOfLine);
 			// A parts-of-line change can change the block type, so the weight editors are switched
