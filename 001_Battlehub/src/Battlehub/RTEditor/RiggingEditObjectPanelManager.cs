@@ -717,6 +717,7 @@ namespace Battlehub.RTEditor
                     break;
                 case PossibleShapes.Sphere:
                     ObjectDiameter = scale.z;
+                    ObjectBottom = pos.y - ObjectHeight / 2;
                     break;
                 // Shapes without a round section show zero for size and diameter, and Bottom is
                 // found from half the height.
