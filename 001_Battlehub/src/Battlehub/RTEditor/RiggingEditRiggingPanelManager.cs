@@ -38,10 +38,9 @@ namespace Battlehub.RTEditor
 				{
 					return activePanelManager;
 				}
-				// Returns a fresh PanelManager rather than null, so the null checks on
-				// ActivePanelManager in this class never see null and the forwarding calls always
-				// run.
-				return new PanelManager();
+				// Returns null while no sub-panel is open, so the null checks on
+				// ActivePanelManager in this class skip the forwarding calls.
+				return null;
 			} 
 			set 
 			{
@@ -188,7 +187,10 @@ namespace Battlehub.RTEditor
 		{
 			base.UpdateActiveEditors();
 
-			ActivePanelManager.UpdateActiveEditors();
+			if (ActivePanelManager != null)
+			{
+				ActivePanelManager.UpdateActiveEditors();
+			}
 		}
 
 		public override void UpdateEditorValues(bool bTransformOnly = false)
