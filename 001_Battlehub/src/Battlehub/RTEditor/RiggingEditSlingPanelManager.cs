@@ -813,7 +813,7 @@ namespace Battlehub.RTEditor
             // Inverse of SetupUpperPoint: adds the relative object's position, adds back the 0.21
             // height offset and flips Z. Example: relative object at (0,0,0) with entered (1,2,3)
             // gives world (1, 2.21, -3).
-            Vector3 newPos = new Vector3(OriginalSlingLogic.RelativeToObj.transform.position.x + upperPos.x, OriginalSlingLogic.RelativeToObj.transform.position.y + upperPos.y + 0.21f, OriginalSlingLogic.RelativeToObj.transform.position.z + (-upperPos.z));
+            Vector3 newPos = OriginalSlingLogic.RelativeToObj == null ? upperPos : new Vector3(OriginalSlingLogic.RelativeToObj.transform.position.x + upperPos.x, OriginalSlingLogic.RelativeToObj.transform.position.y + upperPos.y + 0.21f, OriginalSlingLogic.RelativeToObj.transform.position.z + (-upperPos.z));
             upperObj.transform.position = newPos;
 
             upperObj.transform.SetParent(parent);
@@ -831,7 +831,7 @@ namespace Battlehub.RTEditor
 
 
             Vector3 lowerPos = (new Vector3(LowerPointX, LowerPointY, LowerPointZ)).ConvertIfFeet();
-            Vector3 newPos = new Vector3(OriginalSlingLogic.RelativeToObj.transform.position.x + lowerPos.x, OriginalSlingLogic.RelativeToObj.transform.position.y + lowerPos.y, OriginalSlingLogic.RelativeToObj.transform.position.z + (-lowerPos.z));
+            Vector3 newPos = OriginalSlingLogic.RelativeToObj == null ? lowerPos : new Vector3(OriginalSlingLogic.RelativeToObj.transform.position.x + lowerPos.x, OriginalSlingLogic.RelativeToObj.transform.position.y + lowerPos.y, OriginalSlingLogic.RelativeToObj.transform.position.z + (-lowerPos.z));
             lowerObj.transform.position = newPos;
 
             lowerObj.transform.SetParent(parent);
