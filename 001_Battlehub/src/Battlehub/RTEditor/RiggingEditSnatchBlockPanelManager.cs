@@ -682,8 +682,13 @@ namespace Battlehub.RTEditor
 		private void SetRelativePosition()
 		{
 			float adjustment = 0;
-			// RelativeToObj is dereferenced without a null check, so this requires an anchor to be
-			// set.
+			// With no anchor the values are a world position, matching SetupUpperPoint.
+			if (SnatchBlockLogic.RelativeToObj == null)
+			{
+				SelectedObj.transform.position = new Vector3(UpperPointX, UpperPointY, UpperPointZ).ConvertIfFeet();
+				SetMirroredPosition();
+				return;
+			}
 			if (SnatchBlockLogic.RelativeToObj.GetComponent<HookLogic>() != null)
 			{
 				adjustment += 0.21f;
