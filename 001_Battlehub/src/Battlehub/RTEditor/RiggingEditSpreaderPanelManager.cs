@@ -772,6 +772,13 @@ namespace Battlehub.RTEditor
 		private void SetRelativePosition()
 		{
 			var yDist = 0f;
+			if (OriginalSpreaderLogic.RelativeToObj == null)
+			{
+				// Without a reference object the fields hold the world position.
+				SelectedObj.transform.position = new Vector3(UpperPointX, UpperPointY, UpperPointZ).ConvertIfFeet();
+				SetMirroredPosition();
+				return;
+			}
 			var hook = OriginalSpreaderLogic.RelativeToObj.GetComponent<HookLogic>();
 			if (hook != null)
 			{
