@@ -288,7 +288,7 @@ namespace Battlehub.RTEditor
             subTypeDropdownList.value = subTypeDropdownList.options.FindIndex(x => x.text == _subType);
             CreateFileNameDropdownList();
 
-            string _filename = activeRiggingHardwareDTOModel.filename == "_custom" ? "User-defined" : activeRiggingHardwareDTOModel.filename;
+            string _filename = activeRiggingHardwareDTOModel.filename;
             filenameDropdownList.value = filenameDropdownList.options.FindIndex(x => x.text == _filename);
             CreateNameDropdownList();
 
