@@ -257,6 +257,7 @@ namespace Battlehub.RTEditor
             {
                 SetDimensionsActive(false);
                 ClearMenu();
+                RiggingLayer = IXTELIXSingleton<RiggingController>.Instance.GetRiggingLayer(OriginalBaseLogic);
             }
 
             if (RiggingLayer == null)
