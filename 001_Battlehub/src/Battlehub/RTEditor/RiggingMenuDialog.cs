@@ -271,6 +271,10 @@ namespace Battlehub.RTEditor
                 // three layers, indices 0 to 2 pick layers and 3 picks Origin;
                 // RefreshSelectedTarget and RefreshHardwareLayerOptions rely on this position.
                 listOfOptions.Add(new TMP_Dropdown.OptionData("Origin"));
+                if (m_relativeToIndex > layerList.Count)
+                {
+                    m_relativeToIndex = 0;
+                }
                 RiggingLayerSection.relativeToDropdown.options = listOfOptions;
                 RiggingLayerSection.relativeToDropdown.value = m_relativeToIndex;
                 UnityEventHelper.AddListener<TMP_Dropdown, int>(RiggingLayerSection.relativeToDropdown, d => d.onValueChanged, OnRelativeToDropdownValueChanged);
@@ -336,6 +340,10 @@ namespace Battlehub.RTEditor
                     listOfOptions.Add(new TMP_Dropdown.OptionData("Origin"));
                 }
 
+                if (m_hardwareIndex >= listOfOptions.Count)
+                {
+                    m_hardwareIndex = 0;
+                }
                 RiggingLayerSection.targetObjDropdown.options = listOfOptions;
                 RiggingLayerSection.targetObjDropdown.value = m_hardwareIndex;
                 UnityEventHelper.AddListener<TMP_Dropdown, int>(RiggingLayerSection.targetObjDropdown, d => d.onValueChanged, OnHardwareDropdownValueChanged);
