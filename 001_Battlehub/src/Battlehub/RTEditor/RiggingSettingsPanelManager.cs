@@ -256,10 +256,9 @@ namespace Battlehub.RTEditor
             {
                 showGridLabels = value;
                 PlayerPrefsUtil.SetBool("showGridLabels", value);
-                // This calls SetGridActive with the labels flag, so toggling labels also shows or
-                // hides the whole grid; ShowGrid and ShowGridLabels drive the same grid call and
-                // the last one set wins.
-                IXTELIXSingleton<IXTELIXGrid>.Instance.SetGridActive(ShowGridLabels);
+                // This calls SetGridActive with the Show Grid flag, so toggling labels leaves the
+                // grid's visibility as ShowGrid sets it.
+                IXTELIXSingleton<IXTELIXGrid>.Instance.SetGridActive(ShowGrid);
             }
         }
 
