@@ -1029,9 +1029,10 @@ namespace Battlehub.RTEditor
 
             if (TopAndBottomBarParameter.lstBA.visible)
             {
-                // selectedValue is the dropdown's index written as text, e.g. "2", not the
-                // option's label. It is also copied into selectedText and txtBA.
-                string selectedValue = CurCraneFixedBoomAngle.GetComponentInChildren<TMP_Dropdown>().value.ToString("0.##");
+                // selectedValue is the chosen option's text, not its index. It is also copied
+                // into selectedText and txtBA.
+                var boomDropdown = CurCraneFixedBoomAngle.GetComponentInChildren<TMP_Dropdown>();
+                string selectedValue = boomDropdown.options[boomDropdown.value].text;
                 TopAndBottomBarParameter.lstBA.selectedIndex = fixedBoomAngle;
                 TopAndBottomBarParameter.lstBA.selectedValue = selectedValue;
                 TopAndBottomBarParameter.lstBA.selectedText = selectedValue;
