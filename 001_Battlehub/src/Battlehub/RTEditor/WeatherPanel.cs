@@ -500,10 +500,11 @@ namespace Battlehub.RTEditor
 
         private void OnEnableWindChanged()
         {
+            windTargets?.RemoveAll(x => x == null);
             if (EnableWind)
             {
-                // The lookup runs only when the list is empty, so a cached list is reused even if
-                // targets have since been destroyed.
+                // Destroyed targets are dropped first, and the lookup runs only when the list is
+                // then empty.
                 if (windTargets == null || windTargets.Count == 0)
                     GetWindTargets();
                 windTargets.ForEach(x => x.enabled = true);
