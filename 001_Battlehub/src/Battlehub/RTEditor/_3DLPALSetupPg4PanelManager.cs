@@ -1571,6 +1571,8 @@ namespace Battlehub.RTEditor
             m_MiddleLegHeight.transform.OnEndEditListenerToIF(SetMiddleLegHeight);
             m_MiddleSlingAngle.transform.OnEndEditListenerToIF(SetMiddleSlingAngle);
             m_LowerLegLength.transform.OnEndEditListenerToIF(SetLowerLegLength);
+            m_LowerLegHeight.transform.OnEndEditListenerToIF(SetLowerLegLength);
+            m_LowerSlingAngle.transform.OnEndEditListenerToIF(SetLowerLegLength);
             m_LowerLength.transform.OnEndEditListenerToIF(SetLowerLength);
             m_LowerWidth.transform.OnEndEditListenerToIF(SetLowerWidth);
             m_LowerHeight.transform.OnEndEditListenerToIF(SetLowerHeight);
