@@ -180,6 +180,7 @@ namespace Battlehub.RTEditor
             BHPropertyUtil.CreateProperty(m_Outriggers, this, Strong.PropertyInfo((_3DLPCraneColorsPanelManager x) => x.Outriggers, null), m_localization, "ID_RTEditor_3DLPCraneColorsPanelManager_Outriggers", "Outriggers:");
             BHPropertyUtil.CreateProperty(m_BoomSections, this, Strong.PropertyInfo((_3DLPCraneColorsPanelManager x) => x.BoomSections, null), m_localization, "ID_RTEditor_3DLPCraneColorsPanelManager_BoomSections", "Boom Sections:");
             BHPropertyUtil.CreateProperty(m_Lattice, this, Strong.PropertyInfo((_3DLPCraneColorsPanelManager x) => x.Lattice, null), m_localization, "ID_RTEditor_3DLPCraneColorsPanelManager_Lattice", "Lattice:");
+            BHPropertyUtil.CreateProperty(m_DefaultColor, this, Strong.PropertyInfo((_3DLPCraneColorsPanelManager x) => x.DefaultColor, null), m_localization, "ID_RTEditor_3DLPCraneColorsPanelManager_DefaultColor", "Default Color:");
         }
         /// <summary>
         /// Initial setup method.  Called to get things setup before running.
