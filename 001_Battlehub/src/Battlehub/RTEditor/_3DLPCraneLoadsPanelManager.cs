@@ -283,6 +283,8 @@ namespace Battlehub.RTEditor
             {
                 m_Crawlers.gameObject.SetActive(false);
                 m_GroundSurface.gameObject.SetActive(false);
+                m_TrackWidth.Interactable = true;
+                m_MaxBearingLengthTrack.Interactable = true;
             }
             
             bearingWarning.SetActive(PanelParameter.craneBearingLength.visible);
@@ -402,6 +404,13 @@ namespace Battlehub.RTEditor
                 PanelParameter.userDefinedWeights[i].cogx = userDefinedWeightList[i].COGX;
                 PanelParameter.userDefinedWeights[i].cogy = userDefinedWeightList[i].COGY;
                 PanelParameter.userDefinedWeights[i].cogz = userDefinedWeightList[i].COGZ;
+            }
+
+            if(PanelParameter.chartsVisible)
+            {
+                PanelParameter.liftRadius = LiftRadius;
+                PanelParameter.loadWeight = LoadWeight;
+                PanelParameter.swingAngle = SwingAngle;
             }
 
             return PanelParameter;
