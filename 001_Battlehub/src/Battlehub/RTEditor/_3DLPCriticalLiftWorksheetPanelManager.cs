@@ -1364,6 +1364,7 @@ namespace Battlehub.RTEditor
             PanelParameter.workSheetName = WorksheetLabel;
             PanelParameter.documentHeader = DocumentHeader;
             PanelParameter.title = Title;
+            PanelParameter.project = Project;
             PanelParameter.description = Description;
             PanelParameter.jobsiteAddress = JobsiteAddress;
             PanelParameter.customer = Customer;
@@ -1432,6 +1433,10 @@ namespace Battlehub.RTEditor
             PanelParameter.plA14 = PLA14;
             PanelParameter.plA15 = PLA15;
             PanelParameter.considerations = OtherConsiderations;
+            PanelParameter.sig1 = Sig1;
+            PanelParameter.sig2 = Sig2;
+            PanelParameter.sig3 = Sig3;
+            PanelParameter.sig4 = Sig4;
 
             return PanelParameter;
         }
