@@ -1376,6 +1376,7 @@ public class _3DLPEditJobsitePanelManager : PanelManager
         // Upload happens in this callback. The file bytes come from the browser's current
         // single-file data, not from the paths passed in.
         Debug.Log("onOpenFilesComplete: " + selected + " - '" + singleFile + "' - " + (FileBrowser.Instance.CurrentOpenSingleFileData == null ? "0" : Crosstales.Common.Util.BaseHelper.FormatBytesToHRF(FileBrowser.Instance.CurrentOpenSingleFileData.Length)), this);
+        if (!selected) return;
         byte[] bytes = FileBrowser.Instance.CurrentOpenSingleFileData;
         uploadedFilename = System.IO.Path.GetFileName(FileBrowser.Instance.CurrentOpenSingleFileName);
         //POST 
