@@ -353,10 +353,9 @@ namespace Battlehub.RTEditor
                 panelParameter.currentBoomAngleIndex = BoomAngleDropDown;
                 panelParameter.showCraneSetup = ShowCraneSetup;
                 panelParameter.useInteredimateBoomLength = UseIntermediateBoomLengths;
-                // This reports whether the intermediate length field is really active in the
-                // hierarchy. It can differ from the server's flag once
-                // SetUseIntermediateBoomLengths has toggled the fields locally.
-                panelParameter.intermediateBoomLengthVisible = m_IntermediateBoomLengths.gameObject.activeInHierarchy;
+                // This reports whether the intermediate length toggle is shown. It stays true
+                // while SetUseIntermediateBoomLengths swaps the length fields locally.
+                panelParameter.intermediateBoomLengthVisible = m_UseIntermediateBoomLengths.gameObject.activeSelf;
                 panelParameter.currentBoomLengthIndex = BoomLengthDropDown;
                 panelParameter.boomLength = BoomLength;
             }
@@ -410,7 +409,7 @@ namespace Battlehub.RTEditor
         {
             base.SetupInputFieldListeners();
 
-            m_TowerHeight.transform.OnEndEditListenerToIF(() => SetTowerHeight());
+            m_TowerHeight.transform.OnEndEditListenerToEnumField(() => SetTowerHeight());
             m_JibLength.transform.OnEndEditListenerToEnumField(() => SetJibLength());
             m_vpcRadius.transform.OnEndEditListenerToIF(()=> SetVPCRadius());
 
