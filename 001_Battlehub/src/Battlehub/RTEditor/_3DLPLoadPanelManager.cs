@@ -537,7 +537,7 @@ namespace Battlehub.RTEditor
         /// </summary>
         public void UpdateWebCommandWith3DObjLoad(string fileName)
         {
-            LoadMenuParameter.loadType = PossibleShapes.Custom;
+            LoadType = PossibleShapes.Custom;
             LoadMenuParameter.fileName = fileName;
 
             SendServerUpdates();
