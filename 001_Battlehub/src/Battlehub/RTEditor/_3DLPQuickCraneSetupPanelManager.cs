@@ -56,7 +56,7 @@ namespace Battlehub.RTEditor
         }
 
 
-        private QuickCraneSetupParameter panelParameter;
+        private QuickCraneSetupParameter panelParameter = new QuickCraneSetupParameter();
 
         /// <summary>
         /// Replaces the serialized editor references with those found by property name, so the
@@ -153,9 +153,8 @@ namespace Battlehub.RTEditor
         public override void UpdateMenu(AbstractParameter _abstractParameter)
         {
 
-            // Unlike the other panels, panelParameter here is only set by this method.
-            // GetUpdatedParameter dereferences it, so a button press before the first server
-            // update throws.
+            // panelParameter starts with default values until this method replaces it with the
+            // server's parameter.
             panelParameter = (QuickCraneSetupParameter)_abstractParameter;
 
             LoadWeight = panelParameter.loadWeight;
