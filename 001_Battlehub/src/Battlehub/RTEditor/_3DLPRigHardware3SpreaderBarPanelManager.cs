@@ -559,9 +559,9 @@ namespace Battlehub.RTEditor
             BHPropertyUtil.CreateProperty(m_AddObjectBelow2, this, (x) => x.AddObjectBelow2, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow2", "Add Object Below:");
             BHPropertyUtil.CreateProperty(m_AddObjectBelow3, this, (x) => x.AddObjectBelow3, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow3", "Add Object Below:");
             BHPropertyUtil.CreateProperty(m_SupportingLegs, this, (x) => x.SupportingLegs, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_SupportingLegs", "Supporting Legs:");
-            BHPropertyUtil.CreateProperty(m_AddObjectBelow1Sling, this, (x) => x.AddObjectBelow1Sling, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow1Sling", "Add Object Below:");
-            BHPropertyUtil.CreateProperty(m_AddObjectBelow2Sling, this, (x) => x.AddObjectBelow2Sling, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow2Sling", "Add Object Below:");
-            BHPropertyUtil.CreateProperty(m_AddObjectBelow3Sling, this, (x) => x.AddObjectBelow3Sling, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow3Sling", "Add Object Below:");
+            BHPropertyUtil.CreateProperty(m_AddObjectAbove1Sling, this, (x) => x.AddObjectAbove1Sling, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectAbove1Sling", "Add Object Above:");
+            BHPropertyUtil.CreateProperty(m_AddObjectAbove2Sling, this, (x) => x.AddObjectAbove2Sling, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectAbove2Sling", "Add Object Above:");
+            BHPropertyUtil.CreateProperty(m_AddObjectAbove3Sling, this, (x) => x.AddObjectAbove3Sling, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectAbove3Sling", "Add Object Above:");
             BHPropertyUtil.CreateProperty(m_ChooseSlingType, this, (x) => x.ChooseSlingType, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_ChooseSlingType", "Choose Sling Type:");
             BHPropertyUtil.CreateProperty(m_SlingName, this, (x) => x.SlingName, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_SlingName", "Name:");
             BHPropertyUtil.CreateProperty(m_Diameter, this, (x) => x.Diameter, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_Diameter", "Diameter:");
@@ -582,9 +582,9 @@ namespace Battlehub.RTEditor
             BHPropertyUtil.CreateProperty(m_LowerLegLength, this, (x) => x.LowerLegLength, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_LowerLegLength", "LowerLegLength:");
             BHPropertyUtil.CreateProperty(m_LowerLegHeight, this, (x) => x.LowerLegHeight, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_LowerLegHeight", "LowerLegHeight:");
             BHPropertyUtil.CreateProperty(m_LowerSlingAngle, this, (x) => x.LowerSlingAngle, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_LowerSlingAngle", "LowerSlingAngle:");
-            BHPropertyUtil.CreateProperty(m_AddObjectBelow1Spreader, this, (x) => x.AddObjectBelow1Spreader, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow1Spreader", "Add Object Below:");
-            BHPropertyUtil.CreateProperty(m_AddObjectBelow2Spreader, this, (x) => x.AddObjectBelow2Spreader, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow2Spreader", "Add Object Below:");
-            BHPropertyUtil.CreateProperty(m_AddObjectBelow3Spreader, this, (x) => x.AddObjectBelow3Spreader, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectBelow3Spreader", "Add Object Below:");
+            BHPropertyUtil.CreateProperty(m_AddObjectAbove1Spreader, this, (x) => x.AddObjectAbove1Spreader, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectAbove1Spreader", "Add Object Above:");
+            BHPropertyUtil.CreateProperty(m_AddObjectAbove2Spreader, this, (x) => x.AddObjectAbove2Spreader, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectAbove2Spreader", "Add Object Above:");
+            BHPropertyUtil.CreateProperty(m_AddObjectAbove3Spreader, this, (x) => x.AddObjectAbove3Spreader, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_AddObjectAbove3Spreader", "Add Object Above:");
             BHPropertyUtil.CreateProperty(m_SpreaderBarName, this, (x) => x.SpreaderBarName, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_SpreaderBarName", "Name:");
             BHPropertyUtil.CreateProperty(m_SpreaderBarLength, this, (x) => x.SpreaderBarLength, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_SpreaderBarLength", "Spreader Bar Length:");
             BHPropertyUtil.CreateProperty(m_SpreaderBarWidth, this, (x) => x.SpreaderBarWidth, m_localization, "ID_RTEditor_3DLPRigHardware3SpreaderBarPanel_SpreaderBarWidth", "Spreader Bar Width:");
