@@ -390,9 +390,8 @@ namespace Battlehub.RTEditor
         /// </summary>
         public void RemoveRiggingHardware() {
             DropDownA = 0;
-            // This passes the model's stored index, not the 0 just assigned to DropDownA, so the
-            // editor shows whatever SetData last stored until the model is updated.
-            m_DropDownA.LinkedSetInputField(riggingHardware.dropDownA.selectedIndex);
+            // This passes the 0 just assigned to DropDownA, so the editor shows the reset at once.
+            m_DropDownA.LinkedSetInputField(DropDownA);
             m_DropDownB.gameObject.SetActive(false);
             m_DropDownC.gameObject.SetActive(false);
             m_DropDownD.gameObject.SetActive(false);
