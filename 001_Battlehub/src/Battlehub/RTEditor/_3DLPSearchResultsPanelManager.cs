@@ -125,7 +125,7 @@ namespace Battlehub.RTEditor
             m_ShowDetails.SetValue(panelParameter.showSearchDetails.value);
 
             // Remove the leading default crane row that can't be checked
-            if (string.IsNullOrEmpty(panelParameter.searchResults[0].make))
+            if (panelParameter.searchResults.Count > 0 && string.IsNullOrEmpty(panelParameter.searchResults[0].make))
             {
                 // Only the first row is checked here; empty rows further down are skipped in the
                 // loop. After the removal every index shifts down by one, so the resultIndex sent
@@ -311,7 +311,7 @@ namespace Battlehub.RTEditor
                         resultItemData.TipHeight.text = CRPPUnits.FormatValue(units, numFormat, CRPPUnits.ConvertLength(units, panelParameter.searchResults[i].tipHeight), false, -1)
                         + CRPPUnits.strUnitLength(units, false, false);
 
-                        resultItemData.BoomAngle.text = CRPPUnits.FormatValue(units, numFormat, CRPPUnits.ConvertLength(units, panelParameter.searchResults[i].craneConfig.boomAngle), false, -1)
+                        resultItemData.BoomAngle.text = CRPPUnits.FormatValue(units, numFormat, panelParameter.searchResults[i].craneConfig.boomAngle, false, -1)
                         + CRPPUnits.strUnitAngle(units, false);
                     }
                     // Hide Details
