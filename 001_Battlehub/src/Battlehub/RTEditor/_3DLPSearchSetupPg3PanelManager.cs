@@ -475,11 +475,14 @@ namespace Battlehub.RTEditor
             PanelParameter.allCranesICraneTexBranch = SearchAllCranesOneBranch;
             PanelParameter.specificCranes = SearchSpecificCranes;
 
-            PanelParameter.craneMakes.selectedIndex = CraneMake;
+            if (PanelParameter.craneMakes != null)
+                PanelParameter.craneMakes.selectedIndex = CraneMake;
             // This adds back the one taken off in UpdateMenu, so a group the user did not touch
             // goes back to the server with the same index it came with.
-            PanelParameter.craneGroups.selectedIndex = CraneGroup + 1;
-            PanelParameter.craneBranches.selectedIndex = CraneBranch;
+            if (PanelParameter.craneGroups != null)
+                PanelParameter.craneGroups.selectedIndex = CraneGroup + 1;
+            if (PanelParameter.craneBranches != null)
+                PanelParameter.craneBranches.selectedIndex = CraneBranch;
 
             PanelParameter.minTonnage = MinTonnage;
             PanelParameter.maxTonnage = MaxTonnage;
@@ -802,13 +805,13 @@ namespace Battlehub.RTEditor
                         // depths are excluded; anything nested deeper under the load or rigging
                         // counts as a hit.
                         if (coll.transform.parent != load.transform && coll.transform.parent != rigging &&
-                            coll.transform.parent.parent != rigging)
+                            (coll.transform.parent == null || coll.transform.parent.parent != rigging))
                         {
                             // Objects described as "Crane Search Parameters" are also ignored,
                             // whether the description sits on the collider's parent or on the
                             // collider itself. The same out variable is reused for the second
                             // check.
-                            if (!coll.transform.parent.TryGetComponent(out Description d) ||
+                            if (coll.transform.parent == null || !coll.transform.parent.TryGetComponent(out Description d) ||
                                 (d.description != "Crane Search Parameters"))
                             {
                                 if (!coll.transform.TryGetComponent(out d) ||
