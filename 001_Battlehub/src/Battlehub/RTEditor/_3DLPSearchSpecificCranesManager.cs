@@ -401,7 +401,8 @@ namespace Battlehub.RTEditor {
                 // elsewhere are skipped.
                 if ( craneModel != null && craneModel.selected) {
                     tempList.Remove(craneModel);
-                    PanelParameter.cranesToSearch.Remove(craneModel.radioButtonModel);
+                    var removedModel = craneModel.radioButtonModel;
+                    PanelParameter.cranesToSearch.RemoveAll(m => m == removedModel || (m != null && removedModel != null && m.name == removedModel.name));
                     Destroy(craneModel.gameObject);
                 }
             }
