@@ -648,12 +648,12 @@ namespace Battlehub.RTEditor
         }
 
         /// <summary>
-        /// ToString sends the member name, for example "_12", not the number. Ground, Sky and
-        /// DimensionMode send their integer value instead.
+        /// This sends the integer point size, for example "12", not the member name. Ground, Sky and
+        /// DimensionMode send their integer value too.
         /// </summary>
         private void OnFontSizeChanged()
         {
-            WebCallsUtil.SettingsEdited("FontSize", FontSize.ToString());
+            WebCallsUtil.SettingsEdited("FontSize", ((int)FontSize).ToString());
         }
 
         private void OnIncrementChanged()
