@@ -196,7 +196,10 @@ namespace Battlehub.RTEditor {
         /// Takes a new snapshot
         /// </summary>
         public void Take_NewSnapShot() {
-            // The flag stays set on the parameter until a server reply replaces it.
+            // The flag stays set on the parameter until a server reply replaces it or another
+            // action clears it.
+            PanelParameter.load = false;
+            PanelParameter.delete = false;
             PanelParameter.create = true;
             if(isInSidePanel) {
                 // The side panel asks for fresh data after sending so its lists show the new
@@ -219,6 +222,8 @@ namespace Battlehub.RTEditor {
             if (DeleteSnapshot == 0) {
                 return;
             }
+            PanelParameter.create = false;
+            PanelParameter.load = false;
             PanelParameter.delete = true;
             SendServerUpdates();
             DeleteSnapshot = 0;
@@ -228,6 +233,8 @@ namespace Battlehub.RTEditor {
         /// Loads the snapshot
         /// </summary>
         public void Load_SnapShot() {
+            PanelParameter.create = false;
+            PanelParameter.delete = false;
             PanelParameter.load = true;
             SendServerUpdates();
         }
