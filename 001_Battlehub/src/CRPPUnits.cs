@@ -76,9 +76,9 @@ public static class CRPPUnits
             for (int i = 0; i < Decimals && Decimals != -1; i++) { 
                 sFormat += "0";    
             }
-            // This uses the current culture's decimal separator, but the trimming below only looks
-            // for ".".
-            sReturn = Value.ToString(sFormat);
+            // This always uses "." as the decimal separator, which is what the trimming below
+            // looks for.
+            sReturn = Value.ToString(sFormat, System.Globalization.CultureInfo.InvariantCulture);
             // Trailing zeros are trimmed, then a bare trailing dot: with 3 decimals, 12.500
             // becomes "12.5" and 12.000 becomes "12".
             if (Decimals > 0) {
@@ -147,7 +147,7 @@ public static class CRPPUnits
 
     public static float ConvertToLBS(Unit Unit, float Value) {
         try {
-            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F3")); else return Convert.ToSingle((Value / 2204.627).ToString("F3"));
+            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F3")); else return Convert.ToSingle((Value * 2204.627).ToString("F3"));
         } catch (Exception ex) { return Value; }
     }
 
@@ -162,7 +162,7 @@ public static class CRPPUnits
 
     public static float ConvertToUsTons(Unit Unit, float  Value) {
         try {
-            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F3")); else return Convert.ToSingle((Value / 1.1023).ToString("F3"));
+            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F3")); else return Convert.ToSingle((Value * 1.1023).ToString("F3"));
         } catch (Exception ex) { return Value; }
     }
 
