@@ -56,13 +56,14 @@ public class CRPP_BaseObject : MonoBehaviour, ICloneable
     {
     }
 
-    /// <summary> Converts a level name to its CalcLevel </summary>
+    /// <summary> Converts a level name, or the number Save writes, to its CalcLevel </summary>
     public static CalcLevel GetLevelFromString(string sValue)
     {
         // A null sValue makes ToLower throw, and the catch returns All. Any unrecognised name
         // returns None instead.
         try
         {
+            if (int.TryParse(sValue, out int iLevel)) return (CalcLevel)iLevel;
             switch ((sValue.ToLower() ?? ""))
             {
                 case "carrier":
@@ -531,6 +532,34 @@ public class CRPP_BaseObject : MonoBehaviour, ICloneable
 
                 case "ignorecollisions":
                     IgnoreCollisions = Convert.ToBoolean(sValue);
+                    break;
+
+                case "exists":
+                    Exists = Convert.ToBoolean(sValue);
+                    break;
+
+                case "showdim1":
+                    ShowDim1 = Convert.ToBoolean(sValue);
+                    break;
+
+                case "showdim2":
+                    ShowDim2 = Convert.ToBoolean(sValue);
+                    break;
+
+                case "showdim3":
+                    ShowDim3 = Convert.ToBoolean(sValue);
+                    break;
+
+                case "showdim4":
+                    ShowDim4 = Convert.ToBoolean(sValue);
+                    break;
+
+                case "showdimlabels":
+                    ShowDimLabels = Convert.ToBoolean(sValue);
+                    break;
+
+                case "highlight":
+                    Highlight = Convert.ToBoolean(sValue);
                     break;
             }
         }
