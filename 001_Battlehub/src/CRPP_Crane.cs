@@ -245,10 +245,10 @@ public class CRPP_Crane
             SB.AppendLine(strLead + "UseSecondaryLoadChart=" + UseSecondaryLoadChart.ToString());
             SB.AppendLine(strLead + "LoadChart_ExtraPath=");
             SB.AppendLine(strLead + "LoadChart_FileName=");
-            SB.AppendLine(strLead + "LoadChartDescription=");
+            SB.AppendLine(strLead + "LoadChartDescription=" + LoadChartDescription);
             SB.AppendLine(strLead + "LoadChart2_ExtraPath=");
             SB.AppendLine(strLead + "LoadChart2_FileName=");
-            SB.AppendLine(strLead + "LoadChart2Description=");
+            SB.AppendLine(strLead + "LoadChart2Description=" + LoadChart2Description);
             SB.AppendLine(strLead + "Config=");
             SB.AppendLine(strLead + "Config_CenterPinX=");
             SB.AppendLine(strLead + "Config_CenterPinY=");
@@ -360,6 +360,9 @@ public class CRPP_Crane
                         case "filename":
                             FileName = srValue;
                             break;
+                        case "usesecondaryloadchart":
+                            UseSecondaryLoadChart = Convert.ToBoolean(srValue);
+                            break;
                         case "loadchartdescription":
                             LoadChartDescription = srValue;
                             break;
@@ -437,6 +440,9 @@ public class CRPP_Crane
                             break;
                         case "printslingtension":
                             PrintSlingTension = Convert.ToBoolean(srValue);
+                            break;
+                        case "craneloadcrawlermaxl":
+                            CraneLoadCrawlerMaxL = Convert.ToSingle(srValue);
                             break;
                         case "craneloadcrawlertw":
                             CraneLoadCrawlerTW = Convert.ToSingle(srValue);
