@@ -76,7 +76,10 @@ public class CRPP_Jobsite
     /// </summary>
     public void RemoveObject(int ObjIndex = -1) {
         try {
-            if (ObjIndex < 0) ObjIndex = CurObjectIndex;
+            if (ObjIndex < 0) {
+                if (CurObjectIndex <= 0) return;                    // nothing is selected
+                ObjIndex = CurObjectIndex;
+            }
             if (ObjIndex > Objects.Length) return;                  // object is not found
             Objects[ObjIndex] = new CRPP_BaseObject();                 // we do this, because if we simply delete the array slot,
                                                                     // the Finalize gets popped off the Unity thread, causing a
@@ -87,10 +90,11 @@ public class CRPP_Jobsite
 
             Array.Resize(ref Objects, Objects.Length - 1);                  // remove last empty element in the array
 
-            // After removal the selection is clamped to at least 1. It can still equal
-            // Objects.Length, which is one past the last slot.
+            // After removal the selection follows its object and is clamped to at least 1 and
+            // at most the last slot.
+            if (ObjIndex < CurObjectIndex) CurObjectIndex--;
             if (CurObjectIndex < 1) CurObjectIndex = 1;
-            if (CurObjectIndex > Objects.Length) CurObjectIndex = Objects.Length;
+            if (CurObjectIndex > Objects.Length - 1) CurObjectIndex = Objects.Length - 1;
             
         } catch (Exception ex) { }
     }
