@@ -640,6 +640,7 @@ public class CRPP_LiftPlan
                         // The flags are passed by reference and build up across every crane
                         // section in the file.
                         oneLine = NewCrane[IntIndex].LoadFromFile(ref currentFileStringArray, ref I, ref safetyHookRiggingUsed, ref legacyRiggingShackleObject, ref PivotHookUsed);
+                        this.Crane = NewCrane;
                         if (string.IsNullOrEmpty(oneLine)) break;
                     }
                     else if (strSection == "JOBSITEOBJECT")
@@ -662,6 +663,7 @@ public class CRPP_LiftPlan
                         Shapes.SetObjectType(ref NewObj, varValue);
                         NewObj.Exists = true;
                         oneLine = NewObj.LoadFromFile(ref currentFileStringArray, ref I);
+                        this.CRPP_JobsiteObject.Objects[IntIndex] = NewObj;
 
                         if (Shapes.GetShapeType(ref NewObj) == PossibleShapes.Text)
                         {
