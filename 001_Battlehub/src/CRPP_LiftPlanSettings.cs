@@ -150,8 +150,8 @@ public class CRPP_LiftPlanSettings
 
     public bool ShowShadows = true;
 
-    public Color GridColor1 = Color.HSVToRGB(75, 75, 75);
-    public Color GridColor2 = Color.HSVToRGB(105, 105, 105);
+    public Color GridColor1 = new Color32(75, 75, 75, 255);
+    public Color GridColor2 = new Color32(105, 105, 105, 255);
 
     /// <summary>
     /// Pulls display values from the shared SettingsManager into this object's fields. Enum fields
