@@ -150,7 +150,8 @@ public partial class CRPP_Rigging
                     // spacingZ carries the lower hole spacing, so the lower slings are sized for
                     // the offset between the spreader holes and the pick points.
                     pointX = 0f; spacingX = 0f; pointZ = PickPointZ; spacingZ = SpreaderLowerHoleSpacing;
-                    error = CalculateSlings(ref legHeight, ref legLength, ref legAngle, ref pointX, ref spacingX, ref pointZ, ref spacingZ);
+                    string lowerError = CalculateSlings(ref legHeight, ref legLength, ref legAngle, ref pointX, ref spacingX, ref pointZ, ref spacingZ);
+                    if (string.IsNullOrEmpty(error)) error = lowerError;
                     Leg2Height = legHeight; Leg2Length = legLength; Leg2Angle = legAngle;
                     PickPointZ = pointZ; SpreaderLowerHoleSpacing = spacingZ;
                     Leg[2].SetPrimaryObjectSize(Leg1Length);
@@ -623,7 +624,7 @@ public partial class CRPP_Rigging
                     {
                         // The height passed to X1b is the drop to the spreader's lower holes,
                         // without leg 2's height. Leg[4] is sized from Leg2Length before that leg
-                        // is solved.
+                        // is solved, and again after it.
                         var height = Leg1Height + SpreaderUpperHoleY + SpreaderDepth + SpreaderLowerHoleY + Leg[3].get_TotalLength(true);
                         legHeight = Leg2Height; legLength = Leg2Length; legAngle = Leg2Angle;
                         lowerHeight = Leg3Height; lowerLength = Leg3Length; lowerAngle = Leg3Angle;
@@ -635,6 +636,7 @@ public partial class CRPP_Rigging
                         Leg3Height = lowerHeight; Leg3Length = lowerLength; Leg3Angle = lowerAngle;
                         Slant = slant;
                     }
+                    Leg[4].SetPrimaryObjectSize(Leg2Length);
                     Leg[5].PrimaryObject.Size = SnatchBlockSize;
                     Leg[6].SetPrimaryObjectSize(Leg3Length);
                     UserDim2 = UserDimensionType.LegLength;
