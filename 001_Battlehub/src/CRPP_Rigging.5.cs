@@ -739,6 +739,7 @@ public partial class CRPP_Rigging
     catch (Exception Ex)
     {
       Debug.LogError("CRPP_Rigging Save Error: " + Ex.Message + "\n" + Ex.StackTrace);
+      throw;
     }
   }
 
