@@ -190,7 +190,7 @@ public partial class CRPP_Rigging
             // Reading starts at the line after the one LineNumber points to on entry, because the
             // index is advanced before each read. On return LineNumber is left on the last line
             // consumed, which is normally the version or file marker that ended this section.
-            while (!done && LineNumber < sLines.Length)
+            while (!done && LineNumber + 1 < sLines.Length)
             {
                 LineNumber++;
                 S = sLines[LineNumber].Trim();
