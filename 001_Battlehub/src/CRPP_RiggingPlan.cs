@@ -11,7 +11,6 @@ public class CRPP_RiggingPlan
     {
         string filename;
 
-        PlanName = "";
         if (string.IsNullOrEmpty(PlanName))
         {
             PlanName = "DefaultRiggingDesign" + Utilities.AssignNewId();
