@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 public class CabViewCommand : AbstractCommand
 {
@@ -32,9 +33,9 @@ public class CabViewCommand : AbstractCommand
     public override void Execute()
     {
         base.Execute();
-        // Saved as "px,py,pz,rx,ry,rz" using the current culture's number format. A reader must
+        // Saved as "px,py,pz,rx,ry,rz" using the invariant culture's number format. A reader must
         // split on commas in the same order.
-        string cameraCoordinates = mCabParameter.vPosition.X.ToString() + "," + mCabParameter.vPosition.Y.ToString() + "," + mCabParameter.vPosition.Z.ToString() + "," + mCabParameter.vRotation.X.ToString() + "," + mCabParameter.vRotation.Y.ToString() + "," + mCabParameter.vRotation.Z.ToString();
+        string cameraCoordinates = mCabParameter.vPosition.X.ToString(CultureInfo.InvariantCulture) + "," + mCabParameter.vPosition.Y.ToString(CultureInfo.InvariantCulture) + "," + mCabParameter.vPosition.Z.ToString(CultureInfo.InvariantCulture) + "," + mCabParameter.vRotation.X.ToString(CultureInfo.InvariantCulture) + "," + mCabParameter.vRotation.Y.ToString(CultureInfo.InvariantCulture) + "," + mCabParameter.vRotation.Z.ToString(CultureInfo.InvariantCulture);
 
         PlayerPrefs.SetString("CabCoordinates", cameraCoordinates);
     }
