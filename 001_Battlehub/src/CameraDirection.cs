@@ -43,11 +43,11 @@ public class CameraDirection : MonoBehaviour
 
     public Direction GetUpDownFacing()
     {
-        float x = transform.localEulerAngles.x;
+        float x = Mathf.DeltaAngle(0f, transform.localEulerAngles.x);
 
         // The checks run in order, so any x above 80 reads as top-down before the bottom-up test.
         if (x > 80) { return Direction.FACE_TOP_DOWN; }
-        if (x > -45) { return Direction.FACE_BOTTOM_UP; }
+        if (x < -45) { return Direction.FACE_BOTTOM_UP; }
         return Direction.FACE_NUETRAL;
     }
 }
