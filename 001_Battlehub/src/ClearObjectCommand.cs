@@ -74,7 +74,7 @@ public class ClearObjectCommand : AbstractCommand
 			// Scale and rotation are reset before the children are moved, so the object is neutral
 			// for a later merge.
 			logic.gameObject.transform.localScale = Vector3.one;
-			logic.gameObject.transform.localRotation = new Quaternion();
+			logic.gameObject.transform.localRotation = Quaternion.identity;
 
 			mDestroyedRef = cleared.transform;
 			mDestroyedRef.parent = mMasterCleared;
