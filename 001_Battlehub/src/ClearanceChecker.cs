@@ -486,8 +486,10 @@ public class ClearanceChecker : MonoBehaviour
         newSphere.name = name;
     }
 
+    Vector3 savedLocalPosition;
+
     /// <summary>
-    /// Moves the object to the box collider's local centre and zeroes the centre, so
+    /// Offsets the object by the box collider's local centre and zeroes the centre, so
     /// transform.position sits at the box middle for the pivot-based ClosestPoint queries. It has
     /// no effect on non-box colliders.
     /// </summary>
@@ -496,14 +498,14 @@ public class ClearanceChecker : MonoBehaviour
         BoxCollider boxCollider = col.gameObject.GetComponent<BoxCollider>();
         if (boxCollider != null)
         {
-            col.gameObject.transform.localPosition = boxCollider.center;
+            savedLocalPosition = col.gameObject.transform.localPosition;
+            col.gameObject.transform.localPosition = savedLocalPosition + boxCollider.center;
             boxCollider.center = Vector3.zero;
         }
     }
 
     /// <summary>
-    /// Reverses CenterObjectOnCollider. It assumes the original local position was zero, since it
-    /// always restores localPosition to Vector3.zero.
+    /// Reverses CenterObjectOnCollider, restoring the local position saved before the offset.
     /// </summary>
     void ReturnColliderAndObject(Collider col)
     {
@@ -511,8 +513,8 @@ public class ClearanceChecker : MonoBehaviour
         if (boxCollider != null)
         {
             GameObject obj = col.gameObject;
-            boxCollider.center = obj.transform.localPosition;
-            obj.transform.localPosition = Vector3.zero;
+            boxCollider.center = obj.transform.localPosition - savedLocalPosition;
+            obj.transform.localPosition = savedLocalPosition;
         }
     }
 
