@@ -396,11 +396,11 @@ public class ClearanceToCraneChecker : MonoBehaviour
     // This will stop any incorrect clearance checks from showing up
     List<Collider> TrimMyCraneObjectsFromList(List<Collider> cols, GameObject myCraneObj)
     {
-        // Returns empty when the query object has no BasicObjectLogic, and drops colliders without
-        // one.
+        // Returns empty when neither the query object nor its ancestors have BasicObjectLogic, and
+        // drops colliders without one.
         List<Collider> temp = new List<Collider>();
 
-        BasicObjectLogic bol = myCraneObj.GetComponent<BasicObjectLogic>();
+        BasicObjectLogic bol = myCraneObj.GetComponentInParent<BasicObjectLogic>();
 
         if (bol != null)
         {
