@@ -194,7 +194,7 @@ public class ClearanceToCraneLevelsController : MonoBehaviour
                 ToggleClearanceLevel(toggle.isOn, obj);
             });
 
-            // Rows off the active crane start switched off. Here the state is applied only through
+            // Rows off the active crane start switched off. For the active crane the state is applied only through
             // onValueChanged, which fires only when isOn actually changes.
             if (clearanceChecker.sigPoints[i].craneID == activeCraneIndex)
             {
@@ -202,7 +202,8 @@ public class ClearanceToCraneLevelsController : MonoBehaviour
             }
             else
             {
-                toggle.isOn = false;
+                clearanceChecker.sigPoints[i].Enable(false);
+                toggle.SetIsOnWithoutNotify(false);
             }
 
             levelChildren.Add(obj);
