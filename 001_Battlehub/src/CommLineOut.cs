@@ -13,10 +13,12 @@ using UnityEngine.UI;
 public class CommLineOut : IXTELIXSingleton<CommLineOut>
 {
     /// <summary>
-    /// Reply text of the last ProcessWebRequest, shared by every post that uses it; two posts in
-    /// flight at once can read each other's reply.
+    /// Reply text of the last ProcessWebRequest, shared by every post that uses it; posts take
+    /// turns through webRequestBusy so each reads its own reply.
     /// </summary>
     private string webRequestContent;
+
+    private bool webRequestBusy;
 
     public static event Action PostToServerComplete;
 
@@ -107,7 +109,10 @@ public class CommLineOut : IXTELIXSingleton<CommLineOut>
 
     IEnumerator PostMenuToServerCo(string uri, string cmdData, Action callback = null)
     {
+        while (webRequestBusy) yield return null;
+        webRequestBusy = true;
         yield return ProcessWebRequest(uri, cmdData);
+        webRequestBusy = false;
 
         // webRequestContent is set on error replies too, so an error body with text still updates
         // the menu; a blank uri leaves the previous reply in place and it is replayed.
@@ -135,12 +140,16 @@ public class CommLineOut : IXTELIXSingleton<CommLineOut>
 
     IEnumerator PostDataToServerCo(string uri, string cmdData, Action<string> action)
     {
+        while (webRequestBusy) yield return null;
+        webRequestBusy = true;
         yield return ProcessWebRequest(uri, cmdData);
+        string reply = webRequestContent;
+        webRequestBusy = false;
 
-        if (webRequestContent != null && webRequestContent != "\r\n")
+        if (reply != null && reply != "\r\n")
         {
             yield return null;
-            action?.Invoke(webRequestContent);
+            action?.Invoke(reply);
         }
     }
 
@@ -349,12 +358,12 @@ public class CommLineOut : IXTELIXSingleton<CommLineOut>
     }
 
     /// <summary>
-    /// The float and bool forms use the current culture's ToString, so a bool gives True or False
-    /// and some cultures give a comma decimal.
+    /// The bool form uses ToString, so a bool gives True or False; the float form is written with
+    /// the invariant culture.
     /// </summary>
     public string CreateParamNoBrackets(string paramName, float paramValue)
     {
-        return "\"" + paramName + "\":" + paramValue + "";
+        return "\"" + paramName + "\":" + paramValue.ToString(System.Globalization.CultureInfo.InvariantCulture) + "";
     }
 
     public string CreateParamNoBrackets(string paramName, bool paramValue)
