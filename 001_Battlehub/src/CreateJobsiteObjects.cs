@@ -135,7 +135,7 @@ public class CreateJobsiteObjects : DragUtil {
 
             // A press over UI cancels drawing, except on mobile, where the next branch handles the
             // press.
-            if (Input.GetMouseButtonDown(0) && InputManager.MouseOverVisibleUIObject())
+            if (Input.GetMouseButtonDown(0) && !Utilities.IsMobile && InputManager.MouseOverVisibleUIObject())
             {
                 Clear();
             }
