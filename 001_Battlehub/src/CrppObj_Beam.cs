@@ -284,6 +284,9 @@ public class CrppObj_Beam : CRPP_BaseObject
 
             // Slots are used from 1 to 3, matching the 1-based Vo_Unity corners, and slot 0 stays
             // empty.
+            if (lowerSection != null) { UnityEngine.Object.Destroy(lowerSection); }
+            if (upperSection != null) { UnityEngine.Object.Destroy(upperSection); }
+            if (middleSection != null) { UnityEngine.Object.Destroy(middleSection); }
             SubObject_Unity = new CRPP_BaseObject[4];
 
             //create lower section
@@ -331,7 +334,7 @@ public class CrppObj_Beam : CRPP_BaseObject
                     }
                     else
                     {
-                        lV = new CRPP_Vector(0, 0, -Length / 2 + iFlangeThickness / 2);
+                        lV = new CRPP_Vector(0, 0, -Width / 2 + iFlangeThickness / 2);
                         lBox = new CrppPrim_Box(lV, Length, iFlangeThickness, Depth, Color, false);
 
                         pos = new Vector3(lV.X, lV.Y, lV.Z);
@@ -425,7 +428,7 @@ public class CrppObj_Beam : CRPP_BaseObject
                     }
                     else
                     {
-                        uV = new CRPP_Vector(0, 0, Length / 2 - iFlangeThickness / 2);
+                        uV = new CRPP_Vector(0, 0, Width / 2 - iFlangeThickness / 2);
                         uBox = new CrppPrim_Box(uV, Length, iFlangeThickness, Depth, Color, false);
 
                         pos = new Vector3(uV.X, uV.Y, uV.Z);
@@ -949,7 +952,7 @@ public class CrppObj_Beam : CRPP_BaseObject
 
     /// <summary>
     /// lhw is taken in x = Length, y = Depth, z = Width order. The geometry is rebuilt at once,
-    /// adding a new set of section cubes.
+    /// replacing the previous set of section cubes.
     /// </summary>
     public void UpdateSize(Vector3 lhw)
     {
