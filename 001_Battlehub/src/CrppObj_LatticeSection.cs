@@ -271,8 +271,8 @@ public class CrppObj_LatticeSection : CRPP_BaseObject
         }
     }
     /// <summary>
-    /// The bars are built as cube GameObjects under Parent and added to latticeSections. Nothing
-    /// here clears earlier ones, so each rebuild adds another full set.
+    /// The bars are built as cube GameObjects under Parent and added to latticeSections. Earlier
+    /// bars are destroyed first, so each rebuild replaces the full set.
     /// </summary>
     public override void InitVectors_Unity()
     {
@@ -281,6 +281,11 @@ public class CrppObj_LatticeSection : CRPP_BaseObject
             // An object that does not exist builds nothing and leaves the earlier sub-objects in
             // place.
             if (!Exists) { return; }
+            foreach (GameObject oldBar in latticeSections)
+            {
+                if (oldBar != null) { UnityEngine.Object.Destroy(oldBar); }
+            }
+            latticeSections.Clear();
             SubObject_Unity = new CRPP_BaseObject[1];
             float BarrelRad = 0.2f;
             float slL = Length;
@@ -834,7 +839,7 @@ public class CrppObj_LatticeSection : CRPP_BaseObject
             // Rotate composes in local space, so the two give different orientations for sloped
             // bars.
             node.transform.Rotate(Vector3.forward, TerrainAngle);
-            node.transform.Rotate(Vector3.up, BearingAngle);
+            node.transform.Rotate(Vector3.up, -BearingAngle);
             latticeSections.Add(node);
         }
         catch (Exception ex)
@@ -871,7 +876,7 @@ public class CrppObj_LatticeSection : CRPP_BaseObject
             node.transform.localPosition = Offeset;
             // Yaw first, then pitch about the yawed local Z, so the cube's X axis lines up with
             // the bar direction.
-            node.transform.Rotate(Vector3.up, BearingAngle);
+            node.transform.Rotate(Vector3.up, -BearingAngle);
             node.transform.Rotate(Vector3.forward, TerrainAngle);
             latticeSections.Add(node);
 
