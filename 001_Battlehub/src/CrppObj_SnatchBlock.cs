@@ -117,12 +117,12 @@ public class CrppObj_SnatchBlock : CRPP_BaseObject
                     objs.Add(OPP);
                     float distance = Vector3.Distance(POp1, POp2);
 
-                    // Update the Size
+                    // Update the angles and centre
                     float p1Yr = (float)Utils.ToDegrees(Math.Atan2(O2.Y - O.Y, Math.Sqrt(Math.Pow(O2.X - O.X, 2) + Math.Pow(O2.Z - O.Z, 2))));
                     float p1Xr = (float)Utils.ToDegrees(Math.Atan2(O2.Z - O.Z, O2.X - O.X));
                     Vector3 p = new((O.X + O2.X) / 2, (O.Y + O2.Y) / 2, (O.Z + O2.Z) / 2);
 
-                    Size = (float)Math.Sqrt(Math.Pow(O2.X - O.X, 2) + Math.Pow(O2.Y - O.Y, 2) + Math.Pow(O2.Z - O.Z, 2));
+                    distance = (float)Math.Sqrt(Math.Pow(O2.X - O.X, 2) + Math.Pow(O2.Y - O.Y, 2) + Math.Pow(O2.Z - O.Z, 2));
 
                     // Position is zeroed before scaling and set afterwards, so the Rotate calls
                     // below pivot about the final centre. Each Rotate is applied in local space on
@@ -384,7 +384,7 @@ public class CrppObj_SnatchBlock : CRPP_BaseObject
                     GameObject SnatchShackle = UnityEngine.Object.Instantiate(shackle1);
                     objs.Add(SnatchShackle);
                     SnatchShackle.transform.position = new Vector3(O.X, O.Y, O.Z);
-                    SnatchShackle.transform.localEulerAngles = new Vector3(Rotation, Angle, Tilt);
+                    SnatchShackle.transform.localEulerAngles = new Vector3(Tilt, Rotation, Angle);
 
                     Vector3 center = new Vector3(O.X, O.Y, O.Z).ToMeters();
                     // This reset-scale-reposition replaces the position set just above with the
@@ -447,7 +447,7 @@ public class CrppObj_SnatchBlock : CRPP_BaseObject
                     objs.Add(OPP);
 
                     OPP.transform.position = new Vector3(O.X, O.Y, O.Z);
-                    OPP.transform.localEulerAngles = new Vector3(Rotation, Angle, Tilt);
+                    OPP.transform.localEulerAngles = new Vector3(Tilt, Rotation, Angle);
                     // In this branch the dimensions come from the heights computed above for the
                     // full block, so its size follows Size and Diameter in the same way.
                     OPP.transform.localScale = new Vector3(shackleSideInsideHeight - ShackleSidePinLocation, Thickness, shackleSideInsideHeight - ShackleSidePinLocation).ToMeters();
@@ -513,7 +513,7 @@ public class CrppObj_SnatchBlock : CRPP_BaseObject
         try
         {
             // Keys are matched case-insensitively. A bad value or a null key throws, the exception
-            // is caught, and the setting keeps its old value. Tilt and IsZDirection are not read
+            // is caught, and the setting keeps its old value. IsZDirection is not read
             // here.
             switch (sVariable.ToString().ToLower() ?? "")
             {
@@ -535,6 +535,7 @@ public class CrppObj_SnatchBlock : CRPP_BaseObject
                 case "sheavewidth": SheaveWidth = Convert.ToSingle(sValue); break;
                 case "rotation": Rotation = Convert.ToSingle(sValue); break;
                 case "angle": Angle = Convert.ToSingle(sValue); break;
+                case "tilt": Tilt = Convert.ToSingle(sValue); break;
                 case "extrarotation": ExtraRotation = Convert.ToSingle(sValue); break;
                 default: break;
             }
