@@ -724,12 +724,10 @@ public class CrppObj_TiltUpPanel : CRPP_BaseObject
                                     _EndBracket = Convert.ToInt32(IndexResult);
                                     // The array grows to the given number plus one, so that number
                                     // is always inside it.
-                                    if (Cutout.Length < _EndBracket)
+                                    if (Cutout.Length <= _EndBracket)
                                         Array.Resize(ref Cutout, _EndBracket + 1);
-                                    // The number is reduced by one before it is used as an index.
-                                    // A saved CutoutX_2 therefore lands in slot 1, one place below
-                                    // where Save read it from.
-                                    _EndBracket -= 1;
+                                    // The number is used directly as the index, so a saved
+                                    // CutoutX_2 lands in slot 2, where Save read it from.
                                 switch ((NameResult) ?? "")
                                     {
                                         case "cutoutname":
