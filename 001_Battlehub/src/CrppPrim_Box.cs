@@ -528,6 +528,7 @@ public class CrppPrim_Box : CRPP_BaseObject
                 case "bottomleftoffsety": BottomLeftOffset.Y = Convert.ToSingle(sValue); break;
                 case "bottomleftoffsetz": BottomLeftOffset.Z = Convert.ToSingle(sValue); break;
 
+                case "isglass": IsGlass = Convert.ToBoolean(sValue); break;
                 case "transparency": Transparency = Convert.ToSingle(sValue); break;
                 case "imagefile": ImageFile = sValue; break;
                 // The key is accepted and discarded, so it does not fall through as unknown.
@@ -629,7 +630,7 @@ public class CrppPrim_Box : CRPP_BaseObject
             WriteVectorIfNotZero(ref SB, strLead + "BackRightOffset", this.BackRightOffset);
             WriteVectorIfNotZero(ref SB, strLead + "BackLeftOffset", this.BackLeftOffset);
 
-            if (this.IsGlass) SB.AppendLine(strLead + "IsGlass" + this.IsGlass.ToString());
+            if (this.IsGlass) SB.AppendLine(strLead + "IsGlass=" + this.IsGlass.ToString());
 
             // A zero transparency is left out, because the field already defaults to zero.
             WriteValueIfNotZero(ref SB, strLead + "Transparency", this.Transparency);
