@@ -85,15 +85,14 @@ public class CrppPrim_Custom : CRPP_BaseObject
 	}
 
 	/// <summary>
-	/// The Color argument is not used; the colour is always set to black while strColor says
-	/// "White".
+	/// The Color argument sets the colour; strColor is set to "White".
 	/// </summary>
 	public CrppPrim_Custom(string Folder, string FileName, CRPP_Vector VC, float L, float W, float D, Color Color, float Rotation = 0, float Angle = 0) : base()
 	{
 		try
 		{
 			Exists = true;
-			this.Color = Color.black;
+			this.Color = Color;
 			strColor = "White";
 			DimVectors(9, true);
 			this.Folder = Folder;
