@@ -17,8 +17,11 @@ public class CustomDimensionMeasurementDisplay : MeasurementDisplay
     public static event System.Action CustomDimensionAdded;
     public static event System.Action CustomDimensionRemoved;
 
+    private bool removedEventRaised;
+
     private void OnEnable()
     {
+        removedEventRaised = false;
     }
 
     private void OnDisable()
@@ -33,6 +36,7 @@ public class CustomDimensionMeasurementDisplay : MeasurementDisplay
         if (IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp != SubApps._RiggingDesigner)
         {
             IXTELIXSingleton<MeasuringToolDimensionsManager>.Instance.DeleteMeasurement(this);
+            removedEventRaised = true;
             CustomDimensionRemoved?.Invoke();
         }
     }
@@ -45,7 +49,7 @@ public class CustomDimensionMeasurementDisplay : MeasurementDisplay
         // base.OnDestroy is skipped on quit or scene change, together with the removal event.
         base.OnDestroy();
 
-        if (IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp != SubApps._RiggingDesigner)
+        if (IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp != SubApps._RiggingDesigner && !removedEventRaised)
             CustomDimensionRemoved?.Invoke();
     }
 
