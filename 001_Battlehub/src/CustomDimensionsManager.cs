@@ -134,23 +134,25 @@ public class CustomDimensionsManager : IXTELIXSingleton<CustomDimensionsManager>
 	}
     public void DeleteAndUpdateUI(string ID)
     {
-        for (int i = 0; i < toggles.Count; i++)
-        {
-            Destroy(toggles[i]);
-        }
         for (int i = 0; i < customDimensions.Count; i++)
         {
 			// IDs are matched as strings. Only the first match is deleted, and if nothing matches,
 			// no dimension is removed.
 			if(customDimensions[i].ID.ToString() == ID)
             {
+                for (int j = toggles.Count - 1; j >= 0; j--)
+                {
+                    if (toggles[j].GetComponent<CustomDimensionToggler>().measurementDisplay == customDimensions[i].measurementDisplay)
+                    {
+                        Destroy(toggles[j]);
+                        toggles.RemoveAt(j);
+                    }
+                }
                 customDimensions[i].DeleteCustomDimension();
                 customDimensions.RemoveAt(i);
                 break;
             }
         }
-
-        toggles.Clear();
 
         DisplayCustomDimensions();
     }
