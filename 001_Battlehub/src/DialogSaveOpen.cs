@@ -450,7 +450,7 @@ public class DialogSaveOpen : MonoBehaviour
     {
         Utilities.DestroyObjectsInList(listedFiles);
 
-        if (URILibrary.RequiresServer)
+        if (dialogType == DialogType.SERVER_OPEN)
         {
             SortNamesServerFiles();
         }
@@ -524,7 +524,7 @@ public class DialogSaveOpen : MonoBehaviour
     {
         Utilities.DestroyObjectsInList(listedFiles);
 
-        if (URILibrary.RequiresServer)
+        if (dialogType == DialogType.SERVER_OPEN)
         {
             SortDatesServerFiles();
         }
