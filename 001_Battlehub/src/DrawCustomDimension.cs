@@ -78,9 +78,15 @@ public class DrawCustomDimension : DragUtil
         else
         {
             customDimensionSelection = customDimension.NONE;
-            // Cancelling mid-line leaves activeDimension and endSphere in place, and initClick
-            // unchanged.
+            // Cancelling mid-line also removes activeDimension and endSphere, and resets initClick.
             Utilities.DestroyObject(startSphere);
+            if (activeDimension != null)
+                Utilities.DestroyObject(activeDimension);
+            if (endSphere != null)
+                Utilities.DestroyObject(endSphere);
+            initClick = false;
+            bDrawingDimension = false;
+            A1ABHEventController.Instance.RuntimeSceneComponent.RuntimeSceneInput.BlockRuntimeSceneInput = bDrawingDimension;
             A1ABHEventController.Instance.CanSelect = true;
         }
 
