@@ -58,7 +58,12 @@ public class DrawMeasurement : DragUtil, IHaveActionButton, ICompleteAction
         else
         {
             customDimensionSelection = MeasurementInputState.NONE;
+            Utilities.DestroyObject(activeDimension);
             Utilities.DestroyObject(startSphere);
+            Utilities.DestroyObject(endSphere);
+            initClick = false;
+            bDrawingDimension = false;
+            IXTELIXSingleton<A1ABHEventController>.Instance.RuntimeSceneComponent.RuntimeSceneInput.BlockRuntimeSceneInput = bDrawingDimension;
 
             //Turn on colliders
             IXTELIXSingleton<A1ABHEventController>.Instance.CanSelect = true;
@@ -82,6 +87,7 @@ public class DrawMeasurement : DragUtil, IHaveActionButton, ICompleteAction
         Utilities.DestroyObject(endSphere);
         bDrawingDimension = false;
         initClick = false;
+        IXTELIXSingleton<A1ABHEventController>.Instance.RuntimeSceneComponent.RuntimeSceneInput.BlockRuntimeSceneInput = bDrawingDimension;
         //Turn on colliders
         IXTELIXSingleton<A1ABHEventController>.Instance.CanSelect = true;
         DimensionComplete?.Invoke();
