@@ -32,6 +32,7 @@ public class EditCraneManager : MonoBehaviour
         LOAD
     }
     public CraneComponent activeCraneComponent;
+    private GameObject exposingObject;
 
     /// <summary>
     /// Releases whichever part is currently exposed, so only one part carries editor handles at a
@@ -61,7 +62,8 @@ public class EditCraneManager : MonoBehaviour
                 break;
         }
 
-        RemoveExposeToEditor(activeExposable);
+        if (activeExposable != exposingObject)
+            RemoveExposeToEditor(activeExposable);
     }
 
     /// <summary>
@@ -170,13 +172,14 @@ public class EditCraneManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The previous part is released before the new one is exposed. RemoveFromEditorCheck resets
+    /// The previous part is released before the new one is exposed. RemoveFromEditorCheck may reset
     /// activeCraneComponent to NONE, so callers must assign the new component after this call.
     /// </summary>
     private void AddExposeToEditor(GameObject obj)
     {
         if (obj == null) return;
 
+        exposingObject = obj;
         RemoveFromEditorCheck();
         ExposeToEditor obe = obj.GetComponent<ExposeToEditor>();
         if (obe == null)
@@ -237,6 +240,7 @@ public class EditCraneManager : MonoBehaviour
                 topBottomBar.UpdatedSinceLastPost = false;
                 GameObject posObj = GlobalSettings.ActiveCrane.Rigging;
                 GameObject loadObj = FindActiveLoad();
+                if (loadObj == null) break;
                 Vector3 loadpos = posObj.transform.position;
                 float origloadTopY = loadObj.transform.position.y;
                 float origloadHeight = loadObj.GetObjectLHW().y;
@@ -246,7 +250,7 @@ public class EditCraneManager : MonoBehaviour
                 float origloadBottomY = origloadTopY - (origloadHeight / 2);
                 // X and Z come from the rigging and Y from the load bottom. Z is negated before
                 // sending, which converts between scene and server axis conventions.
-                // FindActiveLoad can return null, and this line relies on a load existing.
+                // FindActiveLoad can return null, which is handled above.
                 WebCallsUtil.EditLoad(new Vector3(loadpos.x, origloadBottomY, -loadpos.z).ToFeet());
                 break;
         }
