@@ -33,6 +33,13 @@ namespace GalraTix
 
             JoystickConfigPanel.joystickCountChanged += ConfigureJoysticks;
             LVCraneControlManager.craneControlLoaded += ConfigLoaded;
+            if (controller != null)
+            {
+                controller.joystickMovement -= MoveJoystick;
+                controller.buttonMovement -= MoveButton;
+                controller.joystickMovement += MoveJoystick;
+                controller.buttonMovement += MoveButton;
+            }
         }
 
         private void OnDisable()
@@ -243,6 +250,10 @@ namespace GalraTix
 
         private void ConfigureJoysticks(int countOnLeft, int countOnRight, int craneID)
         {
+            if (craneID != this.craneID)
+            {
+                return;
+            }
             joysticks[0]?.gameObject.SetActive(countOnLeft > 0);
             joysticks[1]?.gameObject.SetActive(countOnLeft > 1);
             joysticks[2]?.gameObject.SetActive(countOnLeft > 2);
