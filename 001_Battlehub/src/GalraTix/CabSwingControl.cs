@@ -168,7 +168,9 @@ namespace GalraTix
                 return false;
             }
 
-            float yRotation = transform.localEulerAngles.y < 0 ? 360 + transform.localEulerAngles.y : transform.localEulerAngles.y;
+            // The angle is wrapped into the 360-degree window centred on the middle of the swing range.
+            float swingCenter = (minSwingAngle + maxSwingAngle) / 2f;
+            float yRotation = Mathf.Repeat(transform.localEulerAngles.y - swingCenter + 180f, 360f) + swingCenter - 180f;
             if(angleAtLimit && Mathf.Abs(nextRotation) < LVCraneController.pqcZero)
             {
                 angleAtLimit = false;
