@@ -18,9 +18,14 @@ namespace GalraTix
             }
             GameObject newParent = GameObject.Find("GalraTix_Operator").transform.parent.gameObject;
             VRCameraController.FindObjectOfType<VRCameraController>().gameObject.transform.SetParent(newParent.transform, true);
-            // A new Rigidbody is added on each full press, and AddComponent returns null once one
-            // already exists.
-            newParent.AddComponent<Rigidbody>().AddForce(Vector3.up * 100, ForceMode.Impulse);
+            // A Rigidbody is added on the first full press and reused afterwards, since AddComponent
+            // returns null once one already exists.
+            Rigidbody body = newParent.GetComponent<Rigidbody>();
+            if (body == null)
+            {
+                body = newParent.AddComponent<Rigidbody>();
+            }
+            body.AddForce(Vector3.up * 100, ForceMode.Impulse);
         }
     }
 }
