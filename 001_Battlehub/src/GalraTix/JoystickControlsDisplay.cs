@@ -64,6 +64,7 @@ namespace GalraTix
         protected CanvasGroup cg;
 
         bool isFading;
+        float fadeTarget;
         bool waitingToUpdate;
 
         protected LVCraneController.Joystick joystickData;
@@ -80,6 +81,19 @@ namespace GalraTix
             LVCraneController.alternateActionToggled += ToggleAlternateAction;
 
             cg = GetComponent<CanvasGroup>();
+
+            // Coroutines end when the object is disabled, so any interrupted refresh or fade is
+            // started again here.
+            if (waitingToUpdate)
+            {
+                waitingToUpdate = false;
+                StartCoroutine(UpdateAtEndOfFrame());
+            }
+            if (isFading)
+            {
+                isFading = false;
+                StartCoroutine(LerpAlphaToValue(fadeTarget));
+            }
         }
         protected void OnDisable()
         {
@@ -400,6 +414,7 @@ namespace GalraTix
                 yield break;
 
             isFading = true;
+            fadeTarget = value;
 
             // Each frame moves alpha a fraction of the remaining gap; at fadeSpeed 5 and 60 fps
             // that is about 8%. It stops within 0.05 and snaps to the target, because the
