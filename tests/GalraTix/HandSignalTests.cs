@@ -32,6 +32,7 @@ namespace Tests.GalraTix
             Assert.Equal(new[] { "Hoist Up", "Lower Boom", "End Signal" }, buttons.Select(b => b.GetComponentInChildren<TMPro.TextMeshProUGUI>().text).ToArray());
 
             GameObject.Find("TrackTheHook").GetComponentInChildren<Toggle>().isOn = true;
+            GameObject.Find("PlayAudioWithSignals").GetComponentInChildren<Toggle>().isOn = true;
             buttons[0].onClick.Invoke();
             EngineHost.RunFrames(2);
             HandSignals signal = Object.FindObjectOfType<HandSignals>();

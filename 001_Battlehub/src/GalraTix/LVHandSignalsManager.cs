@@ -145,7 +145,8 @@ namespace GalraTix
             activeHandSignalButton = handSignalButton;
             // The clip is looked up under Audio/ by the sprite name, so each sprite needs a clip
             // with the same name.
-            PlayHandSignalAudio(handSignalButton.GetComponent<Image>().sprite.name);
+            if (PlayAudioWithSignals)
+                PlayHandSignalAudio(handSignalButton.GetComponent<Image>().sprite.name);
             handSignalChanged?.Invoke(handSignalButton.GetComponent<Image>().sprite, TrackTheHook);
         }
 
