@@ -450,8 +450,8 @@ namespace GalraTix
             }
         }
         /// <summary>
-        /// The cone is placed with world position and rotation, while poles, loads and pipes use
-        /// local ones, so StartingPosition has to match whichever space is used here.
+        /// The cone is placed with local position and rotation, like poles, loads and pipes,
+        /// so StartingPosition has to match that space.
         /// </summary>
         private void ReplaceCone(Cone cone)
         {
@@ -462,8 +462,8 @@ namespace GalraTix
             }
             GameObject newCone = GameObject.Instantiate(cachedCone);
             newCone.transform.SetParent(cone.transform.parent);
-            newCone.transform.position = cone.StartingPosition;
-            newCone.transform.rotation = cone.StartingRotation;
+            newCone.transform.localPosition = cone.StartingPosition;
+            newCone.transform.localRotation = cone.StartingRotation;
             newCone.name = cone.name;
             Cone coneLogic = newCone.GetComponent<Cone>();
             // The index is looked up before any changes; the cone must still be in the list, or
