@@ -260,6 +260,7 @@ namespace GalraTix
             }
             Destroy(pickPoint.gameObject);
             cableAttachments.Clear();
+            riggingLines.Clear();
             isAttached = false;
             outline.enabled = false;
             // Clears the load from whichever crane is active now, which the previous check
@@ -404,9 +405,9 @@ namespace GalraTix
             foreach (GameObject namedTransform in namedTransforms)
             {
                 Vector3 localPosition = namedTransform.transform.localPosition;
-                // May be null, in which case the FixedJoint fixes the point to the world rather
-                // than to a part.
+                // A marker without its own rigidbody is fixed to the load's rigidbody instead.
                 Rigidbody rigidbody = namedTransform.GetComponent<Rigidbody>();
+                if (rigidbody == null) rigidbody = rb;
 
                 CreateAttachPoint(localPosition, rigidbody);
             }
