@@ -73,6 +73,7 @@ namespace GalraTix
         IEnumerator DoRotation(bool lockWhenFinished = true)
         {
 
+            currentRotationQuaterion = rb.rotation;
             // The error is the Y angle of the relative rotation in 0 to 360; below 180 the shorter
             // way is positive.
             float error = (targetRotationQuaterion * Quaternion.Inverse(currentRotationQuaterion)).eulerAngles.y;
