@@ -176,7 +176,9 @@ namespace GalraTix
             // connection searches cast against the load's colliders.
             if (load!= null && load.GetComponent<BasicObjectLogic>().MyShape == PossibleShapes.Complex)
             {
+                BoxCollider[] existingBoxColliders = load.GetComponentsInChildren<BoxCollider>();
                 Utilities.GenerateBoxCollider(load);
+                tempAddedCollider = load.GetComponentsInChildren<BoxCollider>().Except(existingBoxColliders).FirstOrDefault();
             }
               
             FindConnectPoints();
@@ -1100,7 +1102,7 @@ namespace GalraTix
             RiggingObject matchingRigging = riggingObjects
                 .Where(x => x.riggingType == riggingObject.riggingType)
                 .Where(x => x != riggingObject)
-                .Where(x => x.transform.position.y - riggingObject.transform.position.y < 0.05f).FirstOrDefault();
+                .Where(x => Mathf.Abs(x.transform.position.y - riggingObject.transform.position.y) < 0.05f).FirstOrDefault();
 
             if (matchingRigging == null)
             {
@@ -1690,8 +1692,8 @@ namespace GalraTix
         private void AddHoistLines()
         {
             var hoistLinesList = Utilities.GetLevelObjOnCrane(craneID, 1).transform.parent.gameObject.GetAllChildrenOfDescription(HOIST_LINE).Select(x => x.transform).ToArray();
-            // With several hoist lines, the line whose endPoint is nearest the load is used. This
-            // dereferences load, so a crane with several lines and no load throws.
+            // With several hoist lines, the line whose endPoint is nearest the load is used. With
+            // no load, the headache ball or else the hook is used instead.
             Transform hoistLines = GetHoistLineToLoad(hoistLinesList);
             List<Transform> hoistStartPoints = new List<Transform>();
 
@@ -1768,7 +1770,8 @@ namespace GalraTix
                     continue;
                 }
                     
-                float distance = Vector3.Distance(endPoint.position, load.transform.position);
+                GameObject target = load != null ? load : (headacheBall != null ? headacheBall : hook);
+                float distance = Vector3.Distance(endPoint.position, target.transform.position);
 
                 if (!(distance < minDistance))
                 {
