@@ -124,9 +124,8 @@ namespace GalraTix
             RiggingObject newObj = hit.transform.GetComponent<RiggingObject>();
             if (newObj == null)
             {
-                // This assumes the hit collider has a parent. A root-level collider on the crane
-                // layer without a RiggingObject would throw here.
-                newObj = hit.transform.parent.GetComponent<RiggingObject>();
+                // Fall back to the parent when there is one. A root-level collider leaves this null.
+                newObj = hit.transform.parent != null ? hit.transform.parent.GetComponent<RiggingObject>() : null;
             }
 
             if (newObj == null)
@@ -216,14 +215,10 @@ namespace GalraTix
             if (riggingObject.riggingType == RiggingType.load)
                 return RiggingJoint.fixedJoint;
 
-            // This only logs. If the below list is empty or null, the index on the next line still
-            // throws.
+            // This only logs. Pieces not handled by the switch then fall back to a fixed joint.
             if (riggingObject.riggingBelow == null || riggingObject.riggingBelow.Count == 0)
                 Debug.Log("No rigging below - " + riggingObject.name, riggingObject);
 
-            // Only the first piece below decides the joint type for pieces not handled by the
-            // switch.
-            RiggingType belowType = riggingObject.riggingBelow[0].riggingType;
             switch (riggingObject.riggingType)
             {
                 case RiggingType.sling:
@@ -236,6 +231,12 @@ namespace GalraTix
                     return RiggingJoint.configurableJoint;
             }
 
+            if (riggingObject.riggingBelow == null || riggingObject.riggingBelow.Count == 0)
+                return RiggingJoint.fixedJoint;
+
+            // Only the first piece below decides the joint type for pieces not handled by the
+            // switch.
+            RiggingType belowType = riggingObject.riggingBelow[0].riggingType;
 
             // Flexible pieces hanging below also force a configurable joint, before any per-type
             // rule runs.
