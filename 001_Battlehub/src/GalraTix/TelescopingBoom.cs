@@ -230,7 +230,7 @@ namespace GalraTix
                     // When the length still needed is smaller than one frame's step, a fixed 0.1
                     // ft step is used instead, so the boom creeps the last distance rather than
                     // overshooting it.
-                    delta = Mathf.Abs(MyCraneData.CalculateBoomLength().ToFeet() - MyCraneData.CurrentBoomLength) < (Time.deltaTime * TelescopingSpeed).ToFeet() ? -0.1f.ToMeters() : Time.deltaTime * TelescopingSpeed;
+                    delta = Mathf.Abs(MyCraneData.CalculateBoomLength().ToFeet() - MyCraneData.CurrentBoomLength) < Mathf.Abs((Time.deltaTime * TelescopingSpeed).ToFeet()) ? -0.1f.ToMeters() : Time.deltaTime * TelescopingSpeed;
                     boomSegment.Container.Translate(Vector3.left * delta);
                     BoomLengthCalc = Vector3.Distance(boomCap1.position, boomCap2.position) - padding;
                 }
