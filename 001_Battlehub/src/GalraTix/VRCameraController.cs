@@ -84,7 +84,7 @@ namespace GalraTix
             Vector3 HMDPosition = myHMD.localPosition;
             // Removes the headset's tracked offset so the head, not the rig origin, lands on the
             // target; this runs before the turn below so the turn pivots about the head.
-            transform.transform.localPosition = transform.transform.localPosition - HMDPosition;
+            transform.transform.localPosition = transform.transform.localPosition - transform.transform.localRotation * HMDPosition;
 
             // Turns the rig -90 degrees about a vertical axis through the headset's ground point,
             // so head height is unchanged.
