@@ -101,6 +101,7 @@ namespace GalraTix {
 		}
 
 		private void Awake() {
+			playCapacityAlarm = false;
 			LVCranesManager.activeCabChanged += ActiveCabChanged;
 		}
 
@@ -251,6 +252,7 @@ namespace GalraTix {
 
 			} else if (MyCraneData.Load == null || !MyCraneData.hasOriginalLoad) {
 				loadCapacity.text = "Capacity: N/A";
+				playCapacityAlarm = false;
 				return false;
 			}
 
@@ -524,9 +526,9 @@ namespace GalraTix {
 		}
 
 		private bool IsWarningActive() {
-			// playCapacityAlarm starts true from the inspector and only becomes false after a
-			// capacity reply under 90%. Until then every alarm loop keeps running even with no
-			// warning label shown.
+			// playCapacityAlarm starts false, becomes true after a capacity reply of 90% or more,
+			// and becomes false again after a reply under 90% or when the crane has no load.
+			// While it is true every alarm loop keeps running even with no warning label shown.
 			return swingAngleWarning.gameObject.activeSelf || boomWarning.gameObject.activeSelf || twoBlockWarning.gameObject.activeSelf || playCapacityAlarm;
 		}
 
