@@ -48,9 +48,9 @@ public class HotKeyManager : MonoBehaviour
             return;
 
         // Only objects directly under a parent named "Jobsite" are picked, and crane-layer objects
-        // are left out. A BasicObjectLogic with no parent would throw here, because
+        // are left out. A BasicObjectLogic with no parent is skipped, because
         // transform.parent is null.
-        List<GameObject> gameobjects = FindObjectsOfType<BasicObjectLogic>().Where(x => x.gameObject.layer != LayerMask.NameToLayer("Crane") && x.transform.parent.name == "Jobsite").Select(x => x.gameObject).ToList();
+        List<GameObject> gameobjects = FindObjectsOfType<BasicObjectLogic>().Where(x => x.gameObject.layer != LayerMask.NameToLayer("Crane") && x.transform.parent != null && x.transform.parent.name == "Jobsite").Select(x => x.gameObject).ToList();
 
         IXTELIXSingleton<A1ABHEventController>.Instance.SelectObjects(gameobjects, false);
     }
