@@ -14,7 +14,8 @@ public class IXTELIXCameraZoomTouch : MonoBehaviour
 
     private void Awake()
     {
-        trigger = (gameObject.GetComponent<EventTrigger>()) ?? gameObject.AddComponent<EventTrigger>();
+        trigger = gameObject.GetComponent<EventTrigger>();
+        if (trigger == null) trigger = gameObject.AddComponent<EventTrigger>();
         
         Utilities.AddListener(trigger, EventTriggerType.PointerDown, OnPointerDown);
         Utilities.AddListener(trigger, EventTriggerType.PointerUp, OnPointerUp);
