@@ -62,11 +62,11 @@ public class IXTELIXFileIO : MonoBehaviour
     {
         get
         {
-            // The DirectoryInfo is cached on first use, so a later change of sub-app or account
-            // still points at the first folder.
-            if (m_dInfo == null)
+            // The DirectoryInfo is cached and rebuilt when the sub-app or account folder changes.
+            string path = SavePath;
+            if (m_dInfo == null || m_dInfo.FullName != Path.GetFullPath(path))
             {
-                m_dInfo = new DirectoryInfo(SavePath);
+                m_dInfo = new DirectoryInfo(path);
             }
             return m_dInfo;
         }
@@ -202,11 +202,10 @@ public class IXTELIXFileIO : MonoBehaviour
     }
     public void PopulateFileNameAndPathList()
     {
-        // An empty folder leaves the previous names in place because the reset happens only when
-        // files exist.
+        // The lists are reset first, so an empty folder clears the previous names.
+        ResetFileList();
         if (m_fileInfo is not null && m_fileInfo.Length > 0)
         {
-            ResetFileList();
             foreach (var item in m_fileInfo)
             {
                 // Names are shown without the extension, for example "Tower.lp" becomes "Tower".
