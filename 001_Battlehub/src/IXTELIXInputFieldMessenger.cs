@@ -25,7 +25,11 @@ public class IXTELIXInputFieldMessenger : MonoBehaviour
 
     private void Awake()
     {
-        trigger = (gameObject.GetComponent<EventTrigger>()) ?? gameObject.AddComponent<EventTrigger>();
+        trigger = gameObject.GetComponent<EventTrigger>();
+        if (trigger == null)
+        {
+            trigger = gameObject.AddComponent<EventTrigger>();
+        }
         
         Utilities.AddListener(trigger, EventTriggerType.PointerDown, OnPointerDown);
         inputField = GetComponent<InputField>();
