@@ -11,6 +11,19 @@ public class IXTELIXInputFieldMinMax : MonoBehaviour
     {
         inputField = GetComponent<TMP_InputField>();
         inputField.onValueChanged.AddListener(delegate { SetMinMax(); });
+        inputField.onEndEdit.AddListener(delegate { ClampBelowMinOnEndEdit(); });
+    }
+
+    // Values below min may be partial input while typing, so they are raised once editing ends.
+    private void ClampBelowMinOnEndEdit()
+    {
+        bool isInt = inputField.contentType == TMP_InputField.ContentType.IntegerNumber;
+        if (!isInt && inputField.contentType != TMP_InputField.ContentType.DecimalNumber) return;
+        float val;
+        if (!float.TryParse(inputField.text, out val)) return;
+        float low = isInt ? (int)min : min;
+        if (val >= low) return;
+        inputField.text = isInt ? ((int)min).ToString() : min.ToString();
     }
 
     /// <summary>
@@ -22,6 +35,7 @@ public class IXTELIXInputFieldMinMax : MonoBehaviour
         {
             int val;
             if (!int.TryParse(inputField.text, out val)) return;
+            if (val < (int)min) return;
             // The bounds are truncated to integers: with max 9.8 the cap is 9, so "25" becomes
             // "9".
             val = Mathf.Clamp(val, (int)min, (int)max);
@@ -32,8 +46,10 @@ public class IXTELIXInputFieldMinMax : MonoBehaviour
         {
             float val;
             if (!float.TryParse(inputField.text, out val)) return;
-            val = (float)Mathf.Clamp(val, min, max);
-            inputField.text = val.ToString();
+            if (val < min) return;
+            float clamped = (float)Mathf.Clamp(val, min, max);
+            if (clamped == val) return;
+            inputField.text = clamped.ToString();
         }
     }
 }
