@@ -5,6 +5,7 @@ using Nova;
 using Nova.UIControls.LayoutElements;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -268,10 +269,10 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
             + ",\"DimensionBackground\":true"
 
             + ",\"DimensionLineColor\":\"#" + ColorUtility.ToHtmlStringRGB(PlayerPrefsUtil.GetColor(PlayerPrefsUtil.DimensionLineColorPrefKey, Color.black)) + "\""
-            + ",\"DimensionLineWidth\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.DimensionLineSizePrefKey, 0.02f).ToString() + ""
+            + ",\"DimensionLineWidth\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.DimensionLineSizePrefKey, 0.02f).ToString(CultureInfo.InvariantCulture) + ""
 
             + ",\"DimensionTextColor\":\"#" + ColorUtility.ToHtmlStringRGB(PlayerPrefsUtil.GetColor(PlayerPrefsUtil.DimensionTextColorPrefKey, Color.black)) + "\""
-            + ",\"DimensionTextSize\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.DimensionTextSizePrefKey, 0f).ToString() + ""
+            + ",\"DimensionTextSize\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.DimensionTextSizePrefKey, 0f).ToString(CultureInfo.InvariantCulture) + ""
 
             + ",\"ClearanceLineColor\":\"#008000\""
             + ",\"ClearanceLineWidth\":0.43"
@@ -280,10 +281,10 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
             + ",\"ClearanceTextSize\":0.0"
 
             + ",\"RiggingLineColor\":\"#" + ColorUtility.ToHtmlStringRGB(PlayerPrefsUtil.GetColor(PlayerPrefsUtil.RiggingLineColorPrefKey, Color.black)) + "\""
-            + ",\"RiggingLineWidth\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.RiggingLineSizePrefKey, 0.02f).ToString() + ""
+            + ",\"RiggingLineWidth\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.RiggingLineSizePrefKey, 0.02f).ToString(CultureInfo.InvariantCulture) + ""
 
             + ",\"RiggingTextColor\":\"#" + ColorUtility.ToHtmlStringRGB(PlayerPrefsUtil.GetColor(PlayerPrefsUtil.RiggingTextColorPrefKey, Color.black)) + "\""
-            + ",\"RiggingTextSize\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.RiggingTextSizePrefKey, 0f).ToString() + ""
+            + ",\"RiggingTextSize\":" + PlayerPrefsUtil.GetFloat(PlayerPrefsUtil.RiggingTextSizePrefKey, 0f).ToString(CultureInfo.InvariantCulture) + ""
             + "}"
          );
 
