@@ -130,6 +130,9 @@ public class ImageCreator : MonoBehaviour
 
         cam.targetTexture = null;
 
+        if (mScreenShot != null)
+            Destroy(mScreenShot);
+
         mScreenShot = new Texture2D(2048, 2048, TextureFormat.RGBA32, false);
 
         mScreenShot.ReadPixels(new Rect(0, 0, 2048, 2048), 0, 0); // отрезаем
