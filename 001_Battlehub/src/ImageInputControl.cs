@@ -147,8 +147,12 @@ public class ImageInputControl : DragUtil
                 scaleAmount = (trueSize.y - 800) / SizeIncrement(trueSize.y) * 0.04f;
             }
 
-            // With a large enough scaleAmount, 1 - scaleAmount can reach zero or go negative, and
-            // nothing here clamps it.
+            // With a large enough scaleAmount, 1 - scaleAmount would reach zero or go negative, so
+            // the shorter side is then fitted to 800 instead.
+            if (scaleAmount >= 1f)
+            {
+                scaleAmount = 1f - 800f / Mathf.Min(trueSize.x, trueSize.y);
+            }
             transform.localScale = new Vector3(1f - scaleAmount, 1f - scaleAmount, 1f);
         }
         else
@@ -754,9 +758,9 @@ public class ImageInputControl : DragUtil
     private void CalculateLengthWidthOrigin()
     {
         // These texts hold the last submitted entries, or "0" after ResetPanel. An axis that was
-        // never measured reads 0 and is replaced by the other axis here.
-        float horizLength = float.Parse(horizontalTextObj.GetComponent<TextMeshProUGUI>().text);
-        float vertLength = float.Parse(verticalTextObj.gameObject.GetComponent<TextMeshProUGUI>().text);
+        // never measured, or whose text is not a number, reads 0 and is replaced by the other axis here.
+        float.TryParse(horizontalTextObj.GetComponent<TextMeshProUGUI>().text, out float horizLength);
+        float.TryParse(verticalTextObj.gameObject.GetComponent<TextMeshProUGUI>().text, out float vertLength);
 
         if (horizLength == 0)
         {
