@@ -22,11 +22,13 @@ public class ImageScaleModeUIController : MonoBehaviour
     /// </summary>
     public void SetActiveImage(WWW www)
     {
-        Sprite overlaySprite = Sprite.Create(Instantiate(Resources.Load("ImageScalingPlaceHolder")) as Texture2D, new Rect(0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2(0f, 0f));
+        Texture2D placeholderTexture = Instantiate(Resources.Load("ImageScalingPlaceHolder")) as Texture2D;
+        www.LoadImageIntoTexture(placeholderTexture);
+        Sprite overlaySprite = Sprite.Create(placeholderTexture, new Rect(0.0f, 0.0f, placeholderTexture.width, placeholderTexture.height), new Vector2(0f, 0f));
         activeImage.overrideSprite = overlaySprite;
         // The rect and trueSize both take the texture's pixel size, which ResetScale later uses.
-        IXTELIXSingleton<ImageScaleModeManager>.Instance.inputControl.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(www.texture.width, www.texture.height);
-        IXTELIXSingleton<ImageScaleModeManager>.Instance.inputControl.trueSize = new Vector2(www.texture.width, www.texture.height);
+        IXTELIXSingleton<ImageScaleModeManager>.Instance.inputControl.gameObject.GetComponent<RectTransform>().sizeDelta = new Vector2(placeholderTexture.width, placeholderTexture.height);
+        IXTELIXSingleton<ImageScaleModeManager>.Instance.inputControl.trueSize = new Vector2(placeholderTexture.width, placeholderTexture.height);
         www.LoadImageIntoTexture(activeImage.mainTexture as Texture2D);
         FindObjectOfType<Battlehub.RTEditor.RTEAppearance>().ApplyColors(gameObject);
     }
