@@ -572,7 +572,7 @@ public partial class ImageScaling : PopUpBase
     {
         image.Size.Value += new Vector3(imageAspectRation, 1, 0) * amount * zoomSpeed;
 
-        if(image.Size.Value.y < 250 && imageAspectRation < 1)
+        if(image.Size.Value.y < 250 && imageAspectRation <= 1)
         {
             image.Size.Value = new Vector3(250 * imageAspectRation, 250, 0);
             return;
