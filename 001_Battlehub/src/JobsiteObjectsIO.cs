@@ -57,7 +57,7 @@ public class JobsiteObjectsIO : LiftPlanIO
 		if (currLine == "*** JobsiteObject_1")
 		{
 			// Stops one short of the end so the increment below never indexes past the array. A
-			// file that ends without a further "***" header never creates its last object.
+			// file that ends without a further "***" header creates its last object after the loop.
 			while (LineNumber < sLines.Length - 1)
 			{
 				LineNumber++;
@@ -108,6 +108,8 @@ public class JobsiteObjectsIO : LiftPlanIO
 					case "CutoutName_1": LoadCutouts(ref sLines, ref LineNumber); break;
 				}
 			}
+			CreateObject();
+			HasRun = true;
 		}
 	}
 
@@ -158,8 +160,7 @@ public class JobsiteObjectsIO : LiftPlanIO
 				count++;
 				LineNumber++;
 			}
-			// Cutouts accumulate across every object and every load, so later panels also receive
-			// earlier panels' cutouts.
+			// Cutouts collect for the current object and are cleared once that object is created.
 			cutouts.Add(newCutout);
 		}
 	}
@@ -169,6 +170,7 @@ public class JobsiteObjectsIO : LiftPlanIO
 	private void CreateObject()
 	{
 		AddObject();
+		cutouts.Clear();
 	}
 
 	/// <summary>
@@ -388,7 +390,7 @@ public class JobsiteObjectsIO : LiftPlanIO
 		WriteLine("BaseDepth", BaseDepth);
 		WriteLine("TopWidth", TopWidth);
 		WriteLine("TopDepth", TopDepth);
-		// ImageURL is not written, so a ground image is lost on a save and reload.
+		WriteLine("ImageURL", ImageURL);
 		WriteLine("Filename", Filename);
 		WriteLine("Size", Size);
 		WriteLine("Radius", Radius);
@@ -406,6 +408,8 @@ public class JobsiteObjectsIO : LiftPlanIO
 		var odd = obj.gameObject.GetComponent<ObjectDataDisplay>();
 		SetObjectShape(odd);
 		Name = odd.CurrentObjectLogic.Settings.Description;
+		var groundSettings = odd.CurrentObjectLogic.Settings as GroundSettingsParameter;
+		ImageURL = groundSettings != null ? groundSettings.ImageURL : null;
 		if (obj.GetComponent<MeshRenderer>() != null)
 		{
 			Color = "#" + ColorUtility.ToHtmlStringRGB(obj.GetComponent<MeshRenderer>().material.color);
