@@ -6,7 +6,7 @@ public static class LiftPlanIOUtils
     {
         if (!currLine.Contains("="))
             return "";
-        // With more than one '=', everything after the second is dropped; a line without '='
+        // With more than one '=', the value keeps everything after the first; a line without '='
         // yields an empty name.
         return currLine.Split('=')[0].Replace("=", "");
     }
@@ -15,6 +15,6 @@ public static class LiftPlanIOUtils
     {
         if (!currLine.Contains("="))
             return "";
-        return currLine.Split('=')[1].Replace("=", "");
+        return currLine.Substring(currLine.IndexOf('=') + 1);
     }
 }
