@@ -17,9 +17,9 @@ public class LiftPlanInfoIO : LiftPlanIO
 	public override void LoadData(ref string[] sLines, ref int LineNumber)
 	{
 		if (HasRun) return;
-		// LineNumber is incremented before it is read, so a file that ends without another "***"
-		// line indexes past the array.
-		while (LineNumber < sLines.Length)
+		// LineNumber is incremented before it is read, so the loop checks the next index
+		// against the array length.
+		while (LineNumber + 1 < sLines.Length)
 		{
 			LineNumber++;
 			string currLine = sLines[LineNumber].Trim();
