@@ -386,10 +386,9 @@ public class LiftPlanManager : MonoBehaviour
 
     IEnumerator WaitForPlanClosedAndCreateNewLiftPlan(string liftPlanName, string description, string customer)
     {
-        // This loop ends as soon as either the Jobsite has no children or the plan ID has been
-        // cleared; OnServerPlanClosed does both, so the create request goes out only after the
-        // close reply or when nothing was loaded.
-        while (Jobsite.Instance.transform.childCount > 0 && !string.IsNullOrEmpty(currentLiftPlanID))
+        // This loop ends once the plan ID has been cleared; OnServerPlanClosed does that, so the
+        // create request goes out only after the close reply or when nothing was loaded.
+        while (!string.IsNullOrEmpty(currentLiftPlanID))
             yield return null;
         string createURI = URILibrary.CreateLiftPlan(liftPlanName, description, customer);
         CurrentLiftPlanName = liftPlanName;
@@ -536,7 +535,7 @@ public class LiftPlanManager : MonoBehaviour
     public void SendImageData(string myImageName, string planData)
     {
         string scriptFilename = URILibrary.GetRemoteHost() + "/SketchpadImagePost?";
-        string userFilename = "un=JaneDoe&";
+        string userFilename = "un=" + IXTELIXSingleton<DoNotDestroyData>.Instance.username + "&";
         string planFilename = "fn=" + myImageName + ".png";
         string uploadpath = scriptFilename + userFilename + planFilename;
         print(uploadpath);
