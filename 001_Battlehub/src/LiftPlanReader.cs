@@ -84,13 +84,18 @@ public class LiftPlanReader : MonoBehaviour
     {
         string autoSaveName = "PrintInfo_AutoSave";
 
-        // Writes the current scene to the auto-save file first, then reads that file back to send
-        // it.
-        IXTELIXSingleton<LiftPlanWriter>.Instance.SaveFile(autoSaveName);
-
         LiftPlanName = autoSaveName;
 
         string path = GetLiftPlanFilename();
+
+        if (System.IO.File.Exists(path))
+        {
+            System.IO.File.Delete(path);
+        }
+
+        // Writes the current scene to the auto-save file first, then reads that file back to send
+        // it.
+        IXTELIXSingleton<LiftPlanWriter>.Instance.SaveFile(autoSaveName);
 
         if (!System.IO.File.Exists(path))
         {
