@@ -116,7 +116,8 @@ public class LiftPlanWriter : IXTELIXSingleton<LiftPlanWriter>
         // points saved.
         List<SlingLogic> slings = FindObjectsOfType<SlingLogic>().ToList().FindAll(_ =>
             _.LowerPointAttachedObj().gameObject.GetComponent<LoadLogic>() != null ||
-            _.LowerPointAttachedObj().transform.parent.gameObject.GetComponent<LoadLogic>() != null);
+            (_.LowerPointAttachedObj().transform.parent != null &&
+            _.LowerPointAttachedObj().transform.parent.gameObject.GetComponent<LoadLogic>() != null));
 
         for (int i = 0; i < slings.Count; i++)
         {
