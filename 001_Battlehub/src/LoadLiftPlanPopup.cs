@@ -120,8 +120,10 @@ public class LoadLiftPlanPopup : PopUpBase
             liftPlanManager = FindFirstObjectByType<LiftPlanManager>();
         }
 
-        // These handlers are added again each time the row binds, so a recycled row may collect
-        // duplicates.
+        // These handlers are removed before being added again each time the row binds, so a
+        // recycled row keeps a single copy.
+        target.button.DoubleClicked -= loadAction;
+        target.button.DoubleClicked -= Close;
         target.button.DoubleClicked += loadAction;
         target.button.DoubleClicked += Close;
 
