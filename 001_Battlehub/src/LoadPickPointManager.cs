@@ -81,12 +81,12 @@ public class LoadPickPointManager : IXTELIXSingleton<LoadPickPointManager>
         for (int i = 0; i < slingsAttachedToLoad.Count; i++)
         {
             // Only the first sling found on a snatch block decides the type. Its block's yaw
-            // decides the orientation: exactly 90 degrees means X, and every other angle means Z.
+            // decides the orientation: about 90 degrees means X, and every other angle means Z.
             if (slingsAttachedToLoad[i].UpperPointSnapTarget().GetAttachedBaseLogic().LayerDescription == BaseLogic.LayerType.SNATCH_BLOCK)
             {
-                // This is an exact float comparison on the Euler angle. A yaw that is only close
-                // to 90 gives SNATCHBLOCKS_Z.
-                if (slingsAttachedToLoad[i].UpperPointSnapTarget().GetAttachedBaseLogic().transform.localEulerAngles.y == 90)
+                // The Euler angle is compared with a tolerance, so a readback that is only close
+                // to 90 still gives SNATCHBLOCKS_X.
+                if (MathUtil.NearlyEqual(slingsAttachedToLoad[i].UpperPointSnapTarget().GetAttachedBaseLogic().transform.localEulerAngles.y, 90))
                 {
                     pickpointType = PickPointType.SNATCHBLOCKS_X;
                 }
@@ -213,12 +213,9 @@ public class LoadPickPointManager : IXTELIXSingleton<LoadPickPointManager>
             }
             else
             {
-                for (int j = 0; j < areX.Count; j++)
+                if (!areX.Exists(z => MathUtil.NearlyEqual(z, slingsAttachedToLoad[i].LowerPoint().z)))
                 {
-                    if (!MathUtil.NearlyEqual(areX[j], slingsAttachedToLoad[i].LowerPoint().z))
-                    {
-                        areX.Add(slingsAttachedToLoad[i].LowerPoint().z);
-                    }
+                    areX.Add(slingsAttachedToLoad[i].LowerPoint().z);
                 }
             }
         }
@@ -242,7 +239,7 @@ public class LoadPickPointManager : IXTELIXSingleton<LoadPickPointManager>
         // Sorts descending by world x, so index 0 is the point with the largest x. The pairing
         // loops below depend on this order, since consecutive indices are treated as neighbours.
         snapTargets.Sort((RiggingSnapTarget snap1, RiggingSnapTarget snap2) => -snap1.transform.position.x.CompareTo(snap2.transform.position.x));
-        for (int i = 1; i + 1 < snapTargets.Count; i += 2)
+        for (int i = 1; i + 2 < snapTargets.Count; i += 2)
         {
             // Each inner pair is the two middle points of a run of four. The outer neighbours on
             // each side are stored as snatch partners so they move together with their inner
@@ -279,12 +276,9 @@ public class LoadPickPointManager : IXTELIXSingleton<LoadPickPointManager>
             }
             else
             {
-                for (int j = 0; j < areZ.Count; j++)
+                if (!areZ.Exists(x => MathUtil.NearlyEqual(x, slingsAttachedToLoad[i].LowerPoint().x)))
                 {
-                    if (!MathUtil.NearlyEqual(areZ[j], slingsAttachedToLoad[i].LowerPoint().x))
-                    {
-                        areZ.Add(slingsAttachedToLoad[i].LowerPoint().x);
-                    }
+                    areZ.Add(slingsAttachedToLoad[i].LowerPoint().x);
                 }
             }
         }
@@ -310,7 +304,7 @@ public class LoadPickPointManager : IXTELIXSingleton<LoadPickPointManager>
         // InnerZCalc and DistZCalc use signs that mirror InnerXCalc and DistXCalc.
         snapTargets.Sort((RiggingSnapTarget snap1, RiggingSnapTarget snap2) => snap1.transform.position.z.CompareTo(snap2.transform.position.z));
 
-        for (int i = 1; i + 1 < snapTargets.Count; i += 2)
+        for (int i = 1; i + 2 < snapTargets.Count; i += 2)
         {
             InnerZSnatchPoints.Add(new PickPoint(snapTargets[i].gameObject, snapTargets[i + 1].gameObject, snapTargets[i - 1].gameObject, snapTargets[i + 2].gameObject));
         }
