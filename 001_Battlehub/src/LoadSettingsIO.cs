@@ -35,6 +35,7 @@ public class LoadSettingsIO : LiftPlanIO
     {
         // LineNumber is pre-incremented, so the caller leaves it on the header line; the loop
         // stops on the next "^^^" line or at the end of the file.
+        if (!HasRun) cutouts.Clear();
         while (!HasRun && LineNumber < sLines.Length - 1)
         {
             LineNumber++;
@@ -133,6 +134,7 @@ public class LoadSettingsIO : LiftPlanIO
     public override void Reset()
     {
         base.Reset();
+        cutouts.Clear();
     }
 
     public void LoadCutouts(ref string[] sLines, ref int LineNumber)
@@ -166,8 +168,7 @@ public class LoadSettingsIO : LiftPlanIO
 
                 LineNumber++;
             }
-            // Cutouts keep adding to the same list, so calling LoadData again on the same instance
-            // keeps the earlier cutouts.
+            // Cutouts are added to the list, which LoadData clears before reading a new block.
             cutouts.Add(cutout);
             //Dont break so we find all cutouts.
           }
