@@ -120,10 +120,10 @@ public class MeasuringToolDimensionsManager : IXTELIXSingleton<MeasuringToolDime
 
         string readID = "";
 
-        if (!string.IsNullOrEmpty(dimensionsSettingsParameter.Text))
+        if (!string.IsNullOrEmpty(dimensionsSettingsParameter.Text) && dimensionsSettingsParameter.Text.Contains("@"))
         {
-            // Assumes the text holds an '@' followed by more text; with no '@', index 1 is out of
-            // range and this throws. Example: "x@A 1#y" gives "@A1".
+            // Reads the text after the first '@'; text with no '@' leaves readID empty.
+            // Example: "x@A 1#y" gives "@A1".
             readID = dimensionsSettingsParameter.Text.Split('@')[1].Split('#')[0].Replace("&", "");
             readID = readID.Replace(" ", "");
             readID = "@" + readID;
