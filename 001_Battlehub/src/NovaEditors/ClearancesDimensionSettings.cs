@@ -66,8 +66,8 @@ namespace NovaEditors
             CommLineOut.PostToServerComplete += RequestServerUpdate;
             EditAppSettingsCommand.SettingsChanged += UpdateAppSettings;
 
-            // Listeners are added here and again below without removal in between, so each editor
-            // change fires its handler twice. OnDisable removes only one copy.
+            // Listeners are added here and, after being removed, again below, so each editor
+            // change fires its handler once. OnDisable removes them.
             SetupInputFieldListeners();
 
             RequestServerUpdate();
@@ -85,6 +85,7 @@ namespace NovaEditors
             // check.
             CurrentSettings = SettingsManager.Instance.CurrentSettings;
             CreateProperties();
+            RemoveInputFieldListeners();
 
             SetupInputFieldListeners();
             
@@ -101,6 +102,7 @@ namespace NovaEditors
             RemoveInputFieldListeners();
 
             CommLineOut.PostToServerComplete -= RequestServerUpdate;
+            TopAndBottomBar.NetworkPanelManagerUpdate -= RequestServerUpdate;
         }
 
         public override void SetupInputFieldListeners()
