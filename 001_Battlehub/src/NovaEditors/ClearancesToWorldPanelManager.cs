@@ -352,7 +352,7 @@ namespace NovaEditors
             }
             else
             {
-                for (int i = 0; i < toggledIndexes.Count; i++)
+                for (int i = toggledIndexes.Count - 1; i >= 0; i--)
                 {
                     if(index == toggledIndexes[i])
                     {
