@@ -61,6 +61,8 @@ namespace NovaEditors
         
         public GameObject SelectedObj { get; set; }
 
+        private bool showingSearchResults;
+
         private void Awake()
         {
             DTOObjects = IXTELIXSingleton<ServerObjectsManager>.Instance.DTOObjects;
@@ -154,6 +156,7 @@ namespace NovaEditors
                 subCats[temp.subCategory].Add(temp);
             }
 
+            showingSearchResults = false;
             subCategories.SetDataSource(subCats.Values.ToList());
         }
 
@@ -165,9 +168,8 @@ namespace NovaEditors
             List<AddObjectsDTOModel> tempArray = DTOObjects.FindAll(x => x.filename.ToLower().Contains(Search.GetValue().ToLower()));
             if(tempArray.Count > 0)
             {
-                // Renames the first hit's subcategory so the single result group gets this header;
-                // this writes to the shared catalogue entry itself.
-                tempArray[0].subCategory = "Search Results";
+                // The single result group is given the "Search Results" header when it is bound.
+                showingSearchResults = true;
             }
             subCategories.SetDataSource(new List<List<AddObjectsDTOModel>>() { tempArray });
         }
@@ -189,6 +191,10 @@ namespace NovaEditors
                 if(string.IsNullOrEmpty(subCategory))
                 {
                     subCategory = evt.UserData[0].category.ToString().Replace("_3D", "3D").Replace("_", " ");
+                }
+                if(showingSearchResults)
+                {
+                    subCategory = "Search Results";
                 }
             }
 
