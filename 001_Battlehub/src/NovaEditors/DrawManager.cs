@@ -37,6 +37,7 @@ namespace NovaEditors
         GameObject ghostPrimative;
 
         BasicObjectLogic mCurrentObjectLogic;
+        private PossibleShapes mCurrentShape = PossibleShapes.NONE;
 
         /// <summary>
         /// These three sizes are handed to ToMeters/ToFeet, so they are in feet, not scene units.
@@ -105,11 +106,14 @@ namespace NovaEditors
             }
 
             activeNovaBtn = newActiveButton;
-            // newActiveButton is read without a null check, so this overload needs a real button.
-            // Update passes the current one back in to end a draw.
-            defaultColors.normalColor = newActiveButton.BackgroundColor;
-            defaultColors.highlightedColor = newActiveButton.HoveredColor;
-            defaultColors.pressedColor = newActiveButton.PressedColor;
+            // newActiveButton may be null, as when a draw began from Send3DCommand, and then no
+            // colours are saved. Update passes the current one back in to end a draw.
+            if (newActiveButton != null)
+            {
+                defaultColors.normalColor = newActiveButton.BackgroundColor;
+                defaultColors.highlightedColor = newActiveButton.HoveredColor;
+                defaultColors.pressedColor = newActiveButton.PressedColor;
+            }
 
             if (activeShape != newShape && newShape != PossibleShapes.NONE)
             {
@@ -507,6 +511,7 @@ namespace NovaEditors
             // missing object throws here.
             GameObject activeGameObject = GameObject.Find(newSettings.ID.ToString());
             mCurrentObjectLogic = activeGameObject.GetComponent<BasicObjectLogic>();
+            mCurrentShape = activeShape;
 
             // Without a server, the hosting page is told to select the object and finishes it
             // later. With a server, it is finished right away.
@@ -526,7 +531,7 @@ namespace NovaEditors
         /// </summary>
         public void FinalizeEditing()
         {
-            if (activeShape == PossibleShapes.Ground)
+            if (mCurrentShape == PossibleShapes.Ground)
             {
                 if (mCurrentObjectLogic != null)
                 {
@@ -540,8 +545,8 @@ namespace NovaEditors
 
         void FinalizeObject()
         {
-            // activeShape has already been reset to NONE by the time Update's release runs this,
-            // so the switch below reaches only the default case on that path.
+            // activeShape may already be reset to NONE when the host calls this later, so the
+            // switch below uses the shape saved when the object was added.
             if (mCurrentObjectLogic != null)
             {
 
@@ -549,7 +554,7 @@ namespace NovaEditors
                 mCurrentObjectLogic.Settings = mCurrentObjectLogic.Settings;
 
                 // Update server.
-                switch (activeShape)
+                switch (mCurrentShape)
                 {
                     case PossibleShapes.Box:
                         BoxSettingsParameter box = mCurrentObjectLogic.Settings as BoxSettingsParameter;
@@ -1144,6 +1149,10 @@ namespace NovaEditors
             if (IsDragDown() || IsDragUp() || IsDragLeft() || IsDragRight())
             {
                 Vector3 currentWorldPosition = FindWorldPosition();
+                if (currentWorldPosition == new Vector3(999, 999, 999))
+                {
+                    return Vector3.zero;
+                }
                 Vector3 drag = currentWorldPosition - prevWorldPosition;
                 prevWorldPosition = currentWorldPosition;
                 return drag;
