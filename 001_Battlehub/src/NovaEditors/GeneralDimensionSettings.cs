@@ -77,8 +77,9 @@ namespace NovaEditors
             IXTELIXSingleton<CommLineIn>.Instance.SetViewMode("{\"ViewMode\":" + 0 + "}");
             CurrentSettings = SettingsManager.Instance.CurrentSettings;
             CreateProperties();
-            // Listeners are added a second time here after the first call above, so each handler
-            // is subscribed twice while enabled but removed only once in OnDisable.
+            // Listeners from the first call above are removed before they are added again here, so
+            // each handler is subscribed once while enabled and removed in OnDisable.
+            RemoveInputFieldListeners();
             SetupInputFieldListeners();
             ClearPanel();
             UpdateEditorValues();
@@ -91,6 +92,7 @@ namespace NovaEditors
 
             RemoveInputFieldListeners();
             CommLineOut.PostToServerComplete -= RequestServerUpdate;
+            TopAndBottomBar.NetworkPanelManagerUpdate -= RequestServerUpdate;
         }
 
         public void OnDestroy()
