@@ -83,6 +83,7 @@ namespace NovaEditors
             JobsiteInfoCommand.SettingsChanged -= UpdateMenu;
 
             loadBottom.ValueChanged -= UpdateLoadBottom;
+            RemoveInputFieldListeners();
             // Saving on disable keeps the last entered contact details for the Load button.
             SaveData();
         }
