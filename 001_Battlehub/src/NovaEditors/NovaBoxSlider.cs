@@ -195,9 +195,9 @@ namespace NovaEditors
             Vector2 sizePercent = new Vector2(sliderSize.X.Value / sliderVisuals.DraggableArea.Size.X.Value, sliderSize.Y.Value / sliderVisuals.DraggableArea.Size.Y.Value);
 
 
-            // Percent comes from Value divided by Max, which matches the Lerp mapping only when
-            // Min is 0; with Max 100 and value 75, the knob sits at 0.75 minus half its own size.
-            sliderVisuals.Knob.Position.Percent = new Vector2(this.Value.x / this.Max, this.Value.y / this.Max) - sizePercent / 2f;
+            // Percent comes from the inverse of the Lerp mapping, so it matches pointer input for any
+            // Min; with Min 0, Max 100 and value 75, the knob sits at 0.75 minus half its own size.
+            sliderVisuals.Knob.Position.Percent = new Vector2(Mathf.InverseLerp(this.Min, this.Max, this.Value.x), Mathf.InverseLerp(this.Min, this.Max, this.Value.y)) - sizePercent / 2f;
         }
     }
 }
