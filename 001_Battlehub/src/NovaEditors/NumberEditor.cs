@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Nova;
 using NovaSamples.UIControls;
@@ -134,12 +135,13 @@ namespace NovaEditors
 			if (useIncrementButtons)
 			{
 				var incrementContainer = GetComponentInChildren<IncrementContainer>(true);
-				// Returning here also skips HideCursorVisual and the first UpdateDisplayValue.
-				if (incrementContainer == null) return;
-
-				this.incrementContainer = incrementContainer.transform;
-				addButton = incrementContainer.addButton;
-				subtractButton = incrementContainer.subtractButton;
+				// A missing container leaves the buttons unset.
+				if (incrementContainer != null)
+				{
+					this.incrementContainer = incrementContainer.transform;
+					addButton = incrementContainer.addButton;
+					subtractButton = incrementContainer.subtractButton;
+				}
 			}
 
 			//Set defaults
@@ -156,7 +158,7 @@ namespace NovaEditors
 				background.AddGestureHandler<Gesture.OnDrag, DraggableValueField>(OnDrag);
 			}
 
-			if (useIncrementButtons)
+			if (useIncrementButtons && addButton != null)
 			{
 				addButton.Clicked += () => { SetIncrementValue(incrementValue); };
 				subtractButton.Clicked += () => { SetIncrementValue(-incrementValue); };
@@ -166,7 +168,7 @@ namespace NovaEditors
 			{
 				slider = GetComponentInChildren<Slider>();
 				slider.OnValueChanged.AddListener((v) => {
-					SetValue(v, true);
+					SetValue(ExtensionMethods.IsMetric ? floatFieldData.ConvertToMetric(v, units) : v, true);
 				});
 			}
 
@@ -196,7 +198,7 @@ namespace NovaEditors
 				background.RemoveGestureHandler<Gesture.OnDrag, DraggableValueField>(OnDrag);
 			}
 
-			if (useIncrementButtons)
+			if (useIncrementButtons && addButton != null)
 			{
 				addButton.RemoveAllClickListeners();
 				subtractButton.RemoveAllClickListeners();
@@ -256,11 +258,11 @@ namespace NovaEditors
 			// The integer cast keeps whole steps only. For example, with 9 px per step and
 			// increment 5, moving 20 px gives 2 steps, which is +10.
 			var increment = incrementValue * ((int)(InputUtils.mousePosition.x - lastMousePosition.x) / dragDistance);
-			// Strips the units suffix before parsing. Any other character such as a comma makes
+			// Strips the units suffix before parsing. Any other character makes
 			// float.Parse throw.
 			var current = float.Parse(TextField.Text.Where((c) =>
 			{
-				return char.IsDigit(c) || c == '.' || c == '-';
+				return char.IsDigit(c) || c == '.' || CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.IndexOf(c) >= 0 || c == '-';
 			}).ToArray());
 
 			current += increment;
@@ -294,7 +296,7 @@ namespace NovaEditors
 			if (float.TryParse(new string(s.Where((c, index) =>
 			{
 				// A '-' is accepted only as the first character, so "1-2" parses as 12.
-				return char.IsDigit(c) || c == '.' || c == '-' && index == 0;
+				return char.IsDigit(c) || c == '.' || CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.IndexOf(c) >= 0 || c == '-' && index == 0;
 			}).ToArray()), out var floatValue))
 			{
 				SetValue(floatValue, sendNotification);
@@ -459,7 +461,7 @@ namespace NovaEditors
 			if (ExtensionMethods.IsMetric)
 				amount = floatFieldData.ConvertToImperial(amount, units);
 
-			SetValue(myAlwaysImperialValue + amount, true);
+			SetValue(ExtensionMethods.IsMetric ? floatFieldData.ConvertToMetric(myAlwaysImperialValue + amount, units) : myAlwaysImperialValue + amount, true);
 		}
 
 		void SetAsIntField()
