@@ -256,12 +256,11 @@ namespace NovaEditors
         public override void UpdateMenu(AbstractParameter _abstractParameter)
         {
             Parameter = _abstractParameter as AccountPreferencesParameter;
-            // langIndex from the language lookup is overwritten below by the date format index, so
-            // it never reaches a control.
+            // langIndex from the language lookup is reused below for the date format index.
             int langIndex = LanguageOptions.IndexOf(Parameter.language);
 
-            // Language is always shown as the first option regardless of the stored language.
-            Language.SetValue(0);
+            // An unknown stored language is shown as the first option.
+            Language.SetValue(Mathf.Max(0, langIndex));
             Units.SetValue(Parameter.units);
 
             // The server stores date patterns, the dropdown shows words. Any pattern other than
@@ -348,11 +347,13 @@ namespace NovaEditors
 
         public override AbstractParameter GetUpdatedParameter()
         {
-            // Language and date format are sent as option text (Item2), while the other dropdowns
-            // are sent as index (Item1).
+            // Language is sent as option text (Item2), date format as the stored pattern read by
+            // UpdateMenu, while the other dropdowns are sent as index (Item1).
             Parameter.language = Language.GetValue().Item2;
             Parameter.units = Units.GetValue().Item1;
-            Parameter.dateFormat = DateFormat.GetValue().Item2;
+            string dateText = DateFormat.GetValue().Item2;
+            Parameter.dateFormat = dateText == "Day/Month/Year" ? "d/M/yyyy"
+                : dateText == "Year/Month/Day" ? "yyyy/M/d" : "M/d/yyyy";
             Parameter.numberFormat = NumberFormat.GetValue().Item1;
             Parameter.isPublic = LiftPlanIsPublic.GetValue();
 
