@@ -22,9 +22,9 @@ namespace NovaEditors
         AppSettingsParameter appSettingsParameter;
         private AppSettingsParameter AppSettingsParameter
         {
-            // Created on first use, so edits made before any server update still have an object to
-            // write into.
-            get { return appSettingsParameter ??= new AppSettingsParameter(); }
+            // Taken from the current app settings on first use, so edits made before any server
+            // update still have an object to write into.
+            get { return appSettingsParameter ??= SettingsManager.Instance.CurrentAppSettings ?? new AppSettingsParameter(); }
             set { appSettingsParameter = value; }
         }
 
