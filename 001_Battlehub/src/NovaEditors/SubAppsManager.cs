@@ -43,7 +43,10 @@ namespace NovaEditors
                     GlobalSettings.MenuData.StartPage.LoadMenu();
                     break;
                 case SubApps.Sketchpad:
-                    SketchpadSettings();
+                    if (previousSubApp != SubApps.Sketchpad)
+                    {
+                        SketchpadSettings();
+                    }
                     SetSketchpadSceneView();
                     GlobalSettings.MenuData.JobsiteInfo.LoadMenu();
                     break;
