@@ -419,6 +419,7 @@ namespace NovaEditors
 
         private void SetCraneFixedBoomAngle()
         {
+            fixedBoomAngle = CurCraneFixedBoomAngle.GetValue().Item1;
             if (TopAndBottomBarParameter.responseToChangeCrane)
                 return;
             TopAndBottomBarParameter._SomethingChanged = TopAndBottomBarParameter.boomAngleChanged = true;
@@ -441,7 +442,6 @@ namespace NovaEditors
             if (TopAndBottomBarParameter.responseToChangeCrane)
                 return;
             TopAndBottomBarParameter._SomethingChanged = TopAndBottomBarParameter.hookHeightChanged = true;
-            TopAndBottomBarParameter._SomethingChanged = TopAndBottomBarParameter.centerPinXChanged = true;
             SendServerUpdates();
             RequestServerUpdate();
         }
@@ -794,6 +794,7 @@ namespace NovaEditors
             warning1 |= !string.IsNullOrEmpty(warningMessage);
 
             WarningText.SetValue(warningMessage, false);
+            WarningText.gameObject.SetActive(!string.IsNullOrEmpty(warningMessage));
             warningBox1.SetActive(warning1);
             warningBox2.SetActive(warning2);
             warningBox3.SetActive(warning3);
