@@ -208,9 +208,10 @@ namespace NovaEditors
 
 			LoadCraneConfigItem(PanelParameter);
 
-			// Listeners are added again on the first update while the flag is still unset.
+			// Listeners are registered afresh on the first update while the flag is still unset.
 			if (!initialized)
 			{
+				RemoveInputFieldListeners();
 				SetupInputFieldListeners();
 				initialized = true;
 			}
@@ -229,10 +230,10 @@ namespace NovaEditors
 			int index1 = currentResultIndex, index2 = currentResultIndex + numResultsToShow;
 
 			// When the start lies past the end, it is pulled back one page from the end; with 15
-			// items and 20 per page this gives -5, which GetRange rejects.
+			// items and 20 per page it is held at 0.
 			if (index1 > PanelParameter.loadChartList.Count)
 			{
-				index1 = PanelParameter.loadChartList.Count - numResultsToShow;
+				index1 = Math.Max(0, PanelParameter.loadChartList.Count - numResultsToShow);
 				index2 = index1 + numResultsToShow;
 			}
 			// The end is clamped to the count, so the last page can be shorter, e.g. 45 items at
