@@ -305,8 +305,8 @@ namespace NovaEditors
                 GroundSurface.SetOptions(PanelParameter.groundSurfaceType.listText);
                 GroundSurface.SetValue(PanelParameter.groundSurfaceType.selectedIndex);
 
-                // These fields are locked whenever the crawler panel is visible. Nothing in this
-                // method unlocks them again when it is hidden.
+                // These fields are locked whenever the crawler panel is visible and unlocked again
+                // when it is hidden.
                 TrackWidth.Interactable = false;
                 MaxBearingLengthTrack.Interactable = false;
             }
@@ -314,6 +314,8 @@ namespace NovaEditors
             {
                 Crawlers.gameObject.SetActive(false);
                 GroundSurface.gameObject.SetActive(false);
+                TrackWidth.Interactable = true;
+                MaxBearingLengthTrack.Interactable = true;
             }
 
             BearingWarning.gameObject.SetActive(PanelParameter.craneBearingLength.visible);
@@ -451,6 +453,7 @@ namespace NovaEditors
                 {
                     ToggleNumberVisual UI = (ToggleNumberVisual)item.Visuals;
                     PanelParameter.craneWeights.valueList[i].isOn = UI.toggleEditor.GetValue();
+                    PanelParameter.craneWeights.valueList[i].numericValue = UI.numberEditor.GetValue();
                 }
             }
 
