@@ -210,7 +210,7 @@ namespace NovaEditors
             // A parameter of any other AbstractParameter type throws InvalidCastException here. It
             // is not treated as null.
             PanelParameter = (CustomRiggingParameter)_abstractParameter;
-            if (PanelParameter == null)
+            if (panelParameter == null)
             {
                 return;
             }
