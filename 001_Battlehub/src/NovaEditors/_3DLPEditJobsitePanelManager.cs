@@ -77,8 +77,7 @@ namespace NovaEditors
             {
                 // Setting this property also sets MyLogic, Settings and SelectedObj, so the four
                 // always describe the same object. A display with no CurrentObjectLogic is cleared
-                // back to null, but the cached MyLogic, Settings and SelectedObj are left as they
-                // were.
+                // back to null, together with the cached MyLogic, Settings and SelectedObj.
                 objectDataDisplay = value;
                 if(objectDataDisplay != null)
                 {
@@ -91,6 +90,9 @@ namespace NovaEditors
                     else
                     {
                         objectDataDisplay = null;
+                        MyLogic = null;
+                        SelectedObj = null;
+                        Settings = null;
                     }
                 }
                 else
@@ -412,6 +414,50 @@ namespace NovaEditors
             Init();
         }
 
+        private void OnDisable()
+        {
+            // Handlers added in OnEnable are removed here, so each enable adds them only once.
+            AddObjectCommand.CustomObjectCreated -= CustomObjectAdded;
+
+            RemoveInputListeners();
+
+            Change3DObjectButton.Clicked -= Change3DObject;
+            latLongSubmitButton.Clicked -= SubmitLatLong;
+            addressSubmitButton.Clicked -= SubmitAddress;
+            myLocationButton.Clicked -= SetMyLocation;
+            resetMapButton.Clicked -= ClearMap;
+            convertMapToGroundButton.Clicked -= ConvertMapToGround;
+            convertMapToGridSizedGroundButton.Clicked -= ConvertMapToGridSizedGround;
+            uploadImageButton.Clicked -= OpenFileBrowser;
+            scaleImageButton.Clicked -= OpenImageScaling;
+
+            DuplicateObjectZLeftButton.Clicked -= DuplicateObjectZLeft;
+            DuplicateObjectZRightButton.Clicked -= DuplicateObjectZRight;
+            DuplicateObjectXForwardButton.Clicked -= DuplicateObjectXForward;
+            DuplicateObjectXBackButton.Clicked -= DuplicateObjectXBack;
+
+            DeleteObjectButton.Clicked -= Delete;
+
+            AddOpeningButton.Clicked -= AddNewOpening;
+            DeleteOpeningButton.Clicked -= RemoveSelectedOpening;
+
+            if (OnlineMaps.instance)
+            {
+                OnlineMaps.instance.OnChangePosition -= UpdateMapSizeText;
+            }
+            TiltUpOpeningsCommand.SettingsChanged -= UpdateTiltUpOpeningsMenu;
+            BuildingSettingsCommand.SettingChanged -= UpdateBuildingSettings;
+            ObjectImageCommand.SettingsChanged -= PopulateImageList;
+
+            GridSnapping.RemoveAllListeners();
+            SnapIncrement.RemoveAllListeners();
+
+            BackButton.Clicked -= PreviousPanel.LoadMenu;
+            NextButton.Clicked -= NextPanel.LoadMenu;
+
+            DoNotDestroyData.SubAppSet -= SubAppSet;
+        }
+
         private void OnDestroy()
         {
             // The file browser instance can be gone already during shutdown, so it is checked
@@ -520,7 +566,7 @@ namespace NovaEditors
         public override void UpdatePanel(ObjectDataDisplay _objectDataDisplay)
         {
             base.UpdatePanel(_objectDataDisplay);
-            if (_objectDataDisplay == null)
+            if (_objectDataDisplay == null || _objectDataDisplay.CurrentObjectLogic == null)
             {
                 ObjectDataDisplay = null;
                 ClearPanel();
@@ -936,15 +982,16 @@ namespace NovaEditors
         /// </summary>
         public void SetObjectShape()
         {
-            // A server shape update is sent only when the dropdown index differs from the current
-            // shape. This relies on the dropdown index matching the enum's int value, and the list
-            // from GetShapeOptions can skip values.
-            if((int)MyLogic.GetJobsiteMenuShape() != ObjectShape.GetValue().Item1)
+            // A server shape update is sent only when the picked shape differs from the current
+            // shape. The dropdown index is mapped back through the list from GetShapeOptions,
+            // because that list can skip values.
+            PossibleShapesForJobsiteMenu selectedShape = (PossibleShapesForJobsiteMenu)System.Enum.Parse(typeof(PossibleShapesForJobsiteMenu), GetShapeOptions()[ObjectShape.GetValue().Item1]);
+            if(MyLogic.GetJobsiteMenuShape() != selectedShape)
             {
-                MyLogic.SendShape((PossibleShapes)ObjectShape.GetValue().Item1);
-                // Index 0 is treated as the shape that needs a 3D model picked, so the model menu
-                // opens through a callback once the server has handled the shape change.
-                if (ObjectShape.GetValue().Item1 == 0)
+                MyLogic.SendShape((PossibleShapes)(int)selectedShape);
+                // Shape value 0 is treated as the shape that needs a 3D model picked, so the model
+                // menu opens through a callback once the server has handled the shape change.
+                if ((int)selectedShape == 0)
                 {
                     IXTELIXSingleton<CommLineOut>.Instance.AddExternallCallback(Change3DObject);
                 }
@@ -1160,13 +1207,12 @@ namespace NovaEditors
         public void UpdateTiltUpOpeningsMenu(AbstractParameter _abstractParameter)
         {
             // Settings broadcasts arrive for every listener; they are ignored unless the selected
-            // object is a tilt-up panel, so another object's editors are never overwritten. A null
-            // MyLogic here would throw.
-            if (MyLogic.GetJobsiteMenuShape() != PossibleShapesForJobsiteMenu.TiltUpPanel) { return; }
+            // object is a tilt-up panel, so another object's editors are never overwritten. With
+            // no object selected they are ignored too.
+            if (MyLogic == null || MyLogic.GetJobsiteMenuShape() != PossibleShapesForJobsiteMenu.TiltUpPanel) { return; }
             TiltUpOpeningsParameter = (TiltUpOpeningsParameter)_abstractParameter;
             List<string> optionsList = CutoutNames(TiltUpOpeningsParameter.openings);
             Opening.SetOptions(optionsList);
-            Opening.SetValue(TiltUpOpeningsParameter.currentOpening);
             // When no opening is selected, or only the placeholder exists, the editors are zeroed
             // and made non-interactive, so a width or position can't be typed against the
             // placeholder slot.
@@ -1194,6 +1240,9 @@ namespace NovaEditors
             WindowWidth.Interactable = hasCurrentOpening;
             WindowOpeningX.Interactable = hasCurrentOpening;
             WindowOpeningY.Interactable = hasCurrentOpening;
+            // The dropdown is set after the window editors hold this opening's values, because
+            // setting it runs UpdateCurrentOpening.
+            Opening.SetValue(TiltUpOpeningsParameter.currentOpening);
         }
 
         public List<string> CutoutNames(CutoutType[] Openings)
