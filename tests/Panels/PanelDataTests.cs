@@ -33,7 +33,7 @@ namespace Tests.Panels
             { "TiltUpLift", "TiltUpLift", "{'performATiltUpLift':true,'fixedEdgeOfLoad':1,'loadLocationX':3,'loadAngle':45,'rotatesWithLoad':true}",
                 "PerformTiltUpLift=True;FixedEdgeOfLoad=1;LoadLocationX=3;LoadAngle=45;RotatesWithBoom=True", "LoadRotation", "90", "loadRotation=90" },
             { "LiftPlanInfo", "LiftPlanInfo", "{'liftPlanName':'Panels','customer':'ACME','description':'roof','isPublic':false,'isPublicEnabled':true}",
-                "LPName=Panels;LPCustomer=ACME;LPDescription=roof;LPPublic=1", "LPDescription", "roof units", "description=roof units" },
+                "LPName=Panels;LPCustomer=ACME;LPDescription=roof;LPPublic=0", "LPDescription", "roof units", "description=roof units" },
             { "Share", "ShareLiftPlan", "{'linkID':'','notes':'call first'}",
                 "NotesField=call first;URLField=", "NotesField", "gate 4", "notes=gate 4" },
             { "JobsiteInfo", "JobsiteInfo", "{'salesPerson':'Ann','phone':'555','jobNumber':12,'hourlyRate':95,'loadweight':2000,'loadY':4}",

@@ -57,7 +57,7 @@ namespace NovaEditors
             TopAndBottomBar.NetworkPanelManagerUpdate += RequestServerUpdate;
 
             // The dropdown options follow the declaration order of LPPublicEnums.
-            // GetUpdatedParameter reads index 0 as public, so the order and that mapping must stay
+            // GetUpdatedParameter reads the Yes index as public, so the order and that mapping must stay
             // together.
             LPPublic.SetOptions<LPPublicEnums>();
         }
@@ -98,7 +98,7 @@ namespace NovaEditors
             LPName.SetValue(PanelParameter.liftPlanName, false);
             LPDescription.SetValue(PanelParameter.description, false);
             LPCustomer.SetValue(PanelParameter.customer, false);
-            LPPublic.SetValue(PanelParameter.isPublic ? 0 : 1);
+            LPPublic.SetValue(PanelParameter.isPublic ? (int)LPPublicEnums.Yes : (int)LPPublicEnums.No);
 
             // The disclaimer is shown and hidden together with the public selector.
             LPPublic.gameObject.SetActive(PanelParameter.isPublicEnabled);
@@ -123,7 +123,7 @@ namespace NovaEditors
             PanelParameter.description = LPDescription.GetValue();
             PanelParameter.customer = LPCustomer.GetValue();
             // The public flag is derived from the dropdown index rather than the option name.
-            PanelParameter.isPublic = LPPublic.GetValue().Item1 == 0;
+            PanelParameter.isPublic = LPPublic.GetValue().Item1 == (int)LPPublicEnums.Yes;
 
             return PanelParameter;
         }
