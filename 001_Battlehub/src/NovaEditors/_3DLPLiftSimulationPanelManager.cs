@@ -347,9 +347,9 @@ namespace NovaEditors
                 PanelParameter.showCraneSetup = ShowCraneSetup.GetValue();
 
                 PanelParameter.useInteredimateBoomLength = UseIntermediateBoomLengths.GetValue();
-                // Records whether the numeric field is currently shown in the hierarchy, which
-                // also depends on the panel itself being active.
-                PanelParameter.intermediateBoomLengthVisible = IntermediateBoomLength.gameObject.activeInHierarchy;
+                // Keeps the server's visibility of the intermediate option, as applied to its
+                // editor in UpdateMenu.
+                PanelParameter.intermediateBoomLengthVisible = UseIntermediateBoomLengths.gameObject.activeSelf;
                 PanelParameter.currentBoomLengthIndex = BoomLengthDropdown.GetValue().index;
                 PanelParameter.boomLength = IntermediateBoomLength.GetValue();
             }
@@ -471,30 +471,35 @@ namespace NovaEditors
             {
                 EditCraneManager.ToggleMoveCrane(false);
                 AddListeners(false);
+                SetCraneLocation.ToggledOn = false;
             }
 
             if (SetBoomAngle.ToggledOn)
             {
                 EditCraneManager.ToggleMoveBoom(false);
                 AddListeners(false);
+                SetBoomAngle.ToggledOn = false;
             }
 
             if (SetSwingAngle.ToggledOn)
             {
                 EditCraneManager.ToggleRotateSwingAngle(false);
                 AddListeners(false);
+                SetSwingAngle.ToggledOn = false;
             }
 
             if (SetCarrierAngle.ToggledOn)
             {
                 EditCraneManager.ToggleRotateCarrierAngle(false);
                 AddListeners(false);
+                SetCarrierAngle.ToggledOn = false;
             }
 
             if (MoveLoad.ToggledOn)
             {
                 EditCraneManager.ToggleMoveLoad(false);
                 AddListeners(false);
+                MoveLoad.ToggledOn = false;
             }
         }
 
