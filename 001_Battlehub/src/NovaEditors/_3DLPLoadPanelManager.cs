@@ -623,6 +623,7 @@ namespace NovaEditors
             // it is posted.
             this.LoadMenuParameter.changeLoadType = true;
             this.LoadMenuParameter.loadType = PossibleShapes.Custom;
+            LoadType = PossibleShapes.Custom;
             this.LoadMenuParameter.fileName = fileName;
             IXTELIXSingleton<CommLineOut>.Instance.PostMenuToServer(GetURI(), GetUpdatedParameter());
         }
