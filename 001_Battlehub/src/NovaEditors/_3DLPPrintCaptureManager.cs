@@ -60,10 +60,12 @@ namespace NovaEditors
 
 			Background.SetOptions<BackgroundEnums>(true);
 			ImageType.SetOptions<ImageTypeEnums>(true);
-			// Found once per enable, so ground objects added later are not toggled by
+			// Found on the first enable, so ground objects added later are not toggled by
 			// ToggleObstructions.
-			baseTerrain = GameObject.Find("BaseTerrain");
-			obstructions = GameObject.FindGameObjectsWithTag("GroundObject");
+			if (baseTerrain == null)
+				baseTerrain = GameObject.Find("BaseTerrain");
+			if (obstructions == null)
+				obstructions = GameObject.FindGameObjectsWithTag("GroundObject");
 		}
 
 		private void OnDisable()
@@ -168,11 +170,11 @@ namespace NovaEditors
 		}
 		private void ChangeBackground()
 		{
-			// Index 0 restores the normal background and any other index gives a white background.
+			// Index 0 gives a white background and any other index restores the normal background.
 			if (Background.GetValue().Item1 == 0)
-				RevertGroundAndSky();
-			else
 				HideGroundAndSky();
+			else
+				RevertGroundAndSky();
 
 			SendUpdatesAtEndOfFrame();
 		}
