@@ -355,13 +355,16 @@ namespace NovaEditors
             PanelParameter.allCranesIDrabeNoBranch = SearchAllCranesOneBranch.GetValue();
             PanelParameter.specificCranes = SearchSpecificCranes.GetValue();
 
-            // Assumes all three server lists are present; UpdateMenu tolerates them being null but
-            // this method does not.
-            PanelParameter.craneMakes.selectedIndex = CraneMake.GetValue().Item1;
+            // Each server list is written back only when present, as UpdateMenu also tolerates
+            // them being null.
+            if (PanelParameter.craneMakes != null)
+                PanelParameter.craneMakes.selectedIndex = CraneMake.GetValue().Item1;
             // Undoes the -1 applied in UpdateMenu, for example dropdown index 2 goes back to
             // server index 3.
-            PanelParameter.craneGroups.selectedIndex = CraneGroup.GetValue().Item1 +1;
-            PanelParameter.craneBranches.selectedIndex = CraneBranch.GetValue().Item1;
+            if (PanelParameter.craneGroups != null)
+                PanelParameter.craneGroups.selectedIndex = CraneGroup.GetValue().Item1 +1;
+            if (PanelParameter.craneBranches != null)
+                PanelParameter.craneBranches.selectedIndex = CraneBranch.GetValue().Item1;
 
             //filter section
             PanelParameter.minTonnage = MinTonnage.GetValue();
@@ -382,8 +385,11 @@ namespace NovaEditors
             int index = PercentageChartCapList.GetValue().Item1;
             // The dropdown options come from CapList in the same order, so the index maps straight
             // back to a percentage, for example index 7 gives 75.
-            int valueOfThatOption = CapList[index].capValue;
-            PanelParameter.percentOfChartCap = valueOfThatOption;
+            if (index >= 0 && index < CapList.Count)
+            {
+                int valueOfThatOption = CapList[index].capValue;
+                PanelParameter.percentOfChartCap = valueOfThatOption;
+            }
             PanelParameter.findFirstResultForEachCrane = FindFirstResult.GetValue();
             PanelParameter.findMultipleResultsPerCrane = FindMultipleResults.GetValue();
 
