@@ -334,13 +334,12 @@ namespace NovaEditors
                 {
                     if (VARIABLE.selected && addOnlySelected)
                     {
-                        // Adds the same model object, so its selected flag is shared by both lists
-                        // until the next bind resets it.
-                        PanelParameter.cranesToSearch.Add(VARIABLE);
+                        // Adds a copy of the model, so its selected flag is not shared by both lists.
+                        PanelParameter.cranesToSearch.Add(JsonMapper.ToObject<RadioButtonModel>(JsonMapper.ToJson(VARIABLE)));
                     }
                     else if (addOnlySelected == false)
                     {
-                        PanelParameter.cranesToSearch.Add(VARIABLE);
+                        PanelParameter.cranesToSearch.Add(JsonMapper.ToObject<RadioButtonModel>(JsonMapper.ToJson(VARIABLE)));
                     }
                 }
             }
@@ -386,12 +385,13 @@ namespace NovaEditors
                 {
                     // Remove takes out the first equal item, which is this one only if the list
                     // holds each model once.
-                    CranesModelsToSearchList.Remove(CranesModelsToSearchList[i]);
+                    var crane = CranesModelsToSearchList[i];
+                    CranesModelsToSearchList.Remove(crane);
+                    PanelParameter.cranesToSearch.RemoveAll(m => m.name == crane.name);
                 }
             }
 
-            // Rebinds PanelParameter's list, which matches what was edited only when the view was
-            // bound to that same list.
+            // Rebinds PanelParameter's list, from which the selected cranes were also removed.
             CranesModelsToSearch.SetDataSource(PanelParameter.cranesToSearch);
             RemoveSelectedCranesButton.gameObject.SetActive( PanelParameter.cranesToSearch.Count > 0);
             RemoveAllCranesButton.gameObject.SetActive( PanelParameter.cranesToSearch.Count > 0);
