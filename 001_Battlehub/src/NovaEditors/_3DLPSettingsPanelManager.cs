@@ -172,12 +172,14 @@ namespace NovaEditors
 
             CurrentSettings = SettingsManager.Instance.CurrentSettings;
             CreateProperties();
+            RemoveInputFieldListeners();
             SetupInputFieldListeners();
 
 
             ClearPanel();
             UpdateEditorValues();
 
+            TopAndBottomBar.NetworkPanelManagerUpdate -= RequestServerUpdate;
             TopAndBottomBar.NetworkPanelManagerUpdate += RequestServerUpdate;
 
             // In the GalraTix sub-app, the scene and customization sections are hidden, while
