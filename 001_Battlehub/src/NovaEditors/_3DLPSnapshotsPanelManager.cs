@@ -315,7 +315,7 @@ namespace NovaEditors
                 {
                     // Reads the dropdown on every frame, so a change during playback takes effect
                     // from then on. Throws if the text is not a float.
-                    float delay = float.Parse(SecondsBetweenFrames.GetValue().Item2);
+                    float delay = float.Parse(SecondsBetweenFrames.GetValue().Item2, System.Globalization.CultureInfo.InvariantCulture);
                     yield return new WaitForSeconds(delay);
                     continue;
                 }
