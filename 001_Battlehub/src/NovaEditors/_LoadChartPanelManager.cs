@@ -143,10 +143,10 @@ namespace NovaEditors
             CapacityDeduction2.SetValue(PanelParameter.deduction2.value, false);
             Deduction2Label.SetValue(PanelParameter.deduction2.name, false);
             
-            // Row 0 of data is the column header and the rest are chart rows. Empty data makes
-            // GetRange throw.
-            tableHeader.SetDataSource(PanelParameter.data.GetRange(0, 1));
-            LoadChart.SetDataSource(PanelParameter.data.GetRange(1,PanelParameter.data.Count - 1));
+            // Row 0 of data is the column header and the rest are chart rows. Empty data leaves
+            // both lists empty.
+            tableHeader.SetDataSource(PanelParameter.data.GetRange(0, Math.Min(1, PanelParameter.data.Count)));
+            LoadChart.SetDataSource(PanelParameter.data.GetRange(Math.Min(1, PanelParameter.data.Count), Math.Max(0, PanelParameter.data.Count - 1)));
 
 
             HideFieldVisuals();
