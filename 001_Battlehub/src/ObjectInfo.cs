@@ -218,8 +218,9 @@ public class ObjectInfo
                 ObjectBottom = scale.y - (ObjectDiameter / 2f);
                 break;
             case PossibleShapes.Sphere:
-                // Sphere keeps the ObjectSize and ObjectBottom from the previous read.
                 ObjectDiameter = localScale.z;
+                ObjectSize = ObjectDiameter;
+                ObjectBottom = scale.y - (ObjectHeight / 2f);
                 break;
             default:
                 ObjectSize = 0;
