@@ -16,7 +16,7 @@ public class PCBuildManager : MonoBehaviour
     {
         // The window is found by its title, so "3DLP" must match the built window's title. If no
         // window has that title, FindWindow returns zero.
-        SetWindowPos(FindWindow(null, "3DLP"), -1, x, y, resX, resY, 3);
+        SetWindowPos(FindWindow(null, "3DLP"), -1, x, y, resX, resY, resX == 0 && resY == 0 ? 1 : 0);
     }
 
     private void Awake()
