@@ -82,6 +82,9 @@ public class PenObjectLogic : BasicObjectLogic
 
         if (highlight != null)
         {
+            highlight.positionCount = lineRenderer.positionCount;
+            highlight.SetPositions(parameter.LineRendererPositions.Select(x => (Vector3)x).ToArray());
+
             // The highlight width is refreshed only when the pen width is about to change; it must
             // be compared before the widths below are overwritten.
             if (lineRenderer.startWidth != parameter.PenThickness || lineRenderer.endWidth != parameter.PenThickness)
@@ -150,6 +153,14 @@ public class PenObjectLogic : BasicObjectLogic
 
     private void CreatePenColliders(Vector3[] points, Vector3 location, float thickness)
     {
+        foreach (Transform child in transform)
+        {
+            if (child.name == "PenCollider")
+            {
+                Destroy(child.gameObject);
+            }
+        }
+
         // One capsule per pair of neighbouring points, so N points give N-1 colliders; a single
         // point gives none.
         for (int i = 0; i < points.Length - 1; i++)
