@@ -38,8 +38,7 @@ public class PrintAndSearchIO : LiftPlanIO
                     continue;
                 var varName = LiftPlanIOUtils.VarName(sLine);
                 var varValue = LiftPlanIOUtils.VarValue(sLine);
-                // Unknown keys, including PrintImage1, are ignored on load, so PrintImage1 is
-                // written on save but never read back.
+                // Unknown keys are ignored on load.
                 switch (varName)
                 {
                     case "Layout":
@@ -90,6 +89,10 @@ public class PrintAndSearchIO : LiftPlanIO
                     case "PlanDate":
                         PlanDate = varValue;
                         ApplyLoadedData();
+                        break;
+                    case "PrintImage1":
+                        PrintImage1 = varValue;
+                        GameObject.FindObjectOfType<LiftPlanInfo>().PrintImage1 = PrintImage1;
                         break;
                 }
             }
