@@ -76,9 +76,9 @@ public class PrintCaptureOverlay : MonoBehaviour
 
     private bool ShowCraneInfo(PrintCaptureParameter parameter)
     {
-        // Only one capture out of a multi-capture set shows crane info: the first for one, two or
-        // four captures, the second for three, the third for four.
-        if (parameter.currentImageNumber == 1 && parameter.maxImageNumber != 3)
+        // Only one capture out of a multi-capture set shows crane info: the first for one or two
+        // captures, the second for three, the third for four.
+        if (parameter.currentImageNumber == 1 && parameter.maxImageNumber != 3 && parameter.maxImageNumber != 4)
         {
             return true;
         }
