@@ -99,6 +99,10 @@ public class PrintManager : MonoBehaviour
 
         // Clean up
         RenderTexture.active = null;
+        screenshotCamera.targetTexture = null;
+        renderTexture.Release();
+        Destroy(renderTexture);
+        Destroy(screenShot);
         Destroy(screenshotCamera.gameObject);
     }
 

@@ -31,6 +31,9 @@ namespace UnityEngine
 
         public bool Create() { return true; }
 
+        // Headless there is no GPU copy to free; the pixel buffer stays, as Unity recreates a released texture on use.
+        public void Release() { }
+
         internal override Color[] PixelsForCopy() { return m_Pixels; }
 
         // Reuses a released temporary of the same size and format, else makes a new one.
