@@ -114,6 +114,7 @@ public class ProgressDialog : PopUpBase
 
     public override void Close()
     {
+        AddObjectCommand.ObjectCreated -= Close;
         // The close callback runs before the base close, for every way the dialog can close.
         closeAction?.Invoke();
 
