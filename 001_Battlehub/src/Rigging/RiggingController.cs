@@ -550,7 +550,7 @@ namespace Rigging
 
             ActiveHookRiggingList.Sort((RiggingLayer x, RiggingLayer y) =>
             {
-                return (int)x.LayerDescription;
+                return ((int)x.LayerDescription).CompareTo((int)y.LayerDescription);
             });
         }
 
@@ -619,8 +619,8 @@ namespace Rigging
 
         private IEnumerator CreateListenersCo()
         {            
-            // Polls once per frame until a RiggingMenuDialog exists. RemoveRiggingLayer calls it
-            // without a null check, so it relies on this having found one.
+            // Polls once per frame until a RiggingMenuDialog exists. RemoveRiggingLayer skips
+            // the refresh until one has been found.
             while(RiggingMenuDialog == null)
             {
                 RiggingMenuDialog = FindObjectOfType<RiggingMenuDialog>();
@@ -944,7 +944,10 @@ namespace Rigging
             {
                 ActiveHookRiggingList.RemoveAt(ndx);
             }
-            RiggingMenuDialog.RefreshHookOptions();
+            if (null != RiggingMenuDialog)
+            {
+                RiggingMenuDialog.RefreshHookOptions();
+            }
         }
         /// <summary>
         /// Returns the first layer holding the object's BaseLogic. Returns null when there is none
@@ -1113,18 +1116,18 @@ namespace Rigging
                 return;
             }
             var maxLayers = ActiveHookRiggingList.Count;
-            var startingIndex = startLayer.LayerID;
+            var startingIndex = GetRiggingLayerIndex(startLayer.LayerID);
 
-            if (startingIndex > 0)
+            if (startingIndex >= 0)
             {
-                for (int i = startingIndex; i > 0; i--)
+                for (int i = startingIndex; i >= 0; i--)
                 {
                     var rigLayer = ActiveHookRiggingList[i];
                     if (rigLayer == null || rigLayer.LayerObjects.Count <= 0)
                     {
                         continue;
                     }
-                    if (rigLayer.LayerDescription != BaseLogic.LayerType.SLINGS)
+                    if (rigLayer.LayerDescription == BaseLogic.LayerType.SLINGS)
                     {
                         foreach (var item in rigLayer.LayerObjects)
                         {
@@ -1708,7 +1711,7 @@ namespace Rigging
                     {
                         if (riggingLayer.LayerDescription == BaseLogic.LayerType.LOAD || logic.LayerDescription == BaseLogic.LayerType.LOAD)
                         {
-                            return;
+                            continue;
                         }
                         // exception: sling layers
                         if (logic.LayerDescription == BaseLogic.LayerType.SLINGS)
@@ -1759,7 +1762,7 @@ namespace Rigging
         public void OffsetRigging(Vector3 offset, bool isOffset)
         {
             var loadObject = FindObjectOfType<LoadLogic>();
-            var hook = FindObjectOfType<HookLogic>();
+            var hook = ActiveHook.GetComponent<HookLogic>();
 
             // The vertical move is a delta from the last applied RiggingOffsetY and the load's
             // COGY. For example, offset.y 2 with stored 0.5 and 0.5 raises the rigging by 1.
@@ -1770,8 +1773,8 @@ namespace Rigging
             hook.RiggingOffsetY = offset.y;
 
             var loadOffset = new Vector3(offset.x - loadObject.XOffset - loadObject.COGX, 0, offset.z - loadObject.ZOffset - loadObject.COGZ);
-            // The load itself moves by the full offset passed in.
-            MoveLoadWithoutRigging(offset);
+            // The load moves horizontally by the change from its stored offset and centre of gravity.
+            MoveLoadWithoutRigging(loadOffset);
 
             // isOffset decides whether the offset is stored as the load's XYZ offset or as its
             // centre of gravity.
