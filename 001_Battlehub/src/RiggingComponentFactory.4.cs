@@ -185,6 +185,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
             }
             case CRPP_Rigging.RigType.OneSnatchBlockX:
             {
+                SetHookToRiggingHeight(currentRigging, out var _);
                 // Here PickPointX is halved before conversion, so this is the true half spacing.
                 // The two pick points sit at x ± halfPp.
                 var halfPp = ExtensionMethods.ToMeters(0.5f * currentRigging.PickPointX);
