@@ -460,7 +460,7 @@ public class AssetLoader : MonoBehaviour
 
             yield return www;
 
-            if (www.error == "404 Not Found")
+            if (!string.IsNullOrEmpty(www.error))
             {
                 if (aObjectToApplyTo.GetComponent<Renderer>() != null)
                 {
@@ -616,7 +616,10 @@ public class AssetLoader : MonoBehaviour
 
         AssetBundle tempBundle = DownloadHandlerAssetBundle.GetContent(uwr);
 
-        
+        if (tempBundle == null)
+        {
+            mLoadingUrls.Remove(aBundleURL);
+        }
 
         if (tempBundle != null)
         {
@@ -653,6 +656,11 @@ public class AssetLoader : MonoBehaviour
         
 
         AssetBundle tempBundle = request.assetBundle;
+
+        if (tempBundle == null)
+        {
+            mLoadingUrls.Remove(aBundleURL);
+        }
 
         if (tempBundle != null)
         {
