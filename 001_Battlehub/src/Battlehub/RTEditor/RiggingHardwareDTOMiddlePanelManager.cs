@@ -175,8 +175,7 @@ namespace Battlehub.RTEditor
                 subTypeDropdownList.value = subTypeDropdownList.options.FindIndex(x => x.text == _subType);
 
                 CreateFileNameDropdownList();
-                String _filename = String.Equals(activeRiggingHardwareDTOModel.filename, "_custom") ?
-                    "User-defined" : activeRiggingHardwareDTOModel.filename;
+                String _filename = activeRiggingHardwareDTOModel.filename;
                 filenameDropdownList.value = filenameDropdownList.options.FindIndex(x => x.text == _filename);
 
                 CreateNameDropdownList();
