@@ -439,6 +439,13 @@ namespace NovaEditors
                 PanelParameter.trackWidth.value = TrackWidth.GetValue();
             }
 
+            if (PanelParameter.chartsVisible)
+            {
+                PanelParameter.liftRadius = LiftRadius.GetValue();
+                PanelParameter.loadWeight = LoadWeight.GetValue();
+                PanelParameter.swingAngle = SwingAngle.GetValue();
+            }
+
             // Stops one short of the item count because the last row is the "Net Load Weight"
             // entry that PopulateCraneWeights appends, which has no matching entry in
             // craneWeights.valueList. Running to the full count would index past the end of that
