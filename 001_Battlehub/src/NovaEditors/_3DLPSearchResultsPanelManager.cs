@@ -154,7 +154,7 @@ namespace NovaEditors
 
             // if there are any issues obtaining results, there will be one blank row that is still registered as a BBOX
             // we remove this BBOX
-            if (string.IsNullOrEmpty(PanelParameter.searchResults[0].make))
+            if (PanelParameter.searchResults.Count > 0 && string.IsNullOrEmpty(PanelParameter.searchResults[0].make))
                 PanelParameter.searchResults.RemoveAt(0);
 
             // change which column headers are active based on how many search results there are, and if the details toggle is active
