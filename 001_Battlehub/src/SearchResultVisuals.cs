@@ -80,7 +80,7 @@ public class SearchResultVisuals : ItemVisuals
                 CRPPUnits.strUnitLength(CRPPUnit, false, false);
 
             boomAngle.Text = CRPPUnits.FormatValue(CRPPUnit, CRPPFormat,
-                    CRPPUnits.ConvertLength(CRPPUnit, searchResult.craneConfig.boomAngle)) +
+                    searchResult.craneConfig.boomAngle) +
                 CRPPUnits.strUnitAngle(CRPPUnit, false);
         }
         else
