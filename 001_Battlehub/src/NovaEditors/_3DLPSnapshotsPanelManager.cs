@@ -179,14 +179,14 @@ namespace NovaEditors
         
         private void DeleteSnapShot(int index)
         {
-            // The delete flag is not cleared here.
             PanelParameter.delete = true;
             // Adds one to get past the leading server entry.
             PanelParameter.deleteSnapShot.selectedIndex = index + 1;
             SendServerUpdates();
 
-            // Put back to 0 after posting, so later posts do not carry the selection again.
+            // Put back after posting, so later posts do not carry the selection or flag again.
             PanelParameter.deleteSnapShot.selectedIndex = 0;
+            PanelParameter.delete = false;
         }
 
         private void LoadSnapShot()
@@ -208,6 +208,7 @@ namespace NovaEditors
             SendServerUpdates();
 
             PanelParameter.loadSnapShot.selectedIndex = 0;
+            PanelParameter.load = false;
         }
 
         public override string GetURI()
@@ -251,6 +252,7 @@ namespace NovaEditors
             }
             
             PanelParameter.loadSnapShot.selectedIndex = 0;
+            PanelParameter.create = false;
         }
 
         #endregion
