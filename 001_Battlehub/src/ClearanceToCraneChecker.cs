@@ -447,6 +447,8 @@ public class ClearanceToCraneChecker : MonoBehaviour
         obj.name = name;
     }
 
+    Vector3 savedLocalPosition;
+
     /// <summary>
     /// Moves the box collider's center into the transform so transform.position matches the box
     /// center for the ClosestPoint seeds below; ReturnColliderAndObject undoes it.
@@ -456,9 +458,10 @@ public class ClearanceToCraneChecker : MonoBehaviour
         var box = col.gameObject.GetComponent<BoxCollider>();
         if (box != null)
         {
-            // Changes the object's local position; ReturnColliderAndObject must follow, assuming
-            // the local position was zero beforehand.
-            col.gameObject.transform.localPosition = box.center;
+            // Changes the object's local position; ReturnColliderAndObject must follow and
+            // restores the local position saved here.
+            savedLocalPosition = col.gameObject.transform.localPosition;
+            col.gameObject.transform.localPosition = savedLocalPosition + box.center;
             box.center = Vector3.zero;
         }
     }
@@ -469,8 +472,8 @@ public class ClearanceToCraneChecker : MonoBehaviour
         if (box != null)
         {
             var cGO = col.gameObject;
-            box.center = cGO.transform.localPosition;
-            cGO.transform.localPosition = Vector3.zero;
+            box.center = cGO.transform.localPosition - savedLocalPosition;
+            cGO.transform.localPosition = savedLocalPosition;
         }
     }
 
