@@ -81,7 +81,7 @@ public static class WebCallsUtil
     }
     public static string CreateParamNoBrackets(string paramName, float paramValue)
     {
-        return JsonString(paramName) + ":" + paramValue;
+        return JsonString(paramName) + ":" + paramValue.ToString(System.Globalization.CultureInfo.InvariantCulture);
     }
 
     public static string CreateParamNoBrackets(string paramName, Vector3[] paramValue)
