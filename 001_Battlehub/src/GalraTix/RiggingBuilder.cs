@@ -251,7 +251,9 @@ namespace GalraTix
 
             if (load!= null && load.GetComponent<BasicObjectLogic>().MyShape == PossibleShapes.Complex)
             {
+                BoxCollider[] existingBoxColliders = load.GetComponentsInChildren<BoxCollider>();
                 Utilities.GenerateBoxCollider(load);
+                tempAddedCollider = load.GetComponentsInChildren<BoxCollider>().Except(existingBoxColliders).FirstOrDefault();
             }
 
             FindConnectPoints();
