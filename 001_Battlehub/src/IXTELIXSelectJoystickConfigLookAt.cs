@@ -38,7 +38,9 @@ public class IXTELIXSelectJoystickConfigLookAt : MonoBehaviour
     {
         normalImage = GetComponent<Image>();
         pressedImage = transform.GetChild(0).gameObject.GetComponent<Image>();
-        trigger = gameObject.GetComponent<UnityEngine.EventSystems.EventTrigger>() ?? gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+        trigger = gameObject.GetComponent<UnityEngine.EventSystems.EventTrigger>();
+        if (trigger == null)
+            trigger = gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
         Utilities.AddListener(trigger, UnityEngine.EventSystems.EventTriggerType.PointerEnter, OnPointerEnter);
         Utilities.AddListener(trigger, UnityEngine.EventSystems.EventTriggerType.PointerExit, OnPointerExit);
     }
