@@ -34,8 +34,8 @@ namespace GalraTix
         private void ProcessJobsiteObjects()
         {
             // Only direct children of "Jobsite" that are not excluded types and are not already
-            // rodeo props. Any object without a parent throws on transform.parent.
-            List<BasicObjectLogic> targetObjects = FindObjectsByType<BasicObjectLogic>(FindObjectsSortMode.None).ToList().Where(bol => !ExcludeTypes.Contains(bol.GetType())).Where(bol => bol.gameObject.GetComponent<RodeoObject>() == null).Where(bol => bol.transform.parent.name == "Jobsite").ToList();
+            // rodeo props. Any object without a parent is skipped.
+            List<BasicObjectLogic> targetObjects = FindObjectsByType<BasicObjectLogic>(FindObjectsSortMode.None).ToList().Where(bol => !ExcludeTypes.Contains(bol.GetType())).Where(bol => bol.gameObject.GetComponent<RodeoObject>() == null).Where(bol => bol.transform.parent != null && bol.transform.parent.name == "Jobsite").ToList();
             // Removes at most one matching object per excluded name. The break is needed because
             // the list cannot change while it is being enumerated.
             for (int i = ExcludeObjects.Count - 1; i >= 0; --i)
