@@ -24,6 +24,10 @@ namespace GalraTix
         void OnEnable()
         {
             animator = GetComponent<Animator>();
+            if (controller != null)
+            {
+                controller.joystickMovement += MoveJoystick;
+            }
         }
         
         void OnDisable()
