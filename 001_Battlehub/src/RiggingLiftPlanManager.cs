@@ -284,7 +284,7 @@ public class RiggingLiftPlanManager : MonoBehaviour
     {        
         string sendString = URILibrary.GetRemoteHost()
             + "/SketchpadImagePost?"
-            + "un=SampleUser&";
+            + "un=" + IXTELIXSingleton<DoNotDestroyData>.Instance.username + "&";
         sendString += "fn=" + myImageName + ".png";
         print(sendString);
         IXTELIXSingleton<CommLineOut>.Instance.SendFileData(sendString, planData);
