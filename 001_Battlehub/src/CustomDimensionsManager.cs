@@ -236,9 +236,9 @@ public class CustomDimensionsManager : IXTELIXSingleton<CustomDimensionsManager>
         Vector3 midPoint = Vector3.Lerp(startPos, endPos, 0.5f);
         customDimensionMeasurementDisplay.SetTextPosition(new Vector3(midPoint.x, midPoint.y, midPoint.z));
         string angleString = "";
-        if (!string.IsNullOrEmpty(dimensionsSettingsParameter.Text))
+        if (!string.IsNullOrEmpty(dimensionsSettingsParameter.Text) && dimensionsSettingsParameter.Text.Contains("@"))
         {
-            // This needs an '@' in Text; without one, index [1] throws. The part between '@' and
+            // Text with no '@' leaves angleString empty. The part between '@' and
             // the next '#' is kept, with '&' and spaces removed, and then prefixed with "@" again.
             angleString = dimensionsSettingsParameter.Text.Split('@')[1].Split('#')[0].Replace("&", "");
             angleString = angleString.Replace(" ", "");
