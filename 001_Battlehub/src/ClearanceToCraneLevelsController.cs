@@ -223,9 +223,9 @@ public class ClearanceToCraneLevelsController : MonoBehaviour
         }
         else
         {
-            // Going forward, RemoveAt shifts the next element into slot i and the loop moves past
-            // it. Two adjacent copies leave one copy behind.
-            for (int i = 0; i < toggledIndexes.Count; i++)
+            // Going backward, RemoveAt never shifts an element the loop has yet to see, so every
+            // copy is removed.
+            for (int i = toggledIndexes.Count - 1; i >= 0; i--)
             {
                 if (index == toggledIndexes[i])
                 {
