@@ -38,7 +38,7 @@ namespace NovaEditors
         #endregion
 
         #region PROPERTIES
-        private AppSettingsParameter AppSettingsParameter { get => appSettingsParameter ?? (appSettingsParameter = new AppSettingsParameter()); set => appSettingsParameter = value; }
+        private AppSettingsParameter AppSettingsParameter { get => appSettingsParameter ?? (appSettingsParameter = SettingsManager.Instance.CurrentAppSettings ?? new AppSettingsParameter()); set => appSettingsParameter = value; }
         public Settings CurrentSettings { get; set; }
 
         #region EDITOR_REFERENCES
