@@ -27,9 +27,9 @@ namespace NovaEditors
         {
             get
             {
-                // Created on first use so handlers can write fields before any server update has
-                // arrived.
-                return appSettingsParameter ?? (appSettingsParameter = new AppSettingsParameter());
+                // Taken from the current app settings on first use so handlers can write fields
+                // before any server update has arrived.
+                return appSettingsParameter ?? (appSettingsParameter = SettingsManager.Instance.CurrentAppSettings ?? new AppSettingsParameter());
             }
             set { appSettingsParameter = value; }
         }
