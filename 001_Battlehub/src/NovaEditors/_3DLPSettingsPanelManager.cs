@@ -48,9 +48,10 @@ namespace NovaEditors
         private AppSettingsParameter appSettingsParameter;
         private AppSettingsParameter AppSettingsParameter
         {
-            // Lazily created so the size, width and color handlers can assign into it before any
-            // server payload has arrived through UpdateAppSettings. The property is never null.
-            get { return appSettingsParameter ?? (appSettingsParameter = new AppSettingsParameter()); }
+            // Lazily taken from the current app settings so the size, width and color handlers can
+            // assign into it before any server payload has arrived through UpdateAppSettings. The
+            // property is never null.
+            get { return appSettingsParameter ?? (appSettingsParameter = SettingsManager.Instance.CurrentAppSettings ?? new AppSettingsParameter()); }
             set { appSettingsParameter = value; }
         }
 
