@@ -12,9 +12,9 @@ public class LiftPlanSettingsIO : LiftPlanIO
 		var currLine = sLines[LineNumber].Trim();
 		if (currLine == "*** Settings")
 		{
-			// Same rule as the info reader: the section must be followed by another "***" line, or
-			// the increment indexes past the end.
-			while (LineNumber < sLines.Length)
+			// Same rule as the info reader: the loop checks the next index against the array
+			// length, as LineNumber is incremented before it is read.
+			while (LineNumber + 1 < sLines.Length)
 			{
 				LineNumber++;
 				currLine = sLines[LineNumber].Trim();
