@@ -76,6 +76,9 @@ namespace Tests.Panels
                 + "'craneBearingLength':{'text':''},'trackWidth':{'value':3},'trackLength':{'value':20},'craneWeights':{'valueList':[{'name':'Boom','numericValue':9000,'isOn':true}]},"
                 + "'userDefinedWeights':[{'description':'Cab','weight':500,'level':0}],'levelList':{'listText':['Carrier','Upper']}}",
                 "ManufacturerCharts=True;CraneWeights=False;LiftRadius=40;LoadWeight=12000;SwingAngle=90", "TrackWidth", "4", "trackWidth.value=4;craneWeights.valueList.0.isOn=true;userDefinedWeights.0.weight=500" },
+            { "CraneLoads", "CraneLoads", "{'manufacturerChartsToggle':{'value':true},'craneWeightsToggle':{},'chartsVisible':true,'liftRadius':40,'loadWeight':12000,'swingAngle':90,"
+                + "'crawlerTrackDimensions':{'listText':['a']},'groundSurfaceType':{'listText':['b']},'craneWeights':{'valueList':[]},'userDefinedWeights':[]}",
+                "LiftRadius=40", "LiftRadius", "45", "liftRadius=45;loadWeight=12000" },
             { "CustomRigging", "CustomRigging", "{'customLegs':{'listText':['Leg 1','Leg 2'],'selectedValue':'2','listValues':['1','2'],'selectedIndex':1},'name':'Sling A','riggingType':2,"
                 + "'upperX':{'value':1},'upperY':{'value':8},'lowerY':{'value':2},'rotation':{'value':0},'angle':{'value':30},'dim1':{'value':12},'showDim1':true}",
                 "legDropdown=1;nameInput=Sling A;upperY=8;angle=30", "upperX", "1.5", "upperX.value=1.5;currentCustomLeg=2;name=Sling A" },
