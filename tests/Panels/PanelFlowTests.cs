@@ -103,6 +103,16 @@ namespace Tests.Panels
             Assert.Empty(Exceptions);
         }
 
+        // A search that matches no crane: the server's results list is empty, and the menu shows no rows.
+        [Fact]
+        public void A_search_with_no_results_shows_an_empty_results_list()
+        {
+            Seed("SearchResults", "{\"chartsFoundText\":\"0 charts found\",\"showSearchDetails\":{},\"searchResults\":[]}");
+            GameObject panel = OpenMenu("SearchResults", "SearchResults");
+            Assert.Empty(Part<ListView>(panel, "SearchResults").GetDataSource<BackendUIModel.SearchResultModel>());
+            Assert.Empty(Exceptions);
+        }
+
         // Advanced lift setup's load page leads on to the rigging type, whose Back returns to it; its own Back to the start page.
         [Fact]
         public void The_load_page_leads_on_to_the_rigging_type_and_back_to_the_start_page()
