@@ -119,6 +119,7 @@ namespace Tests.Plans
             list.TryGetItemView(1, out Nova.ItemView south);
             ((SnapShotImageVisual)south.Visuals).loadButton.SimulateClick();
             Assert.True(EngineHost.RunUntil(() => Posted("SnapShot")?.Contains("\"load\":true") == true));
+            Assert.Contains("\"create\":false", Posted("SnapShot")); // the load makes no second snapshot
 
             EngineHost.RunUntil(() => false, 60); // the load's answer is taken in before the next click, as a user's pace allows
 
