@@ -35,6 +35,29 @@ namespace Tests.Commands
             Assert.Equal("50 ft@A1", dimension.measurementDisplay.measurementText.text);
         }
 
+        // Turned off after its first click, the tool leaves no sphere behind; turned on again, one click only starts a new line.
+        [Fact]
+        public void The_tool_turned_off_after_its_first_click_starts_afresh()
+        {
+            Run("SetViewMode: {\"ViewMode\":0}", "AddObject: {\"Type\":\"Ground\",\"ID\":6,\"Parent\":\"Jobsite\",\"Length\":200,\"Width\":200,\"Depth\":2}");
+            Camera camera = IXTELIXSingleton<IXTELIXSceneManager>.Instance.SceneCamera;
+            camera.transform.position = new Vector3(0, 30, 0);
+            camera.transform.rotation = Quaternion.Euler(90, 0, 0);
+            DrawMeasurement tool = Object.FindObjectOfType<DrawMeasurement>();
+
+            tool.ToggleAction();
+            Click(camera.WorldToScreenPoint(new Vector3(0, M(1), 0)));
+            tool.ToggleAction();
+            EngineHost.RunFrames(2);
+            Assert.Null(GameObject.Find("DimensionSphere(Clone)"));
+
+            tool.ToggleAction();
+            Click(camera.WorldToScreenPoint(new Vector3(M(30), M(1), -M(40))));
+            EngineHost.RunFrames(5);
+            Assert.Empty(Errors);
+            Assert.DoesNotContain(PageCalls(), c => c.StartsWith("CustomDimensionFinished("));
+        }
+
         // A measured dimension comes back under the Jobsite with the tool's ID, int.MaxValue: copies made after it still take
         // the next IDs of the jobsite's objects.
         [Fact]
