@@ -130,6 +130,27 @@ namespace Tests.GalraTix
             Assert.True(cab.localEulerAngles.y > swung);
         }
 
+        // A crane that swings from -90 to 90 degrees: its cab, 10 degrees left of ahead (350), swings right, inside its range.
+        [Fact]
+        public void A_cab_left_of_ahead_swings_inside_a_range_through_zero()
+        {
+            GameObject crane = null;
+            OpenSimulator(() => crane = SimulatorCrane.Build());
+            crane.GetComponent<LVCraneData>().CreateCraneData(new MyCraneParameter
+            {
+                id = "C0", description = new MyCraneDetailsParameter { minSwingAngle = -90f, maxSwingAngle = 90f }, boomModes = new string[0], boomConfigs = new BoomConfigParameter[0]
+            });
+            IXTELIXSingleton<LVCraneControlManager>.Instance.LoadCraneControlsFromServer("[{\"craneID\":\"C0\"}]");
+            Transform cab = SimulatorCrane.LevelObject(CraneLevel.SLEWING).transform;
+            cab.localEulerAngles = new Vector3(0f, 350f, 0f);
+
+            Joystick pqc = PlugJoystick(1);
+            EngineHost.RunFrames(3);
+            InputHost.Set(pqc.stick, FullRight);
+            EngineHost.RunFrames(10);
+            Assert.True(cab.localEulerAngles.y > 350.01f, "cab at " + cab.localEulerAngles.y);
+        }
+
         // The hoist (the default mapping: joystick 2 pushed forward) pays the hoist line out; released, the line stops.
         [Fact]
         public void The_hoist_stick_pays_out_the_hoist_line()
