@@ -47,6 +47,26 @@ namespace Tests.Plans
             Assert.Equal(plan.ID, URILibrary.CurrentLiftPlanID);
         }
 
+        // A second new plan while the first, still empty, is open: the first is closed before the second is created, and
+        // the second keeps its name and ID.
+        [Fact]
+        public void A_new_plan_made_while_an_empty_plan_is_open_keeps_its_name_and_id()
+        {
+            OpenLiftPlanScene();
+            CreatePlan("Tower lift", "", "");
+            Assert.True(EngineHost.RunUntil(() => LiftPlanManager.LiftPlanCurrentlyLoaded));
+            PlanData first = Plan("Tower lift");
+
+            Object.FindObjectOfType<CreateLiftPlanManager>().OpenCreateNewLiftPlanDialog();
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Type("LiftPlanNameInput", "Crane pad"));
+            Assert.Null(Player.UserInput.Click("Create"));
+            Assert.True(EngineHost.RunUntil(() => Plan("Crane pad") != null && !first.Open));
+            EngineHost.RunFrames(10);
+            Assert.Equal(Plan("Crane pad").ID, URILibrary.CurrentLiftPlanID);
+            Assert.Equal("Crane pad", LiftPlanManager.CurrentLiftPlanName);
+        }
+
         // Load Plan in Getting Started, then the plan picked in the list and Load.
         static LoadLiftPlanPopup LoadFromList(string name)
         {
