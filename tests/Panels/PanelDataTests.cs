@@ -63,8 +63,8 @@ namespace Tests.Panels
                 "Layout=1;Orientation=1;Resolution=2;Title=Roof lift;Project=P-7;DrawnBy=JB", "Notes", "wind under 20 mph", "notes=wind under 20 mph;title=Roof lift" },
             { "PrintCapture", "PrintCapture", "{'currentImageNumber':1,'maxImageNumber':2,'backgroundColor':1,'imageType':0}",
                 "Background=1;ImageType=0", "ImageType", "1", "imageType=1;backgroundColor=1" },
-            { "Preferences", "Acct_Preferences", "{'units':1,'ground':2,'sky':1,'showGrid':true,'increment':2.5,'boomClearance':3,'showSearchDetails':true,'printResolution':1,'dimensionZoom':true}",
-                "Units=1;Ground=2;Sky=1;ShowGrid=True;Increment=2.5;BoomClearance=3;ShowSearchDetails=True;DimensionZoom=0", "HookClearance", "4", "hookClearance=4;boomClearance=3" },
+            { "Preferences", "Acct_Preferences", "{'language':'Deutsch','dateFormat':'d/M/yyyy','units':1,'ground':2,'sky':1,'showGrid':true,'increment':2.5,'boomClearance':3,'showSearchDetails':true,'printResolution':1,'dimensionZoom':true}",
+                "Language=1;DateFormat=1;Units=1;Ground=2;Sky=1;ShowGrid=True;Increment=2.5;BoomClearance=3;ShowSearchDetails=True;DimensionZoom=0", "HookClearance", "4", "hookClearance=4;boomClearance=3;language=Deutsch;dateFormat=d/M/yyyy" },
             { "CraneConfiguration", "CraneConfiguration", "{'primaryLoadChartToggle':{'value':true},'secondaryLoadChartToggle':{'value':false},'craneMakeList':{'listText':['All','Grove'],'listValues':['All','Grove'],'selectedIndex':1},"
                 + "'craneModelList':{'listText':['GMK5250'],'selectedIndex':0},'boomAngle':{'listText':['Any'],'selectedIndex':0},'boomLength':{'listText':['40','60'],'selectedIndex':1},"
                 + "'jibLength':{'listText':['0'],'selectedIndex':0},'jibOffset':{'listText':['0'],'selectedIndex':0},'upperJibLength':{'listText':['0'],'selectedIndex':0},"
