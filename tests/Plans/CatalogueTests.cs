@@ -38,6 +38,28 @@ namespace Tests.Plans
             Assert.Equal(before, Requests().Count);
         }
 
+        // A search shows its hits under "Search Results"; their category, browsed after it, shows them under their own
+        // subcategories again.
+        [Fact]
+        public void After_a_search_a_category_shows_its_objects_under_their_own_subcategories()
+        {
+            lock (Server.Store) { Server.Store.ObjectCatalogues["tester"] = Objects; }
+            OpenLiftPlanScene();
+            Assert.True(EngineHost.RunUntil(() => IXTELIXSingleton<ServerObjectsManager>.Instance.DTOObjects.Count == 4));
+            GlobalSettings.MenuData.DTOObjects3DLP.LoadMenu();
+            NovaEditors.DTOModels3DLP catalogue = null;
+            Assert.True(EngineHost.RunUntil(() => (catalogue = Object.FindObjectOfType<NovaEditors.DTOModels3DLP>()) != null));
+            string[] Headers() => catalogue.GetComponentsInChildren<Nova.ItemView>(true).Select(v => v.Visuals).OfType<DTOSubCategoryVisual>().Select(v => v.Header.Text).ToArray();
+
+            catalogue.GetComponentsInChildren<NovaEditors.StringEditor>(true).Single(e => e.name == "Search").SetValue("dump", true);
+            EngineHost.RunFrames(2);
+            Assert.Equal(new[] { "Search Results" }, Headers());
+
+            catalogue.GetComponentsInChildren<NovaSamples.UIControls.Dropdown>(true).First().SetValue((int)NovaEditors.DTOModels3DLP.DTOCategory.Vehicles);
+            EngineHost.RunFrames(2);
+            Assert.Equal(new[] { "Lifts", "Trucks" }, Headers());
+        }
+
         [Fact]
         public void With_the_object_licence_expired_only_free_and_purchased_objects_can_be_added()
         {
