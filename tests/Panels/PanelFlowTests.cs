@@ -313,6 +313,20 @@ namespace Tests.Panels
             AwaitPost("TopAndBottomBar", b => Same(At(b, "txtHH.text"), "95") && Same(At(b, "hookHeightChanged"), true));
         }
 
+        // A capacity warning from the server shows on the bar.
+        [Fact]
+        public void The_top_and_bottom_bar_shows_the_servers_capacity_warning()
+        {
+            Seed("TopAndBottomBar", BarBody.Replace("'txtHH'", "'customCapacityWarning':'Over capacity','txtHH'").Replace('\'', '"'));
+            var bar = Object.FindFirstObjectByType<NovaEditors.TopAndBottomBar>();
+            int gets = Requests("GET", "TopAndBottomBar");
+            bar.RequestServerUpdate();
+            Assert.True(EngineHost.RunUntil(() => Requests("GET", "TopAndBottomBar") > gets));
+            EngineHost.RunFrames(5);
+            Assert.Equal("Over capacity", Shown(bar.gameObject, "WarningText"));
+            Assert.True(Part<NovaEditors.StringEditor>(bar.gameObject, "WarningText").gameObject.activeInHierarchy);
+        }
+
         // The publish menu opens the print, share and export menus; the help menu opens the support form, whose
         // request reaches the server.
         [Fact]
