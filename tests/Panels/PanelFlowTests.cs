@@ -327,6 +327,16 @@ namespace Tests.Panels
             Assert.True(Part<NovaEditors.StringEditor>(bar.gameObject, "WarningText").gameObject.activeInHierarchy);
         }
 
+        // A load chart not chosen yet (no rows from the server) shows an empty table.
+        [Fact]
+        public void A_load_chart_without_rows_shows_an_empty_table()
+        {
+            Seed("LoadChart", "{\"crane\":\"AC 100\",\"secondaryChart\":{\"text\":\"\"},\"data\":[]}");
+            GameObject panel = OpenMenu("LoadChart", "LoadChart");
+            Assert.Empty(Part<ListView>(panel, "LoadChart").GetDataSource<BackendUIModel.ListOfStringModel>());
+            Assert.Empty(Exceptions);
+        }
+
         // The publish menu opens the print, share and export menus; the help menu opens the support form, whose
         // request reaches the server.
         [Fact]
