@@ -205,6 +205,11 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
 
         // This replaces the lower layers that CreateSnatchBlockTriangle placed with new layers at
         // their default positions.
+        foreach (var block in lowerSnatchBlocks1)
+            Utilities.DestroyObject(block.gameObject);
+        foreach (var block in lowerSnatchBlocks2)
+            Utilities.DestroyObject(block.gameObject);
+
         lowerSnatchBlocks1 = CreateSnatchBlockLayer(triangleCount);
 
         lowerSnatchBlocks2 = CreateSnatchBlockLayer(triangleCount);
