@@ -75,10 +75,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
     {
 
         // Calculate the outboard leg angle from top pick point to snatch point outboard
-        var SA7 = (Mathf.Abs((Yc + PPYob) / L7) > 1) ? 90 * 0.0174532925f : (float)Mathf.Sin((Yc + PPYob) / L7);
+        var SA7 = (Mathf.Abs((Yc + PPYob) / L7) > 1) ? 90 * 0.0174532925f : (float)Mathf.Asin((Yc + PPYob) / L7);
 
         // Calculate the inboard leg angle from top pick point to snatch block point inboard
-        SA9 = (Mathf.Abs((Yc + PPYib) / L9) > 1) ? 90 * 0.0174532925f : (float)Mathf.Sin((Yc + PPYib) / L9);
+        SA9 = (Mathf.Abs((Yc + PPYib) / L9) > 1) ? 90 * 0.0174532925f : (float)Mathf.Asin((Yc + PPYib) / L9);
 
         // Calculate rigging leg lengths
         Difference2 = Mathf.Abs(Lc - LegLength2);
@@ -256,7 +256,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 }
                 else
                 {
-                    SA4 = (float)Mathf.Sin((SF3 - PPYof) / L4);
+                    SA4 = (float)Mathf.Asin((SF3 - PPYof) / L4);
                 }
                 // Calculate the leg angles from top pick point to snatch point outboard
                 if (Mathf.Abs((SF3 - PPYif) / L3) > 1)
@@ -265,7 +265,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 }
                 else
                 {
-                    SA6 = (float)Mathf.Sin((SF3 - PPYif) / L3);
+                    SA6 = (float)Mathf.Asin((SF3 - PPYif) / L3);
                 }
 
                 // Calculate difference in legs lengths from pick points to pick points
@@ -741,6 +741,12 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                         riggingLayer = Rigging.RiggingController.Instance.GetRiggingLayer(parentObj);
                     }
 
+                    if (null == riggingLayer)
+                    {
+                        i++;
+                        continue;
+                    }
+
                     // Each leg has three upper and three lower hardware slots. Upper slots use
                     // hardware layers 0–2, the sling uses 3, and lower slots use 4–6.
                     for (int j = 0; j < 3; j++)
@@ -782,6 +788,12 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                     if (null != parentObj)
                     {
                         riggingLayer = Rigging.RiggingController.Instance.GetRiggingLayer(parentObj);
+                    }
+
+                    if (null == riggingLayer)
+                    {
+                        i++;
+                        continue;
                     }
 
                     for (int j = 0; j < 3; j++)
