@@ -743,9 +743,9 @@ public class RiggingInfoIO : LiftPlanIO
         WriteLine(" === Rigging");
         WriteLine("  LoadWeight=0");
         WriteLine("  LoadRotation=0");
-        // These values are left empty. The parser uses bool.Parse on them, which throws on an
-        // empty string, so reading this template back fails at the first such key.
-        WriteLine("  LoadRotatesWithBoom=");
+        // These boolean values match the minimal template, since the parser uses bool.Parse on
+        // them.
+        WriteLine("  LoadRotatesWithBoom=True");
         WriteLine("  LoadAngle=0");
         WriteLine("  LoadCOGX=0");
         WriteLine("  LoadCOGY=0");
@@ -789,7 +789,7 @@ public class RiggingInfoIO : LiftPlanIO
         WriteLine("  NumLegs=3");
         WriteLine("  CurLeg=1");
         WriteLine("  CurCustomLeg=0");
-        WriteLine("  CustomLegIsSelected=");
+        WriteLine("  CustomLegIsSelected=False");
         //Loads
         WriteLine("  ^^^ Load");
         WriteLine("   Type=CRPP_BaseObjec");
