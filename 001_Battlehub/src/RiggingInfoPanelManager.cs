@@ -54,9 +54,8 @@ public class RiggingInfoPanelManager : MonoBehaviour
                         {
                             foreach (var sling in rLayer.LayerObjects)
                             {
-                                // This assigns rather than adds, so the shown value is the last
-                                // sling's straight end-to-end distance, not a sum.
-                                sumSlingLength = Vector3.Distance((sling as SlingLogic).StartSnapTarget.transform.position, (sling as SlingLogic).EndSnapTarget.transform.position);
+                                // Each sling adds its straight end-to-end distance to the sum.
+                                sumSlingLength += Vector3.Distance((sling as SlingLogic).StartSnapTarget.transform.position, (sling as SlingLogic).EndSnapTarget.transform.position);
                             }
                         }
                     }
