@@ -882,14 +882,13 @@ public class RiggingLegIO : LiftPlanIO
         spreadParam.LowerHoleFromBottom = ((float)spreaderbarLogic.YLowerDistance).ToFeet();
         spreadParam.MirrorX = false;
         spreadParam.MirrorZ = false;
-        spreadParam.Weight = (float)spreaderbarLogic.Weight;
+        spreadParam.Weight = spreaderbarLogic.Weight.ToLbs();
 
         IXTELIXSingleton<IXTELIXSceneManager>.Instance.CommandLineIn.AddSpreaderbar(spreadParam);
     }
 
     /// <summary>
-    /// Uses the same placement as the spreader Duplicate. Weight is not copied, so the new block
-    /// keeps the parameter's default weight.
+    /// Uses the same placement as the spreader Duplicate. Weight is copied from the original block.
     /// </summary>
     public void Duplicate(SnatchBlockLogic snatchBlockLogic)
     {
@@ -915,6 +914,7 @@ public class RiggingLegIO : LiftPlanIO
         snatchParam.Z = o.transform.position.z;
         snatchParam.MirrorX = false;
         snatchParam.MirrorZ = false;
+        snatchParam.Weight = snatchBlockLogic.Weight.ToLbs();
         IXTELIXSingleton<IXTELIXSceneManager>.Instance.CommandLineIn.AddSnatchblock(snatchParam);
     }
 
