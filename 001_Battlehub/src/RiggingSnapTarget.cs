@@ -249,13 +249,15 @@ public class RiggingSnapTarget : MonoBehaviour
                     }
                     if (InputUtils.GetKeyDown(Key.Escape))
                     {
-                        // Escape returns the end to where it was when selected. It does not re-add
-                        // the sling to the BaseLogic it was removed from on the first selected
+                        // Escape returns the end to where it was when selected and re-adds the
+                        // sling to the BaseLogic it was removed from on the first selected
                         // frame.
                         transform.position = prevPos;
+                        FindBaseLogicParent();
                         OnUnselected();
                         IXTELIXSingleton<Rigging.RiggingController>.Instance.HideSnapSpheres();
                         StartCoroutine(unlockInput());
+                        IXTELIXSingleton<A1ABHEventController>.Instance.EndRecordTransform(transform);
                     }
                 }
             }
