@@ -29,7 +29,7 @@ public class SearchResultsProgressCommand : AbstractCommand
     public override void Execute()
     {
         base.Execute();
-        SearchProgressManager progressBarManager = GameObject.FindObjectOfType<SearchProgressManager>();
+        SearchProgressManager progressBarManager = GameObject.FindObjectOfType<SearchProgressManager>(true);
         if(progressBarManager != null)
         {
             progressBarManager.gameObject.SetActive(true);
