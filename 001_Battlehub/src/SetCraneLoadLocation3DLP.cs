@@ -664,6 +664,7 @@ public class SetCraneLoadLocation3DLP : MonoBehaviour, ICompleteAction
     public void CancelCranePlacement()
     {
         placementObject = PlacementObject.NONE;
+        isCraneRangeSet = false;
         if (placingCo != null)
         {
             StopCoroutine(placingCo);
@@ -688,6 +689,7 @@ public class SetCraneLoadLocation3DLP : MonoBehaviour, ICompleteAction
     public void CancelLoadPlacement()
     {
         placementObject = PlacementObject.NONE;
+        isCraneRangeSet = false;
         if (placingCo != null)
         {
             StopCoroutine(placingCo);
