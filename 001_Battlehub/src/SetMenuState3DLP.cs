@@ -71,7 +71,8 @@ public class SetMenuState3DLP : MonoBehaviour
         ValidateMenuPanel();
 
         //Get the referenced MenuPanel from the MenuState3DLP.menuLibrary
-        menuPanel = GetMenuPanel(menuPanelFieldName);
+        if (menuLibrary != null)
+            menuPanel = GetMenuPanel(menuPanelFieldName);
 
         if (menuPanel != null)
         {
