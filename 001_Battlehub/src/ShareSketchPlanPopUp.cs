@@ -86,7 +86,7 @@ public class ShareSketchplanPopUp : PopUpBase
 
     public static ShareSketchplanPopUp CreateNew()
     {
-        var newPopUp = Instantiate(Resources.Load<ShareSketchplanPopUp>("SharePlanPopUp").gameObject);
+        var newPopUp = Instantiate(Resources.Load<ShareSketchplanPopUp>("Dialog/ShareSketchplanPopUp").gameObject);
         newPopUp.transform.SetParent(GetCanvas());
         var rt = newPopUp.transform as RectTransform;
         rt.localScale = Vector3.one;
