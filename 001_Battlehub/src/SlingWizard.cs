@@ -759,7 +759,7 @@ public class SlingWizard : MonoBehaviour
         {
             // Adding becomes active only half a second later, so Update ignores clicks until then,
             // while the ghost flag is set at once.
-            IXTELIXSingleton<FunctionDelayer>.Instance.DelayFunction(() => { m_bAddingSling = true; }, 0.5f);
+            IXTELIXSingleton<FunctionDelayer>.Instance.DelayFunction(() => { if (m_bDrawGhost) m_bAddingSling = true; }, 0.5f);
             m_bDrawGhost = true;
             m_editor.GetScenePivot().CanSelect = false;
             IXTELIXSingleton<A1ABHEventController>.Instance.UnSelectAll();
