@@ -74,8 +74,11 @@ public class SlingWrapping
         {
             // Each step moves 1% of the remaining distance toward the upper point. It stops within
             // 0.02 of the leg height above the top of the circle. If the upper point is never that
-            // high, this loop never ends.
+            // high, this loop stops once a step no longer moves the point.
+            Vector3 previousPos = lookAtPos;
             lookAtPos = Vector3.Lerp(lookAtPos, slingLogic.UpperPoint(), 0.01f);
+            if (lookAtPos == previousPos)
+                break;
         }
         // Skipping points at each end keeps the straight leg from the lifted point from cutting
         // through the load. Example: a leg of 0.6 ft removes 2 points, so the wrap starts at 24
@@ -268,7 +271,10 @@ public class SlingWrapping
         // lerp x from 0, until get to desired height specfied by hitch leg height.
         while (lookAtPos.y - top.y < slingLogic.BasketHitchLegHeight - 0.02f)
         {
+            Vector3 previousPos = lookAtPos;
             lookAtPos = Vector3.Lerp(lookAtPos, slingLogic.UpperPoint(), 0.01f);
+            if (lookAtPos == previousPos)
+                break;
         }
 
         // find the remaining faces for hitch placement
@@ -373,7 +379,10 @@ public class SlingWrapping
         // lerp x from 0, until get to desired height specfied by hitch leg height.
         while (lookAtPos.y - top.y < slingLogic.BasketHitchLegHeight - 0.02f)
         {
+            Vector3 previousPos = lookAtPos;
             lookAtPos = Vector3.Lerp(lookAtPos, slingLogic.UpperPoint(), 0.01f);
+            if (lookAtPos == previousPos)
+                break;
         }
 
         // find the remaining faces for hitch placement
