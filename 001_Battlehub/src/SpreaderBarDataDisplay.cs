@@ -43,7 +43,7 @@ public class SpreaderBarDataDisplay : MonoBehaviour
             bool bSwapMirrorX = myMirrorXZInfo.MirrorX;
             bool bSwapMirrorZ = myMirrorXZInfo.MirrorZ;
             bool bSwapMirrorXZ = myMirrorXZInfo.MirrorX_and_Z;
-            foreach (SpreaderBarMirrorXZ pawn in myMirrorXZInfo.Pawns)
+            foreach (SpreaderBarMirrorXZ pawn in new List<SpreaderBarMirrorXZ>(myMirrorXZInfo.Pawns))
             {
                 pawn.King = false;
                 if (pawn.GetMirrorTarget() == this.gameObject)
