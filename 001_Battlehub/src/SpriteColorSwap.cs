@@ -28,7 +28,7 @@ public static class SpriteColorSwap
         modifiedTexture.SetPixels(pixels);
         modifiedTexture.Apply();
         // Create a new Sprite from the modified texture
-        return Sprite.Create(modifiedTexture, sprite.textureRect, sprite.pivot, sprite.pixelsPerUnit);
+        return Sprite.Create(modifiedTexture, sprite.textureRect, new Vector2(sprite.pivot.x / sprite.rect.width, sprite.pivot.y / sprite.rect.height), sprite.pixelsPerUnit);
     }
     /// <summary>
     /// Blitting through a RenderTexture lets ReadPixels copy textures that are not marked readable.

@@ -34,6 +34,7 @@ namespace UnityEngine
         }
 
         public Texture2D texture { get { return m_Texture; } }
+        public Rect rect { get { return m_Rect; } }
         public Rect textureRect { get { return m_Rect; } }
 
         // In pixels from the rect's bottom-left corner.
