@@ -363,7 +363,7 @@ public static class UnitTestUtil
     public static IEnumerator SetToggleValue(string editorName, bool value)
     {
         GameObject myObj = GameObject.Find(editorName);
-        if (myObj.GetComponent<BoolEditor>() == null)
+        if (myObj == null || myObj.GetComponent<BoolEditor>() == null)
         {
             var editors = UnityEngine.Object.FindObjectsOfType<BoolEditor>();
             myObj = editors.FirstOrDefault(x => x.name == editorName)?.gameObject;
@@ -399,7 +399,7 @@ public static class UnitTestUtil
     {
         GameObject myObj = GameObject.Find(editorName);
         // The same name lookup as the input editors, limited here to dropdown editors.
-        if (!myObj.GetComponent<DropDownEditor>())
+        if (myObj == null || !myObj.GetComponent<DropDownEditor>())
         {
             var editors = UnityEngine.Object.FindObjectsOfType<DropDownEditor>();
             myObj = editors.FirstOrDefault(x => x.name == editorName)?.gameObject;
@@ -436,7 +436,7 @@ public static class UnitTestUtil
     public static IEnumerator SetDropdownValue(string editorName, string stringValue)
     {
         GameObject myObj = GameObject.Find(editorName);
-        if (!myObj.GetComponent<DropDownEditor>())
+        if (myObj == null || !myObj.GetComponent<DropDownEditor>())
         {
             var editors = UnityEngine.Object.FindObjectsOfType<DropDownEditor>();
             myObj = editors.FirstOrDefault(x => x.name == editorName)?.gameObject;
@@ -481,7 +481,7 @@ public static class UnitTestUtil
     public static IEnumerator SetEnumValue(string editorName, int value)
     {
         GameObject myObj = GameObject.Find(editorName);
-        if (!myObj.GetComponent<EnumEditor>())
+        if (myObj == null || !myObj.GetComponent<EnumEditor>())
         {
             var editors = UnityEngine.Object.FindObjectsOfType<EnumEditor>();
             myObj = editors.FirstOrDefault(x => x.name == editorName)?.gameObject;
