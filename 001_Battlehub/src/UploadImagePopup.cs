@@ -1,3 +1,4 @@
+using Crosstales.Common.Util;
 using NovaEditors;
 using NovaSamples.UIControls;
 using Plugins.Outline.Scripts;
@@ -45,14 +46,9 @@ public class UploadImagePopup : PopUpBase
         // the end.
         var tdTab = FindObjectOfType<_3DLPEditJobsitePanelManager>();
 
-        if (tdTab != null)
-        {
-            tdTab.OpenFileBrowser();
-        }
-
         // With scaling on, a spinner stays up until a texture is applied to an object.
         // CloseProgressDialog then opens image scaling.
-        if (scaleImageToggle.ToggledOn)
+        if (tdTab != null && scaleImageToggle.ToggledOn)
         {
             progressDialog = ProgressDialog.CreateNew("Please wait while we upload your image.", "Uploading Image")
                                            .StartSpin()
@@ -63,11 +59,24 @@ public class UploadImagePopup : PopUpBase
                                                                // The handler is removed only when the progress
                                                                // dialog closes.
                                                                BasicObjectLogic.TextureAppliedToObject -= CloseProgressDialog;
+                                                               Singleton<Crosstales.FB.FileBrowser>.Instance.OnOpenFilesComplete -= FileBrowserClosed;
                                                            });
             BasicObjectLogic.TextureAppliedToObject += CloseProgressDialog;
+            Singleton<Crosstales.FB.FileBrowser>.Instance.OnOpenFilesComplete += FileBrowserClosed;
+        }
+
+        if (tdTab != null)
+        {
+            tdTab.OpenFileBrowser();
         }
 
         Close();
+    }
+
+    private void FileBrowserClosed(bool selected, string singleFile, string[] files)
+    {
+        // A cancelled browser uploads nothing, so no texture will close the spinner.
+        if (!selected && progressDialog != null) progressDialog.Close();
     }
 
     private void CloseProgressDialog(int obj)
