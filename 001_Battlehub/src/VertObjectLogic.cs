@@ -23,6 +23,8 @@ public class VertObjectLogic : BasicObjectLogic
 	private bool texturesLoaded = false;
 	private VertObjectSettingsParameter createObjectParam;
 	private List<Material> materialsToSend;
+	private int pendingUploads = 0;
+	private bool uploadSucceeded = false;
 	#endregion
 
 	#region Overrides
@@ -65,7 +67,13 @@ public class VertObjectLogic : BasicObjectLogic
 		transform.localEulerAngles = new Vector3(0, parameter.Rotation, parameter.Angle);
 		// Scale is the requested size divided by the size the mesh was built at. For example, a
 		// Length of 20 with a StartingSize.X of 10 gives an X scale of 2.
-		transform.localScale = new Vector3(parameter.Length / parameter.StartingSize.X, parameter.Depth / parameter.StartingSize.Y, parameter.Width / parameter.StartingSize.Z);
+		transform.localScale = new Vector3(GetAxisScale(parameter.Length, parameter.StartingSize.X), GetAxisScale(parameter.Depth, parameter.StartingSize.Y), GetAxisScale(parameter.Width, parameter.StartingSize.Z));
+	}
+
+	private static float GetAxisScale(float size, float startingSize)
+	{
+		// A flat axis has no starting extent to scale from, so it keeps a scale of 1.
+		return startingSize != 0 ? size / startingSize : 1f;
 	}
 
 	private VertObjectSettingsParameter GetCombinedMeshData(List<MeshFilter> objectsToCombine)
@@ -252,6 +260,7 @@ public class VertObjectLogic : BasicObjectLogic
 
 	private IEnumerator UploadFile(string serverUrl, string filePath, string ID) //Send Multiple to one TextFile
 	{
+		VertObjectSettingsParameter uploadParam = createObjectParam;
 		// Check if the file exists
 		if (!File.Exists(filePath))
 		{
@@ -265,6 +274,7 @@ public class VertObjectLogic : BasicObjectLogic
 		// Create the upload form
 		WWWForm form = new WWWForm();
 		form.AddBinaryData("file", fileData, "YourTextFile.txt", "text/plain");
+		pendingUploads++;
 
 		using (UnityWebRequest request = UnityWebRequest.Post(serverUrl, form))
 		{
@@ -277,13 +287,19 @@ public class VertObjectLogic : BasicObjectLogic
 				// The create command is sent only after the textures are stored. This placeholder
 				// object is then destroyed; the host page is expected to create the real one from
 				// the command.
-				SendCreateObjectCommand(createObjectParam);
-				Destroy(gameObject);
+				SendCreateObjectCommand(uploadParam);
+				uploadSucceeded = true;
 			}
 			else
 			{
 				Debug.LogError("File upload failed: " + request.error);
 			}
+		}
+
+		pendingUploads--;
+		if (pendingUploads == 0 && uploadSucceeded)
+		{
+			Destroy(gameObject);
 		}
 	}
 
