@@ -47,8 +47,8 @@ public class BoxSettingsParameter : WidthHeightLengthSettingsParameter {
      }
 
      /// <summary>
-     /// Copy constructor: copies the shared and box fields but not IsGlass, Transparency, the edge
-     /// offsets or the Complex sizes, which keep their defaults.
+     /// Copy constructor: copies the shared and box fields and Transparency but not IsGlass, the
+     /// edge offsets or the Complex sizes, which keep their defaults.
      /// </summary>
      public BoxSettingsParameter(BoxSettingsParameter _settings)
     {
@@ -69,6 +69,7 @@ public class BoxSettingsParameter : WidthHeightLengthSettingsParameter {
         RotationX = _settings.RotationX;
         Rotation = _settings.Rotation;
         Angle = _settings.Angle;
+        Transparency = _settings.Transparency;
 
         ShowDepth = _settings.ShowDepth;
         ShowLength = _settings.ShowLength;

@@ -34,7 +34,7 @@ public class CylinderSettingsParameter : BaseObjectSettingsParameter {
     }
 
     /// <summary>
-    /// Copy constructor; RotationX and Transparency are not copied and keep their defaults.
+    /// Copy constructor; RotationX is not copied and keeps its default.
     /// </summary>
     public CylinderSettingsParameter(CylinderSettingsParameter _settings) {
         Parent = _settings.Parent;
@@ -51,6 +51,7 @@ public class CylinderSettingsParameter : BaseObjectSettingsParameter {
         Radius = _settings.Radius;
         Angle = _settings.Angle;
         Rotation = _settings.Rotation;
+        Transparency = _settings.Transparency;
         ShowSize = _settings.ShowSize;
         ShowDiameter = _settings.ShowDiameter;
         ImageURL = _settings.ImageURL;

@@ -30,6 +30,7 @@ public class SphereSettingsParameter : BaseObjectSettingsParameter
         Description = _settings.Description;
 
         Radius = _settings.Radius;
+        Transparency = _settings.Transparency;
         ShowDiameter = _settings.ShowDiameter;
         ImageURL = _settings.ImageURL;
     }

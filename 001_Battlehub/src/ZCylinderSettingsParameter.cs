@@ -36,6 +36,7 @@ public class ZCylinderSettingsParameter : BaseObjectSettingsParameter
         Size = _settings.Size;
         Radius = _settings.Radius;
         Rotation = _settings.Rotation;
+        Transparency = _settings.Transparency;
         ShowSize = _settings.ShowSize;
         ShowDiameter = _settings.ShowDiameter;
         ImageURL = _settings.ImageURL;
