@@ -329,6 +329,7 @@ public class MeshToVerts : MonoBehaviour
         combinedMeshFilter.sharedMesh = combinedMesh;
 
         MeshRenderer combinedMeshRenderer = combinedObject.AddComponent<MeshRenderer>();
+        combinedMeshRenderer.materials = materials.ToArray();
     }
 
     private Mesh CombineMeshes(MeshFilter[] meshFilters)
@@ -336,6 +337,9 @@ public class MeshToVerts : MonoBehaviour
         List<CombineInstance> combineInstances = new List<CombineInstance>();
         List<Material> mats = new List<Material>();
         int vertexOffset = 0;
+        subMeshEndPoints.Clear();
+        materials.Clear();
+        meshData.subMeshEndPoints = new List<int>();
 
         for (int i = 0; i < meshFilters.Length; i++)
         {
@@ -386,7 +390,7 @@ public class MeshToVerts : MonoBehaviour
         meshData.tris = combinedMesh.triangles;
         // One colour per renderer material, in the same order as the submeshes collected above. It
         // assumes every material has a "_Color" property.
-        meshData.colors = mats.Select(m => ColorUtility.ToHtmlStringRGBA(m.GetColor("_Color"))).ToList();
+        meshData.colors = mats.Select(m => "#" + ColorUtility.ToHtmlStringRGBA(m.GetColor("_Color"))).ToList();
 
         foreach (var point in subMeshEndPoints)
         {
@@ -501,6 +505,8 @@ public class MeshToVerts : MonoBehaviour
             center += go.transform.position;
         }
         center /= objectsToCombine.Count;
+
+        materials.Clear();
 
         for (int i = 0; i < meshFilters.Length; i++)
         {
@@ -720,9 +726,8 @@ public class MeshToVerts : MonoBehaviour
 
             mat[i] = m;
 
-            // textures must hold at least as many entries as colors, since it is indexed by the
-            // same i.
-            if (meshData.textures[i] != null)
+            // textures is indexed by the same i; a missing or short list means no texture.
+            if (meshData.textures != null && i < meshData.textures.Count && meshData.textures[i] != null)
             {
                 // The 2x2 size is a placeholder; LoadImage resizes the texture to the PNG's own
                 // size.
