@@ -52,7 +52,7 @@ namespace Battlehub.RTMeasurement
             var terrain = transform.GetComponent<Terrain>();
             if (terrain != null && terrain.terrainData != null)
             {
-                bounds = ToLocalSpaceBounds(transform, position, Quaternion.identity, terrain.terrainData.bounds);
+                bounds = ToLocalSpaceBounds(transform, position, rotation, terrain.terrainData.bounds);
                 return true;
             }
 
