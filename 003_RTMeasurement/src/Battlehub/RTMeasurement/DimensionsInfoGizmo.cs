@@ -182,7 +182,7 @@ namespace Battlehub.RTMeasurement
             }
             else
             {
-                cameraDir = wtl.MultiplyVector(camera.transform.forward).normalized;
+                cameraDir = -wtl.MultiplyVector(camera.transform.forward).normalized;
             }
 
             float dx = Vector3.Dot(cameraDir, Vector3.right);
