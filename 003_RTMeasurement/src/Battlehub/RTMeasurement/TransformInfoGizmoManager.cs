@@ -80,7 +80,6 @@ namespace Battlehub.RTMeasurement
         {
             m_editor.Selection.SelectionChanged -= OnSelectionChanged;
             m_editor.Tools.ToolChanged -= OnToolChanged;
-            m_editor = null;
 
             IRuntimeSceneComponent sceneComponent;
             // Listeners are removed only for a window that Extend registered.
@@ -106,6 +105,14 @@ namespace Battlehub.RTMeasurement
                     sceneComponent.ScaleHandle.Drag.RemoveListener(OnScale);
                     sceneComponent.ScaleHandle.Drop.RemoveListener(OnEndScale);
                 }
+
+                DestroyGizmos(sceneComponent);
+                m_windowToSceneComponent.Remove(window);
+            }
+
+            if (m_windowToSceneComponent.Count == 0)
+            {
+                m_editor = null;
             }
         }
 
