@@ -103,6 +103,31 @@ namespace Tests.Rigging
             Assert.Contains(RiggingController.Instance.ActiveHookRiggingList, l => l.LayerDescription == BaseLogic.LayerType.SLINGS && l.LayerObjects.Contains(sling));
         }
 
+        // A sling end of a four-sling rig selected (its drag starts), then Escape: the end goes back and the load still
+        // lists the sling among its upper slings.
+        [Fact]
+        public void Escape_during_a_sling_end_drag_keeps_the_sling_on_the_load()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            SlingLogic sling = Object.FindObjectsOfType<SlingLogic>()[0];
+            RiggingSnapTarget end = sling.LowerPointSnapTarget();
+            BaseLogic load = end.GetAttachedBaseLogic();
+            Vector3 before = end.transform.position;
+            Assert.Contains(sling.gameObject, load.UpperSlings);
+
+            A1ABHEventController.Instance.SelectObject(end.gameObject);
+            EngineHost.RunFrames(2);
+            Assert.True(end.m_isSelected);
+            Assert.Null(Player.UserInput.Key("Escape"));
+            EngineHost.RunFrames(2);
+
+            NoExceptions();
+            Assert.False(end.m_isSelected);
+            Assert.Equal(before, end.transform.position);
+            Assert.Contains(sling.gameObject, load.UpperSlings);
+        }
+
         // The edit-jobsite menu's Box button, then a press on the ground, a drag of 20 ft by 10 ft and the release: a box
         // of that footprint (the tool's 10 ft height) stands on the ground under the jobsite, its corner at the press, and
         // is selected.
