@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Threading.Tasks;
 using Rigging;
 using UnityEngine;
 using Xunit;
@@ -52,6 +53,23 @@ namespace Tests.Rigging
 
             NoExceptions();
             SlingLogic sling = Assert.Single(Object.FindObjectsOfType<SlingLogic>());
+            Assert.True(sling.HasHitch);
+        }
+
+        // A basket's leg asked taller than the sling rises above the load (20 ft on the 8 ft sling) ends at the sling's
+        // upper end: the hitch is drawn and the designer goes on.
+        [Theory]
+        [InlineData("BoxButton")]
+        [InlineData("CylinderButton")]
+        public void A_basket_leg_taller_than_the_sling_ends_at_its_upper_end(string load)
+        {
+            Assert.Null(Player.UserInput.Click("RiggingAdvancedLoadSetupPanel(Clone)/" + load));
+            EngineHost.RunFrames(5);
+            SetRigType(CRPP_Rigging.RigType.SingleBasket);
+            SlingLogic sling = Assert.Single(Object.FindObjectsOfType<SlingLogic>());
+
+            Assert.True(Task.Run(() => sling.CreateBasketChockerHitch(20 * 0.3048f, sling.NumOfWraps, sling.WrapSpacing, sling.WrapDirection)).Wait(10000));
+            NoExceptions();
             Assert.True(sling.HasHitch);
         }
 
