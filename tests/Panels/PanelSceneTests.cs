@@ -98,6 +98,20 @@ namespace Tests.Panels
             Assert.Equal(boxes + 2, Jobsite.Instance.GetComponentsInChildren<BoxObjectLogic>().Length);
         }
 
+        // An image upload with scaling on whose file browser is cancelled leaves no spinner waiting for a texture.
+        [Fact]
+        public void Cancelling_the_image_upload_browser_with_scaling_on_leaves_no_spinner()
+        {
+            OpenMenu("JobsiteMenu");
+            if (Resources.Load("Dialog/UploadImagePopup") == null) EngineHost.RegisterResource("Dialog/UploadImagePopup", Player.Scenes.PanelPrefab(typeof(UploadImagePopup)));
+            GameObject popup = UploadImagePopup.CreateNew().gameObject;
+            Part<Toggle>(popup, "scaleImageToggle").ToggledOn = true;
+            Click(popup, "uploadButton");
+            EngineHost.RunFrames(2);
+            Assert.Null(Object.FindFirstObjectByType<ProgressDialog>());
+            Assert.Empty(Exceptions);
+        }
+
         // Each dimension drawn with the measuring tool gets a row in its menu; the menu's button starts a new one.
         [Fact]
         public void The_measuring_tool_lists_each_dimension_and_starts_a_new_one()
