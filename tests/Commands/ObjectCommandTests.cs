@@ -101,6 +101,16 @@ namespace Tests.Commands
             Assert.Equal(1, edited[0].ID);
         }
 
+        // A flat vert object (a roof plane: no starting height, so no depth either) keeps a height scale of 1.
+        [Fact]
+        public void AddObject_of_a_flat_vert_object_keeps_a_finite_scale()
+        {
+            Run("AddObject: {\"Type\":\"Verts\",\"ID\":9,\"Parent\":\"Jobsite\",\"Length\":20,\"Width\":10,\"Depth\":0,\"StartingSize\":{\"X\":10,\"Y\":0,\"Z\":10},\"VertPoints\":[{\"X\":0,\"Y\":0,\"Z\":0},{\"X\":1,\"Y\":0,\"Z\":0},{\"X\":0,\"Y\":0,\"Z\":1}],\"VertNormals\":[{\"X\":0,\"Y\":1,\"Z\":0},{\"X\":0,\"Y\":1,\"Z\":0},{\"X\":0,\"Y\":1,\"Z\":0}],\"VertTris\":[0,2,1],\"Colors\":[\"#808080FF\"]}");
+
+            Assert.Empty(Errors);
+            Near(new Vector3(2, 1, 1), Obj("9").transform.localScale);
+        }
+
         // An edit that comes before its object waits for it, then applies.
         [Fact]
         public void EditObject_waits_for_an_object_that_is_not_there_yet()
