@@ -112,6 +112,28 @@ namespace Tests.SmallParts
             Assert.Equal("2.50", translation.GetComponentInChildren<TextMeshPro>().text.Trim());
         }
 
+        // A new layout makes the scene window anew: the manager lets go of the closed one, so a tool change gives the
+        // new window its gizmo and none to the closed one.
+        [Fact]
+        public void TransformInfoGizmoManager_follows_a_scene_window_made_anew_by_a_layout()
+        {
+            EngineHost.Reset();
+            IRTE editor = OpenEditor(root => root.AddComponent<TransformInfoGizmoManager>());
+            GameObject box = Box();
+            editor.Selection.Select(box, new Object[] { box });
+            IOC.Resolve<IWindowManager>().SetLayout(wm =>
+            {
+                wm.CreateWindow("Scene", out WindowDescriptor wd, out GameObject content, out bool isDialog);
+                return wm.CreateLayoutInfo(content.transform, wd.Header, wd.Icon);
+            });
+
+            editor.Tools.Current = RuntimeTool.Scale;
+
+            RuntimeWindow scene = editor.GetWindow(RuntimeWindowType.Scene);
+            Assert.NotNull(scene.IOCContainer.Resolve<IRuntimeSceneComponent>().GameObject.GetComponentInChildren<DimensionsInfoGizmo>(true));
+            Assert.Single(Object.FindObjectsByType<DimensionsInfoGizmo>(FindObjectsInactive.Include, FindObjectsSortMode.None));
+        }
+
         // Bounds in a given frame: a child turned inside a turned parent measures its own scaled mesh when the frame
         // takes its world rotation, and the world-aligned box otherwise; a target without a mesh adds nothing (it
         // does not pull the box to the origin), and no target at all gives a zero box.
