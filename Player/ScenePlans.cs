@@ -121,6 +121,8 @@ namespace Player
             // The pop-ups of the publish and help menus, their fields filled as the panels' prefabs are.
             if (Resources.Load("Dialog/ShareSketchplanPopUp") == null) EngineHost.RegisterResource("Dialog/ShareSketchplanPopUp", PanelPrefab(typeof(ShareSketchplanPopUp)));
             if (Resources.Load("Dialog/SupportRequestPopup") == null) EngineHost.RegisterResource("Dialog/SupportRequestPopup", PanelPrefab(typeof(SupportRequestPopup)));
+            // The pop-up that a drawn image object opens to pick its picture.
+            if (Resources.Load("Dialog/UploadImagePopup") == null) EngineHost.RegisterResource("Dialog/UploadImagePopup", PanelPrefab(typeof(UploadImagePopup)));
         }
 
         // The new lift plan dialog: the message dialog with the plan's name, description and customer fields.

@@ -103,7 +103,6 @@ namespace Tests.Panels
         public void Cancelling_the_image_upload_browser_with_scaling_on_leaves_no_spinner()
         {
             OpenMenu("JobsiteMenu");
-            if (Resources.Load("Dialog/UploadImagePopup") == null) EngineHost.RegisterResource("Dialog/UploadImagePopup", Player.Scenes.PanelPrefab(typeof(UploadImagePopup)));
             GameObject popup = UploadImagePopup.CreateNew().gameObject;
             Part<Toggle>(popup, "scaleImageToggle").ToggledOn = true;
             Click(popup, "uploadButton");
