@@ -507,7 +507,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         if (!useOverrideValues)
         {
             //reset values for width
-            //Make the factor larger so the length is longer and it's easied to rig to the spreader for Issue #1283
+            //Make the factor larger so the length is longer and it's easier to rig to the spreader
             var factor = useSmallFactor ? 7 / 10f : 1;
 
             var loadWidth = Load.transform.localScale.z * factor;
