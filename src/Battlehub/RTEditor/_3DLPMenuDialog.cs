@@ -90,7 +90,7 @@ namespace Battlehub.RTEditor
             // Cleared first so a failed instantiate leaves no reference to the menu hidden or
             // destroyed just before.
             activeMenu = null;
-            activeMenu = (GameObject)Instantiate(customPrefab, m_panel);
+            activeMenu = Instantiate(customPrefab, m_panel);
             if (null != activeMenu)
             {
                 activeMenu.transform.localScale = Vector3.one;
