@@ -439,12 +439,10 @@ namespace Battlehub.RTEditor
             float legLength = OriginalSlingLogic.GetLegLength();
             LegHeight = legHeight.ConvertMetrics(true);
             LegLength = legLength.ConvertMetrics(true);
-            float hyp = legHeight;
-            float ang = legLength;
             // Angle of the leg from horizontal, in degrees: asin(leg height / leg length). It uses
             // the unconverted values, so the units cancel. Example: height 3, length 6 gives
             // asin(0.5) = 30°. A height greater than the length gives NaN.
-            double a = global::Utils.ToDegrees(System.Math.Asin(hyp / ang));
+            double a = global::Utils.ToDegrees(System.Math.Asin(legHeight / legLength));
             SlingAngle = (float)a;
             MirrorX = OriginalSlingLogic.MMirrorXObject != null;
             MirrorZ = OriginalSlingLogic.MMirrorZObject != null;
