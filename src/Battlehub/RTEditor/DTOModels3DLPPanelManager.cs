@@ -181,10 +181,10 @@ namespace Battlehub.RTEditor
             //Added check for load 3D panel, moved to _3DLPLoadPanelManager for SOLID principles
             if (GlobalSettings.ActivePanelManager.name.Contains("3DLPLoadPanel"))
             {
-                NovaEditors._3DLPLoadPanelManager temp = GlobalSettings.ActivePanelManager as NovaEditors._3DLPLoadPanelManager;
-                if (null != temp)
+                NovaEditors._3DLPLoadPanelManager loadPanelManager = GlobalSettings.ActivePanelManager as NovaEditors._3DLPLoadPanelManager;
+                if (null != loadPanelManager)
                 {                  
-                    temp.UpdateWebCommandWith3DObjLoad(_filename);
+                    loadPanelManager.UpdateWebCommandWith3DObjLoad(_filename);
                 }
             }
             else
