@@ -20,7 +20,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         // The hook is placed at the world origin in X and Z, and HookY (in plan units) is
         // converted to metres for its height.
         CreateHook(true, currentRigging.PartsOfLine);
-        Hook.transform.position = new Vector3(0, ((float)currentRigging.HookY).ToMeters(), 0);
+        Hook.transform.position = new Vector3(0, currentRigging.HookY.ToMeters(), 0);
     }
 
     /// <summary>
@@ -124,8 +124,8 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         var topCenterLoad = GetLoadTopCenter;
         // Half the pick point spacing in each direction is taken from the centre. For example,
         // PickPointX = 10 gives 5 before conversion to metres.
-        xOffset = ((float)currentRigging.PickPointX * 0.5f).ToMeters();
-        zOffset = ((float)currentRigging.PickPointZ * 0.5f).ToMeters();
+        xOffset = (currentRigging.PickPointX * 0.5f).ToMeters();
+        zOffset = (currentRigging.PickPointZ * 0.5f).ToMeters();
         // These are the centres of the -Z row (cent) and the +Z row (cent2) on the load top.
         var cent = new Vector3(topCenterLoad.x, topCenterLoad.y, topCenterLoad.z - zOffset);
         var cent2 = new Vector3(topCenterLoad.x, topCenterLoad.y, topCenterLoad.z + zOffset);
@@ -135,7 +135,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
         // This is the ratio of the planned Leg1 length to the current distance from the roll block
         // to the +Z row centre. For example, Leg1 = 4 m at a distance of 2 m gives 2.
-        var target = ((float)currentRigging.Leg1Length).ToMeters() / curDist;
+        var target = currentRigging.Leg1Length.ToMeters() / curDist;
         MatchLayerAngle(rollBlockSnapSphere.position, cent2, theSpreader1.gameObject, target);
         // The same ratio is applied to the second spreader so that both hang at matching angles.
         MatchLayerAngle(rollBlockSnapSphere.position, cent, theSpreader2.gameObject, target, false);
@@ -178,7 +178,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         var topCenterLoad = GetLoadTopCenter;
         // Here the X offset is half of PickPointX, so the two points under each lug are PickPointX
         // apart.
-        var xOffset = ((float)currentRigging.PickPointX).ToMeters() * 0.5f;
+        var xOffset = currentRigging.PickPointX.ToMeters() * 0.5f;
         loadSnapPoints[0].transform.position = new Vector3(theSpreader.LowerLugArray[0].transform.position.x + xOffset, topCenterLoad.y, theSpreader.LowerLugArray[0].transform.position.z);
         loadSnapPoints[1].transform.position = new Vector3(theSpreader.LowerLugArray[0].transform.position.x - xOffset, topCenterLoad.y, theSpreader.LowerLugArray[0].transform.position.z);
         loadSnapPoints[2].transform.position = new Vector3(theSpreader.LowerLugArray[1].transform.position.x + xOffset, topCenterLoad.y, theSpreader.LowerLugArray[1].transform.position.z);
@@ -208,7 +208,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         // - 1 - 1 = 8 before conversion.
         theSpreader.transform.position = new Vector3(theSpreader.transform.position.x,
                                                       hookHeight.position.y -
-                                                        (((float)currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
+                                                        ((currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
                                                       theSpreader.transform.position.z);
 
         // The angle is set through the first sling of each layer, and the RiggingController
@@ -230,10 +230,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
     {
         var loadSnapPoints = new GameObject[] { new GameObject("Load Snap 1"), new GameObject("Load Snap 2"), new GameObject("Load Snap 3"), new GameObject("Load Snap 4") };
         var topCenterLoad = GetLoadTopCenter;
-        var xOffset = ((float)currentRigging.PickPointX).ToMeters();
+        var xOffset = currentRigging.PickPointX.ToMeters();
         // In this variant the two points under a lug are split along Z by half of PickPointZ each
         // way, and xOffset is not applied.
-        var zOffset = ((float)currentRigging.PickPointZ).ToMeters() * 0.5f;
+        var zOffset = currentRigging.PickPointZ.ToMeters() * 0.5f;
 
         loadSnapPoints[0].transform.position = new Vector3(theSpreader.LowerLugArray[0].transform.position.x, topCenterLoad.y, theSpreader.LowerLugArray[0].transform.position.z + zOffset);
         loadSnapPoints[1].transform.position = new Vector3(theSpreader.LowerLugArray[0].transform.position.x, topCenterLoad.y, theSpreader.LowerLugArray[0].transform.position.z - zOffset);
@@ -260,7 +260,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
         theSpreader.transform.position = new Vector3(theSpreader.transform.position.x,
                                                       hookHeight.position.y -
-                                                        (((float)currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
+                                                        ((currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
                                                       theSpreader.transform.position.z);
 
         IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerAngle(p1Lay[0], 60);
@@ -278,7 +278,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
     {
         var loadSnapPoints = new GameObject[] { new GameObject("Load Snap 1"), new GameObject("Load Snap 2"), new GameObject("Load Snap 3"), new GameObject("Load Snap 4") };
         var topCenterLoad = GetLoadTopCenter;
-        var xOffset = ((float)currentRigging.PickPointX).ToMeters();
+        var xOffset = currentRigging.PickPointX.ToMeters();
 
         var pickPoints = Get4PickPoints();
 
@@ -316,7 +316,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
         theSpreader.transform.position = new Vector3(theSpreader.transform.position.x,
                                                       hookHeight.position.y -
-                                                        (((float)currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
+                                                        ((currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
                                                       theSpreader.transform.position.z);
 
         IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerAngle(p1Lay[0], 60);
@@ -337,8 +337,8 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         var loadSnapPoints = new GameObject[] { new GameObject("Load Snap 1"), new GameObject("Load Snap 2"), new GameObject("Load Snap 3"), new GameObject("Load Snap 4") };
         var pickPoints = Get4PickPoints();
         var topCenterLoad = GetLoadTopCenter;
-        var xOffset = ((float)currentRigging.PickPointX).ToMeters();
-        var zOffset = ((float)currentRigging.PickPointZ).ToMeters();
+        var xOffset = currentRigging.PickPointX.ToMeters();
+        var zOffset = currentRigging.PickPointZ.ToMeters();
         //      LoadSnap 1
         loadSnapPoints[3].transform.position = pickPoints[3];
         //      LoadSnap 2
@@ -380,7 +380,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         }
 
         // Both spreaders drop by the Leg2 length after the lower layer is connected.
-        var leg2Offset = (((float)currentRigging.Leg2Length).ToMeters());
+        var leg2Offset = (currentRigging.Leg2Length.ToMeters());
         closeSpreader.transform.Translate(Vector3.down * leg2Offset);
         farSpreader.transform.Translate(Vector3.down * leg2Offset);
         loadSnapPoints.DestroyObject();
@@ -420,12 +420,12 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
         // The same hook-relative height rule as the other vertical connectors places the bar.
         theSpreader.transform.position = new Vector3(theSpreader.transform.position.x,
                                                       hookHeight.position.y -
-                                                        (((float)currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
+                                                        ((currentRigging.Leg1Height - theSpreader.Height * 0.5f - theSpreader.YUpperDistance).ToMeters()),
                                                       theSpreader.transform.position.z);
 
         // Leg length, not angle, is set here, on the first lower sling and the first upper sling.
         IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerLegLength(p1Lay[0], loadLegLength);
-        IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerLegLength(upperSlings[0], ((float)currentRigging.Leg1Length).ToMeters());
+        IXTELIXSingleton<Rigging.RiggingController>.Instance.SetSlingLayerLegLength(upperSlings[0], currentRigging.Leg1Length.ToMeters());
         loadSnapPoints.DestroyObject();
         return p1Lay;
     }
@@ -493,9 +493,9 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
         // The inner columns sit at ±PickPointX/2, and the outer columns sit PickPointX2 further
         // out. For example, X = 4 and X2 = 2 put them at ±2 and ±4 before conversion.
-        var half1 = ((float)(currentRigging.PickPointX * 0.5f)).ToMeters();
-        var xAddTo2 = half1 + ((float)currentRigging.PickPointX2).ToMeters();
-        var zOffset = ((float)(currentRigging.PickPointZ * 0.5f)).ToMeters();
+        var half1 = (currentRigging.PickPointX * 0.5f).ToMeters();
+        var xAddTo2 = half1 + currentRigging.PickPointX2.ToMeters();
+        var zOffset = (currentRigging.PickPointZ * 0.5f).ToMeters();
         attacher1[0].transform.Translate(half1, 0, zOffset);
         attacher1[1].transform.Translate(-half1, 0, zOffset);
         attacher2[0].transform.Translate(xAddTo2, 0, zOffset);
@@ -533,9 +533,9 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
             attacher2[i].transform.position = new Vector3(GetLoadTopCenter.x, GetLoadTopCenter.y, GetLoadTopCenter.z);
         }
 
-        var half1 = ((float)(currentRigging.PickPointX * 0.5f)).ToMeters();
-        var xAddTo2 = half1 + ((float)currentRigging.PickPointX2).ToMeters();
-        var zOffset = ((float)(currentRigging.PickPointZ * 0.5f)).ToMeters();
+        var half1 = (currentRigging.PickPointX * 0.5f).ToMeters();
+        var xAddTo2 = half1 + currentRigging.PickPointX2.ToMeters();
+        var zOffset = (currentRigging.PickPointZ * 0.5f).ToMeters();
 
         attacher1[0].transform.Translate(half1, 0, zOffset);
         attacher1[1].transform.Translate(half1, 0, -zOffset);
@@ -578,12 +578,12 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
             attacher2[i].transform.position = new Vector3(GetLoadTopCenter.x, GetLoadTopCenter.y, GetLoadTopCenter.z);
         }
 
-        var half1 = ((float)(currentRigging.PickPointX * 0.5f)).ToMeters();
-        var xAddTo2 = half1 + ((float)currentRigging.PickPointX2).ToMeters();
+        var half1 = (currentRigging.PickPointX * 0.5f).ToMeters();
+        var xAddTo2 = half1 + currentRigging.PickPointX2.ToMeters();
         // The 16 point case uses four Z rows, at ±1.5 and ±0.5 times PickPointZ, spaced PickPointZ
         // apart. For example, Z = 2 gives rows at 3, 1, -1 and -3.
-        var zOffset = ((float)(currentRigging.PickPointZ * 1.5f)).ToMeters();
-        var zOffset2 = ((float)(currentRigging.PickPointZ * 0.5f)).ToMeters();
+        var zOffset = (currentRigging.PickPointZ * 1.5f).ToMeters();
+        var zOffset2 = (currentRigging.PickPointZ * 0.5f).ToMeters();
 
         attacher1[0].transform.Translate(half1, 0, zOffset);
         attacher1[1].transform.Translate(half1, 0, zOffset2);

@@ -543,14 +543,14 @@ public partial class RiggingComponentFactory: IXTELIXSingleton<RiggingComponentF
 
                 // Xd / 2 is used because the half-spread runs from the centerline to one side. For
                 // example, with H = 10 and Xd = 20, the angle is Atan(1), about 45 degrees.
-                SA0 = (float)Mathf.Atan(H / (Xd / 2));   // This gives us the relevant angle, from the inclined snatch block to the centerline, above the straight
+                SA0 = Mathf.Atan(H / (Xd / 2));   // This gives us the relevant angle, from the inclined snatch block to the centerline, above the straight
                                                         // across position (no snatch block incline); it defines the line that the sling bearing point (on the
                                                         // snatch block) moves along as the snatch is inclined.
 
                 // Snatch Block 1 elevation calcs based on current H values:
                 Xa = 0;   // the "0" is referenced to the datum at Load C.G., and sets Snatch 1's x-value (left or right of Load C.G.) relative to the top center.
-                Ya = (float)(Snatch1Size * Mathf.Sin(SA0));
-                Za = (float)(Snatch1Size * Mathf.Cos(SA0) * ZZ);
+                Ya = Snatch1Size * Mathf.Sin(SA0);
+                Za = Snatch1Size * Mathf.Cos(SA0) * ZZ;
 
                 // This call sets values for the top of sizeable shackle, as well as inclination angle of the shackle lower portion.
                 SAZ3a = CalculateUpperSlings(Xd, Za, PPZa, Snatch1Radius, Xa, PPZb, H, Ya, PPYma, PPYmb,

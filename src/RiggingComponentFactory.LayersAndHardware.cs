@@ -75,10 +75,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
     {
 
         // Calculate the outboard leg angle from top pick point to snatch point outboard
-        var SA7 = (Mathf.Abs((Yc + PPYob) / L7) > 1) ? 90 * 0.0174532925f : (float)Mathf.Asin((Yc + PPYob) / L7);
+        var SA7 = (Mathf.Abs((Yc + PPYob) / L7) > 1) ? 90 * 0.0174532925f : Mathf.Asin((Yc + PPYob) / L7);
 
         // Calculate the inboard leg angle from top pick point to snatch block point inboard
-        SA9 = (Mathf.Abs((Yc + PPYib) / L9) > 1) ? 90 * 0.0174532925f : (float)Mathf.Asin((Yc + PPYib) / L9);
+        SA9 = (Mathf.Abs((Yc + PPYib) / L9) > 1) ? 90 * 0.0174532925f : Mathf.Asin((Yc + PPYib) / L9);
 
         // Calculate rigging leg lengths
         Difference2 = Mathf.Abs(Lc - LegLength2);
@@ -256,7 +256,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 }
                 else
                 {
-                    SA4 = (float)Mathf.Asin((SF3 - PPYof) / L4);
+                    SA4 = Mathf.Asin((SF3 - PPYof) / L4);
                 }
                 // Calculate the leg angles from top pick point to snatch point outboard
                 if (Mathf.Abs((SF3 - PPYif) / L3) > 1)
@@ -265,7 +265,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 }
                 else
                 {
-                    SA6 = (float)Mathf.Asin((SF3 - PPYif) / L3);
+                    SA6 = Mathf.Asin((SF3 - PPYif) / L3);
                 }
 
                 // Calculate difference in legs lengths from pick points to pick points
@@ -367,19 +367,19 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
     /// </summary>
     private static float GetPickPointsForRiggingCalc(float LoadAngle, float DistBetweenPickPointsX, float DistToOuterPickPointsX, Vector3 LoadOffset, out float Xib, out float Xmf, out float Xmb, out float Xof, out float Xob, out float PPYif, out float PPYib, out float PPYmf, out float PPYmb, out float PPYof, out float PPYob)
     {
-        var Xib2 = (float)(DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x);
-        Xib = (float)(DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x);
-        Xmf = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x);
-        Xmb = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x);
-        Xof = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x);
-        Xob = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x);
+        var Xib2 = DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x;
+        Xib = DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x;
+        Xmf = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x;
+        Xmb = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x;
+        Xof = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x;
+        Xob = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x;
 
-        PPYif = (float)(DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y);
-        PPYib = (float)(DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y);
-        PPYmf = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y);
-        PPYmb = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y);
-        PPYof = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y);
-        PPYob = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y);
+        PPYif = DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y;
+        PPYib = DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y;
+        PPYmf = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y;
+        PPYmb = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y;
+        PPYof = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y;
+        PPYob = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y;
 
         return Xib2;
     }
