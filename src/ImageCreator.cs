@@ -58,8 +58,8 @@ public class ImageCreator : MonoBehaviour
         // height / 2 is integer division before the float cast. Example: scale 2 turns (1920,
         // 1080) into (3840, 2160), and each component is rounded to a whole number.
         float lScale = (mHighRes ? height : (height / 2)) / (float)Screen.height;
-        result.x = Mathf.RoundToInt(lScale * (float)aOriginal.x);
-        result.y = Mathf.RoundToInt(lScale * (float)aOriginal.y);
+        result.x = Mathf.RoundToInt(lScale * aOriginal.x);
+        result.y = Mathf.RoundToInt(lScale * aOriginal.y);
         return result;
     }
 

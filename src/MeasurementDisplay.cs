@@ -171,7 +171,7 @@ public class MeasurementDisplay : MonoBehaviour
         // IMPERIAL_FEET_INCHES.
         if (settings.Units != (int)Units.METRIC)
         {
-            return ((float)(_value).ConvertMetrics(true)).ConvertToFeetAndInches(settings.Units == (int)Units.IMPERIAL_FEET_INCHES);
+            return _value.ConvertMetrics(true).ConvertToFeetAndInches(settings.Units == (int)Units.IMPERIAL_FEET_INCHES);
         }
         else
         {

@@ -24,7 +24,7 @@ public class PrintCaptureOverlay : MonoBehaviour
 
         // Converts screen pixels to Nova reference units; it is set once in Awake, so a later
         // window resize leaves it out of date.
-        screenRatio = (float)ScreenSpace.ReferenceResolution.x / Screen.width;
+        screenRatio = ScreenSpace.ReferenceResolution.x / Screen.width;
 
         // Hidden at start; SetSize is what shows it.
         gameObject.SetActive(false);

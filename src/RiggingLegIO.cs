@@ -857,7 +857,7 @@ public class RiggingLegIO : LiftPlanIO
         o.transform.localEulerAngles = spreaderbarLogic.transform.localEulerAngles;
         // The shift runs along the copy's own left axis, by the bar's x scale plus 1 passed
         // through ToFeet, so the copy sits beside the original.
-        o.transform.Translate(Vector3.left * ((float)spreaderbarLogic.transform.localScale.x + (float)1.ToFeet()));
+        o.transform.Translate(Vector3.left * (spreaderbarLogic.transform.localScale.x + 1.ToFeet()));
 
         AddSpreaderbarParameter spreadParam = new AddSpreaderbarParameter();
 
@@ -874,12 +874,12 @@ public class RiggingLegIO : LiftPlanIO
         spreadParam.Length = spreaderbarLogic.transform.localScale.z.ToFeet();
         spreadParam.Width = spreaderbarLogic.transform.localScale.x.ToFeet();
         spreadParam.Depth = spreaderbarLogic.transform.localScale.y.ToFeet();
-        spreadParam.UpperLugCount = (int)spreaderbarLogic.UpperLiftingLugCount;
-        spreadParam.LowerLugCount = (int)spreaderbarLogic.LowerLiftingLugCount;
-        spreadParam.UpperHoleSpacing = ((float)spreaderbarLogic.DistanceBetweenUpperHoles).ToFeet();
-        spreadParam.LowerHoleSpacing = ((float)spreaderbarLogic.DistanceBetweenLowerHoles).ToFeet();
-        spreadParam.UpperHoleFromTop = ((float)spreaderbarLogic.YUpperDistance).ToFeet();
-        spreadParam.LowerHoleFromBottom = ((float)spreaderbarLogic.YLowerDistance).ToFeet();
+        spreadParam.UpperLugCount = spreaderbarLogic.UpperLiftingLugCount;
+        spreadParam.LowerLugCount = spreaderbarLogic.LowerLiftingLugCount;
+        spreadParam.UpperHoleSpacing = spreaderbarLogic.DistanceBetweenUpperHoles.ToFeet();
+        spreadParam.LowerHoleSpacing = spreaderbarLogic.DistanceBetweenLowerHoles.ToFeet();
+        spreadParam.UpperHoleFromTop = spreaderbarLogic.YUpperDistance.ToFeet();
+        spreadParam.LowerHoleFromBottom = spreaderbarLogic.YLowerDistance.ToFeet();
         spreadParam.MirrorX = false;
         spreadParam.MirrorZ = false;
         spreadParam.Weight = spreaderbarLogic.Weight.ToLbs();
@@ -897,7 +897,7 @@ public class RiggingLegIO : LiftPlanIO
         GameObject o = new GameObject();
         o.transform.position = o_snatchPos;
         o.transform.localEulerAngles = snatchBlockLogic.transform.localEulerAngles;
-        o.transform.Translate(Vector3.left * ((float)snatchBlockLogic.transform.localScale.x + (float)1.ToFeet()));
+        o.transform.Translate(Vector3.left * (snatchBlockLogic.transform.localScale.x + 1.ToFeet()));
 
         AddSnatchblockParameter snatchParam = new AddSnatchblockParameter();
 
@@ -905,7 +905,7 @@ public class RiggingLegIO : LiftPlanIO
         snatchParam.Name = snatchBlockLogic.MyDisplayName;
         snatchParam.Color = "#" + ColorUtility.ToHtmlStringRGB(snatchBlockLogic.CurrentColor);
         snatchParam.Size = snatchBlockLogic.Size.ToFeet();
-        snatchParam.Diameter = ((float)snatchBlockLogic.Diameter).ToFeet();
+        snatchParam.Diameter = snatchBlockLogic.Diameter.ToFeet();
         snatchParam.Rotation = snatchBlockLogic.transform.localEulerAngles.y;
         snatchParam.Angle = snatchBlockLogic.transform.localEulerAngles.z;
         snatchParam.Tilt = snatchBlockLogic.transform.localEulerAngles.x;
