@@ -75,10 +75,10 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
     {
 
         // Calculate the outboard leg angle from top pick point to snatch point outboard
-        var SA7 = (Mathf.Abs((Yc + PPYob) / L7) > 1) ? 90 * 0.0174532925f : Mathf.Asin((Yc + PPYob) / L7);
+        var SA7 = (Mathf.Abs((Yc + PPYob) / L7) > 1) ? 90 * Mathf.Deg2Rad : Mathf.Asin((Yc + PPYob) / L7);
 
         // Calculate the inboard leg angle from top pick point to snatch block point inboard
-        SA9 = (Mathf.Abs((Yc + PPYib) / L9) > 1) ? 90 * 0.0174532925f : Mathf.Asin((Yc + PPYib) / L9);
+        SA9 = (Mathf.Abs((Yc + PPYib) / L9) > 1) ? 90 * Mathf.Deg2Rad : Mathf.Asin((Yc + PPYib) / L9);
 
         // Calculate rigging leg lengths
         Difference2 = Mathf.Abs(Lc - LegLength2);
@@ -252,7 +252,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 {
                     // This pins the angle at 90 degrees in radians when the rise exceeds the leg
                     // length.
-                    SA4 = 90 * 0.0174532925f;
+                    SA4 = 90 * Mathf.Deg2Rad;
                 }
                 else
                 {
@@ -261,7 +261,7 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
                 // Calculate the leg angles from top pick point to snatch point outboard
                 if (Mathf.Abs((SF3 - PPYif) / L3) > 1)
                 {
-                    SA6 = 90 * 0.0174532925f;
+                    SA6 = 90 * Mathf.Deg2Rad;
                 }
                 else
                 {
