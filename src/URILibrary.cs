@@ -755,8 +755,7 @@ public static class URILibrary
     public static string GetDTOImageFullURL(string objectName)
     {
         string scriptName = GetPlatformCategory();
-        string url = remoteHost + "/" + scriptName + "/Objects/" + objectName + ".unity3d";
-        return url;
+        return remoteHost + "/" + scriptName + "/Objects/" + objectName + ".unity3d";
     }
 
     public static string GetObjectsDTO_URL()
