@@ -131,30 +131,30 @@ public class SupportLinesLogic : BasicObjectLogic
             Vector3 to = mEndParent.TransformPoint(mParameters.X2.ToMeters(), mParameters.Y2.ToMeters(), -mParameters.Z2.ToMeters());
             float angle1 = 57.29578f * Mathf.Atan2(to.y - from.y, Mathf.Sqrt(Mathf.Pow(to.x - from.x, 2f) + Mathf.Pow(to.z - from.z, 2f)));
             float angle2 = 57.29578f * Mathf.Atan2(to.z - from.z, to.x - from.x);
-            float num1 = Mathf.Repeat(angle1, 360f);
-            float num2 = Mathf.Repeat(angle2, 360f) * ((float)Math.PI / 180f);
+            float pitchDegrees = Mathf.Repeat(angle1, 360f);
+            float headingRadians = Mathf.Repeat(angle2, 360f) * ((float)Math.PI / 180f);
             // The tangent point lies 90 degrees from the rope direction, above for the top pass
             // and below for the bottom.
-            float num3 = 0.01745329f * Mathf.Repeat(aTop1 ? num1 + 90f : num1 - 90f, 360f);
-            float num4 = 0.01745329f * Mathf.Repeat(aTop2 ? num1 + 90f : num1 - 90f, 360f);
+            float startTangentAngle = 0.01745329f * Mathf.Repeat(aTop1 ? pitchDegrees + 90f : pitchDegrees - 90f, 360f);
+            float endTangentAngle = 0.01745329f * Mathf.Repeat(aTop2 ? pitchDegrees + 90f : pitchDegrees - 90f, 360f);
             // Only the start offset uses the extra Rotation; the end offset uses the plain
             // heading.
-            float num5 = 0.01745329f * Mathf.Repeat(num2 * 57.29578f + mParameters.Rotation, 360f);
+            float startHeadingRadians = 0.01745329f * Mathf.Repeat(headingRadians * 57.29578f + mParameters.Rotation, 360f);
             if (!mStart)
                 mStart = true;
             if (mParameters.Sheave1Radius != 0.0)
             {
                 // Offset radius is sheave radius minus rope radius, so the rope's centre runs
                 // inside the sheave rim. A radius of 0 leaves that end on the sheave centre.
-                aStartPos.x = ((mParameters.Sheave1Radius - mParameters.LineRadius) * Mathf.Cos(num3) * Mathf.Cos(num5)).ToMeters();
-                aStartPos.y = ((mParameters.Sheave1Radius - mParameters.LineRadius) * Mathf.Sin(num3)).ToMeters();
-                aStartPos.z = ((mParameters.Sheave1Radius - mParameters.LineRadius) * Mathf.Cos(num3) * Mathf.Sin(num5)).ToMeters();
+                aStartPos.x = ((mParameters.Sheave1Radius - mParameters.LineRadius) * Mathf.Cos(startTangentAngle) * Mathf.Cos(startHeadingRadians)).ToMeters();
+                aStartPos.y = ((mParameters.Sheave1Radius - mParameters.LineRadius) * Mathf.Sin(startTangentAngle)).ToMeters();
+                aStartPos.z = ((mParameters.Sheave1Radius - mParameters.LineRadius) * Mathf.Cos(startTangentAngle) * Mathf.Sin(startHeadingRadians)).ToMeters();
             }
             if (mParameters.Sheave2Radius == 0.0)
                 return;
-            aEndPos.x = ((mParameters.Sheave2Radius - mParameters.LineRadius) * Mathf.Cos(num4) * Mathf.Cos(num2)).ToMeters();
-            aEndPos.y = ((mParameters.Sheave2Radius - mParameters.LineRadius) * Mathf.Sin(num4)).ToMeters();
-            aEndPos.z = ((mParameters.Sheave2Radius - mParameters.LineRadius) * Mathf.Cos(num4) * Mathf.Sin(num2)).ToMeters();
+            aEndPos.x = ((mParameters.Sheave2Radius - mParameters.LineRadius) * Mathf.Cos(endTangentAngle) * Mathf.Cos(headingRadians)).ToMeters();
+            aEndPos.y = ((mParameters.Sheave2Radius - mParameters.LineRadius) * Mathf.Sin(endTangentAngle)).ToMeters();
+            aEndPos.z = ((mParameters.Sheave2Radius - mParameters.LineRadius) * Mathf.Cos(endTangentAngle) * Mathf.Sin(headingRadians)).ToMeters();
         }
 
         public Vector3 StartPosition
@@ -265,13 +265,13 @@ public class SupportLinesLogic : BasicObjectLogic
             // Above 2, ceil(parts/2) positions are spread across the sheave width; an odd count
             // leaves out the last bottom line. With 5 parts there are 3 positions at width/2
             // steps, giving 3 top and 2 bottom lines.
-            int num3 = Mathf.CeilToInt((float)mSupportParam.PartsOfLine / 2f);
-            float meters1 = ((float)((double)mSupportParam.Sheave1Width / (double)(num3 - 1))).ToMeters();
-            float meters2 = ((float)((double)mSupportParam.Sheave2Width / (double)(num3 - 1))).ToMeters();
+            int positionCount = Mathf.CeilToInt((float)mSupportParam.PartsOfLine / 2f);
+            float meters1 = ((float)((double)mSupportParam.Sheave1Width / (double)(positionCount - 1))).ToMeters();
+            float meters2 = ((float)((double)mSupportParam.Sheave2Width / (double)(positionCount - 1))).ToMeters();
             aStartPos1.z -= mSupportParam.Sheave1Width.ToMeters() / 2f;
             aEndPos1.z -= mSupportParam.Sheave2Width.ToMeters() / 2f;
             
-            for (int index = 0; index < num3; ++index)
+            for (int index = 0; index < positionCount; ++index)
             {
                 Vector3 aStartPos2 = aStartPos1;
                 Vector3 aEndPos2 = aEndPos1;
@@ -292,10 +292,10 @@ public class SupportLinesLogic : BasicObjectLogic
       bool aTangentOffset)
     {
         GameObject aParent = new GameObject();
-        int num = aTangentOffset & aTop ? 1 : (aTangentOffset && !aTop ? -1 : 0);
+        int sheaveTangent = aTangentOffset & aTop ? 1 : (aTangentOffset && !aTop ? -1 : 0);
         aParent.name = aID;
         aParent.transform.SetParent(this.transform);
-        SupportLine supportLine = new SupportLine(aParent, aStartPos, aEndPos, num, mLevel1, mLevel2, mSupportParam);
+        SupportLine supportLine = new SupportLine(aParent, aStartPos, aEndPos, sheaveTangent, mLevel1, mLevel2, mSupportParam);
         supportLine.UpdateEnds();
         mLines.Add(supportLine);
     }
