@@ -21,10 +21,10 @@ public class JoystickFilter : IInputInteraction
     {
         // joystickID 1 maps to the bare name "PQCJoystick"; 2 maps to "PQCJoystick1", 3 to
         // "PQCJoystick2", and so on.
-        float temp = (float)this.joystickID - 1;
-        string temp2 = temp == 0 ? "" : temp.ToString();
+        float deviceNumber = (float)this.joystickID - 1;
+        string nameSuffix = deviceNumber == 0 ? "" : deviceNumber.ToString();
         string partialName = "PQCJoystick";
-        if (!string.Equals(context.control.device.name, partialName + temp2))
+        if (!string.Equals(context.control.device.name, partialName + nameSuffix))
         {
             return;
         }

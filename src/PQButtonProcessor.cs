@@ -22,14 +22,14 @@ public class PQButtonProcessor : InputProcessor<float>
     {
         // Same name rule as JoystickFilter: joystickID 1 expects a suffix of "", joystickID 2
         // expects "1".
-        float temp = (float)this.joystickID - 1;
-        string temp2 = temp == 0 ? "" : temp.ToString();
+        float deviceNumber = (float)this.joystickID - 1;
+        string nameSuffix = deviceNumber == 0 ? "" : deviceNumber.ToString();
         string partialName = "PQCJoystick";
 
         // A missing control gives 0 rather than passing the value through.
         if (control != null)
         {
-            if (control.device.name.Replace(partialName, "") != temp2)
+            if (control.device.name.Replace(partialName, "") != nameSuffix)
             {
                 return 0f;
             }
