@@ -137,11 +137,11 @@ public static class ParametersHelper {
 	/// </summary>
 	public static EObjectType GetObjectType(string aRawParams) {
 		JsonReader reader = new JsonReader(aRawParams);
-		bool flag = false;
+		bool typeTokenSeen = false;
 
 		// The flag is set on the "Type" name, so the next token read is its value.
 		while (reader.Read()) {
-			if (flag) {
+			if (typeTokenSeen) {
 				EObjectType result = EObjectType.Custom;
 				try {
 					// Enum.Parse is case-sensitive here; a bad name or non-string value is logged
@@ -158,7 +158,7 @@ public static class ParametersHelper {
 			// Any token whose text is "Type" triggers this, including a string value or a nested
 			// key, not only a top-level key.
 			if (reader.Value != null && reader.Value.ToString() == ParametersHelper.TYPE_TOKEN) {
-				flag = true;
+				typeTokenSeen = true;
 			}
 		}
 		return EObjectType.Custom;
