@@ -71,16 +71,16 @@ public class SupportLinesLogic : BasicObjectLogic
         {
             Vector3 startPos = mStartPos;
             Vector3 endPos = mEndPos;
-            Vector3 vector3_1;
-            vector3_1 = new Vector3();
-            Vector3 vector3_2;
-            vector3_2 = new Vector3();
+            Vector3 startTangentOffset;
+            startTangentOffset = new Vector3();
+            Vector3 endTangentOffset;
+            endTangentOffset = new Vector3();
             if (mSheaveTangent != 0)
-                MoveToTangent(ref vector3_1, ref vector3_2, mSheaveTangent == 1, mSheaveTangent == 1);
+                MoveToTangent(ref startTangentOffset, ref endTangentOffset, mSheaveTangent == 1, mSheaveTangent == 1);
             Vector3 position1 = mStartParent.TransformPoint(startPos);
             Vector3 position2 = mEndParent.TransformPoint(endPos);
-            mTransformedStartPos = position1 + vector3_1;
-            mTransformedEndPos = position2 + vector3_2;
+            mTransformedStartPos = position1 + startTangentOffset;
+            mTransformedEndPos = position2 + endTangentOffset;
             mLineSize = mParameters.LineRadius.ToMeters() * 2f;
             // Diameter is never below 0.09 m, so thin ropes stay visible.
             mLineSize = mLineSize < 0.09f ? 0.09f : mLineSize;
