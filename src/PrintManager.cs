@@ -117,7 +117,7 @@ public class PrintManager : MonoBehaviour
         // Landscape ratios shrink more, to 82 percent, than others at 90 percent.
         float scaleValue = imageParameters.AspectRatio > 1 ? 0.82f : 0.9f; //offset the window sizing to allow edge print
 
-        float scaledScreenShotHeight = (float)(sceneCamera.pixelHeight - GetTopBottomBarHeight()) / Screen.height * scaleValue;
+        float scaledScreenShotHeight = (sceneCamera.pixelHeight - GetTopBottomBarHeight()) / Screen.height * scaleValue;
         float aspectRatio = imageParameters.AspectRatio;
   
         // Wider than the camera means width is the limit and height follows from it; otherwise
