@@ -321,9 +321,7 @@ public class MeasurementDisplay : MonoBehaviour
         float padding = 0;
 
         Vector2 size = measurementText.GetPreferredValues(measurementText.text);
-        float offset = size.x * textSize * 0.5f + padding;
-
-        return offset;
+        return size.x * textSize * 0.5f + padding;
     }
 
     public virtual float GetScaledOffsetZ()
@@ -334,8 +332,6 @@ public class MeasurementDisplay : MonoBehaviour
         float padding = CurrentSettings.FontSize / 15;
 
         Vector2 size = measurementText.GetPreferredValues(measurementText.text);
-        float offset = size.y * textSize * 0.5f + padding;
-
-        return offset;
+        return size.y * textSize * 0.5f + padding;
     }
 }

@@ -751,9 +751,7 @@ public class RiggingSnapTarget : MonoBehaviour
             return null;
         }
 
-        GameObject parentObj = FindBaseLogicParent();
-
-        return parentObj;
+        return FindBaseLogicParent();
     }
     public GameObject FindBaseLogicParent()
     {

@@ -269,8 +269,6 @@ public class SetMenuState3DLP : MonoBehaviour
         if (index >= panels.Count)
             return null;
 
-        MenuPanel menuPanel = panels[index];
-
-        return menuPanel;
+        return panels[index];
     }
 }
