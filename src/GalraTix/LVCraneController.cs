@@ -505,37 +505,37 @@ namespace GalraTix
         {
             // The raw value is kept for the inspector, while the stored value is pre-scaled by the
             // fixed time step so FixedUpdate can apply it directly as a per-tick amount.
-            joy1Value = (Vector2)joystick1.ReadValue<Vector2>();
+            joy1Value = joystick1.ReadValue<Vector2>();
             TrySetJoystickValue(VRJoystick.JOYSTICK_1, joy1Value * Time.fixedDeltaTime);
         }
 
         private void Joystick2Axis(InputAction.CallbackContext joystick2)
         {
-            joy2Value = (Vector2)joystick2.ReadValue<Vector2>();
+            joy2Value = joystick2.ReadValue<Vector2>();
             TrySetJoystickValue(VRJoystick.JOYSTICK_2, joy2Value * Time.fixedDeltaTime);
         }
 
         private void Joystick3Axis(InputAction.CallbackContext joystick3)
         {
-            joy3Value = (Vector2)joystick3.ReadValue<Vector2>();
+            joy3Value = joystick3.ReadValue<Vector2>();
             TrySetJoystickValue(VRJoystick.JOYSTICK_3, joy3Value * Time.fixedDeltaTime);
         }
 
         private void Joystick4Axis(InputAction.CallbackContext joystick4)
         {
-            joy4Value = (Vector2)joystick4.ReadValue<Vector2>();
+            joy4Value = joystick4.ReadValue<Vector2>();
             TrySetJoystickValue(VRJoystick.JOYSTICK_4, joy4Value * Time.fixedDeltaTime);
         }
 
         private void Joystick5Axis(InputAction.CallbackContext joystick5)
         {
-            joy5Value = (Vector2)joystick5.ReadValue<Vector2>();
+            joy5Value = joystick5.ReadValue<Vector2>();
             TrySetJoystickValue(VRJoystick.JOYSTICK_5, joy5Value * Time.fixedDeltaTime);
         }
 
         private void Joystick6Axis(InputAction.CallbackContext joystick6)
         {
-            joy6Value = (Vector2)joystick6.ReadValue<Vector2>();
+            joy6Value = joystick6.ReadValue<Vector2>();
             TrySetJoystickValue(VRJoystick.JOYSTICK_6, joy6Value * Time.fixedDeltaTime);
         }
 
