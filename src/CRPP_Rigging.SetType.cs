@@ -674,7 +674,7 @@ public partial class CRPP_Rigging  {
                         Leg2Height = 8;
                     }
                     UserDim3 = UserDimensionType.LegHeight;
-                    Leg3Height = (float)(PickPointX * 1);
+                    Leg3Height = PickPointX * 1;
                     break;
                 case RigType.OneSpreaderFourSnatchBlocksX:
                     ShowXPickPoint = true;
@@ -712,7 +712,7 @@ public partial class CRPP_Rigging  {
                         Leg2Height = 8;
                     }
                     UserDim3 = UserDimensionType.LegHeight;
-                    Leg3Height = (float)(PickPointX * 1);
+                    Leg3Height = PickPointX * 1;
                     break;
                 case RigType.ThreeSpreadersTwoSnatchBlocksX:
                     ShowXPickPoint = true;
@@ -759,7 +759,7 @@ public partial class CRPP_Rigging  {
                     // The first leg has a fixed height of 6. The second equals the X spacing.
                     Leg1Height = 6;
                     UserDim2 = UserDimensionType.LegHeight;
-                    Leg2Height = (float)(PickPointX * 1);
+                    Leg2Height = PickPointX * 1;
                     break;
                 case RigType.ThreeSpreadersFourSnatchBlocksX:
                     ShowXPickPoint = true;
@@ -798,7 +798,7 @@ public partial class CRPP_Rigging  {
                     UserDim1 = UserDimensionType.LegHeight;
                     Leg1Height = 6;
                     UserDim2 = UserDimensionType.LegHeight;
-                    Leg2Height = (float)(PickPointX * 1);
+                    Leg2Height = PickPointX * 1;
                     break;
                 case RigType.OneSpreaderSixSnatchBlocksX:
                     ShowXPickPoint = true;

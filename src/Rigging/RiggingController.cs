@@ -1401,7 +1401,7 @@ namespace Rigging
         {
             var lowerPos = slingLogic.LowerPointObj().transform.position;
             var upperPos = slingLogic.UpperPointObj().transform.position;
-            return (float)Vector3.Distance(lowerPos, upperPos);
+            return Vector3.Distance(lowerPos, upperPos);
         }
 
         public void SetSlingLegLength(SlingLogic slingLogic, double slingLegLength)
