@@ -160,7 +160,7 @@ namespace GalraTix
 
             // Feet per minute to metres per second; e.g. 300 ft/min * 0.3048 / 60 = 1.524 m/s.
             // Only upSpeed is updated.
-            upSpeed = (craneData.maxWinchSpeed * 0.3048f) / 60.0f;
+            upSpeed = (craneData.maxWinchSpeed * ExtensionMethods.METERS_PER_FOOT) / 60.0f;
         }
 
         private void TwoBlockDetected(int craneID)

@@ -104,7 +104,7 @@ namespace GalraTix
                     // 10 repeats; sharedMaterial means every road using this material gets the
                     // last value written.
                     customObject.gameObject.GetComponent<MeshRenderer>().sharedMaterial.mainTextureScale =
-                        new Vector2(customObject.transform.localScale.x / 0.3048f, 1);
+                        new Vector2(customObject.transform.localScale.x / ExtensionMethods.METERS_PER_FOOT, 1);
                 }
             }
         }

@@ -152,7 +152,7 @@ namespace NovaEditors
             string unitName = ExtensionMethods.IsMetric ? "m" : "'";
             // Values come in as feet; in metric the radius is multiplied by 0.3048, so 50 feet
             // shows as 15.24 m.
-            liftRadius = ExtensionMethods.IsMetric ? liftRadius *= 0.3048f : liftRadius;
+            liftRadius = ExtensionMethods.IsMetric ? liftRadius *= ExtensionMethods.METERS_PER_FOOT : liftRadius;
             LiftRadiusMessage.Text = $"Minimum Lift Radius {ExtensionMethods.Trim(liftRadius)}{unitName}";
         }
 
