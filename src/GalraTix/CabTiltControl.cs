@@ -49,8 +49,7 @@ namespace GalraTix
 
         private float GetAngleFromHorizontal(Vector3 vector3)
         {
-            float angle = Vector3.Angle(GalraTixHelpers.RemoveY(vector3), vector3) * Mathf.Sign(vector3.y);
-            return angle;
+            return Vector3.Angle(GalraTixHelpers.RemoveY(vector3), vector3) * Mathf.Sign(vector3.y);
         }
 
         public void SetParameters(float tiltSpeed, float minCabAngle, float maxCabAngle)
