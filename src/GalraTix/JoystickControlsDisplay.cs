@@ -136,9 +136,7 @@ namespace GalraTix
         protected void JoystickLoaded(CraneControlsParameter parameter, int craneID)
         {
             // Slots are numbered from 1 while the array starts at 0, so slot 1 reads joysticks[0].
-            LVCraneController.Joystick joystick = parameter.joysticks[(int)slot - 1];
-
-            joystickData = joystick;
+            joystickData = parameter.joysticks[(int)slot - 1];
 
             // Several events can arrive in one frame; all of them share one deferred refresh,
             // which reads whatever joystickData holds at the end of the frame.

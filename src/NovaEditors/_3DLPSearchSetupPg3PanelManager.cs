@@ -387,8 +387,7 @@ namespace NovaEditors
             // back to a percentage, for example index 7 gives 75.
             if (index >= 0 && index < CapList.Count)
             {
-                int valueOfThatOption = CapList[index].capValue;
-                PanelParameter.percentOfChartCap = valueOfThatOption;
+                PanelParameter.percentOfChartCap = CapList[index].capValue;
             }
             PanelParameter.findFirstResultForEachCrane = FindFirstResult.GetValue();
             PanelParameter.findMultipleResultsPerCrane = FindMultipleResults.GetValue();
