@@ -199,9 +199,9 @@ namespace GalraTix
             this.useCabSwingAlarm = useCabSwingAlarm;
         }
 
-        private void SetControls(CraneControlsParameter parameter, int arg2)
+        private void SetControls(CraneControlsParameter parameter, int loadedCraneID)
         {
-            if (arg2 != craneID) return;
+            if (loadedCraneID != craneID) return;
             useFreeSwing = parameter.cabFreeSwing;
             useCabSwingAlarm = parameter.cabSwingAlarm;
         }

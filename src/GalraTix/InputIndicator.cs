@@ -87,7 +87,7 @@ namespace GalraTix
             indicator.color = offColor;
         }
 
-        void JoystickLoaded(CraneControlsParameter parameter, int arg2)
+        void JoystickLoaded(CraneControlsParameter parameter, int craneID)
         {
             // The load callback indexes joysticks by slot minus one, so slot values are taken as
             // 1-based; a slot of 0 (the field default) would index -1 and throw.

@@ -106,12 +106,12 @@ namespace GalraTix
             cabsAdded = true;
         }
 
-        private void RiggingAdded(int obj)
+        private void RiggingAdded(int craneID)
         {
             riggingCreated++;
         }
 
-        private void CabAdded(GameObject arg1, int arg2)
+        private void CabAdded(GameObject cab, int cabID)
         {
             cabsLoaded++;
         }
