@@ -292,8 +292,7 @@ namespace NovaEditors
 
 		public override void SetValue(string value, bool sendNotification = false)
 		{
-			var s = value;
-			if (float.TryParse(new string(s.Where((c, index) =>
+			if (float.TryParse(new string(value.Where((c, index) =>
 			{
 				// A '-' is accepted only as the first character, so "1-2" parses as 12.
 				return char.IsDigit(c) || c == '.' || CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator.IndexOf(c) >= 0 || c == '-' && index == 0;
