@@ -941,8 +941,7 @@ namespace NovaEditors
             // Options are set before the selected index, so the index refers to the new list.
             if (TopAndBottomBarParameter.lstBA.visible)
             {
-                List<string> lstValues = TopAndBottomBarParameter.lstBA.listValues;
-                CurCraneFixedBoomAngle.SetOptions(lstValues);
+                CurCraneFixedBoomAngle.SetOptions(TopAndBottomBarParameter.lstBA.listValues);
                 CurCraneFixedBoomAngle.SetValue(TopAndBottomBarParameter.lstBA.selectedIndex);
             }
 

@@ -1257,8 +1257,7 @@ namespace NovaEditors
             // length 1 yields only the placeholder; an empty array yields the same list.
             for (int i = 1; i < Openings.Length; i++)
             {
-                string item = Openings[i].name;
-                list.Add(item);
+                list.Add(Openings[i].name);
             }
             return list;
         }
