@@ -266,10 +266,10 @@ public class CrppPrim_Custom : CRPP_BaseObject
 			switch (sVariable.ToLower())
 			{
 				case "name":
-					this.Name = (string)sValue;
+					this.Name = sValue;
 					break;
 				case "description":
-					this.Description = (string)sValue;
+					this.Description = sValue;
 					break;
 				case "exists":
 					this.Exists = Convert.ToBoolean(sValue);
@@ -287,7 +287,7 @@ public class CrppPrim_Custom : CRPP_BaseObject
 					Level = GetLevelFromString(sValue);
 					break;
 				case "requires":
-					this.Requires = (string)sValue;
+					this.Requires = sValue;
 					break;
 				case "ignorecollisions":
 					this.IgnoreCollisions = Convert.ToBoolean(sValue);
@@ -319,10 +319,10 @@ public class CrppPrim_Custom : CRPP_BaseObject
 					this.Z = Convert.ToSingle(sValue);
 					break;
 				case "folder":
-					this.Folder = (string)sValue;
+					this.Folder = sValue;
 					break;
 				case "filename":
-					this.FileName = (string)sValue;
+					this.FileName = sValue;
 					break;
 				case "length":
 					this.Length = Convert.ToSingle(sValue);

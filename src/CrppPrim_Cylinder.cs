@@ -297,10 +297,10 @@ public class CrppPrim_Cylinder : CRPP_BaseObject
 			switch (sVariable.ToString().ToLower())
 			{
 				case "name":
-					this.Name = (string)sValue;
+					this.Name = sValue;
 					break;
 				case "description":
-					this.Description = (string)sValue;
+					this.Description = sValue;
 					break;
 				case "exists":
 					Exists = Convert.ToBoolean(sValue);
@@ -325,7 +325,7 @@ public class CrppPrim_Cylinder : CRPP_BaseObject
 					Level = GetLevelFromString(sValue);
 					break;
 				case "requires":
-					this.Requires = (string)sValue;
+					this.Requires = sValue;
 					break;
 				case "ignorecollisions":
 					this.IgnoreCollisions = Convert.ToBoolean(sValue);
@@ -384,7 +384,7 @@ public class CrppPrim_Cylinder : CRPP_BaseObject
 					this.Transparency = Convert.ToSingle(sValue);
 					break;
 				case "imagefile":
-					this.ImageFile = (string)sValue;
+					this.ImageFile = sValue;
 					break;
 				// Accepted so loading does not fail, but the value is not kept.
 				case "imagelocation":
