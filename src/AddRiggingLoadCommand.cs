@@ -538,7 +538,7 @@ public class AddRiggingLoadCommand : AbstractCommand
 
         // Scale makes the mesh match the catalog default size, e.g. a 2 m mesh and a 4 m default
         // give scale 2.
-        Vector3 sizeMeters = (Vector3)(new Vector3((float)dtoObject.defaultL, (float)dtoObject.defaultD, (float)dtoObject.defaultW)).ToMeters();
+        Vector3 sizeMeters = (new Vector3(dtoObject.defaultL, dtoObject.defaultD, dtoObject.defaultW)).ToMeters();
 
         // A zero bound on any axis gives an infinite scale.
         Vector3 startScale = new Vector3(sizeMeters.x / objLHW.x, sizeMeters.y / objLHW.y, sizeMeters.z / objLHW.z);

@@ -317,7 +317,7 @@ public class CrppObj_LatticeSection : CRPP_BaseObject
                 // The larger of the base and top results sets both bars, so a tapered section gets
                 // one uniform bar size.
                 BarrelRad = Math.Max(b1, b2);
-                m_MainBarRadius = (float)BarrelRad;
+                m_MainBarRadius = BarrelRad;
                 // Lattice bars are two thirds of the main bar. Both are then clamped to their own
                 // range, main 0.2 to 0.6 and lattice 0.13 to 0.4.
                 m_LatticeBarRadius = (float)(BarrelRad * 0.666667);

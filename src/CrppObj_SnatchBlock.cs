@@ -265,11 +265,11 @@ public class CrppObj_SnatchBlock : CRPP_BaseObject
 
                                     if (ve2[I].z > 0)
                                     {
-                                        ve2[I].z = (float)(diff2 * ShackleDiameter);
+                                        ve2[I].z = diff2 * ShackleDiameter;
                                     }
                                     else
                                     {
-                                        ve2[I].z = (float)(-diff2 * ShackleDiameter);
+                                        ve2[I].z = -diff2 * ShackleDiameter;
                                     }
 
                                 }
@@ -331,11 +331,11 @@ public class CrppObj_SnatchBlock : CRPP_BaseObject
 
                                     if (ve2[I].z > 0)
                                     {
-                                        ve2[I].z = (float)(diff2 * ShackleDiameter);
+                                        ve2[I].z = diff2 * ShackleDiameter;
                                     }
                                     else
                                     {
-                                        ve2[I].z = (float)(-diff2 * ShackleDiameter);
+                                        ve2[I].z = -diff2 * ShackleDiameter;
                                     }
 
                                 }
