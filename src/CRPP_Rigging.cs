@@ -597,8 +597,7 @@ public partial class CRPP_Rigging
             // Total height is rigging height plus load depth less the vertical offset; the angled
             // depth already has the offset taken off. Example: rigging 6, depth 2, Offset.Y 0.5
             // gives 7.5.
-            var mod=(this.TotalRiggingHeight(isChokerOrBasket) + a-(AccountForLoadAngle ? 0.0f : Offset.Y));
-            return mod;
+            return (this.TotalRiggingHeight(isChokerOrBasket) + a-(AccountForLoadAngle ? 0.0f : Offset.Y));
         }
         catch (System.Exception ex)
         {

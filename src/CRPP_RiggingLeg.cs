@@ -450,8 +450,7 @@ public class
 
 			case var @case when @case == LegType.Hook:
 			{
-				var withBlock2 = PrimaryObject;
-				withBlock2.Name = "Hook";
+				PrimaryObject.Name = "Hook";
 				break;
 			}
 
@@ -466,15 +465,13 @@ public class
 
 			case var case2 when case2 == LegType.Spreader:
 			{
-				var withBlock4 = PrimaryObject;
-				withBlock4.Name = "Spreader";
+				PrimaryObject.Name = "Spreader";
 				break;
 			}
 
 			case var case3 when case3 == LegType.SnatchBlock:
 			{
-				var withBlock5 = PrimaryObject;
-				withBlock5.Name = "Snatch Block";
+				PrimaryObject.Name = "Snatch Block";
 				break;
 			}
 		}

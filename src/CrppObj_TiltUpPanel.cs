@@ -1022,8 +1022,7 @@ public class CrppObj_TiltUpPanel : CRPP_BaseObject
         {
             // Unnamed cutouts show a letter based on their zero-based position, so slot 1 shows
             // "A".
-            string nTemp = Cutout[i].Name == null ? GetColumnName(i - 1) : Cutout[i].Name;
-            list.Add(nTemp);
+            list.Add(Cutout[i].Name == null ? GetColumnName(i - 1) : Cutout[i].Name);
         }
         return list;
     }
