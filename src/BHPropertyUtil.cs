@@ -402,7 +402,7 @@ public static class BHPropertyUtil
     /// </summary>
     public static string WeightLabel()
     {
-        if (SettingsManager.Instance.CurrentSettings.Units == 1)
+        if (SettingsManager.Instance.CurrentSettings.Units == (int)Units.METRIC)
             return "T";
         else
             return "lbs" ;

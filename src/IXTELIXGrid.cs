@@ -590,7 +590,7 @@ public class IXTELIXGrid : IXTELIXSingleton<IXTELIXGrid>
     public float Spacing(int i, bool bNegative = false)
     {
         //translated to match tick position based on settings view metric
-        var metricsMult = 3.280834f; //save value
+        var metricsMult = MathUtil.unitySpacing; //save value
         // The value assigned at the declaration is always overwritten here. Imperial uses 1;
         // metric uses unitySpacing, the same divisor as conv.
         metricsMult = SettingsManager.Instance.CurrentSettings.Units != (int)Units.METRIC ? 1f : MathUtil.unitySpacing;
