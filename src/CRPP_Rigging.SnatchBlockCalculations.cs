@@ -245,7 +245,7 @@ public partial class CRPP_Rigging
         }
 
         // AngleX is the slope of the upper sling over half the Z span at the current depth H.
-        AngleX = (float)Mathf.Atan(H / (ZZ / 2));
+        AngleX = Mathf.Atan(H / (ZZ / 2));
 
         Xa = 0;
 
@@ -475,7 +475,7 @@ public partial class CRPP_Rigging
     }
     else
     {
-      Temp = (float)Mathf.Asin((Yc + PPYob) / L7);
+      Temp = Mathf.Asin((Yc + PPYob) / L7);
     }
 
     if (Mathf.Abs((Yc + PPYib) / L9) > 1)
@@ -484,7 +484,7 @@ public partial class CRPP_Rigging
     }
     else
     {
-      SA9 = (float)Mathf.Asin((Yc + PPYib) / L9);
+      SA9 = Mathf.Asin((Yc + PPYib) / L9);
     }
 
     // The length error that drives the block C search.
@@ -494,8 +494,8 @@ public partial class CRPP_Rigging
 
   private static float CalculateLegLengths(float Xob, float Xc, float Snatch3Radius, float Yc, float PPYob, float ZZ, float SignZZ, float Zc, float Xib, float PPYib, float L8, out float L9, out float Lc)
   {
-    float L7 = (float)Mathf.Sqrt(Mathf.Pow(Xob - Xc - Snatch3Radius, 2) + Mathf.Pow(Yc + PPYob, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zc, 2));
-    L9 = (float)Mathf.Sqrt(Mathf.Pow(Xib - Xc + Snatch3Radius, 2) + Mathf.Pow(Yc + PPYib, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zc, 2));
+    float L7 = Mathf.Sqrt(Mathf.Pow(Xob - Xc - Snatch3Radius, 2) + Mathf.Pow(Yc + PPYob, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zc, 2));
+    L9 = Mathf.Sqrt(Mathf.Pow(Xib - Xc + Snatch3Radius, 2) + Mathf.Pow(Yc + PPYib, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zc, 2));
     Lc = L7 + L8 + L9;
     return L7;
   }
@@ -549,8 +549,8 @@ public partial class CRPP_Rigging
         Zb = (float)(ZZ / 2 * SignZZ - ((Temp - PPYmf) / Mathf.Tan(SAZ1) * SignZZ));
 
         //CalculateLowerFrontSlingsSnatchBlockB
-        L4 = (float)Mathf.Sqrt(Mathf.Pow(Xof - Xb - Snatch2Radius, 2) + Mathf.Pow(Temp - PPYof, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
-        float temp6 = (float)Mathf.Sqrt(Mathf.Pow(Xif - Xb + Snatch2Radius, 2) + Mathf.Pow(Temp - PPYif, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
+        L4 = Mathf.Sqrt(Mathf.Pow(Xof - Xb - Snatch2Radius, 2) + Mathf.Pow(Temp - PPYof, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
+        float temp6 = Mathf.Sqrt(Mathf.Pow(Xif - Xb + Snatch2Radius, 2) + Mathf.Pow(Temp - PPYif, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
         // The front lower sling runs from the outer leg L4, around half of sheave B (L5), to the
         // inner leg.
         Lb = L4 + L5 + temp6;
@@ -560,7 +560,7 @@ public partial class CRPP_Rigging
         }
         else
         {
-          SA4 = (float)Mathf.Asin((Temp - PPYof) / L4);
+          SA4 = Mathf.Asin((Temp - PPYof) / L4);
         }
         if (Mathf.Abs((Temp - PPYif) / temp6) > 1)
         {
@@ -568,7 +568,7 @@ public partial class CRPP_Rigging
         }
         else
         {
-          SA6 = (float)Mathf.Asin((Temp - PPYif) / temp6);
+          SA6 = Mathf.Asin((Temp - PPYif) / temp6);
         }
         Difference2 = Mathf.Abs(Lb - LegLength2);
 
@@ -588,36 +588,36 @@ public partial class CRPP_Rigging
     float Hta = ZZ / 2 - Za;
     float Xmf2 = Xmf - Snatch1Radius - Xa;
     float Xmb2 = Xmb - Snatch1Radius - Xa;
-    float L2 = (float)Mathf.Sqrt(Mathf.Pow(Xmf2, 2) + Mathf.Pow(Hta, 2));
-    float L6 = (float)Mathf.Sqrt(Mathf.Pow(Xmb2, 2) + Mathf.Pow(Hta, 2));
-    float Temp = (float)Mathf.Atan((H - Ya - PPYmf) / Hta);
+    float L2 = Mathf.Sqrt(Mathf.Pow(Xmf2, 2) + Mathf.Pow(Hta, 2));
+    float L6 = Mathf.Sqrt(Mathf.Pow(Xmb2, 2) + Mathf.Pow(Hta, 2));
+    float Temp = Mathf.Atan((H - Ya - PPYmf) / Hta);
 
     //Calculate SA1, SA3 between 0 and 2*Pi
     if (SA1 < 0)
     {
       SA1 = SA1 + 2 * Mathf.PI;
     }
-    SAZ3 = (float)Mathf.Atan((H - Ya + PPYmb) / Hta);
+    SAZ3 = Mathf.Atan((H - Ya + PPYmb) / Hta);
     if (SA3 < 0)
     {
       SA3 = SA3 + 2 * Mathf.PI;
     }
-    SAX1 = (float)Mathf.Atan((H - Ya - PPYmf) / Xmf2);
+    SAX1 = Mathf.Atan((H - Ya - PPYmf) / Xmf2);
     if (SA1 < 0)
     {
       SA1 = SA1 + 2 * Mathf.PI;
     }
-    SAX3 = (float)Mathf.Atan((H - Ya + PPYmb) / Xmb2);
+    SAX3 = Mathf.Atan((H - Ya + PPYmb) / Xmb2);
     if (SA3 < 0)
     {
       SA3 = SA3 + 2 * Mathf.PI;
     }
-    SA1 = (float)Mathf.Atan((H - Ya - PPYmf) / L2);
+    SA1 = Mathf.Atan((H - Ya - PPYmf) / L2);
     if (SA1 < 0)
     {
       SA1 = SA1 + 2 * Mathf.PI;
     }
-    SA3 = (float)Mathf.Atan((H - Ya + PPYmb) / L6);
+    SA3 = Mathf.Atan((H - Ya + PPYmb) / L6);
     if (SA3 < 0)
     {
       SA3 = SA3 + 2 * Mathf.PI;

@@ -47,7 +47,7 @@ public class IXTELIXInputFieldMinMax : MonoBehaviour
             float val;
             if (!float.TryParse(inputField.text, out val)) return;
             if (val < min) return;
-            float clamped = (float)Mathf.Clamp(val, min, max);
+            float clamped = Mathf.Clamp(val, min, max);
             if (clamped == val) return;
             inputField.text = clamped.ToString();
         }
