@@ -628,30 +628,30 @@ public partial class CRPP_Rigging
                         return num;
                     // The length check covers only index 0; reading Leg[2] still needs at least
                     // three legs.
-                    num = ((num + (float)this.Leg[0].get_TotalLength(true) + this.Leg1Height) + (float)this.Leg[2].get_TotalLength(true));
+                    num = ((num + this.Leg[0].get_TotalLength(true) + this.Leg1Height) + this.Leg[2].get_TotalLength(true));
                     return num;
                 case CRPP_Rigging.RigType.TwoSlings:
                 case CRPP_Rigging.RigType.FourSlings:
                 case CRPP_Rigging.RigType.ThreeSlings:
-                    num = ((num + (float)this.Leg[0].get_TotalLength(true) + this.Leg1Height) + (float)this.Leg[2].get_TotalLength(true));
+                    num = ((num + this.Leg[0].get_TotalLength(true) + this.Leg1Height) + this.Leg[2].get_TotalLength(true));
                     return num;
                 case CRPP_Rigging.RigType.OneSpreader:
                 case CRPP_Rigging.RigType.OneSpreaderTwoSlings:
                     num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true));
-                    num = num + (float)this.Leg[4].get_TotalLength(true) + this.Leg2Height;
+                    num = num + this.Leg[4].get_TotalLength(true) + this.Leg2Height;
                     return num;
                 case CRPP_Rigging.RigType.TwoSpreaders:
                 case CRPP_Rigging.RigType.TwoSpreaders2:
                     // For the two spreader layouts the middle section is scaled by the sine of
                     // Slant, giving its vertical share; Mathf.Sin takes radians, so Slant must be
                     // in radians.
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)Mathf.Sin(this.Slant) * ((double)this.Leg1Height + (double)this.Leg2Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true))) + (float)this.Leg[4].get_TotalLength(true);
+                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)Mathf.Sin(this.Slant) * ((double)this.Leg1Height + (double)this.Leg2Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true))) + this.Leg[4].get_TotalLength(true);
                     return num;
                 case CRPP_Rigging.RigType.ThreeSpreaders:
                     // The += with num also on the right adds num twice; num is still zero here, so
                     // the sum equals one pass.
                     num += num + this.Leg[0].get_TotalLength(true) + this.Leg1Height + this.SpreaderDepth + this.SpreaderUpperHoleY + this.SpreaderLowerHoleY + this.Leg[2].get_TotalLength(true);
-                    num = (float)((double)num + (double)Mathf.Sin(this.Slant) * ((double)this.Leg2Height + (double)this.Leg3Height + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[4].get_TotalLength(true))) + (float)this.Leg[6].get_TotalLength(true);
+                    num = (float)((double)num + (double)Mathf.Sin(this.Slant) * ((double)this.Leg2Height + (double)this.Leg3Height + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[4].get_TotalLength(true))) + this.Leg[6].get_TotalLength(true);
                     return num;
                 case CRPP_Rigging.RigType.ThreeSpreadersInline:
                 case CRPP_Rigging.RigType.ThreeSpreadersInline2:
@@ -663,7 +663,7 @@ public partial class CRPP_Rigging
                 case CRPP_Rigging.RigType.SingleChoker:
                 case CRPP_Rigging.RigType.DoubleChoker:
                     IsChokerOrBasket = true;
-                    num = num + (float)this.Leg[0].get_TotalLength(true) + this.Leg1Height;
+                    num = num + this.Leg[0].get_TotalLength(true) + this.Leg1Height;
                     return num;
                 case CRPP_Rigging.RigType.OneSpreaderDoubleBasket:
                 case CRPP_Rigging.RigType.OneSpreaderDoubleChoker:
