@@ -464,12 +464,12 @@ public partial class CRPP_Rigging
             // A custom leg is used only when its index is inside the array and not zero; index 0
             // is treated as no custom leg. Otherwise the selection is cleared and the standard leg
             // is used instead.
-            int num = this.CurCustomLeg;
+            int curCustomLeg = this.CurCustomLeg;
             int length1 = this.CustomLeg.Length;
-            if (num < length1)
+            if (curCustomLeg < length1)
             {
-                num = this.CurCustomLeg;
-                if (num != 0)
+                curCustomLeg = this.CurCustomLeg;
+                if (curCustomLeg != 0)
                     return this.CustomLeg[this.CurCustomLeg];
             }
             this.CustomLegIsSelected = false;
@@ -513,21 +513,21 @@ public partial class CRPP_Rigging
         try
         {
 
-            float num = 0;
+            float weight = 0;
             if (!ExcludeLoad)
             {
                 // The load contributes only its share given by LoadPercentage, so in a multi crane
                 // lift each crane carries part of the weight.
-                num = num + LoadWeight * LoadPercentage;
+                weight = weight + LoadWeight * LoadPercentage;
             }
-            num = num + RiggingWeight + RigWeight1 + RigWeight2 + RigWeight3 + RigWeight4 + RigWeight5;
+            weight = weight + RiggingWeight + RigWeight1 + RigWeight2 + RigWeight3 + RigWeight4 + RigWeight5;
             // Load line weight counts only for the whole lift (LegNum zero or below); hook and
             // block weight also count for leg 1. Legs from 2 up carry neither.
             if (LegNum <= 0)
-                num += this.LoadLineWeight;
+                weight += this.LoadLineWeight;
             if (LegNum <= 1)
-                num = num + this.HookWeight + this.BlockWeight;
-            return num + this.get_NetRiggingComponentWeight(LegNum);
+                weight = weight + this.HookWeight + this.BlockWeight;
+            return weight + this.get_NetRiggingComponentWeight(LegNum);
         }
         catch (System.Exception ex)
         {
@@ -539,20 +539,20 @@ public partial class CRPP_Rigging
     {
         try
         {
-            float num = 0.0f;
+            float weight = 0.0f;
             int index = LegNum;
             // Leg numbers start at 1 (the hook) and are held in Leg from index 0.
             if (index < 1)
                 index = 1;
             int length1 = this.NumLegs;
             for (int index1 = index - 1; index1 < length1; ++index1)
-                num += this.Leg[index1].get_TotalWeight(index1 == 0);
+                weight += this.Leg[index1].get_TotalWeight(index1 == 0);
             int length2 = this.CustomLeg.Length;
             // Custom legs start at index 1, matching GetCurLeg where index 0 means none, and are
             // always added whatever LegNum is.
             for (int index1 = 1; index1 < length2; ++index1)
-                num += this.CustomLeg[index1].get_TotalWeight(false);
-            return num;
+                weight += this.CustomLeg[index1].get_TotalWeight(false);
+            return weight;
         }
         catch (System.Exception ex)
         {
@@ -574,14 +574,14 @@ public partial class CRPP_Rigging
                 // height. Only X and Y are used because the tilt turns the load about Z.
                 CRPP_Vector crppVector1 = new CRPP_Vector(length / 2-this.Offset.X + this.LoadCOG.X, this.Offset.Y - a, 0.0f);
                 CRPP_Vector crppVector2 = new CRPP_Vector(-(length / 2)-this.Offset.X + this.LoadCOG.X, this.Offset.Y- a, 0.0f);
-                float num1 = Crpp_Helper.DegreesToRadians(this.LoadAngle);
+                float loadAngleRadians = Crpp_Helper.DegreesToRadians(this.LoadAngle);
                 // Rotates each corner by the load angle and keeps its new Y. Example: angle 0
                 // leaves Y unchanged, so the height equals the plain depth less Offset.Y.
-                float num2 = (float)((double)crppVector1.Y * (double)Mathf.Cos(num1) - (double)crppVector1.X * (double)Mathf.Sin(num1));
-                float num3 = (float)((double)crppVector2.Y * (double)Mathf.Cos(num1) - (double)crppVector2.X * (double)Mathf.Sin(num1));
+                float corner1Y = (float)((double)crppVector1.Y * (double)Mathf.Cos(loadAngleRadians) - (double)crppVector1.X * (double)Mathf.Sin(loadAngleRadians));
+                float corner2Y = (float)((double)crppVector2.Y * (double)Mathf.Cos(loadAngleRadians) - (double)crppVector2.X * (double)Mathf.Sin(loadAngleRadians));
                 // The lower of the two rotated corners sets the depth, negated so the result is a
                 // positive distance below the pick point.
-                a = num2 < num3 ? -num2 : -num3;
+                a = corner1Y < corner2Y ? -corner1Y : -corner2Y;
             }
             else
                 a = Convert.ToSingle(this.Load.GetVariable("Depth"));
@@ -613,70 +613,70 @@ public partial class CRPP_Rigging
             // the switch sets it again only for basket and choker types, and as a by-value
             // parameter the caller never sees that.
             IsChokerOrBasket = false;
-            float num = 0.0f;
+            float height = 0.0f;
             switch (this.Type)
             {
                 case CRPP_Rigging.RigType.None:
                     // With no rig type only the top leg at index 0 counts, if it exists.
                     if (this.Leg.Length < 1)
-                        return num;
-                    num += this.Leg[0].get_TotalLength(true);
-                    return num;
+                        return height;
+                    height += this.Leg[0].get_TotalLength(true);
+                    return height;
                 case CRPP_Rigging.RigType.OneSling:
                 case CRPP_Rigging.RigType.Custom:
                     if (this.Leg.Length < 1)
-                        return num;
+                        return height;
                     // The length check covers only index 0; reading Leg[2] still needs at least
                     // three legs.
-                    num = ((num + this.Leg[0].get_TotalLength(true) + this.Leg1Height) + this.Leg[2].get_TotalLength(true));
-                    return num;
+                    height = ((height + this.Leg[0].get_TotalLength(true) + this.Leg1Height) + this.Leg[2].get_TotalLength(true));
+                    return height;
                 case CRPP_Rigging.RigType.TwoSlings:
                 case CRPP_Rigging.RigType.FourSlings:
                 case CRPP_Rigging.RigType.ThreeSlings:
-                    num = ((num + this.Leg[0].get_TotalLength(true) + this.Leg1Height) + this.Leg[2].get_TotalLength(true));
-                    return num;
+                    height = ((height + this.Leg[0].get_TotalLength(true) + this.Leg1Height) + this.Leg[2].get_TotalLength(true));
+                    return height;
                 case CRPP_Rigging.RigType.OneSpreader:
                 case CRPP_Rigging.RigType.OneSpreaderTwoSlings:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true));
-                    num = num + this.Leg[4].get_TotalLength(true) + this.Leg2Height;
-                    return num;
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true));
+                    height = height + this.Leg[4].get_TotalLength(true) + this.Leg2Height;
+                    return height;
                 case CRPP_Rigging.RigType.TwoSpreaders:
                 case CRPP_Rigging.RigType.TwoSpreaders2:
                     // For the two spreader layouts the middle section is scaled by the sine of
                     // Slant, giving its vertical share; Mathf.Sin takes radians, so Slant must be
                     // in radians.
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)Mathf.Sin(this.Slant) * ((double)this.Leg1Height + (double)this.Leg2Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true))) + this.Leg[4].get_TotalLength(true);
-                    return num;
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)Mathf.Sin(this.Slant) * ((double)this.Leg1Height + (double)this.Leg2Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true))) + this.Leg[4].get_TotalLength(true);
+                    return height;
                 case CRPP_Rigging.RigType.ThreeSpreaders:
-                    // The += with num also on the right adds num twice; num is still zero here, so
+                    // The += with height also on the right adds height twice; height is still zero here, so
                     // the sum equals one pass.
-                    num += num + this.Leg[0].get_TotalLength(true) + this.Leg1Height + this.SpreaderDepth + this.SpreaderUpperHoleY + this.SpreaderLowerHoleY + this.Leg[2].get_TotalLength(true);
-                    num = (float)((double)num + (double)Mathf.Sin(this.Slant) * ((double)this.Leg2Height + (double)this.Leg3Height + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[4].get_TotalLength(true))) + this.Leg[6].get_TotalLength(true);
-                    return num;
+                    height += height + this.Leg[0].get_TotalLength(true) + this.Leg1Height + this.SpreaderDepth + this.SpreaderUpperHoleY + this.SpreaderLowerHoleY + this.Leg[2].get_TotalLength(true);
+                    height = (float)((double)height + (double)Mathf.Sin(this.Slant) * ((double)this.Leg2Height + (double)this.Leg3Height + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[4].get_TotalLength(true))) + this.Leg[6].get_TotalLength(true);
+                    return height;
                 case CRPP_Rigging.RigType.ThreeSpreadersInline:
                 case CRPP_Rigging.RigType.ThreeSpreadersInline2:
                 case CRPP_Rigging.RigType.ThreeSpreaders2:
-                    num = num + this.Leg[0].get_TotalLength(true) + this.Leg1Height + this.SpreaderDepth + this.SpreaderUpperHoleY + this.SpreaderLowerHoleY + this.Leg[2].get_TotalLength(true) + this.Leg2Height + this.Spreader2Depth + this.Spreader2UpperHoleY + this.Spreader2LowerHoleY + this.Leg[4].get_TotalLength(true) + this.Leg3Height + this.Leg[6].get_TotalLength(true);
-                    return num;
+                    height = height + this.Leg[0].get_TotalLength(true) + this.Leg1Height + this.SpreaderDepth + this.SpreaderUpperHoleY + this.SpreaderLowerHoleY + this.Leg[2].get_TotalLength(true) + this.Leg2Height + this.Spreader2Depth + this.Spreader2UpperHoleY + this.Spreader2LowerHoleY + this.Leg[4].get_TotalLength(true) + this.Leg3Height + this.Leg[6].get_TotalLength(true);
+                    return height;
                 case CRPP_Rigging.RigType.SingleBasket:
                 case CRPP_Rigging.RigType.DoubleBasket:
                 case CRPP_Rigging.RigType.SingleChoker:
                 case CRPP_Rigging.RigType.DoubleChoker:
                     IsChokerOrBasket = true;
-                    num = num + this.Leg[0].get_TotalLength(true) + this.Leg1Height;
-                    return num;
+                    height = height + this.Leg[0].get_TotalLength(true) + this.Leg1Height;
+                    return height;
                 case CRPP_Rigging.RigType.OneSpreaderDoubleBasket:
                 case CRPP_Rigging.RigType.OneSpreaderDoubleChoker:
                     IsChokerOrBasket = true;
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true));
-                    num = num + this.Leg2Height;
-                    return num;
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true));
+                    height = height + this.Leg2Height;
+                    return height;
                 case CRPP_Rigging.RigType.OneSnatchBlockZ:
                 case CRPP_Rigging.RigType.TwoSnatchBlocksZ:
                 case CRPP_Rigging.RigType.OneSnatchBlockX:
                 case CRPP_Rigging.RigType.TwoSnatchBlocksX:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SnatchHeight + (double)this.Leg2Height) + this.Leg[4].get_TotalLength(true);
-                    return num;
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SnatchHeight + (double)this.Leg2Height) + this.Leg[4].get_TotalLength(true);
+                    return height;
                 default:
                     break;
             }
@@ -687,36 +687,36 @@ public partial class CRPP_Rigging
                 case CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksZ:
                 case CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksX:
                 case CRPP_Rigging.RigType.OneSpreaderFourSnatchBlocksX:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.Leg2Height + (double)this.SnatchHeight + (double)this.Leg3Height + (double)this.Leg[6].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.Leg2Height + (double)this.SnatchHeight + (double)this.Leg3Height + (double)this.Leg[6].get_TotalLength(true));
                     break;
                 case CRPP_Rigging.RigType.ThreeSpreadersTwoSnatchBlocksX:
                 case CRPP_Rigging.RigType.ThreeSpreadersFourSnatchBlocksX:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SnatchHeight + (double)this.Leg2Height + (double)this.Leg[6].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.Leg1Height + (double)this.SnatchHeight + (double)this.Leg2Height + (double)this.Leg[6].get_TotalLength(true));
                     break;
                 case CRPP_Rigging.RigType.OneSpreaderSixSnatchBlocksX:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.SnatchHeight + (double)this.Leg1Height + (double)this.Snatch2Height + (double)this.Leg2Height + (double)this.Leg[6].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.SnatchHeight + (double)this.Leg1Height + (double)this.Snatch2Height + (double)this.Leg2Height + (double)this.Leg[6].get_TotalLength(true));
                     break;
                 case CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.SnatchHeight + (double)this.Leg1Height + (double)this.Snatch2Height + (double)this.Leg2Height + (double)this.Leg[7].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.SnatchHeight + (double)this.Leg1Height + (double)this.Snatch2Height + (double)this.Leg2Height + (double)this.Leg[7].get_TotalLength(true));
                     break;
                 case CRPP_Rigging.RigType.TwoSpreadersFourSnatchBlocksX:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)Mathf.Sin(this.Slant) * ((double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true))) + (float)((double)this.Leg2Height + (double)this.SnatchHeight + (double)this.Leg3Height + (double)this.Leg[6].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)Mathf.Sin(this.Slant) * ((double)this.Leg1Height + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[2].get_TotalLength(true))) + (float)((double)this.Leg2Height + (double)this.SnatchHeight + (double)this.Leg3Height + (double)this.Leg[6].get_TotalLength(true));
                     break;
                 case CRPP_Rigging.RigType.ThreeSnatchBlocksX:
                 case CRPP_Rigging.RigType.SixSnatchBlocksX:
                     // These types add no spreader or snatch height, only the top leg, two leg
                     // heights and the leg at index 5.
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.Leg2Height + (double)this.Leg[5].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.Leg1Height + (double)this.Leg2Height + (double)this.Leg[5].get_TotalLength(true));
                     break;
                 case CRPP_Rigging.RigType.OneSpreaderSixSnatchBlocksX2:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Leg1Height + (double)this.Leg2Height + (double)this.Leg[6].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Leg1Height + (double)this.Leg2Height + (double)this.Leg[6].get_TotalLength(true));
                     break;
                 case CRPP_Rigging.RigType.ThreeSpreadersSixSnatchBlocksX2:
                 case CRPP_Rigging.RigType.ThreeSpreadersTwelveSnatchBlocksX:
-                    num = (float)((double)num + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.Leg1Height + (double)this.Leg2Height + (double)this.Leg[7].get_TotalLength(true));
+                    height = (float)((double)height + (double)this.Leg[0].get_TotalLength(true) + (double)this.SpreaderDepth + (double)this.SpreaderUpperHoleY + (double)this.SpreaderLowerHoleY + (double)this.Leg[1].get_TotalLength(true) + (double)this.Spreader2Depth + (double)this.Spreader2UpperHoleY + (double)this.Spreader2LowerHoleY + (double)this.Leg[2].get_TotalLength(true) + (double)this.Leg1Height + (double)this.Leg2Height + (double)this.Leg[7].get_TotalLength(true));
                     break;
             }
-            return num;
+            return height;
         }
         catch (System.Exception ex)
         {
@@ -735,9 +735,9 @@ public partial class CRPP_Rigging
                     // With a single part of line the hook depth is at least 2, or the headache
                     // ball's Y plus radius when that is larger and both are positive. Example: Y
                     // 1.5 and radius 0.8 give 2.3.
-                    float num1 = 2f;
-                    float num2 = (double)this.HeadacheBallRadius <= 0.0 || (double)this.HeadacheBallY <= 0.0 || this.PartsOfLine > 1 ? 0.0f : this.HeadacheBallY + this.HeadacheBallRadius;
-                    return (double)num2 <= (double)num1 ? num1 : num2;
+                    float minDepth = 2f;
+                    float ballDepth = (double)this.HeadacheBallRadius <= 0.0 || (double)this.HeadacheBallY <= 0.0 || this.PartsOfLine > 1 ? 0.0f : this.HeadacheBallY + this.HeadacheBallRadius;
+                    return (double)ballDepth <= (double)minDepth ? minDepth : ballDepth;
                 }
                 // Any multi part reeving uses a fixed depth of 3.73.
                 return 3.73f;
@@ -831,7 +831,7 @@ public partial class CRPP_Rigging
 
     public bool get_CanEditSlingLeg(int SlingLegNum)
     {
-        int num1 = 0;
+        int slingCount = 0;
         int length = this.Leg.Length;
         // Counts only sling legs from index 1, so SlingLegNum is 1 based among slings. A number
         // past the last sling allows editing.
@@ -839,8 +839,8 @@ public partial class CRPP_Rigging
         {
             if (this.Leg[index].Type == CRPP_RiggingLeg.LegType.Sling)
             {
-                ++num1;
-                if (num1 == SlingLegNum)
+                ++slingCount;
+                if (slingCount == SlingLegNum)
                     return this.Leg[index].PrimaryObject.CanEditProperties;
             }
         }
