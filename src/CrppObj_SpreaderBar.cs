@@ -200,18 +200,18 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                 {
                     // The lug plate thickness is a quarter of the hole offset, capped at the bar
                     // width. With the defaults, 0.25 / 4 = 0.0625, well under the 0.5 width.
-                    float num2 = UpperHoleFromTop / 4f;
-                    if (num2 > Width)
+                    float upperLugThickness = UpperHoleFromTop / 4f;
+                    if (upperLugThickness > Width)
                     {
-                        num2 = Width;
+                        upperLugThickness = Width;
                     }
 
                     float upperHoleFromTop = UpperHoleFromTop;
                     // The upper pin runs across the bar's width at the origin's height, centred
                     // half the upper spacing out along the length. With the default spacing of 7
                     // that is at -3.5 and then +3.5.
-                    var start = new CRPP_Vector((0f - num2) / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
-                    var end = new CRPP_Vector(num2 / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
+                    var start = new CRPP_Vector((0f - upperLugThickness) / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
+                    var end = new CRPP_Vector(upperLugThickness / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     // The pin radius is half the hole offset, so its diameter equals the gap
@@ -228,7 +228,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f, (0f - UpperHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    var crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, num2, Color);
+                    var crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, upperLugThickness, Color);
                     // The plate only takes on the bar's rotation when the box came out at 90
                     // degrees of angle.
                     if (crppPrim_Box2.Angle == 90f)
@@ -238,8 +238,8 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
 
                     System.Array.Resize(ref SubObject, SubObject.Length + 1 + 1);
                     SubObject[SubObject.Length - 1] = crppPrim_Box2;
-                    start = new CRPP_Vector((0f - num2) / 2f, 0f, UpperHoleSpacing / 2f);
-                    end = new CRPP_Vector(num2 / 2f, 0f, UpperHoleSpacing / 2f);
+                    start = new CRPP_Vector((0f - upperLugThickness) / 2f, 0f, UpperHoleSpacing / 2f);
+                    end = new CRPP_Vector(upperLugThickness / 2f, 0f, UpperHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     crppPrim_Cylinder = new CrppPrim_Cylinder(start, end, upperHoleFromTop / 2f, Color);
@@ -249,7 +249,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f, UpperHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, num2, Color);
+                    crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, upperLugThickness, Color);
                     if (crppPrim_Box2.Angle == 90f)
                     {
                         crppPrim_Box2.Rotation += Rotation;
@@ -264,17 +264,17 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                 {
                     // The lower plate uses the same quarter-offset thickness and width cap as the
                     // upper one.
-                    float num3 = LowerHoleFromBottom / 4f;
-                    if (num3 > Width)
+                    float lowerLugThickness = LowerHoleFromBottom / 4f;
+                    if (lowerLugThickness > Width)
                     {
-                        num3 = Width;
+                        lowerLugThickness = Width;
                     }
 
                     float lowerHoleFromBottom = LowerHoleFromBottom;
                     // The lower hole lies below the bar's bottom face by LowerHoleFromBottom. With
                     // the defaults that is -(0.25 + 1 + 0.25) = -1.5.
-                    var start = new CRPP_Vector((0f - num3) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
-                    var end = new CRPP_Vector(num3 / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
+                    var start = new CRPP_Vector((0f - lowerLugThickness) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
+                    var end = new CRPP_Vector(lowerLugThickness / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     var crppPrim_Cylinder2 = new CrppPrim_Cylinder(start, end, lowerHoleFromBottom / 2f, Color);
@@ -286,7 +286,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f - UpperHoleFromTop - Depth, (0f - LowerHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    var crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, num3, Color);
+                    var crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, lowerLugThickness, Color);
                     if (crppPrim_Box3.Angle == 90f)
                     {
                         crppPrim_Box3.Rotation += Rotation;
@@ -294,8 +294,8 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
 
                     System.Array.Resize(ref SubObject, SubObject.Length + 1 + 1);
                     SubObject[SubObject.Length - 1] = crppPrim_Box3;
-                    start = new CRPP_Vector((0f - num3) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
-                    end = new CRPP_Vector(num3 / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
+                    start = new CRPP_Vector((0f - lowerLugThickness) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
+                    end = new CRPP_Vector(lowerLugThickness / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     crppPrim_Cylinder2 = new CrppPrim_Cylinder(start, end, lowerHoleFromBottom / 2f, Color);
@@ -305,7 +305,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f - UpperHoleFromTop - Depth, LowerHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, num3, Color);
+                    crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, lowerLugThickness, Color);
                     if (crppPrim_Box3.Angle == 90f)
                     {
                         crppPrim_Box3.Rotation += Rotation;
@@ -353,15 +353,15 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
 
                 if (UpperHoleFromTop > 0f)
                 {
-                    float num2 = UpperHoleFromTop / 4f;
-                    if (num2 > Width)
+                    float upperLugThickness = UpperHoleFromTop / 4f;
+                    if (upperLugThickness > Width)
                     {
-                        num2 = Width;
+                        upperLugThickness = Width;
                     }
 
                     float upperHoleFromTop = UpperHoleFromTop;
-                    var start = new CRPP_Vector((0f - num2) / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
-                    var end = new CRPP_Vector(num2 / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
+                    var start = new CRPP_Vector((0f - upperLugThickness) / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
+                    var end = new CRPP_Vector(upperLugThickness / 2f, 0f, (0f - UpperHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     var crppPrim_Cylinder = new CrppPrim_Cylinder(start, end, upperHoleFromTop / 2f, Color);
@@ -371,7 +371,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f, (0f - UpperHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    var crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, num2, Color);
+                    var crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, upperLugThickness, Color);
                     if (crppPrim_Box2.Angle == 90f)
                     {
                         crppPrim_Box2.Rotation += Rotation;
@@ -379,8 +379,8 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
 
                     System.Array.Resize(ref SubObject_Unity, SubObject_Unity.Length + 1 + 1);
                     SubObject_Unity[SubObject_Unity.Length - 1] = crppPrim_Box2;
-                    start = new CRPP_Vector((0f - num2) / 2f, 0f, UpperHoleSpacing / 2f);
-                    end = new CRPP_Vector(num2 / 2f, 0f, UpperHoleSpacing / 2f);
+                    start = new CRPP_Vector((0f - upperLugThickness) / 2f, 0f, UpperHoleSpacing / 2f);
+                    end = new CRPP_Vector(upperLugThickness / 2f, 0f, UpperHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     crppPrim_Cylinder = new CrppPrim_Cylinder(start, end, upperHoleFromTop / 2f, Color);
@@ -390,7 +390,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f, UpperHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, num2, Color);
+                    crppPrim_Box2 = new CrppPrim_Box(0, start, end, upperHoleFromTop, upperLugThickness, Color);
                     if (crppPrim_Box2.Angle == 90f)
                     {
                         crppPrim_Box2.Rotation += Rotation;
@@ -402,15 +402,15 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
 
                 if (LowerHoleFromBottom > 0f)
                 {
-                    float num3 = LowerHoleFromBottom / 4f;
-                    if (num3 > Width)
+                    float lowerLugThickness = LowerHoleFromBottom / 4f;
+                    if (lowerLugThickness > Width)
                     {
-                        num3 = Width;
+                        lowerLugThickness = Width;
                     }
 
                     float lowerHoleFromBottom = LowerHoleFromBottom;
-                    var start = new CRPP_Vector((0f - num3) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
-                    var end = new CRPP_Vector(num3 / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
+                    var start = new CRPP_Vector((0f - lowerLugThickness) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
+                    var end = new CRPP_Vector(lowerLugThickness / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, (0f - LowerHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     var crppPrim_Cylinder2 = new CrppPrim_Cylinder(start, end, lowerHoleFromBottom / 2f, Color);
@@ -420,7 +420,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f - UpperHoleFromTop - Depth, (0f - LowerHoleSpacing) / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    var crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, num3, Color);
+                    var crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, lowerLugThickness, Color);
                     if (crppPrim_Box3.Angle == 90f)
                     {
                         crppPrim_Box3.Rotation += Rotation;
@@ -428,8 +428,8 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
 
                     System.Array.Resize(ref SubObject_Unity, SubObject_Unity.Length + 1 + 1);
                     SubObject_Unity[SubObject_Unity.Length - 1] = crppPrim_Box3;
-                    start = new CRPP_Vector((0f - num3) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
-                    end = new CRPP_Vector(num3 / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
+                    start = new CRPP_Vector((0f - lowerLugThickness) / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
+                    end = new CRPP_Vector(lowerLugThickness / 2f, 0f - UpperHoleFromTop - Depth - LowerHoleFromBottom, LowerHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
                     crppPrim_Cylinder2 = new CrppPrim_Cylinder(start, end, lowerHoleFromBottom / 2f, Color);
@@ -439,7 +439,7 @@ public class CrppObj_SpreaderBar : CRPP_BaseObject
                     end = new CRPP_Vector(0f, 0f - UpperHoleFromTop - Depth, LowerHoleSpacing / 2f);
                     start = CRPP_Matrix.TransformVector(matrix, start);
                     end = CRPP_Matrix.TransformVector(matrix, end);
-                    crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, num3, Color);
+                    crppPrim_Box3 = new CrppPrim_Box(0, start, end, lowerHoleFromBottom, lowerLugThickness, Color);
                     if (crppPrim_Box3.Angle == 90f)
                     {
                         crppPrim_Box3.Rotation += Rotation;
