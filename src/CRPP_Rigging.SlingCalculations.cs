@@ -191,18 +191,18 @@ public partial class CRPP_Rigging
 							// The sling meets the load top where the leg line, rising from the
 							// bottom wrap, reaches the load height. For example, LoadDim 2 at a 45
 							// degree leg puts WrapTop 2 inside WrapBot along Z.
-							WrapTop.Z = (float)(WrapBot.Z - (LoadDim / Mathf.Tan(legAngle)));
+							WrapTop.Z = WrapBot.Z - (LoadDim / Mathf.Tan(legAngle));
 
                             if (isChokeoverLoad)
                             {
                                 
                                 // How far the choke sits beyond the wrap top, from the half length
                                 // and the choke angle. It is then laid along the leg direction.
-                                float extentOfChoke = (float)(WrapTop.X * Mathf.Tan(chokeAngle));
+                                float extentOfChoke = WrapTop.X * Mathf.Tan(chokeAngle);
                                 
                                 ChokePoint.X = 0;
-                                ChokePoint.Y = (float)(WrapTop.Y + extentOfChoke * Mathf.Sin(legAngle));
-                                ChokePoint.Z = (float)(WrapTop.Z - extentOfChoke * Mathf.Cos(legAngle));
+                                ChokePoint.Y = WrapTop.Y + extentOfChoke * Mathf.Sin(legAngle);
+                                ChokePoint.Z = WrapTop.Z - extentOfChoke * Mathf.Cos(legAngle);
 
                                 Hypotenuse_to_ChokePoint = ChokePoint.DistanceFrom(ExposedChokePoint);
                                 
@@ -215,7 +215,7 @@ public partial class CRPP_Rigging
                                 pickAngle = Mathf.Abs(WrapTop.YAngleTo(ExposedChokePoint,false,false));
                             }
                             LengthUpperWrap = WrapTop.DistanceFrom(ChokePoint);
-                            LengthLowerWrap = (float)((WrapBot.Z - WrapTop.Z)/Mathf.Cos(legAngle));
+                            LengthLowerWrap = (WrapBot.Z - WrapTop.Z)/Mathf.Cos(legAngle);
                             // Each wrap after the first adds one full box girth: twice the height
                             // plus twice the length.
                             WrapsLen = (Wraps-1)*(LoadDim*2 + LoadLen*2);
@@ -345,13 +345,13 @@ public partial class CRPP_Rigging
 							
 							WrapMid.X = 0;
 							WrapMid.Y = LoadRadius;
-							WrapMid.Z = (float)(WrapBot.Z - (LoadRadius / Mathf.Tan(legAngle)));
+							WrapMid.Z = WrapBot.Z - (LoadRadius / Mathf.Tan(legAngle));
 							
 							if(isChokeoverLoad){
 								WrapAngleTilt = chokeAngle;
 								WrapTop.Y = LoadRadius + LoadRadius * Mathf.Cos(WrapAngleTilt);
 								WrapTop.X = LoadRadius * Mathf.Sin(WrapAngleTilt);
-								WrapTop.Z =(float)(WrapBot.Z - (WrapTop.Y / Mathf.Tan(legAngle)));
+								WrapTop.Z =WrapBot.Z - (WrapTop.Y / Mathf.Tan(legAngle));
 							} else {
 								// Without an over-load choke, the tilt is where the line from the
 								// choke height is tangent to the circle. This needs NewChokeDim to
@@ -359,17 +359,17 @@ public partial class CRPP_Rigging
 								WrapAngleTilt = Mathf.Acos(LoadRadius/(NewChokeDim - LoadRadius));
 								WrapTop.Y = LoadRadius + LoadRadius * Mathf.Cos(WrapAngleTilt);
 								WrapTop.X = LoadRadius * Mathf.Sin(WrapAngleTilt);
-								WrapTop.Z = (float)(WrapBot.Z - (WrapTop.Y / Mathf.Tan(legAngle)));
+								WrapTop.Z = WrapBot.Z - (WrapTop.Y / Mathf.Tan(legAngle));
 							}
 
 							
 							if(isChokeoverLoad){
 								
-								float extentOfChoke = (float)(WrapTop.X * Mathf.Tan(chokeAngle));
+								float extentOfChoke = WrapTop.X * Mathf.Tan(chokeAngle);
 								
 								ChokePoint.X = 0;
-								ChokePoint.Y = (float)(WrapTop.Y + Mathf.Abs(extentOfChoke * Mathf.Sin(legAngle)));
-								ChokePoint.Z = (float)(WrapTop.Z - extentOfChoke * Mathf.Cos(legAngle) * Mathf.Sign(legAngle));
+								ChokePoint.Y = WrapTop.Y + Mathf.Abs(extentOfChoke * Mathf.Sin(legAngle));
+								ChokePoint.Z = WrapTop.Z - extentOfChoke * Mathf.Cos(legAngle) * Mathf.Sign(legAngle);
 								
 								Hypotenuse_to_ChokePoint = ChokePoint.DistanceFrom(ChokeLocation);
 								
@@ -479,7 +479,7 @@ public partial class CRPP_Rigging
 				{
 					// An unreachable length is widened so each leg's run is one half unit longer
 					// than the horizontal run.
-					LegLength = (float)(DistBetweenLegs * 2 + Mathf.PI * SnatchDiameter / 2 + 1);
+					LegLength = DistBetweenLegs * 2 + Mathf.PI * SnatchDiameter / 2 + 1;
                     ActualLength = (LegLength - Mathf.PI * SnatchDiameter / 2) / 2;
 				}
                 SlingAngle = Mathf.Acos((float)(DistBetweenLegs / ActualLength)) * 180.0f / Mathf.PI;
@@ -571,7 +571,7 @@ public partial class CRPP_Rigging
                         pickAngle = SlingAngle1 * Mathf.PI / 180;
                         // With a fixed first-leg angle, the exposed height can never exceed where
                         // that angle meets the centre line.
-                        NewLocation = (float)(ChokeDim / 2 * Mathf.Tan(pickAngle));
+                        NewLocation = ChokeDim / 2 * Mathf.Tan(pickAngle);
                         if (ExposedHeight > NewLocation)
                         {
                             ExposedHeight = NewLocation;
@@ -583,7 +583,7 @@ public partial class CRPP_Rigging
                         }
                         else
                         {
-                            Len_1 = (float)(ExposedHeight / Mathf.Sin(pickAngle));
+                            Len_1 = ExposedHeight / Mathf.Sin(pickAngle);
                         }
                     }
                     else
@@ -607,18 +607,18 @@ public partial class CRPP_Rigging
                             }
                             else
                             {
-                                Len_1 = (float)(ExposedHeight / Mathf.Sin(pickAngle));
+                                Len_1 = ExposedHeight / Mathf.Sin(pickAngle);
                             }
                         }
                         else if (LegLength1 > 0)
                         {
                             Len_1 = LegLength1 + SnatchSize;
-                            ExposedHeight = (float)(Len_1 * Mathf.Sin(pickAngle));
+                            ExposedHeight = Len_1 * Mathf.Sin(pickAngle);
                         }
 
                     }
 
-                    WrapTop_y = (float)(Len_1 * Mathf.Cos(pickAngle));
+                    WrapTop_y = Len_1 * Mathf.Cos(pickAngle);
                     NewExposedHeight = NewLocation - ExposedHeight;
                     WrapLen = Mathf.Sqrt(Mathf.Pow(NewExposedHeight, 2) + Mathf.Pow((ChokeDim / 2 + DistBetweenPickPoints / 2) - (WrapTop_y + SnatchRadius), 2));
                     // Second leg: one run goes to the far pick point and one to the near pick
@@ -824,11 +824,11 @@ public partial class CRPP_Rigging
 
             // Each pick point's horizontal and vertical distance from centre on the tilted load,
             // corrected by the COG offset. Point 1 adds the offset and point 2 subtracts it.
-            float DistanceOffCenterX_1 = (float)(DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.X);
-            float DistanceOffCenterX_2 = (float)(DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.X);
+            float DistanceOffCenterX_1 = DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.X;
+            float DistanceOffCenterX_2 = DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.X;
 
-            float DistanceOffCenterY_1 = (float)(DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.Y);
-            float DistanceOffCenterY_2 = (float)(DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.Y);
+            float DistanceOffCenterY_1 = DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.Y;
+            float DistanceOffCenterY_2 = DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.Y;
 
             do
             {
@@ -846,7 +846,7 @@ public partial class CRPP_Rigging
                         }
 
                         pickAngle = SlingAngle1 * Mathf.PI / 180;
-                        NewLocation = (float)(ChokeDim / 2 * Mathf.Tan(pickAngle));
+                        NewLocation = ChokeDim / 2 * Mathf.Tan(pickAngle);
                         if (ExposedHeight > NewLocation)
                         {
                             ExposedHeight = NewLocation;
@@ -858,7 +858,7 @@ public partial class CRPP_Rigging
                         }
                         else
                         {
-                            Len_1 = (float)(ExposedHeight / Mathf.Sin(pickAngle));
+                            Len_1 = ExposedHeight / Mathf.Sin(pickAngle);
                         }
                     }
                     else
@@ -888,18 +888,18 @@ public partial class CRPP_Rigging
                             }
                             else
                             {
-                                Len_1 = (float)(ExposedHeight / Mathf.Sin(pickAngle));
+                                Len_1 = ExposedHeight / Mathf.Sin(pickAngle);
                             }
                         }
                         else if (LegLength1 > 0)
                         {
                             Len_1 = LegLength1 + SnatchSize;
-                            ExposedHeight = (float)(Len_1 * Mathf.Sin(pickAngle));
+                            ExposedHeight = Len_1 * Mathf.Sin(pickAngle);
                         }
 
                     }
 
-                    WrapTop_y = (float)(Len_1 * Mathf.Cos(pickAngle));
+                    WrapTop_y = Len_1 * Mathf.Cos(pickAngle);
                     NewExposedHeight = NewLocation - ExposedHeight;
 
                     // Three-dimensional runs from the block to each tilted pick point, each less

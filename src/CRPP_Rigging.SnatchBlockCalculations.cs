@@ -249,9 +249,9 @@ public partial class CRPP_Rigging
 
         Xa = 0;
 
-        Ya = (float)(Snatch1Size * Mathf.Sin(AngleX));
+        Ya = Snatch1Size * Mathf.Sin(AngleX);
 
-        Za = (float)(Snatch1Size * Mathf.Cos(AngleX) * SignZZ);
+        Za = Snatch1Size * Mathf.Cos(AngleX) * SignZZ;
 
         SAZ1 = CalculateUpperSlings(ZZ, Za, Xmf, Snatch1Radius, Xa, Xmb, H, Ya, PPYmf, PPYmb, ref SA1, out SAZ3, ref SA3, out SAX1, out SAX3);
 
@@ -299,12 +299,12 @@ public partial class CRPP_Rigging
     float AngleToY = SnatchBVector.YAngleTo(Origin, false, false);
     float AngleToZ = SnatchBVector.YAngleTo(Origin, true, false);
 
-    SnatchHeight = (float)(Snatch1Size * Mathf.Sin(AngleToZ));
+    SnatchHeight = Snatch1Size * Mathf.Sin(AngleToZ);
 
     SnatchTop = new CRPP_Vector(0, 0, UpperZ / 2);
     SnatchMid = new CRPP_Vector(Xa, -Ya, UpperZ / 2 + Za);
 
-    Snatch2Height = (float)(Snatch2Size * Mathf.Sin(AngleToY));
+    Snatch2Height = Snatch2Size * Mathf.Sin(AngleToY);
 
     Snatch2Top = new CRPP_Vector(Xb - Snatch2Size * Mathf.Cos(AngleToX),
                                  -H + Yb + Snatch2Size * Mathf.Sin(AngleToY),
@@ -317,7 +317,7 @@ public partial class CRPP_Rigging
     AngleToY = SnatchCVector.YAngleTo(Origin, false, false);
     AngleToZ = SnatchCVector.YAngleTo(Origin, true, false);
 
-    Snatch3Height = (float)(Snatch3Size * Mathf.Sin(AngleToY));
+    Snatch3Height = Snatch3Size * Mathf.Sin(AngleToY);
 
     Snatch3Top = new CRPP_Vector(-Xc + Snatch3Size * Mathf.Cos(AngleToX),
                                  -H + Yc + Snatch3Size * Mathf.Sin(AngleToY),
@@ -507,8 +507,8 @@ public partial class CRPP_Rigging
   private static float CalculateCenterSnatchBlock(float PPYmb, float Hc, float H, float Ya, float SAX3, float Snatch1Radius, float Xa, float ZZ, float SignZZ, float SAZ3, out float Xc, out float Zc)
   {
     float Temp = -PPYmb + Hc;
-    Xc = (float)((H - Ya - Temp) / Mathf.Tan(SAX3) + Snatch1Radius + Xa);
-    Zc = (float)(ZZ / 2 * SignZZ - ((Temp + PPYmb) / Mathf.Tan(SAZ3) * SignZZ));
+    Xc = (H - Ya - Temp) / Mathf.Tan(SAX3) + Snatch1Radius + Xa;
+    Zc = ZZ / 2 * SignZZ - ((Temp + PPYmb) / Mathf.Tan(SAZ3) * SignZZ);
     return Temp;
   }
 
@@ -545,8 +545,8 @@ public partial class CRPP_Rigging
 
         // Block B sits Hb above the mid front pick point.
         Temp = PPYmf + Hb;
-        Xb = (float)((H - Ya - Temp) / Mathf.Tan(SAX1) + Snatch1Radius + Xa);
-        Zb = (float)(ZZ / 2 * SignZZ - ((Temp - PPYmf) / Mathf.Tan(SAZ1) * SignZZ));
+        Xb = (H - Ya - Temp) / Mathf.Tan(SAX1) + Snatch1Radius + Xa;
+        Zb = ZZ / 2 * SignZZ - ((Temp - PPYmf) / Mathf.Tan(SAZ1) * SignZZ);
 
         //CalculateLowerFrontSlingsSnatchBlockB
         L4 = Mathf.Sqrt(Mathf.Pow(Xof - Xb - Snatch2Radius, 2) + Mathf.Pow(Temp - PPYof, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
@@ -633,19 +633,19 @@ public partial class CRPP_Rigging
   /// </summary>
   private static float GetPickPointsForRiggingCalc(float LoadAngle, float DistBetweenPickPointsX, float DistToOuterPickPointsX, Vector3 LoadOffset, out float Xib, out float Xmf, out float Xmb, out float Xof, out float Xob, out float PPYif, out float PPYib, out float PPYmf, out float PPYmb, out float PPYof, out float PPYob)
   {
-    float Xif = (float)(DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x);
-    Xib = (float)(DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x);
-    Xmf = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x);
-    Xmb = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x);
-    Xof = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x);
-    Xob = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x);
+    float Xif = DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x;
+    Xib = DistBetweenPickPointsX / 2 * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x;
+    Xmf = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x;
+    Xmb = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x;
+    Xof = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) + LoadOffset.x;
+    Xob = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Cos(LoadAngle * Mathf.PI / 180) - LoadOffset.x;
 
-    PPYif = (float)(DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y);
-    PPYib = (float)(DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y);
-    PPYmf = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y);
-    PPYmb = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y);
-    PPYof = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y);
-    PPYob = (float)((DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y);
+    PPYif = DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y;
+    PPYib = DistBetweenPickPointsX / 2 * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y;
+    PPYmf = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y;
+    PPYmb = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX / 2) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y;
+    PPYof = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) + LoadOffset.y;
+    PPYob = (DistBetweenPickPointsX / 2 + DistToOuterPickPointsX) * Mathf.Sin(LoadAngle * Mathf.PI / 180) - LoadOffset.y;
     return Xif;
   }
 
