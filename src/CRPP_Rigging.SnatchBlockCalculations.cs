@@ -550,10 +550,10 @@ public partial class CRPP_Rigging
 
         //CalculateLowerFrontSlingsSnatchBlockB
         L4 = Mathf.Sqrt(Mathf.Pow(Xof - Xb - Snatch2Radius, 2) + Mathf.Pow(Temp - PPYof, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
-        float temp6 = Mathf.Sqrt(Mathf.Pow(Xif - Xb + Snatch2Radius, 2) + Mathf.Pow(Temp - PPYif, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
+        float L6 = Mathf.Sqrt(Mathf.Pow(Xif - Xb + Snatch2Radius, 2) + Mathf.Pow(Temp - PPYif, 2) + Mathf.Pow(ZZ / 2 * SignZZ - Zb, 2));
         // The front lower sling runs from the outer leg L4, around half of sheave B (L5), to the
         // inner leg.
-        Lb = L4 + L5 + temp6;
+        Lb = L4 + L5 + L6;
         if (Mathf.Abs((Temp - PPYof) / L4) > 1)
         {
           SA4 = 1.5707964F;
@@ -562,13 +562,13 @@ public partial class CRPP_Rigging
         {
           SA4 = Mathf.Asin((Temp - PPYof) / L4);
         }
-        if (Mathf.Abs((Temp - PPYif) / temp6) > 1)
+        if (Mathf.Abs((Temp - PPYif) / L6) > 1)
         {
           SA6 = 1.5707964F;
         }
         else
         {
-          SA6 = Mathf.Asin((Temp - PPYif) / temp6);
+          SA6 = Mathf.Asin((Temp - PPYif) / L6);
         }
         Difference2 = Mathf.Abs(Lb - LegLength2);
 
