@@ -492,7 +492,7 @@ namespace Battlehub.RTEditor
 		/// </summary>
 		private Vector3 ConvertIfMetric(Vector3 dimension)
 		{
-			if (SettingsManager.Instance.CurrentSettings.Units != 1)
+			if (SettingsManager.Instance.CurrentSettings.Units != (int)Units.METRIC)
 				return dimension.ToMeters();
 			else
 				return dimension;
@@ -504,7 +504,7 @@ namespace Battlehub.RTEditor
 		/// </summary>
 		private float ConvertIfMetric(float dimension)
 		{
-			if (SettingsManager.Instance.CurrentSettings.Units == 1)
+			if (SettingsManager.Instance.CurrentSettings.Units == (int)Units.METRIC)
 				return new UnityEngine.Vector3(dimension, 0, 0).ToFeet().x;
 			else
 				return dimension;
