@@ -27,12 +27,9 @@ public class LoadFileCommand : AbstractCommand
 
 	public void ExecuteSceneReset()
 	{
-		// Reuses a list that is already parsed. Execute never clears mCommands, but this method
-		// does at the end.
-		if ( mCommands == null )
-		{
-			mCommands = ParseCommandListForSceneReset( mParam.fileContent );
-		}
+		// Parses the reset lines each time, even where Execute has left its own list in mCommands.
+		// Execute never clears mCommands, but this method does at the end.
+		mCommands = ParseCommandListForSceneReset( mParam.fileContent );
 
 		mCommands.ForEach( command =>
 		{

@@ -162,6 +162,20 @@ namespace Tests.Commands
             Assert.Equal(new[] { building }, IXTELIXSingleton<A1ABHEventController>.Instance.selectedObjects);
         }
 
+        // A file that has run can still reset the scene: the reset runs the file's ResetScene line (another version's
+        // player ID shows the version warning), not the file's other lines again.
+        [Fact]
+        public void A_scene_reset_after_the_file_ran_runs_its_ResetScene_line()
+        {
+            LoadFileCommand file = new LoadFileCommand(new LoadFileParameter { URL = "",
+                fileContent = "AddObject: {\"Type\":\"Box\",\"ID\":1,\"Parent\":\"Jobsite\"} \nResetScene: {\"UnityPlayerID\":\"2\"} " });
+            file.Execute();
+            file.ExecuteSceneReset();
+            Assert.Empty(Errors);
+            Assert.True(IXTELIXSingleton<IXTELIXSceneManager>.Instance.versionWarning.activeSelf);
+            Assert.Single(Object.FindObjectsOfType<BasicObjectLogic>(), o => o.name == "1");
+        }
+
         static void Press(params KeyCode[] keys)
         {
             foreach (KeyCode key in keys) Input.SetKey(key, true);
