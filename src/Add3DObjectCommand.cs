@@ -116,9 +116,9 @@ public class Add3DObjectCommand : AbstractCommand
     /// </summary>
     void FinishSetup()
     {
-        // The object is renamed to its description here, so a later lookup by ID name will not
-        // find it.
-        mAddedObject.name = mSettings.Description;      // getting the description from the parameter file
+        // An object with a fixed ID is named by that ID, so a later lookup by ID name finds it; an ID
+        // of -1 takes the description from the parameter file as its name.
+        mAddedObject.name = mSettings.ID != -1 ? mSettings.ID.ToString() : mSettings.Description;
 
         // Description: As we are getting the parent of the objects from the server so here we assign the parent of the object from the parameters which we are getting from server
 
