@@ -28,16 +28,16 @@ public class DialogPopUp : PopUpBase
 
     /// <summary>
     /// A message the user marked with the toggle stays dismissed; the key is the message text, so
-    /// SetMessage must run before enabling.
+    /// this runs at Start, after CreateNew has set the message, not while the prefab is instantiated.
     /// </summary>
-    private void OnEnable()
+    private void Start()
     {
         if (PlayerPrefs.GetInt("PopUp_Message_" + messageText.text, 0) > 0)
         {
             Close();
             return;
         }
-        // Listener is added on each enable; re-enabling adds it again.
+        // Listener is added once, at Start.
         closeButton?.onClick.AddListener(Close);
     }
 

@@ -111,6 +111,25 @@ namespace Tests.Panels
             Assert.Empty(Exceptions);
         }
 
+        // A message closed with "do not show again" ticked is not shown when it is made again.
+        [Fact]
+        public void A_message_closed_with_do_not_show_again_ticked_does_not_show_again()
+        {
+            const string message = "Check the ground bearing.";
+            PlayerPrefs.DeleteKey("PopUp_Message_" + message);
+            DialogPopUp.CreateNew(message).AddCloseButton("OK");
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Click("DoNotShow/Toggle"));
+            Assert.Null(Player.UserInput.Click("Buttons/OK"));
+            EngineHost.RunFrames(2);
+            Assert.DoesNotContain(message, Dialogs());
+
+            DialogPopUp.CreateNew(message).AddCloseButton("OK");
+            EngineHost.RunFrames(2);
+            Assert.DoesNotContain(message, Dialogs());
+            PlayerPrefs.DeleteKey("PopUp_Message_" + message);
+        }
+
         // Each dimension drawn with the measuring tool gets a row in its menu; the menu's button starts a new one.
         [Fact]
         public void The_measuring_tool_lists_each_dimension_and_starts_a_new_one()
