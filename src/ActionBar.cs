@@ -42,9 +42,6 @@ public class ActionBar : MonoBehaviour
 
     private void Awake()
     {
-        // Applies the sub-app active at startup. This runs before the buttons are instantiated
-        // below, and the event handlers then keep the bar in step afterwards.
-        OnSubAppChanged(IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp);
         DoNotDestroyData.SubAppSet += OnSubAppChanged;
         LiftPlanManager.LiftPlanLoaded += LiftPlanLoaded;
 
@@ -63,6 +60,10 @@ public class ActionBar : MonoBehaviour
         CreateActionBarButton(ref CombineObjectsActionButton);
         CreateActionBarButton(ref CreateCustomDimensionActionButton);
         CreateActionBarButton(ref DrawBoxActionButton);
+
+        // Applies the sub-app active at startup to the instantiated buttons, and the event handlers
+        // then keep the bar in step afterwards.
+        OnSubAppChanged(IXTELIXSingleton<DoNotDestroyData>.Instance.ActiveSubApp);
     }
 
     private void OnEnable()

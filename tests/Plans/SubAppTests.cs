@@ -66,6 +66,34 @@ namespace Tests.Plans
                 && r.Body.Contains("\"salesPerson\":\"Ann Lee\"") && r.Body.Contains("\"phone\":\"555 0100\""))));
         }
 
+        // An action bar that wakes in the Sketchpad with a plan open shows the Sketchpad's buttons, not every button it holds.
+        [Fact]
+        public void An_action_bar_waking_in_the_Sketchpad_with_a_plan_open_shows_the_Sketchpad_buttons()
+        {
+            OpenLiftPlanScene(SubApps.Sketchpad);
+            OpenSeeded("Yard sketch", Box(101, 10));
+            GameObject bar = new GameObject("ActionBar");
+            bar.SetActive(false);
+            GameObject container = new GameObject("Buttons");
+            container.AddComponent<RectTransform>();
+            container.transform.SetParent(bar.transform, false);
+            ActionBar actionBar = bar.AddComponent<ActionBar>();
+            Player.Own.Set(actionBar, "actionBarContainer", container);
+            foreach (string field in new[] { "GroupSelectionActionButton", "CombineObjectsActionButton", "DrawMeshButton", "CancelActionButton",
+                "UndoActionButton", "LaunchAssetViewerActionButton", "AddBuildingButton", "BuildingSelectionActionButton", "OverlayMyLocationButton",
+                "SetCraneCenterPinActionButton", "SetLoadLocationActionButton", "CreateCustomDimensionActionButton", "DrawBoxActionButton" })
+            {
+                GameObject prefab = EngineHost.CreatePrefab(field);
+                prefab.AddComponent<UnityEngine.UI.Button>();
+                prefab.AddComponent<Battlehub.UIControls.TooltipControl.Tooltip>();
+                Player.Own.Set(actionBar, field, prefab);
+            }
+            bar.SetActive(true);
+
+            Assert.Equal(new[] { "CreateCustomDimensionActionButton(Clone)", "DrawBoxActionButton(Clone)", "SetCraneCenterPinActionButton(Clone)", "SetLoadLocationActionButton(Clone)" },
+                container.transform.Cast<Transform>().Where(t => t.gameObject.activeSelf).Select(t => t.name).OrderBy(n => n));
+        }
+
         // A plan closed (by quitting to the launcher) leaves no plan in use: back in the Sketchpad with none open, the info
         // panel asks for and posts to no plan (it reached the closed one).
         [Fact]
