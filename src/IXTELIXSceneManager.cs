@@ -288,8 +288,7 @@ public class IXTELIXSceneManager : IXTELIXSingleton<IXTELIXSceneManager>
             + "}"
          );
 
-        // The value is read from the dimension line colour key, not a rigging text colour key.
-        SettingsManager.Instance.CurrentAppSettings.appRiggingTextColor = "#" + ColorUtility.ToHtmlStringRGB(PlayerPrefsUtil.GetColor(PlayerPrefsUtil.AppDimensionLineColorPrefKey, Color.black));
+        SettingsManager.Instance.CurrentAppSettings.appRiggingTextColor = "#" + ColorUtility.ToHtmlStringRGB(PlayerPrefsUtil.GetColor(PlayerPrefsUtil.AppRiggingTextColorPrefKey, Color.black));
         SettingsManager.Instance.CurrentAppSettings.appRiggingLineColor = "#" + ColorUtility.ToHtmlStringRGB(PlayerPrefsUtil.GetColor(PlayerPrefsUtil.AppRiggingLineColorPrefKey, Color.black));
         SettingsManager.Instance.CurrentAppSettings.appRiggingTextSize = PlayerPrefsUtil.GetInt(PlayerPrefsUtil.AppRiggingTextSizePrefKey, 7);
         SettingsManager.Instance.CurrentAppSettings.appRiggingLineWidth = PlayerPrefsUtil.GetInt(PlayerPrefsUtil.AppRiggingLineSizePrefKey, 2);

@@ -24,6 +24,7 @@ public static class PlayerPrefsUtil
     public const string AppDimensionTextSizePrefKey = "AppDimensionTextSize";
     public const string AppRiggingLineColorPrefKey = "AppRiggingLineColor";
     public const string AppRiggingLineSizePrefKey = "AppRiggingLineSize";
+    public const string AppRiggingTextColorPrefKey = "AppRiggingTextColor";
     public const string AppRiggingTextSizePrefKey = "AppRiggingTextSize";
     public const string AppClearanceLineColorPrefKey = "AppClearanceLineColor";
     public const string AppClearanceLineSizePrefKey = "AppClearanceLineSize";

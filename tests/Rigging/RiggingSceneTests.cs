@@ -16,6 +16,27 @@ namespace Tests.Rigging
             Assert.NotNull(Find<RiggingAdvancedLoadSetupPanelManager>());
         }
 
+        // The designer opened again takes the rigging text colour the user's preferences hold, apart from the dimension line colour.
+        [Fact]
+        public void The_rigging_designer_takes_the_saved_rigging_text_colour()
+        {
+            PlayerPrefsUtil.SetColor("AppRiggingTextColor", Color.red);
+            PlayerPrefsUtil.SetColor("AppDimensionLineColor", Color.blue);
+            try
+            {
+                Open(Player.Scenes.RiggingDesigner, SubApps._RiggingDesigner);
+                EngineHost.RunFrames(5);
+                NoExceptions();
+                Assert.Equal("#FF0000", SettingsManager.Instance.CurrentAppSettings.appRiggingTextColor);
+                Assert.Equal("#0000FF", SettingsManager.Instance.CurrentAppSettings.appDimensionLineColor);
+            }
+            finally
+            {
+                PlayerPrefsUtil.SetColor("AppRiggingTextColor", Color.black);
+                PlayerPrefsUtil.SetColor("AppDimensionLineColor", Color.black);
+            }
+        }
+
         // The Box button of the load setup menu builds a 5 ft box load on the ground, tracked in its own layer.
         [Fact]
         public void The_box_button_creates_a_load_tracked_in_a_layer()
