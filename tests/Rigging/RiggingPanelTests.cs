@@ -41,6 +41,19 @@ namespace Tests.Rigging
             Assert.Equal(10 * 0.3048f, Find<LoadLogic>().transform.localScale.x, 3);
         }
 
+        // A tilt just past 90 degrees is held at 90, the nearer end, so the load's top leans towards +z; 270 would turn it over.
+        [Fact]
+        public void A_tilt_just_past_90_is_held_at_90()
+        {
+            CreateBoxLoad();
+            var panel = Edit<RiggingEditLoadPanelManager>(Find<LoadLogic>());
+
+            Enter(panel, "ObjectTilt", "100");
+
+            NoExceptions();
+            Assert.Equal(1f, Find<LoadLogic>().transform.up.z, 3);
+        }
+
         [Fact]
         public void The_hook_panel_reeves_more_parts_of_line()
         {

@@ -1224,17 +1224,17 @@ namespace Battlehub.RTEditor
             ObjectTilt = ObjectTilt.GetTrueAngle();
 
             // Tilt is kept outside the open range 90 to 270. A value in that range is replaced by
-            // 270 when it is nearer 90, else by 90. For example, 100 becomes 270 and 200 becomes
-            // 90. GetTrueAngle runs first, so the test sees the normalised angle.
+            // the nearer end. For example, 100 becomes 90 and 200 becomes 270. GetTrueAngle runs
+            // first, so the test sees the normalised angle.
             if (ObjectTilt > 90 && ObjectTilt < 270)
             {
                 if (Mathf.Abs(ObjectTilt - 90) < Mathf.Abs(ObjectTilt - 270))
                 {
-                    ObjectTilt = 270;
+                    ObjectTilt = 90;
                 }
                 else
                 {
-                    ObjectTilt = 90;
+                    ObjectTilt = 270;
                 }
             }
 
