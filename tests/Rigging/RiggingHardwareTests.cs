@@ -11,7 +11,8 @@ namespace Tests.Rigging
     public class RiggingHardwareTests : RiggingTest
     {
         protected override string HardwareCatalogue =>
-            "[{\"type\":\"Shackle\",\"subType\":\"Screw Pin\",\"filename\":\"G-209\",\"name\":\"1/2 in\",\"graphicFilename\":\"Shackle1.wrl\",\"graphicSize\":1,\"size\":0.2,\"weight\":0.8,\"capacity\":2,\"rotation\":0,\"angle\":0,\"width\":0.08}]";
+            "[{\"type\":\"Shackle\",\"subType\":\"Screw Pin\",\"filename\":\"G-209\",\"name\":\"1/2 in\",\"graphicFilename\":\"Shackle1.wrl\",\"graphicSize\":1,\"size\":0.2,\"weight\":0.8,\"capacity\":2,\"rotation\":0,\"angle\":0,\"width\":0.08},"
+            + "{\"type\":\"Sling\",\"subType\":\"Web\",\"filename\":\"EE2\",\"name\":\"Web Sling 2in\",\"graphicFilename\":\"\",\"size\":0.2,\"weight\":1.5,\"capacity\":3,\"width\":0.05}]";
 
         static void Choose(TMP_Dropdown dropdown, string option)
         {
@@ -46,6 +47,28 @@ namespace Tests.Rigging
             Assert.Equal("G-209", layer.GetHardwareAtLayer(HardwareLayer.ABOVE_LAYER_1).filename);
             var rows = GameObject.Find("RiggingListContainer").GetComponentsInChildren<TextMeshProUGUI>().Select(t => t.text).ToList();
             Assert.Contains("Shackle Screw Pin 1/2 in", rows);
+        }
+
+        // The sling layer's middle menu shows a three-word item by its last two words; picking that label puts the
+        // catalogue's sling on the layer.
+        [Fact]
+        public void A_sling_picked_by_its_shortened_name_goes_on_the_sling_layer()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            SlingLogic sling = Find<SlingLogic>();
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_HARDWARE);
+            A1ABHEventController.Instance.SelectObject(sling.gameObject);
+            EngineHost.RunFrames(3);
+
+            RiggingHardwareDTOMiddlePanelManager middle = Find<RiggingHardwareDTOMiddlePanelManager>();
+            Choose(middle.subTypeDropdownList, "Web");
+            Choose(middle.filenameDropdownList, "EE2");
+            Choose(middle.nameDropdownList, "Sling 2in");
+
+            NoExceptions();
+            RiggingLayer layer = RiggingController.Instance.GetRiggingLayer(sling);
+            Assert.Equal("Web Sling 2in", layer.GetHardwareAtLayer(HardwareLayer.MIDDLE_LAYER)?.name);
         }
     }
 }

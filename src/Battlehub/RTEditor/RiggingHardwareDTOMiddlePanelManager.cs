@@ -554,7 +554,7 @@ namespace Battlehub.RTEditor
                 String activeSubType = String.Equals(subTypeDropdownList.options[subTypeDropdownList.value].text,
                     "User-defined") ? "_custom" : subTypeDropdownList.options[subTypeDropdownList.value].text;
                 String activeName = nameDropdownList.options[nameDropdownList.value].text;
-                if (activeSubType == "Tuffy")
+                if (duplicateOptions.Exists(x => x.Contains(activeName)))
                 {
                     // Label shortening fix
                     activeName = duplicateOptions.Find(x => x.Contains(activeName));
