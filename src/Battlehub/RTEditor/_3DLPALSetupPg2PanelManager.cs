@@ -60,12 +60,8 @@ namespace Battlehub.RTEditor
 
         [SerializeField]
         private AngleFloatEditor m_Rotation;
-        /// <summary>
-        /// Stored as an int although it is edited through an AngleFloatEditor, so any fractional
-        /// part of the entered angle does not fit this field.
-        /// </summary>
-        int rotation = 0;
-        public int Rotation
+        float rotation = 0;
+        public float Rotation
         {
             get { return rotation; }
             set { rotation = value; }
