@@ -212,9 +212,8 @@ namespace Battlehub.RTEditor
             {
                 if (s.Contains("END_OF_FRAME"))
                 {
-                    // Waits secondsBetweenFrames, which is the raw dropdown index, not the text
-                    // shown in the list. With index 0 there is no pause between frames.
-                    yield return new WaitForSeconds(secondsBetweenFrames);
+                    // Waits the seconds shown at the chosen index of the frame-time list.
+                    yield return new WaitForSeconds(float.Parse(PanelParameter.frameTime.listText[secondsBetweenFrames], System.Globalization.CultureInfo.InvariantCulture));
                 }
                 else
                 {
