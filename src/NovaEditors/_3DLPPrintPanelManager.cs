@@ -231,17 +231,15 @@ namespace NovaEditors
             target.showCraneInfo.RemoveAllListeners();
             // Sets the state without raising OnToggled, so binding a row does not count as a user
             // edit.
-            target.showCraneInfo.UpdateWithOutNotification(evt.UserData.showLoadInformation);
+            target.showCraneInfo.UpdateWithOutNotification(evt.UserData.showCraneInformation);
             target.showCraneInfo.OnToggled.AddListener(value =>
             {
                 // The toggles only change the local parameter and send nothing, so the change
                 // reaches the server with the next send started by another field.
-                PanelParameter.cranePrintInfo[index].showLoadInformation = value;
+                PanelParameter.cranePrintInfo[index].showCraneInformation = value;
             });
             
             target.showLoadInfo.RemoveAllListeners();
-            // This toggle reads and writes the same showLoadInformation value as showCraneInfo
-            // above.
             target.showLoadInfo.UpdateWithOutNotification(evt.UserData.showLoadInformation);
             target.showLoadInfo.OnToggled.AddListener(value =>
             {

@@ -83,6 +83,27 @@ namespace Tests.Plans
             Assert.Null(GameObject.Find("PrintCaptureOverlay"));
         }
 
+        // A crane row's show-crane-info toggle shows and sends the crane's own flag, apart from its load information.
+        [Fact]
+        public void The_crane_info_toggle_of_a_print_row_keeps_its_own_flag()
+        {
+            OpenLiftPlanScene();
+            PlanData plan = OpenSeeded("Bridge", Box(101, 10));
+            lock (Server.Store) Server.Store.Plan(plan.ID).Panels["PrintSetup"] = "{\"layout\":0,\"orientation\":0,\"cranePrintInfo\":[{\"showCraneInformation\":true,\"showLoadInformation\":false}]}";
+
+            Find<NovaSamples.UIControls.Button>("printButton").SimulateClick();
+            PrintCraneInfoVisuals row = null;
+            Assert.True(EngineHost.RunUntil(() => (row = Object.FindObjectsOfType<Nova.ItemView>(true).Select(v => v.Visuals).OfType<PrintCraneInfoVisuals>().FirstOrDefault()) != null));
+            Assert.True(row.showCraneInfo.ToggledOn);
+
+            row.showCraneInfo.ToggledOn = false;
+            Find<NovaSamples.UIControls.Button>("nextButton").SimulateClick();
+            Assert.True(EngineHost.RunUntil(() => Requests().Any(r => r.Method == "POST" && r.Path.EndsWith("/PrintSetup"))));
+            string sent = Requests().Last(r => r.Method == "POST" && r.Path.EndsWith("/PrintSetup")).Body;
+            Assert.Contains("\"showCraneInformation\":false", sent);
+            Assert.Contains("\"showLoadInformation\":false", sent);
+        }
+
         [Fact]
         public void A_capture_request_puts_the_scene_in_print_mode_and_a_window_capture_posts_the_screen()
         {
