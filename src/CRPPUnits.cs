@@ -112,12 +112,11 @@ public static class CRPPUnits
     }
 
     /// <summary>
-    /// Despite its name, this gives the same result as ConvertLength: for metric it multiplies by
-    /// 0.3048.
+    /// The inverse of ConvertLength: for metric it divides meters by 0.3048 to give feet.
     /// </summary>
     public static float ConvertToFeet(Unit Unit, float  Value) {
         try {
-            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F4")); else return Convert.ToSingle((Value * 0.3048).ToString("F4"));
+            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F4")); else return Convert.ToSingle((Value / 0.3048).ToString("F4"));
         } catch (Exception ex) { return Value; }
     }
 
@@ -132,7 +131,7 @@ public static class CRPPUnits
 
     public static float ConvertToInches(Unit Unit, float Value) {
         try {
-            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F4")); else return Convert.ToSingle((Value * 2.54).ToString("F4"));
+            if (Unit == Unit.US) return Convert.ToSingle(Value.ToString("F4")); else return Convert.ToSingle((Value / 2.54).ToString("F4"));
         } catch (Exception ex) { return Value; }
     }
 

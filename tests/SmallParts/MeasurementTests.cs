@@ -170,5 +170,13 @@ namespace Tests.SmallParts
             Bounds none = DimensionsHelper.GetLocalSpaceBounds(new Transform[] { empty.transform }, Vector3.zero, Quaternion.identity);
             Assert.Equal(Vector3.zero, none.size);
         }
+
+        // The crane data's unit helpers turn metric lengths back into feet and inches: 3.048 m is 10 ft, 25.4 cm is 10 in.
+        [Fact]
+        public void CRPPUnits_converts_metres_to_feet_and_centimetres_to_inches()
+        {
+            Assert.Equal(10f, CRPPUnits.ConvertToFeet(CRPPUnits.Unit.Metric, 3.048f), 3);
+            Assert.Equal(10f, CRPPUnits.ConvertToInches(CRPPUnits.Unit.Metric, 25.4f), 3);
+        }
     }
 }
