@@ -15,9 +15,9 @@ public class CRPP_CraneColors
     public Color Outrigger = Color.clear;
 
     /// <summary>
-    /// Color.HSVToRGB expects inputs in the 0-1 range.
+    /// A dark grey: 50 of 255 on each channel.
     /// </summary>
-    public static Color NearBlack = Color.HSVToRGB(50, 50, 50);
+    public static Color NearBlack = new Color32(50, 50, 50, 255);
 
     /// <summary>
     /// Any value other than "0" ends up as Color.clear, because the string is never parsed.

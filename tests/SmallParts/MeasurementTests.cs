@@ -178,5 +178,12 @@ namespace Tests.SmallParts
             Assert.Equal(10f, CRPPUnits.ConvertToFeet(CRPPUnits.Unit.Metric, 3.048f), 3);
             Assert.Equal(10f, CRPPUnits.ConvertToInches(CRPPUnits.Unit.Metric, 25.4f), 3);
         }
+
+        // The crane colours' near black is a dark grey, each channel 50 of 255.
+        [Fact]
+        public void CRPP_CraneColors_NearBlack_is_a_dark_grey()
+        {
+            Assert.Equal(new Color(50 / 255f, 50 / 255f, 50 / 255f, 1f), CRPP_CraneColors.NearBlack);
+        }
     }
 }
