@@ -1172,6 +1172,8 @@ public class CrppObj_LatticeSection : CRPP_BaseObject
             SB.AppendLine(strLead + "Shape=Lattice Section");
             SaveBaseParameters(ref SB, strLead);
             SB.AppendLine(strLead + "XisCenter=" + XisCenter.ToString());
+            SB.AppendLine(strLead + "LatticeStyle=" + LatticeStyle);
+            SB.AppendLine(strLead + "Shape=" + Shape.ToString());
             SB.AppendLine(strLead + "Length=" + lngth.ToString());
             SB.AppendLine(strLead + "Angle=" + angle.ToString());
             SB.AppendLine(strLead + "Rotation=" + rotation.ToString());

@@ -108,6 +108,27 @@ namespace Tests.Rigging
             }
         }
 
+        // A lattice section saved as a rig's load reads back with its lattice style and its triangular shape (Shape 1).
+        [Fact]
+        public void A_saved_lattice_section_keeps_its_style_and_shape()
+        {
+            CreateBoxLoad();
+            var section = new GameObject("Section").AddComponent<CrppObj_LatticeSection>();
+            section.SetVariable("LatticeStyle", "nosides", Color.clear);
+            section.SetVariable("Shape", "1", Color.clear);
+            var SB = new System.Text.StringBuilder("=== Rigging\n^^^ Load\n");
+            section.Save(ref SB, " ");
+            string[] lines = (SB + "*** JobsiteObject_1").Split('\n');
+            int line = 0;
+
+            var rig = new CRPP_Rigging();
+            rig.LoadFromFile(ref lines, ref line);
+
+            var loaded = Assert.IsType<CrppObj_LatticeSection>(rig.Load);
+            Assert.Equal("nosides", loaded.LatticeStyle);
+            Assert.Equal(1, loaded.Shape);
+        }
+
         /// <summary>The heights of the rig's bars and blocks, from the bottom up.</summary>
         static float[] HardwareHeights()
         {
