@@ -292,6 +292,8 @@ public partial class CRPP_Rigging
 
         foreach (CRPP_RiggingLeg RigLeg in Leg)
         {
+            // Leg holds one slot past NumLegs (see ReDimLeg), left empty.
+            if (RigLeg == null) continue;
             Array.Resize(ref CustomLeg, CustomLeg.Length + 1);
             CustomLeg[CustomLeg.Length - 1] = new CRPP_RiggingLeg { Angle = RigLeg.Angle };
         }

@@ -129,6 +129,20 @@ namespace Tests.Rigging
             Assert.Equal(1, loaded.Shape);
         }
 
+        // A rig's text holds its legs: saving a four-sling rig writes the hook, sling and load legs (its leg array's spare
+        // last slot is empty and is passed over).
+        [Fact]
+        public void Saving_a_rig_writes_its_legs()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            var SB = new System.Text.StringBuilder();
+
+            RiggingComponentFactory.Instance.CurrentRigging.Save(ref SB);
+
+            Assert.Contains("^^^ RiggingLeg_3", SB.ToString());
+        }
+
         /// <summary>The heights of the rig's bars and blocks, from the bottom up.</summary>
         static float[] HardwareHeights()
         {
