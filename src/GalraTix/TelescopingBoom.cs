@@ -214,9 +214,7 @@ namespace GalraTix
         {
             float boomLength = boomSegment.Size;
             float boomDistance = (boomLength) * (boomPercentage/100);
-            // Padding is twice the cap's x scale here, while Telescope2, IsBoomAtMax and
-            // IsBoomAtMin subtract the scale only once.
-            float padding = (boomCap1.localScale.x) * 2;
+            float padding = (boomCap1.localScale.x);
             float BoomLengthCalc = Vector3.Distance(boomCap1.position, boomCap2.position) - padding;
             // A negative speed means extending. Translating by Vector3.left times a negative value
             // moves the container along +x in local space.
