@@ -335,7 +335,7 @@ namespace GalraTix
                 foreach (Collider collider in colliders)
                 {
                     // Colliders on the load, on the rigging layer, or one level under it are
-                    // ignored. Line 729 assumes each collider has a parent.
+                    // ignored.
                     if (collider.transform.parent == load.transform)
                     {
                         continue;
@@ -344,7 +344,7 @@ namespace GalraTix
                     {
                         continue;
                     }
-                    if (collider.transform.parent.parent == riggingLayer)
+                    if (collider.transform.parent?.parent == riggingLayer)
                     {
                         continue;
                     }

@@ -195,6 +195,24 @@ namespace Tests.GalraTix
             Assert.Empty(exceptions);
         }
 
+        // An object at the scene's root (no parent) where the held load hangs: the loader warns of it, as of any object the
+        // load runs into, and stays in the plan.
+        [Fact]
+        public void A_root_object_in_the_load_keeps_the_plan_out_of_the_simulator_with_its_message()
+        {
+            GameObject crane = PlanWithCrane(loadY: 0f);
+            GameObject load = HeldLoad();
+            GameObject ground = new GameObject("Ground");
+            ground.transform.position = load.transform.position;
+            ground.AddComponent<BoxCollider>();
+
+            Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+            EngineHost.RunFrames(30);
+
+            Assert.Equal(Player.Scenes.LiftPlan3D, crane.scene.name);
+            Assert.Contains(Object.FindObjectsOfType<TextMeshProUGUI>(), t => t.text == "The load on crane 1 may be intersecting another object.");
+        }
+
         [Fact]
         public void A_load_below_ground_keeps_the_plan_out_of_the_simulator_with_its_message()
         {
