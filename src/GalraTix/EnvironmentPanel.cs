@@ -115,14 +115,14 @@ namespace GalraTix
         #region Levels
         private IEnumerator LoadLevel(Levels level)
         {
+            // Any child named as the level is destroyed first, and gone by the time the check
+            // below runs, so the level is requested again.
+            yield return UnloadCurrentEnviroment();
+
             // The existence check is by child name, so if the download has not yet created the
             // child, another click can request it again.
             if (!RodeolLevelLoaded())
                 LoadRodeo();
-
-            // Any child named as the level is destroyed here, which runs after the load request
-            // was issued in the same frame.
-            yield return UnloadCurrentEnviroment();
 
             switch (level)
             {

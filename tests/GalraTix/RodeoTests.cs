@@ -52,6 +52,29 @@ namespace Tests.GalraTix
             Assert.False(gate.activeSelf);
         }
 
+        // The environment panel's level button with the rodeo level already there: the level is asked of the server again
+        // (the old copy cleared first), so the button loads the environment rather than only removing it.
+        [Fact]
+        public void The_level_button_loads_the_rodeo_level_even_when_it_is_already_loaded()
+        {
+            OpenSimulator(() => { });
+            GameObject panel = new GameObject("EnvironmentPanel");
+            panel.SetActive(false);
+            EnvironmentPanel environment = panel.AddComponent<EnvironmentPanel>();
+            Button level = new GameObject("level4Button").AddComponent<Button>();
+            typeof(EnvironmentPanel).GetField("level4Button", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(environment, level);
+            typeof(EnvironmentPanel).GetField("clearEvironment", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(environment, new GameObject("clear").AddComponent<Button>());
+            panel.SetActive(true);
+
+            // The level as it arrived from the server, under the levels container.
+            new GameObject("RodeoLevel").transform.SetParent(GameObject.Find("RodeoLevels").transform);
+            // Pressed inside a frame, as the event system delivers a click in its update.
+            IXTELIXSingleton<FunctionDelayer>.Instance.DelayFunctionOneFrame(() => level.onClick.Invoke());
+            EngineHost.RunFrames(4);
+
+            Assert.Contains(Commander.Instance.ExecutedCommands, c => (c.Parameters as Add3DObjectParameter)?.Description == "RodeoLevel");
+        }
+
         static GameObject Child(GameObject parent, string name)
         {
             GameObject go = new GameObject(name);
