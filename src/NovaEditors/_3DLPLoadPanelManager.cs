@@ -390,9 +390,9 @@ namespace NovaEditors
             LoadMenuParameter.height = Height.GetValue();
             LoadMenuParameter.size = Size.GetValue();
             LoadMenuParameter.diameter = Diameter.GetValue();
-            // Radius is always sent as half of the Diameter editor's value, so a diameter of 3
-            // sends a radius of 1.5; whatever the Radius editor shows is not read here.
-            LoadMenuParameter.radius = Diameter.GetValue() * .5f;
+            // A shape that shows Radius sends that editor's value; any other sends half of the
+            // Diameter editor's value, so a diameter of 3 sends a radius of 1.5.
+            LoadMenuParameter.radius = LoadMenuParameter.divRadius ? Radius.GetValue() : Diameter.GetValue() * .5f;
             LoadMenuParameter.depth = Depth.GetValue();
             LoadMenuParameter.cogx = CenterX.GetValue();
             LoadMenuParameter.cogy = CenterY.GetValue();

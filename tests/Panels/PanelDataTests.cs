@@ -50,6 +50,8 @@ namespace Tests.Panels
             { "LoadPage", "LoadProps", "{'loadType':1,'loadWeight':8000,'color':'#FF0000','length':10,'width':4,'height':3,'cogx':1,'divLength':true,'divWidth':true,'divHeight':true,"
                 + "'imageList':{'listText':['none'],'selectedIndex':0}}",
                 "Weight=8000;Length=10;Width=4;Height=3;CenterX=1", "CenterZ", "2", "cogz=2" },
+            { "LoadPage", "LoadProps", "{'loadType':3,'diameter':6,'radius':3,'divRadius':true,'imageList':{'listText':['none'],'selectedIndex':0}}",
+                "Radius=3", "Radius", "4", "radius=4" },
             { "SearchSetupPg3", "SearchSetupPg3", "{'allMyCranesInOneCraneGroup':true,'craneGroups':{'listText':['All','Yard A','Yard B'],'selectedIndex':2},"
                 + "'craneMakes':{'listText':['Grove'],'selectedIndex':0},'craneBranches':{'listText':['North'],'selectedIndex':0},'minTonnage':20,'maxTonnage':300,"
                 + "'searchLatticeCranes':true,'percentOfChartCap':20,'findFirstResultForEachCrane':true}",

@@ -1013,9 +1013,9 @@ namespace Battlehub.RTEditor
             LoadMenuParameter.height = ObjectHeight;
             LoadMenuParameter.size = ObjectSize;
             LoadMenuParameter.diameter = ObjectDiameter;
-            // Radius is derived from the diameter and is not taken from the radius editor. For
-            // example, a diameter of 2.5 is sent as a radius of 1.25.
-            LoadMenuParameter.radius = ObjectDiameter * 0.5f;
+            // A shape that shows the radius editor sends its value; any other derives it from the
+            // diameter, so a diameter of 2.5 is sent as a radius of 1.25.
+            LoadMenuParameter.radius = DivRadius ? ObjectRadius : ObjectDiameter * 0.5f;
             LoadMenuParameter.depth = ObjectDepth;
             LoadMenuParameter.cogx = CogCenterX;
             LoadMenuParameter.cogy = CogCenterY;
