@@ -318,27 +318,27 @@ namespace NovaEditors
 		}
 
 		/// <summary>
-		/// Input is in display units: metric in metric mode, which is why it is clamped against the
-		/// converted limits. It is converted to imperial only when sendNotification is true, so
-		/// silent metric calls store the metric number as-is.
+		/// A notifying call (the user's input) is in display units, metric in metric mode, and is
+		/// converted to imperial; a silent call (the panels' server values) is already imperial.
+		/// Either way the imperial value is clamped against the imperial limits.
 		/// </summary>
 		public float SetValue(float value, bool sendNotification = false)
 		{
 			if (useIntValue)
 				value = Mathf.RoundToInt(value);
 
-			if (useMin && value < MinValue)
-			{
-				value = MinValue;
-			}
-			else if (useMax && value > MaxValue)
-			{
-				value = MaxValue;
-			}
-
 			if (ExtensionMethods.IsMetric && sendNotification)
 			{
 				value = floatFieldData.ConvertToImperial(value, units);
+			}
+
+			if (useMin && value < minValue)
+			{
+				value = minValue;
+			}
+			else if (useMax && value > maxValue)
+			{
+				value = maxValue;
 			}
 
 			// Setting the same value does nothing: no redraw, notification or slider update.

@@ -98,6 +98,24 @@ namespace Tests.Panels
             Assert.Equal(boxes + 2, Jobsite.Instance.GetComponentsInChildren<BoxObjectLogic>().Length);
         }
 
+        // In metric units a field's limit, set in feet, holds the feet the server sends back: a 50 ft length under a
+        // 100 ft limit stays 50 ft after another field's edit refreshes the load menu.
+        [Fact]
+        public void A_limited_length_keeps_the_servers_feet_when_the_load_menu_refreshes_in_metric_units()
+        {
+            RunScript("EditSettings: {\"Units\":1}");
+            Seed("LoadProps", "{\"loadType\":1,\"length\":50,\"divLength\":true,\"imageList\":{\"listText\":[\"none\"],\"selectedIndex\":0}}");
+            GameObject panel = OpenMenu("LoadPage", "LoadProps");
+            NovaEditors.NumberEditor length = Part<NovaEditors.NumberEditor>(panel, "Length");
+            Player.Own.Set(length, "useMax", true);
+            Player.Own.Set(length, "maxValue", 100f);
+            int gets = Requests("GET", "LoadProps");
+            Edit(panel, "CenterZ", "2");
+            Assert.True(EngineHost.RunUntil(() => Requests("GET", "LoadProps") > gets));
+            EngineHost.RunFrames(5);
+            Assert.Equal(50f, length.GetValue());
+        }
+
         // An image upload with scaling on whose file browser is cancelled leaves no spinner waiting for a texture.
         [Fact]
         public void Cancelling_the_image_upload_browser_with_scaling_on_leaves_no_spinner()
