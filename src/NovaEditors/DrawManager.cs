@@ -190,8 +190,8 @@ namespace NovaEditors
                 {
                     DrawGhostPrimative();
                 }
-                // This branch also runs when the press lands on UI. It removes the ghost and
-                // clears the moved flag even though no draw starts there.
+                // This branch also runs when the press lands on UI. It removes the ghost, clears
+                // the moved flag and notes whether the press is on the UI, where no draw starts.
                 if (Input.GetMouseButtonDown(0))
                 {
                     if (ghostPrimative != null)
@@ -201,6 +201,7 @@ namespace NovaEditors
 
 
                     wasMouseMoved = false;
+                    bMouseOverUI = InputManager.MouseOverVisibleUIObject();
                 }
                 // A draw starts only when the press is off the UI. startPos is the terrain hit,
                 // with y forced to 0.
