@@ -755,7 +755,7 @@ public static class WebCallsUtil
         }
         else
         {
-            EditObject(objectDataDisplay, ID, paramName, value.ToString());
+            EditObject(objectDataDisplay, ID, paramName, value.ToString().ToLower());
         }
     }
     /// <summary>

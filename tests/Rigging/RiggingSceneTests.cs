@@ -171,5 +171,23 @@ namespace Tests.Rigging
             Assert.Equal((20f, 5f, -9f), (settings.X, settings.Y, settings.Z));
             Assert.Same(box.gameObject, A1ABHEventController.Instance.ActiveSelectedObj);
         }
+
+        // With no server (the designer), a drawn box's show-length flag, sent as the jobsite menu's toggle sends it, is
+        // applied to the box's settings.
+        [Fact]
+        public void A_drawn_box_takes_its_show_length_flag()
+        {
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.EDIT_JOBSITE);
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Click("RiggingEditObjectPanel(Clone)/boxButton"));
+            DragOnGround(IXTELIXSceneManager.Instance.SceneCamera, new Vector3(10, 0, 4), new Vector3(30, 0, 14));
+            EngineHost.RunFrames(3);
+            BoxObjectLogic box = Assert.Single(Object.FindObjectsOfType<BoxObjectLogic>());
+
+            box.SendShowX(true);
+
+            NoExceptions();
+            Assert.True(((BoxSettingsParameter)box.Settings).ShowLength);
+        }
     }
 }
