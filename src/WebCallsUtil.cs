@@ -454,12 +454,12 @@ public static class WebCallsUtil
 
     public static void ObjectEdited(int ID, bool bShowLength, bool bShowWidth, bool bShowDepth, bool bShowSize, bool bShowDiameter)
     {
-        ExternalCall("ObjectSettingEdited", "{" + CreateParam("ID", ID.ToString()) +
-               "," + CreateParam("Setting", "ShowLength") + "," + CreateParam("Value", bShowLength.ToString()) +
-               "," + CreateParam("Setting", "ShowWidth") + "," + CreateParam("Value", bShowWidth.ToString()) +
-               "," + CreateParam("Setting", "ShowDepth") + "," + CreateParam("Value", bShowDepth.ToString()) +
-               "," + CreateParam("Setting", "ShowSize") + "," + CreateParam("Value", bShowSize.ToString()) +
-               "," + CreateParam("Setting", "ShowDiameter") + "," + CreateParam("Value", bShowDiameter.ToString()) + "}");
+        ExternalCall("ObjectSettingEdited", "{" + CreateParamNoBrackets("ID", ID) +
+               "," + CreateParamNoBrackets("ShowLength", bShowLength) +
+               "," + CreateParamNoBrackets("ShowWidth", bShowWidth) +
+               "," + CreateParamNoBrackets("ShowDepth", bShowDepth) +
+               "," + CreateParamNoBrackets("ShowSize", bShowSize) +
+               "," + CreateParamNoBrackets("ShowDiameter", bShowDiameter) + "}");
     }
 
     public static void BoxObjectEdited(int ID, bool bShowLength, bool bShowWidth, bool bShowDepth)
