@@ -334,7 +334,7 @@ public class CommLineOut : IXTELIXSingleton<CommLineOut>
 
     public string CreateBoolObjectParamNoBrackets(string paramName, object paramValue)
     {
-        return "\"" + paramName + "\":" + paramValue;
+        return "\"" + paramName + "\":" + paramValue.ToString().ToLower();
     }
 
     public string CreateParam(string paramName, string paramValue)
@@ -358,8 +358,8 @@ public class CommLineOut : IXTELIXSingleton<CommLineOut>
     }
 
     /// <summary>
-    /// The bool form uses ToString, so a bool gives True or False; the float form is written with
-    /// the invariant culture.
+    /// The bool form gives the JSON literal true or false; the float form is written with the
+    /// invariant culture.
     /// </summary>
     public string CreateParamNoBrackets(string paramName, float paramValue)
     {
@@ -368,7 +368,7 @@ public class CommLineOut : IXTELIXSingleton<CommLineOut>
 
     public string CreateParamNoBrackets(string paramName, bool paramValue)
     {
-        return "\"" + paramName + "\":" + paramValue + "";
+        return "\"" + paramName + "\":" + paramValue.ToString().ToLower() + "";
     }
 
     public string CreateParamNoBracketsNonString(string paramName, string paramValue)
