@@ -930,9 +930,8 @@ public class CRPP_LiftPlan
 
         _ = IXTELIXSingleton<RiggingController>.Instance;
 
-        // The file name is fixed under persistentDataPath, and the fileName argument does not
-        // change it.
-        FullPath = Application.persistentDataPath + "/.lp";
+        // The file is fileName.lp under persistentDataPath.
+        FullPath = Application.persistentDataPath + "/" + fileName + ".lp";
 
         FullPath = CorrectFilePath(fileName, FullPath);
         // A path containing a backslash before ".lp", or a blank path, is treated as unusable, and

@@ -143,6 +143,25 @@ namespace Tests.Rigging
             Assert.Contains("^^^ RiggingLeg_3", SB.ToString());
         }
 
+        // The lift plan saved under two names writes two files, each under its own name.
+        [Fact]
+        public void A_lift_plan_saved_under_two_names_writes_both_files()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            CRPP_LiftPlan plan = IXTELIXSingleton<IXTELIXSessionManager>.Instance.CurrentLiftPlan;
+            string first = Application.persistentDataPath + "/First pick.lp", second = Application.persistentDataPath + "/Second pick.lp";
+            File.Delete(first);
+            File.Delete(second);
+
+            plan.Save("First pick");
+            plan.Save("Second pick");
+
+            NoExceptions();
+            Assert.True(File.Exists(first));
+            Assert.True(File.Exists(second));
+        }
+
         /// <summary>The heights of the rig's bars and blocks, from the bottom up.</summary>
         static float[] HardwareHeights()
         {
