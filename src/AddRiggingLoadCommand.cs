@@ -406,8 +406,7 @@ public class AddRiggingLoadCommand : AbstractCommand
 
         int meshCount = 1;
         GameObject newGameObject = null;
-        // One merged mesh per distinct material color; only the last merged object is applied to
-        // the load.
+        // SortMeshFilters puts every part in one group, so the one merged object is the whole load.
         foreach (Color renderedColor in foundPartsBasedOnMaterial.Keys)
         {
             // Merge parts into one mesh and return it
@@ -436,9 +435,9 @@ public class AddRiggingLoadCommand : AbstractCommand
         // Create a list of the combined instances for each mesh
         for (int i = 0; i < aFilters.Length; ++i)
         {
-            // Parts are grouped by exact color; reading .material makes a per-renderer material
-            // copy.
-            Color color = aFilters[i].GetComponent<Renderer>().material.color;
+            // Every part goes in the first part's color group, as the load holds one mesh; reading
+            // .material makes a per-renderer material copy.
+            Color color = aFilters[0].GetComponent<Renderer>().material.color;
             // Create a new merge info if the found color material is not present
             if (toReturn.ContainsKey(color) == false)
             {

@@ -189,5 +189,22 @@ namespace Tests.Rigging
             NoExceptions();
             Assert.True(((BoxSettingsParameter)box.Settings).ShowLength);
         }
+
+        // The load command merging parts of two colours (as it merges a tilt-up panel's parts): the load's mesh holds
+        // both, 3 m across, and no merged object is left under the jobsite.
+        [Fact]
+        public void The_load_command_merges_parts_of_every_colour()
+        {
+            var command = new AddRiggingLoadCommand(new AddRiggingLoadParameter { Shape = "Box", Length = 5, Depth = 5, Width = 5 });
+            command.Execute();
+            EngineHost.RunFrames(5);
+
+            command.MergeChilds(TwoColouredParts());
+            EngineHost.RunFrames(2);
+
+            NoExceptions();
+            Assert.Equal(3f, Find<LoadLogic>().GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 3);
+            Assert.DoesNotContain(Jobsite.Instance.GetComponentsInChildren<Transform>(), t => t.name.Contains("_mesh"));
+        }
     }
 }

@@ -70,6 +70,16 @@ namespace Tests.Rigging
             EngineHost.RunFrames(10);
         }
 
+        /// <summary>Parts to merge into one mesh: a red cube at the origin and a blue one 2 m along x.</summary>
+        protected static List<GameObject> TwoColouredParts()
+        {
+            GameObject red = GameObject.CreatePrimitive(PrimitiveType.Cube), blue = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            red.GetComponent<Renderer>().material.color = Color.red;
+            blue.GetComponent<Renderer>().material.color = Color.blue;
+            blue.transform.position = new Vector3(2, 0, 0);
+            return new List<GameObject> { red, blue };
+        }
+
         /// <summary>Each sling's upper and lower end, from the top down.</summary>
         protected static List<(Vector3 upper, Vector3 lower)> SlingEnds()
         {
