@@ -54,6 +54,22 @@ namespace Tests.Rigging
             Assert.Equal(1f, Find<LoadLogic>().transform.up.z, 3);
         }
 
+        // Two parts of different colours merged into the load (as its panel merges a tilt-up panel's parts): the load's
+        // mesh holds both, 3 m across, and no merged object is left under the jobsite.
+        [Fact]
+        public void The_load_panel_merges_parts_of_every_colour()
+        {
+            CreateBoxLoad();
+            var panel = Edit<RiggingEditLoadPanelManager>(Find<LoadLogic>());
+
+            panel.MergeChilds(TwoColouredParts());
+            EngineHost.RunFrames(2);
+
+            NoExceptions();
+            Assert.Equal(3f, Find<LoadLogic>().GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 3);
+            Assert.DoesNotContain(Jobsite.Instance.GetComponentsInChildren<Transform>(), t => t.name.Contains("_mesh"));
+        }
+
         [Fact]
         public void The_hook_panel_reeves_more_parts_of_line()
         {

@@ -1597,16 +1597,15 @@ namespace Battlehub.RTEditor
             }
 
             MeshFilter[] meshFilters = childFilters.ToArray();
-            // Parts are grouped by material colour, and each group is combined into one temporary
-            // object.
+            // Parts are put in one group under the first part's colour, and the group is combined
+            // into one temporary object.
             Dictionary<Color, MergeInfos> filters = SortMeshFilters(meshFilters);
             int materialIndex = 1;
             GameObject source = null;
             foreach (var material in filters.Keys)
             {
                 var mFilter = filters[material];
-                // When there are several colour groups, only the object from the last group is
-                // kept in source, so its mesh is the one applied below.
+                // There is one group, so source holds the whole merge applied below.
                 source = MergeParts(material, mFilter);
                 source.name = gameObject.name + "_mesh" + materialIndex;
                 source.transform.SetParent(Jobsite.Instance.transform);
@@ -1637,9 +1636,9 @@ namespace Battlehub.RTEditor
             Dictionary<Color, MergeInfos> result = new Dictionary<Color, MergeInfos>();
             foreach (var filter in aFilters)
             {
-                var color = filter.GetComponent<Renderer>().material.color;
-                // Colours must match exactly to share a group, because Color is compared by value
-                // as a dictionary key.
+                // Every part takes the first part's colour as its key, so all share one group: the
+                // load holds one mesh.
+                var color = aFilters[0].GetComponent<Renderer>().material.color;
                 if(!result.ContainsKey(color))
                 {
                     MergeInfos mergeInfos = new MergeInfos();
