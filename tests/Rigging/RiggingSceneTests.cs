@@ -206,5 +206,30 @@ namespace Tests.Rigging
             Assert.Equal(3f, Find<LoadLogic>().GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 3);
             Assert.DoesNotContain(Jobsite.Instance.GetComponentsInChildren<Transform>(), t => t.name.Contains("_mesh"));
         }
+
+        // A tilt-up panel drawn with the edit-jobsite menu's Panel button, then parts of two colours merged into it by
+        // that menu (as its opening edits merge the panel's parts): the panel's mesh holds both, 3 m across, and no
+        // merged object is left under the jobsite.
+        [Fact]
+        public void The_object_panel_merges_parts_of_every_colour()
+        {
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.EDIT_JOBSITE);
+            EngineHost.RunFrames(2);
+            Assert.Null(Player.UserInput.Click("RiggingEditObjectPanel(Clone)/panelButton"));
+            DragOnGround(IXTELIXSceneManager.Instance.SceneCamera, new Vector3(10, 0, 4), new Vector3(30, 0, 14));
+            EngineHost.RunFrames(5);
+            ComplexObjectLogic panel = Assert.Single(Object.FindObjectsOfType<ComplexObjectLogic>());
+            // The jobsite menu opened again with the drawn panel selected shows that panel.
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.EDIT_RIGGING);
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.EDIT_JOBSITE);
+            EngineHost.RunFrames(3);
+
+            Find<RiggingEditObjectPanelManager>().MergeChilds(TwoColouredParts());
+            EngineHost.RunFrames(2);
+
+            NoExceptions();
+            Assert.Equal(3f, panel.GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 3);
+            Assert.DoesNotContain(Jobsite.Instance.GetComponentsInChildren<Transform>(), t => t.name.Contains("_mesh"));
+        }
     }
 }

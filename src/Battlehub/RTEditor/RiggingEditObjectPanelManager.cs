@@ -1168,9 +1168,9 @@ namespace Battlehub.RTEditor
         }
 
         /// <summary>
-        /// Groups the children's meshes by material colour and builds one combined mesh for each
-        /// colour, then destroys the source children. The mesh and collider of the selected object
-        /// take the last combined mesh built, and that temporary object is destroyed afterwards.
+        /// Puts the children's meshes in one group and builds one combined mesh from it, then
+        /// destroys the source children. The mesh and collider of the selected object take that
+        /// combined mesh, and that temporary object is destroyed afterwards.
         /// </summary>
         public void MergeChilds(List<GameObject> children)
         {
@@ -1200,8 +1200,8 @@ namespace Battlehub.RTEditor
             // references to their meshes and world matrices.
             for (int i = 0; i < aFilters.Length; i++) { Destroy(aFilters[i].gameObject); }
 
-            // Only the last merged group is positioned and applied, because one MeshFilter can
-            // hold only one mesh. Earlier groups are parented under the jobsite and left there.
+            // The one merged group is positioned and applied; one MeshFilter can hold only one
+            // mesh.
             finalMesh.transform.localPosition = Vector3.zero;
             SelectedObj.GetComponent<MeshFilter>().mesh = finalMesh.GetComponent<MeshFilter>().mesh;
             SelectedObj.GetComponent<MeshCollider>().sharedMesh = finalMesh.GetComponent<MeshFilter>().mesh;
@@ -1209,9 +1209,9 @@ namespace Battlehub.RTEditor
             Utilities.DestroyObject(finalMesh);
         }
         /// <summary>
-        /// The key is the material colour, so parts whose colours match exactly share a group even
-        /// when their materials differ. The first material seen for a colour becomes the material
-        /// of that group.
+        /// The key is the first part's material colour for every part, so all parts share one
+        /// group, whatever their colours. The first part's material becomes the material of that
+        /// group.
         /// </summary>
         private Dictionary<Color, MergeInfos> SortMeshFilters (MeshFilter[] aFilters)
         {
@@ -1219,7 +1219,7 @@ namespace Battlehub.RTEditor
             for (int i = 0; i < aFilters.Length; i++)
             {
                 MeshFilter filter = aFilters[i];
-                Color col = filter.GetComponent<Renderer>().material.color;
+                Color col = aFilters[0].GetComponent<Renderer>().material.color;
                 if (!sorted.ContainsKey(col))
                 {
                     MergeInfos mergeInfo = new MergeInfos();
