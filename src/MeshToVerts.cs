@@ -64,11 +64,11 @@ public class MeshToVerts : MonoBehaviour
             foreach (Vector3 v in mf.mesh.vertices)
             {
                 Vector3 vert = v;
-                // Scale is applied per axis but rotation is ignored, so rotated objects are merged
-                // unrotated.
+                // Scale is applied per axis, then rotation, as Unity orders them.
                 vert.x *= objectsToCombine[i].transform.lossyScale.x;
                 vert.y *= objectsToCombine[i].transform.lossyScale.y;
                 vert.z *= objectsToCombine[i].transform.lossyScale.z;
+                vert = objectsToCombine[i].transform.rotation * vert;
                 verticies.Add(vert + referencePos);
             }
             // Indices are shifted by the number of vertices already added, so they still point at
@@ -77,7 +77,7 @@ public class MeshToVerts : MonoBehaviour
             {
                 triangles.Add(index + verticiesIndexOffset);
             }
-            n.AddRange(mf.mesh.normals);
+            n.AddRange(mf.mesh.normals.Select(x => objectsToCombine[i].transform.rotation * x));
             objectsToCombine[i].transform.position += center;
 
         }
@@ -125,13 +125,14 @@ public class MeshToVerts : MonoBehaviour
                 vert.x *= objectsToCombine[i].transform.lossyScale.x;
                 vert.y *= objectsToCombine[i].transform.lossyScale.y;
                 vert.z *= objectsToCombine[i].transform.lossyScale.z;
+                vert = objectsToCombine[i].transform.rotation * vert;
                 verticies.Add(vert + referencePos);
             }
             foreach (int index in mf.mesh.triangles)
             {
                 triangles.Add(index + verticiesIndexOffset);
             }
-            n.AddRange(mf.mesh.normals);
+            n.AddRange(mf.mesh.normals.Select(x => objectsToCombine[i].transform.rotation * x));
             objectsToCombine[i].transform.position += center;
         }
 
@@ -200,6 +201,7 @@ public class MeshToVerts : MonoBehaviour
                 vert.x *= objectsToCombine[i].transform.lossyScale.x;
                 vert.y *= objectsToCombine[i].transform.lossyScale.y;
                 vert.z *= objectsToCombine[i].transform.lossyScale.z;
+                vert = objectsToCombine[i].transform.rotation * vert;
                 verticies.Add(vert + referencePos);
             }
 
@@ -524,8 +526,8 @@ public class MeshToVerts : MonoBehaviour
                 vert.x *= meshFilters[i].transform.lossyScale.x;
                 vert.y *= meshFilters[i].transform.lossyScale.y;
                 vert.z *= meshFilters[i].transform.lossyScale.z;
-                // Unlike the other gather methods, this one also applies rotation, after scale,
-                // matching Unity's order of scale, then rotate, then translate.
+                // Rotation is applied after scale, matching Unity's order of scale, then rotate,
+                // then translate.
                 vert = meshFilters[i].transform.rotation * vert;
                 verticies.Add(vert + referencePos);
             }
