@@ -490,6 +490,13 @@ public class LoadSettingsIO : LiftPlanIO
         CreateLoad(load);
     }
 
+    public void CreateDefaultBuilding()
+    {
+        string load = "^^^ Load\r\nShape=Building\r\nName=Load\r\nExists=False\r\nDescription=Load\r\nColor=#BB462D\r\nX=0\r\nY=2.5\r\nZ=0\r\nLength=5\r\nWidth=5\r\nDepth=5\r\nRotation=0\r\nAngle=0\r\nTilt=0\r\nBaseWidth=5\r\nBaseDepth=5\r\nTopWidth=5\r\nTopDepth=5\r\nFilename=\r\nSize=0\r\nRadius=0\r\nCurCutout=0";
+
+        CreateLoad(load);
+    }
+
     public void CreateDefaultZCylinder()
     {
         string load = "^^^ Load\r\nShape=ZCylinder\r\nName=Load\r\nExists=False\r\nDescription=Load\r\nColor=#BB462D\r\nX=0\r\nY=2.5\r\nZ=0\r\nLength=5\r\nWidth=5\r\nDepth=5\r\nRotation=0\r\nAngle=0\r\nTilt=90\r\nBaseWidth=5\r\nBaseDepth=5\r\nTopWidth=5\r\nTopDepth=5\r\nFilename=\r\nSize=10\r\nRadius=2.5\r\nCurCutout=0";

@@ -55,6 +55,26 @@ namespace Tests.Rigging
         }
     
 
+        // The Building button of the load setup menu builds a building load, a 5 ft block on the ground, that the menu's
+        // size fields resize.
+        [Fact]
+        public void The_building_button_creates_a_building_load()
+        {
+            Assert.Null(Player.UserInput.Click("RiggingAdvancedLoadSetupPanel(Clone)/BuildingButton"));
+            EngineHost.RunFrames(10);
+
+            NoExceptions();
+            LoadLogic load = Find<LoadLogic>();
+            Assert.NotNull(load);
+            Assert.Equal(PossibleShapes.ConstrBuilding, load.MyShape);
+            Assert.Equal(0.762f, load.transform.position.y, 3);
+            Assert.Equal(5f, Find<RiggingAdvancedLoadSetupPanelManager>().ObjectLength, 2);
+
+            SizeLoad("LengthEditor", "10");
+            NoExceptions();
+            Assert.Equal(10 * 0.3048f, load.transform.localScale.x, 3);
+        }
+
         // The Add Hook button of the rigging details menu stands a hook above the load, in a hoist-line layer, and
         // opens the edit menu on it.
         [Fact]

@@ -226,6 +226,9 @@ namespace Battlehub.RTEditor
 				case PossibleShapes.Box:
 					new LoadSettingsIO().CreateDefaultBox();
 					break;
+				case PossibleShapes.ConstrBuilding:
+					new LoadSettingsIO().CreateDefaultBuilding();
+					break;
 				case PossibleShapes.Beam:
 					new LoadSettingsIO().CreateDefaultBeam();
 					break;

@@ -1010,6 +1010,7 @@ namespace Battlehub.RTEditor
             switch (LoadLogic.MyShape)
             {
                 case PossibleShapes.Box:
+                case PossibleShapes.ConstrBuilding:
                     SetLHW();
                     break;
 
@@ -1053,8 +1054,9 @@ namespace Battlehub.RTEditor
             switch (LoadLogic.MyShape)
             {
                 case PossibleShapes.Box:
-                    // A box mesh is unit-sized, so its scale equals its size. Length is on x,
-                    // height on y and width on z.
+                case PossibleShapes.ConstrBuilding:
+                    // A box or building mesh is unit-sized, so its scale equals its size. Length
+                    // is on x, height on y and width on z.
                     SelectedObj.transform.localScale = new Vector3(ObjectLength, ObjectHeight, ObjectWidth).ConvertIfFeet();
                     break;
                 case PossibleShapes.Beam:
