@@ -70,6 +70,20 @@ namespace Tests.Rigging
             Assert.DoesNotContain(Jobsite.Instance.GetComponentsInChildren<Transform>(), t => t.name.Contains("_mesh"));
         }
 
+        // A tilted load's bottom is no longer half its height below its centre, so the panel offers Center Y instead.
+        [Fact]
+        public void A_tilted_load_shows_center_y_instead_of_bottom()
+        {
+            CreateBoxLoad();
+            var panel = Edit<RiggingEditLoadPanelManager>(Find<LoadLogic>());
+
+            Enter(panel, "ObjectTilt", "30");
+
+            NoExceptions();
+            Assert.True(panel.transform.Find("ObjectCenterY").gameObject.activeSelf);
+            Assert.False(panel.transform.Find("ObjectBottom").gameObject.activeSelf);
+        }
+
         [Fact]
         public void The_hook_panel_reeves_more_parts_of_line()
         {

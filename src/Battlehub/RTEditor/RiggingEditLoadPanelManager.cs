@@ -538,10 +538,10 @@ namespace Battlehub.RTEditor
             m_ObjectShape.gameObject.SetActive(true);
             m_Weight.gameObject.SetActive(true);
 
-            // Only the z Euler angle counts as tilt here. For most shapes, Center Y is editable
-            // only when this is non-zero and Bottom only when it is exactly zero, so the two never
-            // show together.
-            float SelectedObjTilt = ObjectDataDisplay.transform.localEulerAngles.z;
+            // The tilt (x) and angle (z) Euler angles both count as tilt here. For most shapes,
+            // Center Y is editable only when this is non-zero and Bottom only when it is exactly
+            // zero, so the two never show together.
+            float SelectedObjTilt = ObjectDataDisplay.transform.localEulerAngles.x + ObjectDataDisplay.transform.localEulerAngles.z;
 
             switch (LoadLogic.MyShape)
             {
