@@ -199,8 +199,9 @@ namespace Battlehub.RTEditor
             if (ActiveRiggingLayer.LayerDescription != BaseLogic.LayerType.SLINGS)
             {
                 // For layers other than the sling layer, hardware layers above are moved down by
-                // the current diameter before it is reset, so the old value has to be read first.
-                RiggingController.Instance.MoveAllHardwareLayersAbove(ActiveRiggingLayer, new Vector3(0, (-1) * Diameter, 0), allAboveCurrentLayer: true);
+                // the current diameter (shown in centimeters or inches, moved in meters) before it
+                // is reset, so the old value has to be read first.
+                RiggingController.Instance.MoveAllHardwareLayersAbove(ActiveRiggingLayer, new Vector3(0, (-1) * ExtensionMethods.CentimetersToMeters(ExtensionMethods.ConvertIfInches(Diameter)), 0), allAboveCurrentLayer: true);
             }
             // The reset diameter is 0.8 cm, shown as about 0.31 in when imperial units are on.
             Diameter = ExtensionMethods.IsMetric ? 0.8f : ExtensionMethods.CentimetersToInches(0.8f);
