@@ -243,9 +243,10 @@ namespace Battlehub.RTEditor
                 // Exactly one of them is visible, chosen by the server's flag.
                 m_IntermediateBoomLengths.gameObject.SetActive(panelParameter.useInteredimateBoomLength);
                 m_BoomLengthDropdown.gameObject.SetActive(!panelParameter.useInteredimateBoomLength);
-                // The panel property is set and the bound editor shows it. Setting it does not
-                // send anything back.
+                // The panel properties are set and the bound editors show them. Setting them
+                // does not send anything back.
                 BoomLength = panelParameter.boomLength;
+                IntermediateBoomLengths = panelParameter.boomLength;
 
                 m_OverrideBoomAngle.gameObject.SetActive(panelParameter.overrideBoomAngleVisible);
                 // This is inverted from what the name suggests. With override on, the angle is
@@ -357,7 +358,7 @@ namespace Battlehub.RTEditor
                 // while SetUseIntermediateBoomLengths swaps the length fields locally.
                 panelParameter.intermediateBoomLengthVisible = m_UseIntermediateBoomLengths.gameObject.activeSelf;
                 panelParameter.currentBoomLengthIndex = BoomLengthDropDown;
-                panelParameter.boomLength = BoomLength;
+                panelParameter.boomLength = UseIntermediateBoomLengths ? IntermediateBoomLengths : BoomLength;
             }
             
             if (panelParameter.towerUIGroupVisible)
