@@ -89,10 +89,9 @@ namespace GalraTix
                 Transform HorSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.RIGGINGBASE).transform;
                 Transform MainBlockSheaveWrap = Utilities.GetLevelObjOnCrane(i, CraneLevel.HOISTLINE).transform;
                 Transform RiggingBase = Utilities.GetLevelObjOnCrane(i, CraneLevel.RIGGING).transform;
-                Transform Sheave = Utilities.FindObjectByDescription("Sheave", i).transform;
+                Transform Sheave = Utilities.FindObjectByDescription("Sheave", i)?.transform;
 
-                // The transform property of a missing object throws before this test runs, so
-                // Sheave is never null at this point.
+                // A crane model without a sheave keeps its wraps where they are.
                 if (Sheave != null)
                 {
                     //Wrap the Reef Around the Fixed Sheave

@@ -102,6 +102,19 @@ namespace Tests.GalraTix
             Assert.Equal("Grove GMK5250L", Object.FindObjectOfType<LVActiveCraneDropdown>().activeCranesDropdown.options[0].text);
         }
 
+        // A crane model without a sheave enters too: it still gets its server description, its wraps left where they hang.
+        [Fact]
+        public void A_crane_without_a_sheave_enters_with_its_server_description()
+        {
+            GameObject crane = PlanWithCrane(loadY: 0f);
+            Object.DestroyImmediate(Utilities.GetLevelObjOnCrane(0, CraneLevel.BOOMATTACHMENT).transform.Find("Sheave").gameObject);
+
+            Object.FindObjectOfType<LoadGalraTix>().LoadVR();
+
+            Assert.True(EngineHost.RunUntil(() => crane.GetComponent<LVCraneData>()?.MyCraneParameter != null));
+            Assert.Equal("GMK5250L", crane.GetComponent<LVCraneData>().CraneDescription.model);
+        }
+
         // A crane holding its load: its rigging is built on entry (the load hangs from the hook), its cab arriving makes it
         // the crane of the menus with no exception, and the load control panel turns its load.
         [Fact]
