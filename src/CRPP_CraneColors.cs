@@ -32,14 +32,14 @@ public class CRPP_CraneColors
     }
 
     /// <summary>
-    /// Fields are only assigned when AllowEmpty is true; with false this call changes nothing.
+    /// An empty (clear) colour is only assigned when AllowEmpty is true; any other colour always is.
     /// </summary>
     public void SetColor(string sVar, Color C, bool AllowEmpty = false) {
         try {
             if (sVar.IndexOf("UserColors_") > -1) sVar = sVar.Replace("UserColors_", "");
             // This compares against a fixed sentinel colour; a match is stored as Color.clear.
             if (AllowEmpty & (C == Color.HSVToRGB(254, 254, 254))) C = Color.clear;
-            if (AllowEmpty) {
+            if (AllowEmpty | C != Color.clear) {
                 switch ((sVar.ToLower() ?? "")) {
                     case "boomsection": BoomSection = C; break;
                     case "counterweight": Counterweight = C; break;

@@ -185,5 +185,14 @@ namespace Tests.SmallParts
         {
             Assert.Equal(new Color(50 / 255f, 50 / 255f, 50 / 255f, 1f), CRPP_CraneColors.NearBlack);
         }
+
+        // Setting a crane colour by its saved name ("UserColors_Upperworks") stores it; AllowEmpty only lets a clear colour through.
+        [Fact]
+        public void CRPP_CraneColors_SetColor_stores_the_colour()
+        {
+            var colors = new CRPP_CraneColors();
+            colors.SetColor("UserColors_Upperworks", Color.red);
+            Assert.Equal(Color.red, colors.Upperworks);
+        }
     }
 }
