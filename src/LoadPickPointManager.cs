@@ -323,8 +323,6 @@ public class LoadPickPointManager : IXTELIXSingleton<LoadPickPointManager>
             {
                 OuterZSnatchPoints.Add(new PickPoint(snapTargets[i + 1].gameObject, snapTargets[i].gameObject));
             }
-
-            OuterZSnatchPoints.Add(new PickPoint(snapTargets[i].gameObject, snapTargets[i + 1].gameObject));
             DistZSnatchPoints.Add(new PickPoint(snapTargets[i].gameObject, snapTargets[i + 1].gameObject));
         }
     }

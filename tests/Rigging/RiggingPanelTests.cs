@@ -1,3 +1,4 @@
+using System.Linq;
 using Battlehub.RTEditor;
 using Rigging;
 using TMPro;
@@ -82,6 +83,29 @@ namespace Tests.Rigging
             NoExceptions();
             Assert.True(panel.transform.Find("ObjectCenterY").gameObject.activeSelf);
             Assert.False(panel.transform.Find("ObjectBottom").gameObject.activeSelf);
+        }
+
+        // Two snatch blocks along z: each outer pair of pick points keeps its point nearer the centre and moves the other.
+        // On a load tilted 30 degrees the pair no longer lies along z alone, so a pair walked a second time would move again.
+        [Fact]
+        public void The_outer_pick_point_spacing_moves_only_the_outer_point_of_each_pair()
+        {
+            CreateBoxLoad();
+            SetRigType(CRPP_Rigging.RigType.OneSpreaderTwoSnatchBlocksZ);
+            SlingLogic[] inner = Object.FindObjectsOfType<SlingLogic>().Where(s => s.MyDisplayName == "Lower Slings" && Mathf.Abs(s.LowerPoint().z) < 0.3f).ToArray();
+            Assert.Equal(2, inner.Length);
+            Enter(Edit<RiggingEditLoadPanelManager>(Find<LoadLogic>()), "ObjectTilt", "30");
+            Vector3[] before = inner.Select(s => s.LowerPoint()).ToArray();
+            Find<RiggingMenuDialog>().SetMenuIndex((int)RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS);
+            EngineHost.RunFrames(3);
+
+            Enter(Find<RiggingDetailsPanelManager>(), "distanceBetweenOuterPickPoints", "6");
+
+            NoExceptions();
+            for (int i = 0; i < inner.Length; i++)
+            {
+                Assert.True(Vector3.Distance(before[i], inner[i].LowerPoint()) < 0.001f, before[i] + " / " + inner[i].LowerPoint());
+            }
         }
 
         [Fact]
