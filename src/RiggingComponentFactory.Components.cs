@@ -269,10 +269,12 @@ public partial class RiggingComponentFactory : IXTELIXSingleton<RiggingComponent
 
     //by some reason the bottom left point is wrong at load pad. Only calculate the problem further away from 0,0,0
     //Potentially the y axis doesn't work either. but we use the ground
+    // The x offset from the centre is halved, not the world x, so the point keeps its place
+    // against the load wherever the load stands.
     if(LoadLogic.ObjectMode == PossibleShapes.ZCylinder)
     {
       initialLoadPosRaw = new Vector3(
-      initialLoadPosRaw.x * 0.5f, 
+      loadpos2.x + (initialLoadPosRaw.x - loadpos2.x) * 0.5f, 
       initialLoadPosRaw.y,
       initialLoadPosRaw.z);
     }

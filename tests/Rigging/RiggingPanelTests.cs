@@ -108,6 +108,24 @@ namespace Tests.Rigging
             }
         }
 
+        // A Z cylinder's rig takes its load's place from the load: moved 10 ft along x in the load panel, the load the rig
+        // holds stands 10 ft further along x, as far from the cylinder as before.
+        [Fact]
+        public void A_z_cylinder_moved_along_x_keeps_its_place_in_the_rig()
+        {
+            Assert.Null(Player.UserInput.Click("RiggingAdvancedLoadSetupPanel(Clone)/ZCylinderButton"));
+            EngineHost.RunFrames(5);
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+            float x = RiggingComponentFactory.Instance.CurrentRigging.Load.X;
+
+            Enter(Edit<RiggingEditLoadPanelManager>(Find<LoadLogic>()), "ObjectCenterX", "10");
+            SetRigType(CRPP_Rigging.RigType.FourSlings);
+
+            NoExceptions();
+            Assert.Equal(10 * 0.3048f, Find<LoadLogic>().transform.position.x, 3);
+            Assert.Equal(x + 10 * 0.3048f, RiggingComponentFactory.Instance.CurrentRigging.Load.X, 3);
+        }
+
         [Fact]
         public void The_hook_panel_reeves_more_parts_of_line()
         {
