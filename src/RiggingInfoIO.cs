@@ -191,6 +191,15 @@ public class RiggingInfoIO : LiftPlanIO
     public System.Collections.Generic.List<RiggingLegIO> riggingLegIOs = new System.Collections.Generic.List<RiggingLegIO>();
 
     /// <summary>
+    /// Reads a dot decimal (the fixed Slant=1.570796, a plan made elsewhere) and a comma decimal
+    /// (WriteLine on a comma-decimal machine) the same on every machine.
+    /// </summary>
+    private static float ParseFloat(string value)
+    {
+        return float.Parse(value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
     /// Parses the "=== Rigging" section once per reset; HasRun stops a second pass so a repeated
     /// section or a re-entry leaves the first values in place.
     /// </summary>
@@ -224,48 +233,48 @@ public class RiggingInfoIO : LiftPlanIO
 
                     switch (varName)
                     {
-                        // float.Parse and bool.Parse throw on malformed or empty values, so a
+                        // ParseFloat and bool.Parse throw on malformed or empty values, so a
                         // single bad line aborts the rest of the load.
-                        case "loadweight": LoadWeight = float.Parse(varValue); break;
-                        case "loadrotation": LoadRotation = float.Parse(varValue); break;
+                        case "loadweight": LoadWeight = ParseFloat(varValue); break;
+                        case "loadrotation": LoadRotation = ParseFloat(varValue); break;
                         case "loadrotateswithboom": LoadRotatesWithBoom = bool.Parse(varValue); break;
-                        case "loadangle": LoadAngle = float.Parse(varValue); break;
-                        case "loadtilt": LoadTilt = float.Parse(varValue); break;
-                        case "loadcogx": LoadCOGX = float.Parse(varValue); break;
-                        case "loadcogy": LoadCOGY = float.Parse(varValue); break;
-                        case "loadcogz": LoadCOGZ = float.Parse(varValue); break;
+                        case "loadangle": LoadAngle = ParseFloat(varValue); break;
+                        case "loadtilt": LoadTilt = ParseFloat(varValue); break;
+                        case "loadcogx": LoadCOGX = ParseFloat(varValue); break;
+                        case "loadcogy": LoadCOGY = ParseFloat(varValue); break;
+                        case "loadcogz": LoadCOGZ = ParseFloat(varValue); break;
 
-                        case "riggingrotation": RiggingRotation = float.Parse(varValue); break;
-                        case "riggingangle": RiggingAngle = float.Parse(varValue); break;
+                        case "riggingrotation": RiggingRotation = ParseFloat(varValue); break;
+                        case "riggingangle": RiggingAngle = ParseFloat(varValue); break;
 
-                        case "offsetx": OffsetX = float.Parse(varValue); break;
-                        case "offsety": OffsetY = float.Parse(varValue); break;
-                        case "offsetz": OffsetZ = float.Parse(varValue); break;
+                        case "offsetx": OffsetX = ParseFloat(varValue); break;
+                        case "offsety": OffsetY = ParseFloat(varValue); break;
+                        case "offsetz": OffsetZ = ParseFloat(varValue); break;
 
                         case "partsofline": PartsOfLine = int.Parse(varValue); break;
 
-                        case "headacheballradius": HeadacheBallRadius = float.Parse(varValue); break;
-                        case "headachebally": HeadacheBallY = float.Parse(varValue); break;
+                        case "headacheballradius": HeadacheBallRadius = ParseFloat(varValue); break;
+                        case "headachebally": HeadacheBallY = ParseFloat(varValue); break;
 
-                        case "riggingweight": RiggingWeight = float.Parse(varValue); break;
-                        case "hookweight": HookWeight = float.Parse(varValue); break;
-                        case "blockweight": BlockWeight = float.Parse(varValue); break;
+                        case "riggingweight": RiggingWeight = ParseFloat(varValue); break;
+                        case "hookweight": HookWeight = ParseFloat(varValue); break;
+                        case "blockweight": BlockWeight = ParseFloat(varValue); break;
 
-                        case "loadlineweight": LoadLineWeight = float.Parse(varValue); break;
+                        case "loadlineweight": LoadLineWeight = ParseFloat(varValue); break;
 
                         case "rigweight1":
-                            RigWeight1 = float.Parse(varValue);
+                            RigWeight1 = ParseFloat(varValue);
                             // Only the first custom weight is pushed to the rigging controller
                             // during parsing; the other four reach it only through
                             // ApplyLoadedData.
                             IXTELIXSingleton<Rigging.RiggingController>.Instance.RiggingCustomWeightFloat1 = RigWeight1.ToTons();
                             break;
                         case "rigweight2":
-                            RigWeight2 = float.Parse(varValue);
+                            RigWeight2 = ParseFloat(varValue);
                             break;
-                        case "rigweight3": RigWeight3 = float.Parse(varValue); break;
-                        case "rigweight4": RigWeight4 = float.Parse(varValue); break;
-                        case "rigweight5": RigWeight5 = float.Parse(varValue); break;
+                        case "rigweight3": RigWeight3 = ParseFloat(varValue); break;
+                        case "rigweight4": RigWeight4 = ParseFloat(varValue); break;
+                        case "rigweight5": RigWeight5 = ParseFloat(varValue); break;
 
                         case "rigweightlabel1": RigWeightLabel1 = varValue; break;
                         case "rigweightlabel2": RigWeightLabel2 = varValue; break;
@@ -275,110 +284,110 @@ public class RiggingInfoIO : LiftPlanIO
 
                         case "type": Type = int.Parse(varValue); break;
                         case "lockload": LockLoad = bool.Parse(varValue); break;
-                        case "loadlocationx": LoadLocationX = float.Parse(varValue); break;
-                        case "loadlocationy": LoadLocationY = float.Parse(varValue); break;
-                        case "loadlocationz": LoadLocationZ = float.Parse(varValue); break;
+                        case "loadlocationx": LoadLocationX = ParseFloat(varValue); break;
+                        case "loadlocationy": LoadLocationY = ParseFloat(varValue); break;
+                        case "loadlocationz": LoadLocationZ = ParseFloat(varValue); break;
                         case "tiltupload": TiltUpLoad = bool.Parse(varValue); break;
                         case "tiltuppoint": TiltUpPoint = int.Parse(varValue); break;
-                        case "leg1length": Leg1Length = float.Parse(varValue); break;
-                        case "leg1height": Leg1Height = float.Parse(varValue); break;
-                        case "leg1angle": Leg1Angle = float.Parse(varValue); break;
-                        case "leg1dist": Leg1Dist = float.Parse(varValue); break;
+                        case "leg1length": Leg1Length = ParseFloat(varValue); break;
+                        case "leg1height": Leg1Height = ParseFloat(varValue); break;
+                        case "leg1angle": Leg1Angle = ParseFloat(varValue); break;
+                        case "leg1dist": Leg1Dist = ParseFloat(varValue); break;
 
-                        case "leg2length": Leg2Length = float.Parse(varValue); break;
-                        case "leg2height": Leg2Height = float.Parse(varValue); break;
-                        case "leg2angle": Leg2Angle = float.Parse(varValue); break;
-                        case "leg2dist": Leg2Dist = float.Parse(varValue); break;
+                        case "leg2length": Leg2Length = ParseFloat(varValue); break;
+                        case "leg2height": Leg2Height = ParseFloat(varValue); break;
+                        case "leg2angle": Leg2Angle = ParseFloat(varValue); break;
+                        case "leg2dist": Leg2Dist = ParseFloat(varValue); break;
 
-                        case "leg3length": Leg3Length = float.Parse(varValue); break;
-                        case "leg3height": Leg3Height = float.Parse(varValue); break;
-                        case "leg3angle": Leg3Angle = float.Parse(varValue); break;
-                        case "leg3dist": Leg3Dist = float.Parse(varValue); break;
+                        case "leg3length": Leg3Length = ParseFloat(varValue); break;
+                        case "leg3height": Leg3Height = ParseFloat(varValue); break;
+                        case "leg3angle": Leg3Angle = ParseFloat(varValue); break;
+                        case "leg3dist": Leg3Dist = ParseFloat(varValue); break;
 
-                        case "pickpointx": PickPointX = float.Parse(varValue); break;
-                        case "pickpointz": PickPointZ = float.Parse(varValue); break;
-                        case "pickpointx2": PickPointX2 = float.Parse(varValue); break;
-                        case "pickpointz2": PickPointZ2 = float.Parse(varValue); break;
+                        case "pickpointx": PickPointX = ParseFloat(varValue); break;
+                        case "pickpointz": PickPointZ = ParseFloat(varValue); break;
+                        case "pickpointx2": PickPointX2 = ParseFloat(varValue); break;
+                        case "pickpointz2": PickPointZ2 = ParseFloat(varValue); break;
 
-                        case "spreaderdepth": SpreaderDepth = float.Parse(varValue); break;
-                        case "spreaderlength": SpreaderLength = float.Parse(varValue); break;
-                        case "spreaderwidth": SpreaderWidth = float.Parse(varValue); break;
-                        case "spreaderupperholespacing": SpreaderUpperHoleSpacing = float.Parse(varValue); break;
-                        case "spreaderlowerholespacing": SpreaderLowerHoleSpacing = float.Parse(varValue); break;
-                        case "spreaderupperholey": SpreaderUpperHoleY = float.Parse(varValue); break;
-                        case "spreaderlowerholey": SpreaderLowerHoleY = float.Parse(varValue); break;
+                        case "spreaderdepth": SpreaderDepth = ParseFloat(varValue); break;
+                        case "spreaderlength": SpreaderLength = ParseFloat(varValue); break;
+                        case "spreaderwidth": SpreaderWidth = ParseFloat(varValue); break;
+                        case "spreaderupperholespacing": SpreaderUpperHoleSpacing = ParseFloat(varValue); break;
+                        case "spreaderlowerholespacing": SpreaderLowerHoleSpacing = ParseFloat(varValue); break;
+                        case "spreaderupperholey": SpreaderUpperHoleY = ParseFloat(varValue); break;
+                        case "spreaderlowerholey": SpreaderLowerHoleY = ParseFloat(varValue); break;
 
-                        case "spreader2depth": Spreader2Depth = float.Parse(varValue); break;
-                        case "spreader2length": Spreader2Length = float.Parse(varValue); break;
-                        case "spreader2width": Spreader2Width = float.Parse(varValue); break;
-                        case "spreader2upperholespacing": Spreader2UpperHoleSpacing = float.Parse(varValue); break;
-                        case "spreader2lowerholespacing": Spreader2LowerHoleSpacing = float.Parse(varValue); break;
-                        case "spreader2upperholey": Spreader2UpperHoleY = float.Parse(varValue); break;
-                        case "spreader2lowerholey": Spreader2LowerHoleY = float.Parse(varValue); break;
+                        case "spreader2depth": Spreader2Depth = ParseFloat(varValue); break;
+                        case "spreader2length": Spreader2Length = ParseFloat(varValue); break;
+                        case "spreader2width": Spreader2Width = ParseFloat(varValue); break;
+                        case "spreader2upperholespacing": Spreader2UpperHoleSpacing = ParseFloat(varValue); break;
+                        case "spreader2lowerholespacing": Spreader2LowerHoleSpacing = ParseFloat(varValue); break;
+                        case "spreader2upperholey": Spreader2UpperHoleY = ParseFloat(varValue); break;
+                        case "spreader2lowerholey": Spreader2LowerHoleY = ParseFloat(varValue); break;
 
-                        case "snatchblocksize": SnatchBlockSize = float.Parse(varValue); break;
-                        case "snatchblockdiameter": SnatchBlockDiameter = float.Parse(varValue); break;
-                        case "snatchblock2size": SnatchBlock2Size = float.Parse(varValue); break;
-                        case "snatchblock2diameter": SnatchBlock2Diameter = float.Parse(varValue); break;
+                        case "snatchblocksize": SnatchBlockSize = ParseFloat(varValue); break;
+                        case "snatchblockdiameter": SnatchBlockDiameter = ParseFloat(varValue); break;
+                        case "snatchblock2size": SnatchBlock2Size = ParseFloat(varValue); break;
+                        case "snatchblock2diameter": SnatchBlock2Diameter = ParseFloat(varValue); break;
 
                         case "wraps": 
                             int wraps = int.Parse(varValue);
                             Wraps = wraps;
                             break;
-                        case "chokeangle": ChokeAngle = float.Parse(varValue); break;
+                        case "chokeangle": ChokeAngle = ParseFloat(varValue); break;
                         case "loadboundingshape": LoadBoundingShape = int.Parse(varValue); break;
 
-                        case "chokepointx": ChokePointX = float.Parse(varValue); break;
-                        case "chokepointy": ChokePointY = float.Parse(varValue); break;
-                        case "chokepointz": ChokePointZ = float.Parse(varValue); break;
+                        case "chokepointx": ChokePointX = ParseFloat(varValue); break;
+                        case "chokepointy": ChokePointY = ParseFloat(varValue); break;
+                        case "chokepointz": ChokePointZ = ParseFloat(varValue); break;
 
-                        case "wraptopx": WrapTopX = float.Parse(varValue); break;
-                        case "wraptopy": WrapTopY = float.Parse(varValue); break;
-                        case "wraptopz": WrapTopZ = float.Parse(varValue); break;
+                        case "wraptopx": WrapTopX = ParseFloat(varValue); break;
+                        case "wraptopy": WrapTopY = ParseFloat(varValue); break;
+                        case "wraptopz": WrapTopZ = ParseFloat(varValue); break;
 
-                        case "wrapmidx": WrapMidX = float.Parse(varValue); break;
-                        case "wrapmidy": WrapMidY = float.Parse(varValue); break;
-                        case "wrapmidz": WrapMidZ = float.Parse(varValue); break;
+                        case "wrapmidx": WrapMidX = ParseFloat(varValue); break;
+                        case "wrapmidy": WrapMidY = ParseFloat(varValue); break;
+                        case "wrapmidz": WrapMidZ = ParseFloat(varValue); break;
 
-                        case "wrapbotx": WrapBotX = float.Parse(varValue); break;
-                        case "wrapboty": WrapBotY = float.Parse(varValue); break;
-                        case "wrapbotz": WrapBotZ = float.Parse(varValue); break;
+                        case "wrapbotx": WrapBotX = ParseFloat(varValue); break;
+                        case "wrapboty": WrapBotY = ParseFloat(varValue); break;
+                        case "wrapbotz": WrapBotZ = ParseFloat(varValue); break;
 
-                        case "effectivelegheight": EffectiveLegHeight = float.Parse(varValue); break;
-                        case "effectiveleglength": EffectiveLegLength = float.Parse(varValue); break;
+                        case "effectivelegheight": EffectiveLegHeight = ParseFloat(varValue); break;
+                        case "effectiveleglength": EffectiveLegLength = ParseFloat(varValue); break;
 
-                        case "snatchheight": SnatchHeight = float.Parse(varValue); break;
-                        case "snatch2height": Snatch2Height = float.Parse(varValue); break;
-                        case "snatch3height": Snatch3Height = float.Parse(varValue); break;
+                        case "snatchheight": SnatchHeight = ParseFloat(varValue); break;
+                        case "snatch2height": Snatch2Height = ParseFloat(varValue); break;
+                        case "snatch3height": Snatch3Height = ParseFloat(varValue); break;
 
-                        case "snatchtopx": SnatchTopX = float.Parse(varValue); break;
-                        case "snatchtopy": SnatchTopY = float.Parse(varValue); break;
-                        case "snatchtopz": SnatchTopZ = float.Parse(varValue); break;
+                        case "snatchtopx": SnatchTopX = ParseFloat(varValue); break;
+                        case "snatchtopy": SnatchTopY = ParseFloat(varValue); break;
+                        case "snatchtopz": SnatchTopZ = ParseFloat(varValue); break;
 
-                        case "snatchmidx": SnatchMidX = float.Parse(varValue); break;
-                        case "snatchmidy": SnatchMidY = float.Parse(varValue); break;
-                        case "snatchmidz": SnatchMidZ = float.Parse(varValue); break;
+                        case "snatchmidx": SnatchMidX = ParseFloat(varValue); break;
+                        case "snatchmidy": SnatchMidY = ParseFloat(varValue); break;
+                        case "snatchmidz": SnatchMidZ = ParseFloat(varValue); break;
 
-                        case "snatch2topx": Snatch2TopX = float.Parse(varValue); break;
-                        case "snatch2topy": Snatch2TopY = float.Parse(varValue); break;
-                        case "snatch2topz": Snatch2TopZ = float.Parse(varValue); break;
+                        case "snatch2topx": Snatch2TopX = ParseFloat(varValue); break;
+                        case "snatch2topy": Snatch2TopY = ParseFloat(varValue); break;
+                        case "snatch2topz": Snatch2TopZ = ParseFloat(varValue); break;
 
-                        case "snatch2midx": Snatch2MidX = float.Parse(varValue); break;
-                        case "snatch2midy": Snatch2MidY = float.Parse(varValue); break;
-                        case "snatch2midz": Snatch2MidZ = float.Parse(varValue); break;
+                        case "snatch2midx": Snatch2MidX = ParseFloat(varValue); break;
+                        case "snatch2midy": Snatch2MidY = ParseFloat(varValue); break;
+                        case "snatch2midz": Snatch2MidZ = ParseFloat(varValue); break;
 
-                        case "snatch3topx": Snatch3TopX = float.Parse(varValue); break;
-                        case "snatch3topy": Snatch3TopY = float.Parse(varValue); break;
-                        case "snatch3topz": Snatch3TopZ = float.Parse(varValue); break;
+                        case "snatch3topx": Snatch3TopX = ParseFloat(varValue); break;
+                        case "snatch3topy": Snatch3TopY = ParseFloat(varValue); break;
+                        case "snatch3topz": Snatch3TopZ = ParseFloat(varValue); break;
 
-                        case "snatch3midx": Snatch3MidX = float.Parse(varValue); break;
-                        case "snatch3midy": Snatch3MidY = float.Parse(varValue); break;
-                        case "snatch3midz": Snatch3MidZ = float.Parse(varValue); break;
+                        case "snatch3midx": Snatch3MidX = ParseFloat(varValue); break;
+                        case "snatch3midy": Snatch3MidY = ParseFloat(varValue); break;
+                        case "snatch3midz": Snatch3MidZ = ParseFloat(varValue); break;
 
                         // SupportingLegs and the UserDim fields are float, yet they are parsed as
                         // int, so a value with a decimal point throws here.
                         case "supportinglegs": SupportingLegs = int.Parse(varValue); break;
-                        case "slant": Slant = float.Parse(varValue); break;
+                        case "slant": Slant = ParseFloat(varValue); break;
 
                         case "userdim1": UserDim1 = int.Parse(varValue); break;
                         case "userdim2": UserDim2 = int.Parse(varValue); break;
@@ -396,8 +405,8 @@ public class RiggingInfoIO : LiftPlanIO
                             break;
                         case "curcustomleg": CurCustomLeg = int.Parse(varValue); break;
                         case "customlegisselected": CustomLegIsSelected = bool.Parse(varValue); break;
-                        case "hooky": HookY = float.Parse(varValue); break;
-                        case "distancebetweenloadandhook": DistanceBetweenLoadAndHook = float.Parse(varValue); break;
+                        case "hooky": HookY = ParseFloat(varValue); break;
+                        case "distancebetweenloadandhook": DistanceBetweenLoadAndHook = ParseFloat(varValue); break;
                     }
                 }
                 // A "^^^" marker starts a nested block. From here the sub-readers move LineNumber

@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Battlehub.RTEditor;
@@ -42,6 +43,32 @@ namespace Tests.Rigging
             Assert.Equal(new[] { BaseLogic.LayerType.HOIST_LINE, BaseLogic.LayerType.SLINGS, BaseLogic.LayerType.SPREADER_BAR, BaseLogic.LayerType.SLINGS, BaseLogic.LayerType.LOAD },
                 RiggingController.Instance.ActiveHookRiggingList.Select(l => l.LayerDescription));
             Assert.Equal(RiggingMenuDialog.RiggingMenus.RIGGING_DETAILS, Find<RiggingMenuDialog>().RiggingMenu);
+        }
+
+        // On a machine whose numbers take a decimal comma, SpreaderPick.lp's dot decimals read as written: the hook stands
+        // at its HookY, 12.1 ft, not at 12099999 ft.
+        [Fact]
+        public void A_plan_with_dot_decimals_opens_the_same_on_a_comma_decimal_machine()
+        {
+            CultureInfo machine = CultureInfo.CurrentCulture;
+            var comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                File.Copy(Path.Combine("Rigging", "data", "SpreaderPick.lp"), Find<IXTELIXFileIO>().GetFilePath("SpreaderPick"), true);
+
+                Find<LiftPlanReader>().LoadLocalFile("SpreaderPick");
+                EngineHost.RunFrames(40);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = machine;
+            }
+
+            NoExceptions();
+            Assert.Equal(12.1f * 0.3048f, Find<HookLogic>().transform.position.y, 3);
         }
 
         // A plan needs a hook and a load: the save dialog's OK on a load alone opens a warning and writes no file.
