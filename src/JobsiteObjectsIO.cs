@@ -79,30 +79,30 @@ public class JobsiteObjectsIO : LiftPlanIO
 				{
 					case "Shape": Shape = varValue; break;
 					case "Name": Name = varValue; break;
-					// bool.Parse and float.Parse throw on malformed text, and that aborts the rest
+					// bool.Parse and ParseFloat throw on malformed text, and that aborts the rest
 					// of the load.
 					case "Exists": Exists = bool.Parse(varValue); break;
 					case "Color": Color = varValue; break;
-					case "X": X = float.Parse(varValue); break;
-					case "Y": Y = float.Parse(varValue); break;
-					case "Z": Z = float.Parse(varValue); break;
-					case "Length": Length = float.Parse(varValue); break;
-					case "Width": Width = float.Parse(varValue); break;
-					case "Depth": Depth = float.Parse(varValue); break;
-					case "Rotation": Rotation = float.Parse(varValue); break;
-					case "Angle": Angle = float.Parse(varValue); break;
+					case "X": X = ParseFloat(varValue); break;
+					case "Y": Y = ParseFloat(varValue); break;
+					case "Z": Z = ParseFloat(varValue); break;
+					case "Length": Length = ParseFloat(varValue); break;
+					case "Width": Width = ParseFloat(varValue); break;
+					case "Depth": Depth = ParseFloat(varValue); break;
+					case "Rotation": Rotation = ParseFloat(varValue); break;
+					case "Angle": Angle = ParseFloat(varValue); break;
 
-					case "BaseWidth": BaseWidth = float.Parse(varValue); break;
-					case "BaseDepth": BaseDepth = float.Parse(varValue); break;
-					case "TopWidth": TopWidth = float.Parse(varValue); break;
-					case "TopDepth": TopDepth = float.Parse(varValue); break;
+					case "BaseWidth": BaseWidth = ParseFloat(varValue); break;
+					case "BaseDepth": BaseDepth = ParseFloat(varValue); break;
+					case "TopWidth": TopWidth = ParseFloat(varValue); break;
+					case "TopDepth": TopDepth = ParseFloat(varValue); break;
 					case "ImageURL": ImageURL = varValue; break;
 					case "Filename": Filename = varValue; break;
 
-					case "Size": Size = float.Parse(varValue); break;
-					case "Radius": Radius = float.Parse(varValue); break;
+					case "Size": Size = ParseFloat(varValue); break;
+					case "Radius": Radius = ParseFloat(varValue); break;
 
-					case "CurCutout": CurCutout = float.Parse(varValue); break;
+					case "CurCutout": CurCutout = ParseFloat(varValue); break;
 					// Only the first cutout key starts the cutout block. The following keys are
 					// consumed by LoadCutouts and never reach this switch.
 					case "CutoutName_1": LoadCutouts(ref sLines, ref LineNumber); break;
@@ -150,13 +150,13 @@ public class JobsiteObjectsIO : LiftPlanIO
 				if (varName.Contains("Name"))
 					newCutout.Name = varValue;
 				if (varName.Contains("X"))
-					newCutout.X = float.Parse(varValue);
+					newCutout.X = ParseFloat(varValue);
 				if (varName.Contains("Y"))
-					newCutout.Y = float.Parse(varValue);
+					newCutout.Y = ParseFloat(varValue);
 				if (varName.Contains("W"))
-					newCutout.W = float.Parse(varValue);
+					newCutout.W = ParseFloat(varValue);
 				if (varName.Contains("H"))
-					newCutout.H = float.Parse(varValue);
+					newCutout.H = ParseFloat(varValue);
 				count++;
 				LineNumber++;
 			}

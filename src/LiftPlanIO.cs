@@ -37,6 +37,15 @@ public class LiftPlanIO
 		HasRun = false;
 	}
 
+	/// <summary>
+	/// Reads a dot decimal (the fixed Slant=1.570796, a plan made elsewhere) and a comma decimal
+	/// (WriteLine on a comma-decimal machine) the same on every machine.
+	/// </summary>
+	protected static float ParseFloat(string value)
+	{
+		return float.Parse(value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
+	}
+
 	public void WriteLine(string varName, string varValue)
 	{
 		IXTELIXSingleton<LiftPlanWriter>.Instance.SB.AppendLine(varName + "=" + varValue);

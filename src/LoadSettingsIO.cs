@@ -51,7 +51,7 @@ public class LoadSettingsIO : LiftPlanIO
             var varName = LiftPlanIOUtils.VarName(el);
             var varValue = LiftPlanIOUtils.VarValue(el);
             
-            // Unknown names are skipped. Every number goes through float.Parse and "Exists"
+            // Unknown names are skipped. Every number goes through ParseFloat and "Exists"
             // through bool.Parse, so a malformed value throws and stops the rest of the block from
             // loading.
             switch (varName)
@@ -72,55 +72,55 @@ public class LoadSettingsIO : LiftPlanIO
                     Color = varValue;
                     break;
                 case "X":
-                    X = float.Parse(varValue);
+                    X = ParseFloat(varValue);
                     break;
                 case "Y":
-                    Y = float.Parse(varValue);
+                    Y = ParseFloat(varValue);
                     break;
                 case "Z":
-                    Z = float.Parse(varValue);
+                    Z = ParseFloat(varValue);
                     break;
                 case "Length":
-                    Length = float.Parse(varValue);
+                    Length = ParseFloat(varValue);
                     break;
                 case "Width":
-                    Width = float.Parse(varValue);
+                    Width = ParseFloat(varValue);
                     break;
                 case "Depth":
-                    Depth = float.Parse(varValue);
+                    Depth = ParseFloat(varValue);
                     break;
                 case "Rotation":
-                    Rotation = float.Parse(varValue);
+                    Rotation = ParseFloat(varValue);
                     break;
                 case "Angle":
-                    Angle = float.Parse(varValue);
+                    Angle = ParseFloat(varValue);
                     break;
                 case "Tilt":
-                    Tilt = float.Parse(varValue);
+                    Tilt = ParseFloat(varValue);
                     break;
                 case "BaseWidth":
-                    BaseWidth = float.Parse(varValue);
+                    BaseWidth = ParseFloat(varValue);
                     break;
                 case "BaseDepth":
-                    BaseDepth = float.Parse(varValue);
+                    BaseDepth = ParseFloat(varValue);
                     break;
                 case "TopWidth":
-                    TopWidth = float.Parse(varValue);
+                    TopWidth = ParseFloat(varValue);
                     break;
                 case "TopDepth":
-                    TopDepth = float.Parse(varValue);
+                    TopDepth = ParseFloat(varValue);
                     break;
                 case "Filename":
                     Filename = varValue;
                     break;
                 case "Size":
-                    Size = float.Parse(varValue);
+                    Size = ParseFloat(varValue);
                     break;
                 case "Radius":
-                    Radius = float.Parse(varValue);
+                    Radius = ParseFloat(varValue);
                     break;
                 case "CurCutout":
-                    CurCutout = float.Parse(varValue);
+                    CurCutout = ParseFloat(varValue);
                     break;
                 // Cutouts are read only when the first one is named "CutoutName_1". LoadCutouts
                 // starts on that line and reads the lines after it as cutout data.
@@ -161,10 +161,10 @@ public class LoadSettingsIO : LiftPlanIO
                 // Fields are matched by substring, not by position. "CutoutName_1" matches only
                 // "Name", since the name contains no X, Y, W or H.
                 if (varName.Contains("Name")) cutout.Name = varValue;
-                if (varName.Contains("X")) cutout.X = float.Parse(varValue);
-                if (varName.Contains("Y")) cutout.Y = float.Parse(varValue);
-                if (varName.Contains("W")) cutout.W = float.Parse(varValue);
-                if (varName.Contains("H")) cutout.H = float.Parse(varValue);
+                if (varName.Contains("X")) cutout.X = ParseFloat(varValue);
+                if (varName.Contains("Y")) cutout.Y = ParseFloat(varValue);
+                if (varName.Contains("W")) cutout.W = ParseFloat(varValue);
+                if (varName.Contains("H")) cutout.H = ParseFloat(varValue);
 
                 LineNumber++;
             }

@@ -191,15 +191,6 @@ public class RiggingInfoIO : LiftPlanIO
     public System.Collections.Generic.List<RiggingLegIO> riggingLegIOs = new System.Collections.Generic.List<RiggingLegIO>();
 
     /// <summary>
-    /// Reads a dot decimal (the fixed Slant=1.570796, a plan made elsewhere) and a comma decimal
-    /// (WriteLine on a comma-decimal machine) the same on every machine.
-    /// </summary>
-    private static float ParseFloat(string value)
-    {
-        return float.Parse(value.Replace(',', '.'), System.Globalization.CultureInfo.InvariantCulture);
-    }
-
-    /// <summary>
     /// Parses the "=== Rigging" section once per reset; HasRun stops a second pass so a repeated
     /// section or a re-entry leaves the first values in place.
     /// </summary>

@@ -150,58 +150,58 @@ public class RiggingLegIO : LiftPlanIO
                     Type = int.Parse(varValue);
                     break;
                 case "PrimaryQuantity":
-                    PrimaryQuantity = float.Parse(varValue);
+                    PrimaryQuantity = ParseFloat(varValue);
                     break;
                 case "UpperQuantity":
-                    UpperQuantity = float.Parse(varValue);
+                    UpperQuantity = ParseFloat(varValue);
                     break;
                 case "LowerQuantity":
-                    LowerQuantity = float.Parse(varValue);
+                    LowerQuantity = ParseFloat(varValue);
                     break;
                 case "X":
-                    X = float.Parse(varValue);
+                    X = ParseFloat(varValue);
                     break;
                 case "Y":
-                    Y = float.Parse(varValue);
+                    Y = ParseFloat(varValue);
                     break;
                 case "Z":
-                    Z = float.Parse(varValue);
+                    Z = ParseFloat(varValue);
                     break;
                 case "X2":
-                    X2 = float.Parse(varValue);
+                    X2 = ParseFloat(varValue);
                     break;
                 case "Y2":
-                    Y2 = float.Parse(varValue);
+                    Y2 = ParseFloat(varValue);
                     break;
                 case "Z2":
-                    Z2 = float.Parse(varValue);
+                    Z2 = ParseFloat(varValue);
                     break;
                 case "RD_X":
-                    RD_X = float.Parse(varValue);
+                    RD_X = ParseFloat(varValue);
                     break;
                 case "RD_Y":
-                    RD_Y = float.Parse(varValue);
+                    RD_Y = ParseFloat(varValue);
                     break;
                 case "RD_Z":
-                    RD_Z = float.Parse(varValue);
+                    RD_Z = ParseFloat(varValue);
                     break;
                 case "RD_X2":
-                    RD_X2 = float.Parse(varValue);
+                    RD_X2 = ParseFloat(varValue);
                     break;
                 case "RD_Y2":
-                    RD_Y2 = float.Parse(varValue);
+                    RD_Y2 = ParseFloat(varValue);
                     break;
                 case "RD_Z2":
-                    RD_Z2 = float.Parse(varValue);
+                    RD_Z2 = ParseFloat(varValue);
                     break;
                 case "Rotation":
-                    Rotation = float.Parse(varValue);
+                    Rotation = ParseFloat(varValue);
                     break;
                 case "Angle":
-                    Angle = float.Parse(varValue);
+                    Angle = ParseFloat(varValue);
                     break;
                 case "Tilt":
-                    Tilt = float.Parse(varValue);
+                    Tilt = ParseFloat(varValue);
                     break;
                 case "MirrorX":
                     MirrorX = bool.Parse(varValue);

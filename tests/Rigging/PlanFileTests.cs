@@ -46,7 +46,7 @@ namespace Tests.Rigging
         }
 
         // On a machine whose numbers take a decimal comma, SpreaderPick.lp's dot decimals read as written: the hook stands
-        // at its HookY, 12.1 ft, not at 12099999 ft.
+        // at its HookY, 12.1 ft, not at 12099999 ft, and the lower slings meet the load's top, 5 ft up.
         [Fact]
         public void A_plan_with_dot_decimals_opens_the_same_on_a_comma_decimal_machine()
         {
@@ -69,6 +69,7 @@ namespace Tests.Rigging
 
             NoExceptions();
             Assert.Equal(12.1f * 0.3048f, Find<HookLogic>().transform.position.y, 3);
+            Assert.Equal(1.524f, SlingEnds()[3].lower.y, 3);
         }
 
         // A plan needs a hook and a load: the save dialog's OK on a load alone opens a warning and writes no file.
