@@ -212,6 +212,7 @@ public class AddRiggingLoadCommand : AbstractCommand
         {
             case PossibleShapes.Custom:
             case PossibleShapes.Box:
+            case PossibleShapes.ConstrBuilding:
             case PossibleShapes.Cylinder:
             case PossibleShapes.Sphere:
             case PossibleShapes.ZCylinder:

@@ -75,6 +75,17 @@ namespace Tests.Rigging
             Assert.Equal(10 * 0.3048f, load.transform.localScale.x, 3);
         }
 
+        // A building load opened from a plan (as the plan reader hands it to the load command) takes its saved size.
+        [Fact]
+        public void A_building_load_opens_at_its_saved_size()
+        {
+            new AddRiggingLoadCommand(new AddRiggingLoadParameter { Shape = "Building", Length = 10, Depth = 5, Width = 5 }).Execute();
+            EngineHost.RunFrames(5);
+
+            NoExceptions();
+            Assert.Equal(10 * 0.3048f, Find<LoadLogic>().transform.localScale.x, 3);
+        }
+
         // The Add Hook button of the rigging details menu stands a hook above the load, in a hoist-line layer, and
         // opens the edit menu on it.
         [Fact]
